@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GolfExtarManager : MonoBehaviour
+{
+	private void Start ()
+    {
+	    
+	}
+	
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Chooses which Google Analytics hit type is sent.
+/// </summary>
+public enum GoogleTrackType
+{
+    GALevel = 0,
+    GAEvent = 1,
+    GAPurchaseItem = 2,
+    GATiming = 3
+}

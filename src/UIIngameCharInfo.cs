@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing over MonoBehaviourObject.
+/// </summary>
+public class UIIngameCharInfo : MonoBehaviourObject
+{
+}
