@@ -142,12 +142,12 @@ public class AccountManager
     }
 
     /// <summary>
-    /// Only Adventure and Challenge games update the account. Other modes leave level, money and
+    /// Only Default and Challenge games update the account. Other modes leave level, money and
     /// scores untouched.
     /// </summary>
     public void FinishGame(CommonDefine.Game game, float score, float bestScore, float weeklyBestScore, int level, float exp, int gameMoney)
 	{
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Adventure && GameData.Instance.CurrentGameMode != GameData.GameMode.Challenge) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default && GameData.Instance.CurrentGameMode != GameData.GameMode.Challenge) {
 			return;
 		}
 

@@ -156,7 +156,7 @@ public class ArcheryMainGame : GameBase
 	//---------------------------------------------------------------------------------
 	void DoItem(CommonDefine.ItemType itemType)
 	{
-		if (itemType == CommonDefine.ItemType.Coin)
+		if (itemType == CommonDefine.ItemType.AddCoin)
 			PlayCoin();
 
 		ArcheryGameSystem.Instance.DoItem(itemType);

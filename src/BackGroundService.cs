@@ -31,7 +31,7 @@ public class BackGroundService : MonoBehaviour
 	void OnApplicationPause(bool isPause)
 	{
 		// No pushes or title return before the player passes the logo and title scenes.
-		if (SceneManager.Instance.CurrentScene == SceneManager.Scene.None ||
+		if (SceneManager.Instance.CurrentScene == SceneManager.Scene.Initialize ||
 			SceneManager.Instance.CurrentScene == SceneManager.Scene.Logo ||
 			SceneManager.Instance.CurrentScene == SceneManager.Scene.Title)
 		{
@@ -71,7 +71,7 @@ public class BackGroundService : MonoBehaviour
 
 	void GoTitle()
 	{
-		if (SceneManager.Instance.CurrentScene == SceneManager.Scene.None ||
+		if (SceneManager.Instance.CurrentScene == SceneManager.Scene.Initialize ||
 			SceneManager.Instance.CurrentScene == SceneManager.Scene.Logo ||
 			SceneManager.Instance.CurrentScene == SceneManager.Scene.Title)
 		{

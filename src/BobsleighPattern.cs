@@ -286,7 +286,7 @@ public class BobsleighPattern : MonoBehaviour
 			{
 	            SetRailTime(type, 0);
 
-                type = (Random.Range(0, 100) < 50) ? BobsleighDefine.RailType.Rail_S_L_Line : BobsleighDefine.RailType.Rail_S_R_Line;
+                type = (Random.Range(0, 100) < 50) ? BobsleighDefine.RailType.Rail_S_Begin : BobsleighDefine.RailType.Rail_S_End;
 
                 if (pecent > 0 && Random.Range(0, 100) < pecent)
 				{

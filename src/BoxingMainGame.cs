@@ -861,7 +861,7 @@ public class BoxingMainGame : GameBase
 
 	void DoItem(CommonDefine.ItemType itemType)
 	{
-		if(itemType == CommonDefine.ItemType.Coin)
+		if(itemType == CommonDefine.ItemType.AddCoin)
 		{
 			PlayCoin();
 		}

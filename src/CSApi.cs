@@ -1314,7 +1314,7 @@ public class CSApi
 
 	void BandDisconnectCallback( BandCommon.MsgResutType resultType, string result )
 	{
-		if ( resultType != BandCommon.MsgResutType.MsgResutType_Suc )
+		if ( resultType != BandCommon.MsgResutType.Success )
 		{
 			return;
 		}

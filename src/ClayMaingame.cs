@@ -61,7 +61,7 @@ public class ClayMaingame : GameBase
 
   private void DoItem(CommonDefine.ItemType itemType)
   {
-    if (itemType == CommonDefine.ItemType.Coin)
+    if (itemType == CommonDefine.ItemType.AddCoin)
       this.PlayCoin();
     ClayGameSystem.Instance.DoItem(itemType);
     if (!((Object) this.clayUI != (Object) null))

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using GalneVexClient;
 
 // 게임에서 상수를 정의하는 곳입니다.
 

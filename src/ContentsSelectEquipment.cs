@@ -196,16 +196,16 @@ public class ContentsSelectEquipment : MonoBehaviourObject
     {
         if(! isSuccess )
 		{
-			if( errorCode == (int)CommonDefine.ErrorCode.Not_Enough_GameMoney )	// 게임머니 부족
+			if( errorCode == (int)DaltaRio.eErrorCode.LackGameMoney )	// 게임머니 부족
 			{
 				CashShopManager.Instance.PlayShopGameMoney();
 			}
-			else if( errorCode == (int)CommonDefine.ErrorCode.Not_Enough_Cash )	// 캐쉬 부족
+			else if( errorCode == (int)DaltaRio.eErrorCode.LackCash )	// 캐쉬 부족
 			{
 				CashShopManager.Instance.PlayShopCash();
 			}
-			else if( errorCode == (int)CommonDefine.ErrorCode.Not_Halloween_Sale_Period
-					|| errorCode == (int)CommonDefine.ErrorCode.Not_Enough_Candy )	// 캔디 부족
+			else if( errorCode == (int)DaltaRio.eErrorCode.PassedEvent
+					|| errorCode == (int)DaltaRio.eErrorCode.LackCanDy )	// 캔디 부족
 			{
 				uiPopupPanelEventHalloween.Init();
                 UIPopupPanelManager.PlayPopup( uiPopupPanelEventHalloween );
@@ -301,16 +301,16 @@ public class ContentsSelectEquipment : MonoBehaviourObject
     {
         if(! isSuccess )
 		{
-			if( errorCode == (int)CommonDefine.ErrorCode.Not_Enough_GameMoney )	// 게임머니 부족
+			if( errorCode == (int)DaltaRio.eErrorCode.LackGameMoney )	// 게임머니 부족
 			{
 				CashShopManager.Instance.PlayShopGameMoney();
 			}
-			else if( errorCode == (int)CommonDefine.ErrorCode.Not_Enough_Cash )	// 캐쉬 부족
+			else if( errorCode == (int)DaltaRio.eErrorCode.LackCash )	// 캐쉬 부족
 			{
 				CashShopManager.Instance.PlayShopCash();
 			}
-			else if( errorCode == (int)CommonDefine.ErrorCode.Not_Halloween_Sale_Period
-					|| errorCode == (int)CommonDefine.ErrorCode.Not_Enough_Candy )	// 캔디 부족
+			else if( errorCode == (int)DaltaRio.eErrorCode.PassedEvent
+					|| errorCode == (int)DaltaRio.eErrorCode.LackCanDy )	// 캔디 부족
 			{
                 // Unlike the buy path, this does not call Init on the Halloween popup before
                 // showing it.

@@ -125,7 +125,7 @@ public class EquipmentSkillInfo
     {
         // EQUIP_GAME_ALL makes the skill apply in every game. Otherwise it applies only in the one
         // matching game.
-        if(CommonDefine.Game.EQUIP_GAME_ALL == m_gameType)
+        if(CommonDefine.Game.All == m_gameType)
         {
             return true;
         }

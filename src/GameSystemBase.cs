@@ -477,7 +477,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	public void DoItem(CommonDefine.ItemType itemType) {
 		//アイテム処理.
 
-		if (itemType == CommonDefine.ItemType.Non) {
+		if (itemType == CommonDefine.ItemType.None) {
 		}
 		else if (itemType == CommonDefine.ItemType.TimeUpSec3) {
 			m_gameBase.AddTime(CommonDefine.item_timeupbonus);
@@ -643,7 +643,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// </summary>
 	/// <returns></returns>
 	public bool IsFinalFever() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return false;
 		}
 
@@ -680,7 +680,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// </summary>
 	/// <returns></returns>
 	public float GetFinalTimeUp() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return 0;
 		}
 
@@ -729,7 +729,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// </summary>
 	/// <returns></returns>
 	public bool IsFinalChance() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal && GameData.Instance.CurrentGameMode != GameData.GameMode.Challenge) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default && GameData.Instance.CurrentGameMode != GameData.GameMode.Challenge) {
 			return false;
 		}
 
@@ -804,7 +804,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// </summary>
 	/// <returns>The item box percent bonus.</returns>
 	public bool IsPassiveBuffTimeUp() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return false;
 		}
 
@@ -939,7 +939,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// 本人気ランキング初期化.
 	/// </summary>
 	private void InitSuperItems() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return;
 		}
 
@@ -963,7 +963,7 @@ public abstract class GameSystemBase : MonoBehaviour
 		AddResultScoreBonus(gameChar.ScoreBonus01);
 
 		//キャラスキル.
-		List<int> list = gameChar.CharacterInfo.GetSkillIds();
+		List<int> list = new List<int>(gameChar.CharacterInfo.GetSkillIds());
 		foreach (int skillID in list) {
 			if (!GameCharacterInfoManager.Instance.IsEnableSkill(skillID, GameData.Instance.CurrentGame))
 				continue;
@@ -996,7 +996,7 @@ public abstract class GameSystemBase : MonoBehaviour
 		AddResultScoreBonus(currEquip.ScoreBonus01);
 
 		//作者スキル.
-		List<int> list = currEquip.EquipmentInfoData.GetSkillIds();
+		List<int> list = new List<int>(currEquip.EquipmentInfoData.GetSkillIds());
 		foreach (int skillID in list) {
 			if (!EquipmentInfoManager.Instance.IsEnableSkill(skillID, GameData.Instance.CurrentGame))
 				continue;
@@ -1019,7 +1019,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// サポーター情報初期化.
 	/// </summary>
 	private void InitSupporterInfo() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return;
 		}
 
@@ -1037,7 +1037,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// バンド情報初期化.
 	/// </summary>
 	private void InitBandInfo() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return;
 		}
 	}
@@ -1243,7 +1243,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// 走行距離関連初期化.
 	/// </summary>
 	private void InitRunDistanceInfo() {
-		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Normal) {
+		if (GameData.Instance.CurrentGameMode != GameData.GameMode.Default) {
 			return;
 		}
 

@@ -591,22 +591,22 @@ public class Mainmenu : MonoBehaviour
 			// message is dismissed. An unknown error leaves the menu unchanged.
 			switch (errorCode)
 			{
-				case CSApi.API_RESULT_16_USER_STAMINA_EMPTY:
+				case (int)DaltaRio.eErrorCode.LackStamina:
 				{
 					UIPopupPanelManager.PlayPopup(uiPopupPanelStaminaDetail);
 					break;
 				}
-				case CSApi.API_RESULT_41_FREEPASS_CHALLENGE_MAX:
+				case (int)DaltaRio.eErrorCode.DailyRequestOver:
 				{
 					MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Challenge_DailyRequestOver"), StartPanelRank);
 					break;
 				}
-				case CSApi.API_RESULT_42_ALREADY_PLAYING_CHALLENGE:
+				case (int)DaltaRio.eErrorCode.AlreadyChallenging:
 				{
 					MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Challenge_AlreadyChallenging"), StartPanelRank);
 					break;
 				}
-				case CSApi.API_RESULT_43_CHALLENGE_REQUEST_BUSY:
+				case (int)DaltaRio.eErrorCode.RequestOutLimit:
 				{
 					MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Challenge_RequestOutLimit"), StartPanelRank);
 					break;
@@ -643,7 +643,7 @@ public class Mainmenu : MonoBehaviour
 		// 응원단 관련
 		CommonDefine.SupporterType supporterType = (CommonDefine.SupporterType)System.Convert.ToInt32(data["a98"]);
 		string friendDeviceID = System.Convert.ToString(data["a97"]);
-		if (supporterType == CommonDefine.SupporterType.FRIEND)
+		if (supporterType == CommonDefine.SupporterType.Friend)
 		{
 			SupporterManager.Instance.PlayGameWithFriend(GameData.Instance.CurrentGame, friendDeviceID, requredTime);
 		}

@@ -67,7 +67,7 @@ public class ShortTrackFriend : ShortTrackSkater
 				}
 				else 
 				{
-					m_animationControl.Play( IsFever == false ? AnimType.Step1 : AnimType.Step3, AnimType.None, true );
+					m_animationControl.Play( IsFever == false ? AnimType.Straight : AnimType.Start, AnimType.None, true );
 				}
 			}
 		}
@@ -103,7 +103,7 @@ public class ShortTrackFriend : ShortTrackSkater
 				}
 				else 
 				{
-					m_animationControl.Play( IsFever == false ? AnimType.Step1 : AnimType.Step3, AnimType.None, true );
+					m_animationControl.Play( IsFever == false ? AnimType.Straight : AnimType.Start, AnimType.None, true );
 				}
 			}
 		}

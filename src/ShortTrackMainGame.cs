@@ -98,7 +98,7 @@ public class ShortTrackMainGame : GameBase
 
 	void DoItem( CommonDefine.ItemType itemType )
 	{
-		if ( itemType == CommonDefine.ItemType.Item_7_Coin )
+		if ( itemType == CommonDefine.ItemType.AddCoin )
 		{
 			PlayCoin();
 		}

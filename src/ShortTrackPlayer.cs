@@ -177,7 +177,7 @@ public class ShortTrackPlayer : ShortTrackSkater
 				}
 				else
 				{
-					m_animationControl.Play((IsFever) ? AnimType.StraightMax : AnimType.Straight, AnimType.None, true);
+					m_animationControl.Play((IsFever) ? AnimType.Start : AnimType.Straight, AnimType.None, true);
 				}
 			}
 		}
@@ -233,7 +233,7 @@ public class ShortTrackPlayer : ShortTrackSkater
 				}
 				else
 				{
-					m_animationControl.Play((IsFever) ? AnimType.StraightMax : AnimType.Straight,
+					m_animationControl.Play((IsFever) ? AnimType.Start : AnimType.Straight,
 											AnimType.None, true);
 					if(!IsPlayAudio(audioClip, 6))
 					{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataStruct;
 
 /// <summary>
 /// One sport button in a row of the sport selection list; shows rank, weekly score, badge and

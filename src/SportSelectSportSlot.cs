@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataStruct;
 
 /// <summary>
 /// One row of the sport list, holding up to as many buttons as are assigned; extra buttons are

@@ -1,4 +1,3 @@
-using Assets.MiniGames.ArcheryGame.Scripts;
 using UnityEngine;
 
 /// <summary>

@@ -584,7 +584,7 @@ public class TennisMainGame : GameBase
 
     void DoItem(CommonDefine.ItemType itemType)
     {
-        if (itemType == CommonDefine.ItemType.Coin)
+        if (itemType == CommonDefine.ItemType.AddCoin)
         {
             PlayCoin();
         }

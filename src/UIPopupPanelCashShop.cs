@@ -177,11 +177,11 @@ public class UIPopupPanelCashShop : UIPopupPanel
         // failure is silent.
         if (isSuccess == false)
         {
-            if (errorCode == (int)CSApi.ErrorCode.LackGameMoney)
+            if (errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
             {
                 CashShopManager.Instance.PlayShopGameMoney();
             }
-            else if (errorCode == (int)CSApi.ErrorCode.LackCash)
+            else if (errorCode == (int)DaltaRio.eErrorCode.LackCash)
             {
                 CashShopManager.Instance.PlayShopCash();
             }
@@ -262,11 +262,11 @@ public class UIPopupPanelCashShop : UIPopupPanel
     {
         if (isSuccess == false)
         {
-            if (errorCode == (int)CSApi.ErrorCode.LackGameMoney)
+            if (errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
             {
                 CashShopManager.Instance.PlayShopGameMoney();
             }
-            else if (errorCode == (int)CSApi.ErrorCode.LackCash)
+            else if (errorCode == (int)DaltaRio.eErrorCode.LackCash)
             {
                 CashShopManager.Instance.PlayShopCash();
             }
@@ -297,11 +297,11 @@ public class UIPopupPanelCashShop : UIPopupPanel
     {
         if (isSuccess == false)
         {
-            if (errorCode == (int)CSApi.ErrorCode.LackGameMoney)
+            if (errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
             {
                 CashShopManager.Instance.PlayShopGameMoney();
             }
-            else if (errorCode == (int)CSApi.ErrorCode.LackCash)
+            else if (errorCode == (int)DaltaRio.eErrorCode.LackCash)
             {
                 CashShopManager.Instance.PlayShopCash();
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Offers extra time for a fee before a run ends. Init must be called before the panel comes in,
@@ -108,11 +108,11 @@ public class UIPopupPanelFinalChance : UIPopupPanel
 	{
 		if(isSuccess == false)
 		{
-			if(errorCode == (int)ErrorCode.LackOfGameMoney)
+			if(errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
 			{
 				MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Error_LackGameMoney"));
 			}
-			else if(errorCode == (int)ErrorCode.LackOfCash)
+			else if(errorCode == (int)DaltaRio.eErrorCode.LackCash)
 			{
 				MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Error_LackCash"));
 			}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Friend list for sharing. It shows up to 50 ranked entries per page and adds up and down page

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The host's scene table: what each scene holds. Unity would read this from the scene files;
+/// here each scene's root objects are made in code, and the engine fills the inspector fields
+/// that are left unset.
+/// </summary>
+public static class SceneTable
+{
+	static readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>
+	{
+		{ "Park", BuildPark },
+	};
+
+	public static bool Build(string name)
+	{
+		Action build;
+		if (!m_scenes.TryGetValue(name, out build)) return false;
+		build();
+		return true;
+	}
+
+	static GameObject Child(string name, Transform parent, Vector3 position)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.transform.position = position;
+		return go;
+	}
+
+	static void BuildPark()
+	{
+		new GameObject("ParkBackGround").AddComponent<ParkBackGround>();
+
+		// Four waypoints round the park, each with two landing spots.
+		Transform points = new GameObject("WayPoints").transform;
+		GameObject[] wayPoints = new GameObject[4];
+		for (int i = 0; i < wayPoints.Length; i++)
+		{
+			float angle = i * Mathf.PI * 0.5f;
+			Vector3 center = new Vector3(Mathf.Cos(angle) * 10f, 2f, Mathf.Sin(angle) * 10f);
+			wayPoints[i] = Child("WayPoint" + i, points, center);
+			Child("Spot0", wayPoints[i].transform, center + Vector3.left);
+			Child("Spot1", wayPoints[i].transform, center + Vector3.right);
+		}
+
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject ball = new GameObject("ParkBall" + i);
+			ball.AddComponent<Animation>();
+			ball.AddComponent<ParkAnimationControl>();
+			ball.AddComponent<ParkMove>();
+			ball.AddComponent<ParkBallResource>();
+			Child("Mesh", ball.transform, Vector3.zero).AddComponent<MeshRenderer>();
+
+			ParkAI ai = new GameObject("ParkAI" + i).AddComponent<ParkAI>();
+			ai.target = ball;
+			ai.firstIndex = i;
+			ai.wayPoints = wayPoints;
+		}
+	}
+}

@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine: animation curves (Hermite evaluation) and the legacy Animation component with blank clips. Not Unity's code.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Loop = 2 }
+
+	public enum QueueMode { PlayNow = 2 }
+
+	public struct Keyframe
+	{
+		public float time { get; set; }
+		public float value { get; set; }
+		public float inTangent { get; set; }
+		public float outTangent { get; set; }
+	}
+
+	[Serializable]
+	public class AnimationCurve
+	{
+		readonly List<Keyframe> m_keys = new List<Keyframe>();
+
+		public AnimationCurve() { }
+
+		public Keyframe[] keys { get { return m_keys.ToArray(); } }
+		public int length { get { return m_keys.Count; } }
+		public Keyframe this[int index] { get { return m_keys[index]; } }
+
+		// Keeps keys sorted by time; -1 when a key already sits at that time.
+		public int AddKey(Keyframe key)
+		{
+			int i = 0;
+			while (i < m_keys.Count && m_keys[i].time < key.time) i++;
+			if (i < m_keys.Count && m_keys[i].time == key.time) return -1;
+			m_keys.Insert(i, key);
+			return i;
+		}
+
+		public int MoveKey(int index, Keyframe key)
+		{
+			if (index < 0 || index >= m_keys.Count) return -1;
+			Keyframe old = m_keys[index];
+			m_keys.RemoveAt(index);
+			int at = AddKey(key);
+			if (at < 0) { m_keys.Insert(index, old); return index; }
+			return at;
+		}
+
+		public void RemoveKey(int index)
+		{
+			if (index >= 0 && index < m_keys.Count) m_keys.RemoveAt(index);
+		}
+
+		// Cubic Hermite between neighbouring keys; clamped outside the keys.
+		public float Evaluate(float time)
+		{
+			int n = m_keys.Count;
+			if (n == 0) return 0f;
+			if (n == 1 || time <= m_keys[0].time) return m_keys[0].value;
+			if (time >= m_keys[n - 1].time) return m_keys[n - 1].value;
+			int i = 1;
+			while (m_keys[i].time < time) i++;
+			Keyframe a = m_keys[i - 1], b = m_keys[i];
+			float dt = b.time - a.time;
+			if (dt <= 0f) return b.value;
+			if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
+			float s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
+			return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * dt * a.outTangent
+				+ (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+		}
+	}
+
+	public sealed class AnimationState
+	{
+		internal string name;
+		internal bool playing;
+		internal int startFrame;
+		float m_speed = 1f;
+
+		internal AnimationState(string name) { this.name = name; }
+
+		public float time { get; set; }
+		public float length { get { return 0f; } }
+		public float speed { get { return m_speed; } set { m_speed = value; } }
+		public float normalizedSpeed { get { return length > 0f ? m_speed / length : m_speed; } set { m_speed = length > 0f ? value * length : value; } }
+		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	// Knows the clip names it was asked to play; the clips have no data (length 0), so a clip ends on the next frame unless it loops.
+	public class Animation : Behaviour
+	{
+		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		Queue<string> queued = new Queue<string>();
+		string m_last;
+
+		public AnimationState this[string name] { get { return State(name); } }
+
+		AnimationState State(string name)
+		{
+			if (name == null) return null;
+			if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState(name);
+			return s;
+		}
+
+		public bool active { get { return go != null && go.activeInHierarchy; } }
+
+		public bool isPlaying
+		{
+			get { foreach (AnimationState s in states.Values) if (s.playing) return true; return false; }
+		}
+
+		public bool IsPlaying(string name) { return name != null && states.TryGetValue(name, out AnimationState s) && s.playing; }
+
+		public bool Play() { return m_last != null && Play(m_last); }
+
+		public bool Play(string animation)
+		{
+			if (animation == null) return false;
+			queued.Clear();
+			Start(animation);
+			return true;
+		}
+
+		void Start(string animation)
+		{
+			foreach (AnimationState other in states.Values) other.playing = false;
+			AnimationState s = State(animation);
+			s.playing = true;
+			s.time = 0f;
+			s.startFrame = Engine.frame;
+			m_last = animation;
+		}
+
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+
+		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, (QueueMode)0); }
+
+		public AnimationState PlayQueued(string animation, QueueMode queue)
+		{
+			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation);
+			else queued.Enqueue(animation);
+			return State(animation);
+		}
+
+		public void Stop()
+		{
+			foreach (AnimationState s in states.Values) { s.playing = false; s.time = 0f; }
+			queued.Clear();
+		}
+
+		internal override void EngineUpdate(float dt)
+		{
+			if (!m_enabled) return;
+			foreach (AnimationState s in states.Values)
+			{
+				if (!s.playing) continue;
+				s.time += dt * s.speed;
+				if (s.wrapMode != WrapMode.Loop && s.startFrame < Engine.frame && s.time >= s.length) s.playing = false;
+			}
+			if (queued.Count > 0 && !isPlaying) Start(queued.Dequeue());
+		}
+
+		internal override void CloneFixup(Dictionary<Object, Object> map)
+		{
+			states = new Dictionary<string, AnimationState>();
+			queued = new Queue<string>();
+		}
+	}
+}

@@ -1,0 +1,145 @@
+// Stand-in for the Unity engine: WWW (real HTTP through one shared HttpClient) and WWWForm. Not Unity's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWW
+	{
+		static readonly List<Task> pending = new List<Task>();
+		volatile bool m_done;
+		byte[] m_bytes = new byte[0];
+		string m_error;
+
+		public WWW(string url) { Start(url, null, null); }
+		public WWW(string url, WWWForm form) { Start(url, form.data, form.headers); }
+		public WWW(string url, byte[] postData, Hashtable headers) { Start(url, postData, headers); }
+
+		public bool isDone { get { return m_done; } }
+		public float progress { get { return m_done ? 1f : 0f; } }
+		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
+		public string error { get { return m_done ? m_error : null; } }
+		public string text
+		{
+			get
+			{
+				if (!m_done) return "";
+				string s = Encoding.UTF8.GetString(m_bytes);
+				return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
+			}
+		}
+
+		void Start(string url, byte[] body, Hashtable headers)
+		{
+			HttpClient http = EngineHost.Http;
+			Task task = Task.Run(async () =>
+			{
+				try
+				{
+					if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+					{
+						m_bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+						return;
+					}
+					using HttpRequestMessage req = new HttpRequestMessage(body == null ? HttpMethod.Get : HttpMethod.Post, url);
+					if (body != null) req.Content = new ByteArrayContent(body);
+					if (headers != null)
+						foreach (DictionaryEntry h in headers)
+						{
+							string k = h.Key.ToString(), v = h.Value == null ? "" : h.Value.ToString();
+							if (req.Content != null && k.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+							{
+								req.Content.Headers.Remove(k);
+								req.Content.Headers.TryAddWithoutValidation(k, v);
+							}
+							else req.Headers.TryAddWithoutValidation(k, v);
+						}
+					using HttpResponseMessage resp = await http.SendAsync(req).ConfigureAwait(false);
+					m_bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					if (!resp.IsSuccessStatusCode) m_error = ((int)resp.StatusCode).ToString(CultureInfo.InvariantCulture) + " " + resp.ReasonPhrase;
+				}
+				catch (Exception ex)
+				{
+					m_bytes = new byte[0];
+					m_error = ex.InnerException != null && ex is HttpRequestException ? ex.Message + " (" + ex.InnerException.Message + ")" : ex.Message;
+				}
+				finally { m_done = true; }
+			});
+			lock (pending) pending.Add(task);
+		}
+
+		internal static bool AnyPending
+		{
+			get { lock (pending) { pending.RemoveAll(t => t.IsCompleted); return pending.Count > 0; } }
+		}
+
+		// Waits up to ms milliseconds for any request in flight to finish.
+		internal static void WaitAny(int ms)
+		{
+			Task[] tasks;
+			lock (pending) { pending.RemoveAll(t => t.IsCompleted); tasks = pending.ToArray(); }
+			if (tasks.Length > 0) Task.WaitAny(tasks, ms);
+		}
+
+		internal static void Forget() { lock (pending) pending.Clear(); }
+	}
+
+	public sealed class WWWForm
+	{
+		readonly List<(string name, string value, byte[] data)> fields = new List<(string, string, byte[])>();
+		readonly string boundary = "----StandInBoundary" + Guid.NewGuid().ToString("N");
+
+		public WWWForm() { }
+
+		public void AddField(string fieldName, string value) { fields.Add((fieldName, value ?? "", null)); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
+		public void AddBinaryData(string fieldName, byte[] contents) { fields.Add((fieldName, null, contents ?? new byte[0])); }
+
+		bool Multipart { get { foreach (var f in fields) if (f.data != null) return true; return false; } }
+
+		public Hashtable headers
+		{
+			get
+			{
+				Hashtable h = new Hashtable();
+				h["Content-Type"] = Multipart ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded";
+				return h;
+			}
+		}
+
+		public byte[] data
+		{
+			get
+			{
+				if (!Multipart)
+				{
+					List<string> parts = new List<string>();
+					foreach (var f in fields) parts.Add(Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(f.value));
+					return Encoding.UTF8.GetBytes(string.Join("&", parts));
+				}
+				MemoryStream ms = new MemoryStream();
+				void W(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+				foreach (var f in fields)
+				{
+					W("--" + boundary + "\r\n");
+					if (f.data == null)
+						W("Content-Disposition: form-data; name=\"" + f.name + "\"\r\nContent-Type: text/plain; charset=\"utf-8\"\r\n\r\n" + f.value + "\r\n");
+					else
+					{
+						W("Content-Disposition: form-data; name=\"" + f.name + "\"; filename=\"file.dat\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+						ms.Write(f.data, 0, f.data.Length);
+						W("\r\n");
+					}
+				}
+				W("--" + boundary + "--\r\n");
+				return ms.ToArray();
+			}
+		}
+	}
+}
