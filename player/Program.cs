@@ -27,6 +27,7 @@ public static class Program
 		EngineHost.Reset(data, seed);
 		EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		EngineHost.SceneTable = SceneTable.Build;
+		EngineHost.SceneFilled = SceneTable.Filled;
 		EngineHost.LoadScene(scene);
 		EngineHost.Frame();
 

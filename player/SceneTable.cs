@@ -12,6 +12,9 @@ public static class SceneTable
 	static readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>
 	{
 		{ "Park", BuildPark },
+		{ "Title", BuildTitle },
+		{ "Loading", () => new GameObject("Loading").AddComponent<Loading>() },
+		{ "Mainmenu", GuiCamera },
 	};
 
 	public static bool Build(string name)
@@ -20,6 +23,50 @@ public static class SceneTable
 		if (!m_scenes.TryGetValue(name, out build)) return false;
 		build();
 		return true;
+	}
+
+	/// <summary>
+	/// Popup panels are saved switched off in the scenes; UIPopupPanelManager switches them on.
+	/// </summary>
+	public static void Filled(string name)
+	{
+		foreach (GameObject go in EngineHost.AllObjects)
+			if (go.GetComponent<UIPopupPanel>() != null) go.SetActive(false);
+	}
+
+	static T Root<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The NGUI camera every scene with popups holds: orthographic, on the GUI layer.
+	/// </summary>
+	static void GuiCamera()
+	{
+		Camera camera = Root<Camera>("UICamera");
+		camera.isOrthoGraphic = true;
+		camera.gameObject.layer = LayerMask.NameToLayer("GUI");
+		camera.gameObject.AddComponent<UICamera>();
+	}
+
+	/// <summary>
+	/// The scene's message box and network-loading popup, which MessageBoxManager and NetworkLoading show.
+	/// </summary>
+	static void Popups()
+	{
+		GuiCamera();
+		UIPopupPanelMessageBox box = Root<UIPopupPanelMessageBox>("uiPopupPanelMessageBox");
+		box.messageBoxHead = Child("messageBoxHead", box.transform, Vector3.zero).AddComponent<MessageBoxHead>();
+		box.messageBoxHead.headObjects = new GameObject[] { Child("head", box.messageBoxHead.transform, Vector3.zero) };
+		Root<MessageBoxManager>("MessageBoxManager").uiPopupPanelMessageBox = box;
+		Root<NetworkLoading>("NetworkLoading");
+	}
+
+	static void BuildTitle()
+	{
+		Popups();
+		Root<Title>("Title");
 	}
 
 	static GameObject Child(string name, Transform parent, Vector3 position)

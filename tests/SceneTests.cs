@@ -15,6 +15,7 @@ public class SceneTests
 		string data = Path.Combine(Path.GetTempPath(), "gametest-" + Path.GetRandomFileName());
 		EngineHost.Reset(data, 1);
 		EngineHost.SceneTable = SceneTable.Build;
+		EngineHost.SceneFilled = SceneTable.Filled;
 		EngineHost.LoadScene(scene);
 	}
 

@@ -4,4 +4,6 @@ using UnityEngine;
 public class UICheckbox : MonoBehaviour
 {
 	public bool isChecked { get; set; }
+
+	void OnClick() { isChecked = !isChecked; }
 }

@@ -550,6 +550,7 @@ namespace UnityEngine
 			catch (Exception ex) { Report(ex); ok = true; }
 			if (!ok) EngineHost.Write("Scene not found: " + name);
 			for (int i = 0; i < pending.Count; i++) Fill(pending[i]);
+			if (EngineHost.SceneFilled != null) EngineHost.SceneFilled(name);
 			building = false; fillDepth = 0;
 			Component[] list = pending.ToArray();
 			pending.Clear();

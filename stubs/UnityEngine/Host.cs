@@ -12,6 +12,8 @@ namespace UnityEngine
 
 		// Builds the named scene (creates objects, adds components, sets fields); false when there is no such scene.
 		public static Func<string, bool> SceneTable;
+		// Called once the engine has filled the new scene's unset fields, before any Awake (a scene's objects can start inactive here).
+		public static Action<string> SceneFilled;
 		// The fixed game step of one frame, in seconds.
 		public static float Step = 1f / 30f;
 		public static string DataPath { get; private set; } = Path.Combine(Directory.GetCurrentDirectory(), "UnityData");

@@ -25,6 +25,21 @@ namespace UnityEngine
 		public float progress { get { return m_done ? 1f : 0f; } }
 		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
 		public string error { get { return m_done ? m_error : null; } }
+		// The downloaded image as a placeholder texture, sized from a PNG header (no pixels); a new one each time, as in Unity.
+		public Texture2D texture
+		{
+			get
+			{
+				byte[] b = bytes;
+				int w = 0, h = 0;
+				if (b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G')
+				{
+					w = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
+					h = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
+				}
+				return new Texture2D(w, h, TextureFormat.RGB24, false);
+			}
+		}
 		public string text
 		{
 			get

@@ -1,0 +1,153 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Xml;
+using System.Collections.Generic;
+using DaltaRio;
+
+/// <summary>
+/// The shop's products per shop type (game money, cash, stamina, gift point), and the shop
+/// switches the server sends. The product table is read once, at first use, from CashShopInfo.xts
+/// in the data folder, which the resource patch delivers; the file is XtsDecrypt-ciphered XML,
+/// like Experience.xts. Without the file every shop is empty. GameLogin's x20 list then changes
+/// how many items a product gives.
+/// </summary>
+public class CashShopInfoManager
+{
+	private const string cashshopinfo_filename = "CashShopInfo.xts";
+
+	//상점 타입별 상품 (ShopIndex 순)
+	Dictionary<CommonDefine.CashShopType, List<CashShopInfo>> m_dictShopInfo = new Dictionary<CommonDefine.CashShopType, List<CashShopInfo>>();
+
+	bool m_isFreeDiamondButton = false;
+
+	static CashShopInfoManager m_instance = null;
+	public static CashShopInfoManager Instance
+	{
+		get
+		{
+			if (m_instance == null)
+			{
+				m_instance = new CashShopInfoManager();
+			}
+			return m_instance;
+		}
+	}
+
+	public CashShopInfoManager()
+	{
+		LoadCashShopInfo();
+	}
+
+	/// <summary>
+	/// Sets how many items the product at shopIndex gives. A shop index the table does not hold is
+	/// ignored.
+	/// </summary>
+	public void ChangeShopInfo(CommonDefine.CashShopType shopType, int shopIndex, int shopItemCnt)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		if (info != null)
+		{
+			info.shopItemCnt = shopItemCnt;
+		}
+	}
+
+	public int GetShopInfoCnt(CommonDefine.CashShopType shopType)
+	{
+		List<CashShopInfo> listShopInfo = null;
+		if (m_dictShopInfo.TryGetValue(shopType, out listShopInfo))
+		{
+			return listShopInfo.Count;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// The store product id of the product at shopIndex; empty when the table does not hold it.
+	/// </summary>
+	public string GetShopProductId(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		if (info == null)
+		{
+			return string.Empty;
+		}
+		return info.productId;
+	}
+
+	/// <summary>
+	/// The free cash (offerwall) button in the shop; the server's ev63 switch.
+	/// </summary>
+	public bool IsFreeDiamondButton
+	{
+		get { return m_isFreeDiamondButton; }
+		set { m_isFreeDiamondButton = value; }
+	}
+
+	private CashShopInfo GetShopInfo(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		List<CashShopInfo> listShopInfo = null;
+		if (m_dictShopInfo.TryGetValue(shopType, out listShopInfo))
+		{
+			return listShopInfo.Find(info => info.shopIndex == shopIndex);
+		}
+		return null;
+	}
+
+	// CashShopInfo/Node: ShopType (CommonDefine.CashShopType), ShopIndex (0, 1, 2... within the type), ProductID,
+	//                    ShopItemCnt, Price, IconIndex, CashPriceGoogle, CashPriceIos, DiscountRate,
+	//                    HotDealType (CommonDefine.HotDealType), HotDealRefItemCnt, PackageItemID.
+	// Only ShopType and ShopIndex are required; a left-out number is 0 (HotDealType: None), a left-out ProductID empty.
+	private void LoadCashShopInfo()
+	{
+		string path = Path.Combine(CommonDefine.DataPath(), cashshopinfo_filename);
+		if (File.Exists(path) == false)
+		{
+			Debug.Log("CashShopInfoManager: no " + cashshopinfo_filename + " in the data folder, the shops are empty");
+			return;
+		}
+
+		MemoryStream decryptStream = new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path)));
+		XmlDocument doc = new XmlDocument();
+		doc.Load(decryptStream);
+
+		foreach (XmlNode node in doc.SelectNodes("CashShopInfo/Node"))
+		{
+			CommonDefine.CashShopType shopType = (CommonDefine.CashShopType)Convert.ToInt32(node.SelectSingleNode("ShopType").InnerText);
+			int shopIndex = Convert.ToInt32(node.SelectSingleNode("ShopIndex").InnerText);
+
+			CashShopInfo info = new CashShopInfo(shopIndex,
+				ReadInt(node, "ShopItemCnt", 0),
+				ReadInt(node, "Price", 0),
+				ReadInt(node, "IconIndex", 0),
+				ReadInt(node, "CashPriceGoogle", 0),
+				ReadInt(node, "CashPriceIos", 0),
+				ReadInt(node, "DiscountRate", 0),
+				(node.SelectSingleNode("ProductID") != null) ? node.SelectSingleNode("ProductID").InnerText : string.Empty,
+				(CommonDefine.HotDealType)ReadInt(node, "HotDealType", (int)CommonDefine.HotDealType.None),
+				ReadInt(node, "HotDealRefItemCnt", 0),
+				ReadInt(node, "PackageItemID", 0));
+
+			if (m_dictShopInfo.ContainsKey(shopType) == false)
+			{
+				m_dictShopInfo.Add(shopType, new List<CashShopInfo>());
+			}
+			m_dictShopInfo[shopType].Add(info);
+		}
+
+		foreach (List<CashShopInfo> listShopInfo in m_dictShopInfo.Values)
+		{
+			listShopInfo.Sort((info1, info2) => info1.shopIndex.CompareTo(info2.shopIndex));
+		}
+	}
+
+	private static int ReadInt(XmlNode node, string name, int defaultValue)
+	{
+		XmlNode child = node.SelectSingleNode(name);
+		if (child == null)
+		{
+			return defaultValue;
+		}
+		return Convert.ToInt32(child.InnerText);
+	}
+}

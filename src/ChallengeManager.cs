@@ -1,0 +1,85 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Friend challenges (친선경기): the ones the player sent, the ones received, and the one being
+/// played.
+/// </summary>
+public class ChallengeManager
+{
+	//보낸 도전
+	List<SendChallengeInfo> m_listSendChallenge = new List<SendChallengeInfo>();
+	//받은 도전
+	List<ReceiveChallengeInfo> m_listRecvChallenge = new List<ReceiveChallengeInfo>();
+
+	// The UTC second (Utility.CurrentUtcTime) at which the lists were received; their remaining
+	// times count from it.
+	int m_utcTime = 0;
+
+	//지금 플레이하는 도전
+	CommonDefine.ChallengeType m_playChallengeType = CommonDefine.ChallengeType.None;
+	string m_selectChallengeUID = string.Empty;
+
+	static ChallengeManager m_instance = null;
+	public static ChallengeManager Instance
+	{
+		get
+		{
+			if (m_instance == null)
+			{
+				m_instance = new ChallengeManager();
+			}
+			return m_instance;
+		}
+	}
+
+	public void ClearSendChallenge()
+	{
+		m_listSendChallenge.Clear();
+	}
+
+	public void ClearRecvChallenge()
+	{
+		m_listRecvChallenge.Clear();
+	}
+
+	/// <summary>
+	/// A challenge the player sent to targetUID. remainDeleteTime is the seconds left before it is
+	/// deleted.
+	/// </summary>
+	public void AddSendChallenge(int challengeID, string targetUID, CommonDefine.ChallengeState challengeState, CommonDefine.Game game, int myScore, int targetScore, int remainDeleteTime)
+	{
+		m_listSendChallenge.Add(new SendChallengeInfo(CommonDefine.ChallengeType.NewChallenge, challengeID, targetUID, game, remainDeleteTime, challengeState, myScore, targetScore));
+	}
+
+	/// <summary>
+	/// A challenge received from fromUID, to be answered (Accept). remainDeleteTime is the seconds
+	/// left before it is deleted.
+	/// </summary>
+	public void AddRecvChallenge(int challengeID, string fromUID, CommonDefine.Game game, int fromScore, int fromCharID, int fromEquipID, int fromScoreBonus, int remainDeleteTime)
+	{
+		m_listRecvChallenge.Add(new ReceiveChallengeInfo(CommonDefine.ChallengeType.Accept, challengeID, fromUID, game, remainDeleteTime, fromScore, fromCharID, fromEquipID, fromScoreBonus));
+	}
+
+	public int UtcTime
+	{
+		get { return m_utcTime; }
+		set { m_utcTime = value; }
+	}
+
+	/// <summary>
+	/// The kind of challenge being played; None when no challenge is.
+	/// </summary>
+	public CommonDefine.ChallengeType PlayChallengeType
+	{
+		get { return m_playChallengeType; }
+	}
+
+	/// <summary>
+	/// The friend challenged; empty when no challenge is chosen.
+	/// </summary>
+	public string SelectChallengeUID
+	{
+		get { return m_selectChallengeUID; }
+	}
+}

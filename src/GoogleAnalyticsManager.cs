@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Reports the player's steps to Google Analytics as events.
+/// </summary>
+public class GoogleAnalyticsManager
+{
+	////////////////////////////////////////////////////////////////////////////////////////
+
+	const string CategoryLogin = "Login";
+
+	////////////////////////////////////////////////////////////////////////////////////////
+
+	private static GoogleAnalyticsManager m_instance = null;
+
+	public static GoogleAnalyticsManager Instance
+	{
+		get {
+			if (m_instance == null) {
+				m_instance = new GoogleAnalyticsManager();
+			}
+			return m_instance;
+		}
+	}
+
+	////////////////////////////////////////////////////////////////////////////////////////
+
+	/// <summary>
+	/// The player logged in with Facebook (sent when the profile is asked for).
+	/// </summary>
+	public void LoginFacebook()
+	{
+		GoogleAnalytics.LogEvent(CategoryLogin, "Facebook", FacebookManager.Instance.UserId, 1);
+	}
+}

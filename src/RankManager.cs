@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Linq;
+using System.Collections.Generic;
+
+/// <summary>
+/// The weekly rankings among the player and the game friends, the end of the weekly tournament,
+/// and the rank event banner.
+/// </summary>
+public class RankManager
+{
+	//주간 전체 랭킹 (점수가 높은 순)
+	RankInfo[] m_totalRanks = new RankInfo[0];
+
+	// The tournament end on the realtimeSinceStartup clock.
+	float m_fTournamentEndTime = 0.0f;
+
+	string m_rankBannerURL = string.Empty;
+	Texture m_rankBannerTexture = null;
+
+	static RankManager m_instance = null;
+	public static RankManager Instance
+	{
+		get
+		{
+			if (m_instance == null)
+			{
+				m_instance = new RankManager();
+			}
+			return m_instance;
+		}
+	}
+
+	public void ClearAll()
+	{
+		m_totalRanks = new RankInfo[0];
+		m_fTournamentEndTime = 0.0f;
+		m_rankBannerURL = string.Empty;
+		m_rankBannerTexture = null;
+	}
+
+	/// <summary>
+	/// remainSec is the seconds left until the weekly tournament ends.
+	/// </summary>
+	public void SetWeeklyTournamentRemainTime(int remainSec)
+	{
+		m_fTournamentEndTime = TimeHelper.realtimeSinceStartup + (float)remainSec;
+	}
+
+	/// <summary>
+	/// Rebuilds the total ranking from the player's weekly best (AccountManager) and each game
+	/// friend's (FriendManager), highest first. Equal scores keep the player ahead of the friends.
+	/// </summary>
+	public void UpdateTotalRank()
+	{
+		List<RankInfo> listRank = new List<RankInfo>();
+
+		AccountData.LoginInfo loginInfo = AccountManager.Instance.LoginInfo;
+		listRank.Add(new RankInfo(loginInfo.UID, loginInfo.Name, (int)loginInfo.WeeklyBestScore, loginInfo.ProfileUrl,
+			-1, -1, false, 0.0f, false, true, false));
+
+		foreach (GameFriendInfo friendInfo in FriendManager.Instance.GetGameFriendInfos())
+		{
+			listRank.Add(new RankInfo(friendInfo.UID, friendInfo.Name, (int)friendInfo.WeeklyBestScore, friendInfo.ProfileURL,
+				friendInfo.LastPlayCharID, friendInfo.LastPlayEquipID, friendInfo.IsReceiveStamina, friendInfo.StaminaDealyTime,
+				friendInfo.IsReceiveChallenge, false, friendInfo.IsDormantUser));
+		}
+
+		// OrderByDescending is a stable sort, so ties stay in the order added.
+		m_totalRanks = listRank.OrderByDescending(info => info.score).ToArray();
+	}
+
+	public string RankBannerURL
+	{
+		get { return m_rankBannerURL; }
+		set { m_rankBannerURL = value; }
+	}
+
+	public Texture RankBanneTextre
+	{
+		get { return m_rankBannerTexture; }
+		set { m_rankBannerTexture = value; }
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The supporter (응원단) chosen in each sport, when each sport may call one again, and when
+/// each friend may support again. Times are kept on the realtimeSinceStartup clock.
+/// </summary>
+public class SupporterManager
+{
+	//종목별 선택된 응원단
+	Dictionary<CommonDefine.Game, SupporterInfo> m_dictCurrentSupporter = new Dictionary<CommonDefine.Game, SupporterInfo>();
+	//종목별 응원단 쿨타임이 끝나는 시간
+	Dictionary<CommonDefine.Game, float> m_dictCooltime = new Dictionary<CommonDefine.Game, float>();
+	//친구별 응원단 쿨타임이 끝나는 시간
+	Dictionary<string, float> m_dictFriendCoolTime = new Dictionary<string, float>();
+
+	static SupporterManager m_instance = null;
+	public static SupporterManager Instance
+	{
+		get
+		{
+			if (m_instance == null)
+			{
+				m_instance = new SupporterManager();
+			}
+			return m_instance;
+		}
+	}
+
+	/// <summary>
+	/// Replaces the sport's supporter.
+	/// </summary>
+	public void SetCurrentSupporter(CommonDefine.Game game, string uid, string name, string profileURL, int characterID, int characterLevel, int equipmentID, int equipmentLevel, CommonDefine.SupporterType supporterType)
+	{
+		m_dictCurrentSupporter[game] = new SupporterInfo(uid, name, profileURL, characterID, characterLevel, equipmentID, equipmentLevel, supporterType);
+	}
+
+	/// <summary>
+	/// endTime is when the sport's cooldown ends, on the realtimeSinceStartup clock.
+	/// </summary>
+	public void SetCooltime(CommonDefine.Game game, float endTime)
+	{
+		m_dictCooltime[game] = endTime;
+	}
+
+	/// <summary>
+	/// endTime is when the friend may support again, on the realtimeSinceStartup clock.
+	/// </summary>
+	public void SetFriendCoolTime(string uid, float endTime)
+	{
+		m_dictFriendCoolTime[uid] = endTime;
+	}
+}

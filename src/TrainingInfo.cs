@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// One character or equipment in training: which item, in which game, the level it reaches when
+/// the training ends, and when it ends.
+/// </summary>
+public class TrainingInfo
+{
+	public enum TrainingType
+	{
+		Char = 0,		// 캐릭터 수련
+		Equip,			// 장비 수련
+	}
+
+	private TrainingType m_trainingType;
+	private CommonDefine.Game m_gameType;
+	private int m_id;
+	private int m_nextLevel;
+	// The server sends the seconds left; the end is kept on the realtimeSinceStartup clock, so 600
+	// seconds left at time 100 is kept as 700.
+	private float m_fCompleteTime;
+
+	public TrainingInfo(TrainingType trainingType, CommonDefine.Game gameType, int id, int nextLevel, int remainTime)
+	{
+		m_trainingType = trainingType;
+		m_gameType = gameType;
+		m_id = id;
+		m_nextLevel = nextLevel;
+		m_fCompleteTime = TimeHelper.realtimeSinceStartup + (float)remainTime;
+	}
+}

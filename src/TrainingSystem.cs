@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The trainings of one kind of item (GameCharacterManager and EquipmentManager each hold one),
+/// keyed by the character or equipment id. An id has at most one training.
+/// </summary>
+public class TrainingSystem
+{
+	private Dictionary<int, TrainingInfo> m_dictTrainingInfo = new Dictionary<int, TrainingInfo>();
+
+	public void ClearAll()
+	{
+		m_dictTrainingInfo.Clear();
+	}
+
+	/// <summary>
+	/// remainTime is the seconds left, as the server sends it. A second call for the same id
+	/// replaces its training.
+	/// </summary>
+	public void SetTrainingInfo(TrainingInfo.TrainingType trainingType, CommonDefine.Game gameType, int id, int nextLevel, int remainTime)
+	{
+		m_dictTrainingInfo[id] = new TrainingInfo(trainingType, gameType, id, nextLevel, remainTime);
+	}
+}

@@ -1,0 +1,159 @@
+// Stand-in for the Facebook Unity SDK (FBResult era): FB, the sign-in and graph calls that the game's FacebookManager makes. Written for this project from the game's calls; not the SDK's code.
+// There is no Facebook here: one stand-in user and their friends come from users.json (shipped beside this file, compiled in as the
+// embedded resource "Facebook.users.json"). Login signs that user in at once, graph reads are answered from the file, and every call is logged.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Facebook
+{
+	public delegate void InitDelegate();
+	public delegate void FacebookDelegate(FBResult result);
+
+	public enum HttpMethod { GET, POST, DELETE }
+}
+
+public static class FB
+{
+	const string UsersResource = "Facebook.users.json";
+
+	// The SDK's own object. The session lives as long as it does, so a reset engine (tests) starts signed out.
+	static GameObject s_host;
+	static bool s_isLoggedIn;
+	static string s_userId;
+	static Dictionary<string, object> s_user;
+	static List<object> s_friends;
+
+	public static bool IsInitialized { get { return s_host != null; } }
+	public static bool IsLoggedIn { get { return IsInitialized && s_isLoggedIn; } }
+	public static string UserId { get { return IsLoggedIn ? s_userId : string.Empty; } }
+
+	public static void Init(Facebook.InitDelegate onInitComplete)
+	{
+		Debug.Log("FB.Init: Facebook stand-in, users from " + UsersResource);
+		s_host = new GameObject("FacebookStandIn");
+		UnityEngine.Object.DontDestroyOnLoad(s_host);
+		s_isLoggedIn = false;
+		s_userId = string.Empty;
+		LoadUsers();
+		if (onInitComplete != null)
+			onInitComplete();
+	}
+
+	/// <summary>Signs the stand-in user in (no dialog) and answers through the callback.</summary>
+	public static void Login(string scope, Facebook.FacebookDelegate callback)
+	{
+		Debug.Log("FB.Login(" + scope + "): Facebook stand-in");
+		if (!IsInitialized || s_user == null)
+		{
+			Answer(callback, null, IsInitialized ? "stand-in: no user in " + UsersResource : "stand-in: FB.Init was not called");
+			return;
+		}
+		s_isLoggedIn = true;
+		s_userId = Convert.ToString(s_user["id"]);
+		Dictionary<string, object> result = new Dictionary<string, object>();
+		result["is_logged_in"] = true;
+		result["user_id"] = s_userId;
+		result["access_token"] = "stand-in-token-" + s_userId;
+		Answer(callback, MiniJSON.Json.Serialize(result), null);
+	}
+
+	public static void PublishInstall(Facebook.FacebookDelegate callback)
+	{
+		Debug.Log("FB.PublishInstall: Facebook stand-in, logged only");
+		if (callback != null)
+			Answer(callback, "true", null);
+	}
+
+	/// <summary>
+	/// Graph calls: GET "/me" and "/{id}" answer the user or a friend (id, name, picture.data.url), GET "/me/friends" answers
+	/// {"data":[... with "installed"]}. Anything else (posts included) is logged and answered with an error.
+	/// </summary>
+	public static void API(string query, Facebook.HttpMethod method, Facebook.FacebookDelegate callback)
+	{
+		Debug.Log("FB.API(" + method + " " + query + "): Facebook stand-in");
+		if (!IsLoggedIn)
+		{
+			Answer(callback, null, "stand-in: not logged in");
+			return;
+		}
+
+		string path = query;
+		int question = path.IndexOf('?');
+		if (question >= 0)
+			path = path.Substring(0, question);
+		path = path.Trim('/');
+
+		if (method == Facebook.HttpMethod.GET)
+		{
+			if (path == "me")
+			{
+				Answer(callback, MiniJSON.Json.Serialize(Person(s_user)), null);
+				return;
+			}
+			if (path == "me/friends")
+			{
+				List<object> data = new List<object>();
+				foreach (object friend in s_friends)
+					data.Add(Person((Dictionary<string, object>)friend));
+				Dictionary<string, object> result = new Dictionary<string, object>();
+				result["data"] = data;
+				Answer(callback, MiniJSON.Json.Serialize(result), null);
+				return;
+			}
+			foreach (object friend in s_friends)
+			{
+				Dictionary<string, object> dict = (Dictionary<string, object>)friend;
+				if (Convert.ToString(dict["id"]) == path)
+				{
+					Answer(callback, MiniJSON.Json.Serialize(Person(dict)), null);
+					return;
+				}
+			}
+		}
+		Answer(callback, null, "stand-in: no answer for " + method + " " + query);
+	}
+
+	static Dictionary<string, object> Person(Dictionary<string, object> source)
+	{
+		string id = Convert.ToString(source["id"]);
+		Dictionary<string, object> person = new Dictionary<string, object>(source);
+		Dictionary<string, object> data = new Dictionary<string, object>();
+		// http, so that the stand-in game server (the HTTP proxy here) can serve the picture.
+		data["url"] = "http://graph.facebook.com/" + id + "/picture";
+		data["is_silhouette"] = false;
+		Dictionary<string, object> picture = new Dictionary<string, object>();
+		picture["data"] = data;
+		person["picture"] = picture;
+		return person;
+	}
+
+	static void Answer(Facebook.FacebookDelegate callback, string text, string error)
+	{
+		if (error != null)
+			Debug.Log("FB: " + error);
+		if (callback != null)
+			callback(new FBResult(text, error));
+	}
+
+	static void LoadUsers()
+	{
+		s_user = null;
+		s_friends = new List<object>();
+		using (Stream stream = typeof(FB).Assembly.GetManifestResourceStream(UsersResource))
+		{
+			if (stream == null)
+			{
+				Debug.LogError("FB: the stand-in user file " + UsersResource + " is not in the assembly");
+				return;
+			}
+			using (StreamReader reader = new StreamReader(stream))
+			{
+				Dictionary<string, object> root = MiniJSON.Json.Deserialize(reader.ReadToEnd()) as Dictionary<string, object>;
+				s_user = root["user"] as Dictionary<string, object>;
+				s_friends = root["friends"] as List<object>;
+			}
+		}
+	}
+}
