@@ -1,27 +1,18 @@
-using System;
-using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// The host's scene table: what each scene holds. Unity would read this from the scene files;
-/// here each scene's root objects are made in code, and the engine fills the inspector fields
-/// that are left unset.
+/// here each scene's root objects are made in code by a method Build&lt;scene name&gt; (one file per
+/// part of the game), and the engine fills the inspector fields that are left unset.
 /// </summary>
-public static class SceneTable
+public static partial class SceneTable
 {
-	static readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>
-	{
-		{ "Park", BuildPark },
-		{ "Title", BuildTitle },
-		{ "Loading", () => new GameObject("Loading").AddComponent<Loading>() },
-		{ "Mainmenu", GuiCamera },
-	};
-
 	public static bool Build(string name)
 	{
-		Action build;
-		if (!m_scenes.TryGetValue(name, out build)) return false;
-		build();
+		MethodInfo build = typeof(SceneTable).GetMethod("Build" + name, BindingFlags.Static | BindingFlags.NonPublic);
+		if (build == null) return false;
+		build.Invoke(null, null);
 		return true;
 	}
 
@@ -32,6 +23,16 @@ public static class SceneTable
 	{
 		foreach (GameObject go in EngineHost.AllObjects)
 			if (go.GetComponent<UIPopupPanel>() != null) go.SetActive(false);
+	}
+
+	static void BuildLoading()
+	{
+		Root<Loading>("Loading");
+	}
+
+	static void BuildMainmenu()
+	{
+		GuiCamera();
 	}
 
 	static T Root<T>(string name) where T : Component

@@ -7,22 +7,10 @@ using Xunit;
 
 public class SceneTests
 {
-	/// <summary>
-	/// A fresh engine with the player's scene table, a new data folder and a fixed seed.
-	/// </summary>
-	internal static void Start(string scene)
-	{
-		string data = Path.Combine(Path.GetTempPath(), "gametest-" + Path.GetRandomFileName());
-		EngineHost.Reset(data, 1);
-		EngineHost.SceneTable = SceneTable.Build;
-		EngineHost.SceneFilled = SceneTable.Filled;
-		EngineHost.LoadScene(scene);
-	}
-
 	[Fact]
 	public void ParkBallsFlyBetweenWaypoints()
 	{
-		Start("Park");
+		TestGame.Start("Park");
 		GameObject ball = GameObject.Find("ParkBall0");
 		GameObject sky = GameObject.Find("skyObject");
 		Vector3[] spots = EngineHost.AllObjects.Where(o => o.name.StartsWith("Spot")).Select(o => o.transform.position).ToArray();
