@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using DaltaRio;
 using K = DaltaRio.PacketKey;
@@ -76,7 +77,7 @@ namespace GameServer
 		}
 	}
 
-	public static class Endpoints
+	public static partial class Endpoints
 	{
 		delegate Dictionary<string, object> Api(ServerState s, Params p);
 		delegate Dictionary<string, object> AccountApi(ServerState s, Params p, Account a);
@@ -99,15 +100,24 @@ namespace GameServer
 			["Review"] = Auth(Review),
 		};
 
-		public static bool Has(string name) { return s_apis.ContainsKey(name); }
+		public static bool Has(string name) { return Find(name) != null; }
+
+		/// <summary>A listed call, else a static method of that name taking (ServerState, Params, Account), which needs the login (one partial file per part of the game).</summary>
+		static Api Find(string name)
+		{
+			Api api;
+			if (s_apis.TryGetValue(name, out api)) return api;
+			MethodInfo m = typeof(Endpoints).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.IgnoreCase, null, new[] { typeof(ServerState), typeof(Params), typeof(Account) }, null);
+			return m == null ? null : Auth((AccountApi)Delegate.CreateDelegate(typeof(AccountApi), m));
+		}
 
 		/// <summary>Runs one call (the caller holds the state's lock). An unknown name, unreadable body or maintenance answers an error.</summary>
 		public static Dictionary<string, object> Call(ServerState s, string name, string json)
 		{
 			s.CallLog.Add(name);
 			if (s.Maintenance) return Fail(eErrorCode.ServerOperation_Examine);
-			Api api;
-			if (!s_apis.TryGetValue(name, out api)) return Fail(eErrorCode.Unknow);
+			Api api = Find(name);
+			if (api == null) return Fail(eErrorCode.Unknow);
 			Params p = Params.Parse(json);
 			if (p == null) return Fail(eErrorCode.Unknow);
 			return api(s, p);
