@@ -36,6 +36,8 @@ namespace UnityEngine
 			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear();
 			destroyQueue.Clear(); pending.Clear();
 			pendingLevel = null; building = false; fillDepth = 0; frame = 0; inEndOfFrame = false;
+			Contacts.Reset();
+			Input.acceleration = Vector3.zero;
 		}
 
 		// ---- messages ----
@@ -625,6 +627,7 @@ namespace UnityEngine
 					if (c is MonoBehaviour mb) { if (mb.started && Runs(mb)) Send(mb, Msg.FixedUpdate); }
 					else if (!c.destroyed && c.go.activeInHierarchy) BuiltIn(c, true);
 				}
+				Contacts.Step();
 			}
 
 			foreach (Component c in components.ToArray())

@@ -99,6 +99,7 @@ namespace UnityEngine
 		public static void TouchMove(float x, float y) { Input.Feed(1, x, y); }
 		public static void TouchUp() { Input.Feed(2, 0f, 0f); }
 		public static void PressKey(KeyCode key) { Input.Press(key); }
+		public static void Tilt(float x, float y, float z) { Input.acceleration = new Vector3(x, y, z); }
 
 		internal static void Write(string message)
 		{

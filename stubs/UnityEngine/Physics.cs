@@ -134,13 +134,155 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
+		public bool isTrigger { get; set; }
 		internal virtual bool Intersect(Ray ray, out float t) { t = 0f; return false; }
+		// The world-space box that holds the collider.
+		internal virtual void Bounds(out Vector3 min, out Vector3 max) { min = max = transform.position; }
+	}
+
+	// After each fixed step, two touching colliders of which one has a Rigidbody get OnTriggerEnter once when either is a
+	// trigger, else OnCollisionEnter then OnCollisionStay; the rigidbody is pushed out of the solid one and loses its speed into it.
+	internal static class Contacts
+	{
+		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+
+		internal static void Reset() { s_touching.Clear(); }
+
+		static Rigidbody BodyOf(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+			{
+				Rigidbody rb = t.gameObject.GetComponent<Rigidbody>();
+				if (rb != null) return rb;
+			}
+			return null;
+		}
+
+		internal static void Step()
+		{
+			List<Collider> all = new List<Collider>();
+			foreach (GameObject go in Engine.objects)
+				if (!go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is Collider col && !col.destroyed) all.Add(col);
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			for (int ai = 0; ai < all.Count; ai++)
+			{
+				Collider a = all[ai];
+				Rigidbody rb = BodyOf(a);
+				if (rb == null) continue;
+				for (int bi = 0; bi < all.Count; bi++)
+				{
+					Collider b = all[bi];
+					if (bi == ai) continue;
+					Rigidbody other = BodyOf(b);
+					if (other == rb || (other != null && bi < ai)) continue;
+					Vector3 normal;
+					float depth;
+					if (!Overlap(a, b, out normal, out depth)) continue;
+					(Collider, Collider) key = (a, b);
+					now.Add(key);
+					bool was = s_touching.Contains(key);
+					if (a.isTrigger || b.isTrigger)
+					{
+						if (was) continue;
+						Engine.SendMessage(a.gameObject, "OnTriggerEnter", b, true, SendMessageOptions.DontRequireReceiver);
+						Engine.SendMessage(b.gameObject, "OnTriggerEnter", a, true, SendMessageOptions.DontRequireReceiver);
+						continue;
+					}
+					rb.transform.position = rb.transform.position + normal * depth;
+					float into = Vector3.Dot(rb.velocity, normal);
+					if (into < 0f) rb.velocity = rb.velocity - normal * into;
+					string msg = was ? "OnCollisionStay" : "OnCollisionEnter";
+					Engine.SendMessage(a.gameObject, msg, new Collision { m_gameObject = b.gameObject }, true, SendMessageOptions.DontRequireReceiver);
+					Engine.SendMessage(b.gameObject, msg, new Collision { m_gameObject = a.gameObject }, true, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			s_touching = now;
+		}
+
+		// Whether a touches b; normal points from b towards a, depth is how far a must move along it to leave b.
+		static bool Overlap(Collider a, Collider b, out Vector3 normal, out float depth)
+		{
+			normal = Vector3.up;
+			depth = 0f;
+			if (a is SphereCollider sa && b is BoxCollider bb) return SphereBox(sa, bb, out normal, out depth);
+			if (a is BoxCollider ba && b is SphereCollider sb)
+			{
+				bool hit = SphereBox(sb, ba, out normal, out depth);
+				normal = -normal;
+				return hit;
+			}
+			Vector3 amin, amax, bmin, bmax;
+			a.Bounds(out amin, out amax);
+			b.Bounds(out bmin, out bmax);
+			float[] push = { bmax.x - amin.x, amax.x - bmin.x, bmax.y - amin.y, amax.y - bmin.y, bmax.z - amin.z, amax.z - bmin.z };
+			Vector3[] dirs = { Vector3.right, -Vector3.right, Vector3.up, Vector3.down, Vector3.forward, -Vector3.forward };
+			int best = 0;
+			for (int i = 0; i < 6; i++)
+			{
+				if (push[i] <= 0f) return false;
+				if (push[i] < push[best]) best = i;
+			}
+			normal = dirs[best];
+			depth = push[best];
+			return true;
+		}
+
+		static bool SphereBox(SphereCollider s, BoxCollider b, out Vector3 normal, out float depth)
+		{
+			normal = Vector3.up;
+			depth = 0f;
+			Vector3 smin, smax;
+			s.Bounds(out smin, out smax);
+			Vector3 c = (smin + smax) * 0.5f;
+			float r = (smax.x - smin.x) * 0.5f;
+			Transform bt = b.transform;
+			Vector3 local = bt.InverseTransformPoint(c);
+			Vector3 half = b.size * 0.5f;
+			Vector3 min = b.center - half, max = b.center + half;
+			Vector3 closest = new Vector3(Mathf.Clamp(local.x, min.x, max.x), Mathf.Clamp(local.y, min.y, max.y), Mathf.Clamp(local.z, min.z, max.z));
+			if (closest == local)
+			{
+				// The centre is inside: leave through the nearest face.
+				float[] gaps = { max.x - local.x, local.x - min.x, max.y - local.y, local.y - min.y, max.z - local.z, local.z - min.z };
+				Vector3[] dirs = { Vector3.right, -Vector3.right, Vector3.up, Vector3.down, Vector3.forward, -Vector3.forward };
+				int best = 0;
+				for (int i = 1; i < 6; i++) if (gaps[i] < gaps[best]) best = i;
+				Vector3 face = local + dirs[best] * gaps[best];
+				Vector3 worldFace = bt.TransformPoint(face);
+				normal = (bt.rotation * dirs[best]).normalized;
+				depth = Vector3.Distance(worldFace, c) + r;
+				return true;
+			}
+			Vector3 worldClosest = bt.TransformPoint(closest);
+			Vector3 away = c - worldClosest;
+			float dist = away.magnitude;
+			if (dist >= r) return false;
+			normal = away / dist;
+			depth = r - dist;
+			return true;
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+
+		internal override void Bounds(out Vector3 min, out Vector3 max)
+		{
+			Transform tr = transform;
+			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+			max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = center + new Vector3((i & 1) == 0 ? -size.x : size.x, (i & 2) == 0 ? -size.y : size.y, (i & 4) == 0 ? -size.z : size.z) * 0.5f;
+				Vector3 w = tr.TransformPoint(corner);
+				min = new Vector3(Mathf.Min(min.x, w.x), Mathf.Min(min.y, w.y), Mathf.Min(min.z, w.z));
+				max = new Vector3(Mathf.Max(max.x, w.x), Mathf.Max(max.y, w.y), Mathf.Max(max.z, w.z));
+			}
+		}
 
 		internal override bool Intersect(Ray ray, out float t)
 		{
@@ -173,6 +315,15 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
+
+		internal override void Bounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale;
+			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			Vector3 e = new Vector3(r, r, r);
+			min = transform.position - e;
+			max = transform.position + e;
+		}
 
 		internal override bool Intersect(Ray ray, out float t)
 		{

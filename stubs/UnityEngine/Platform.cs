@@ -67,6 +67,8 @@ namespace UnityEngine
 			get { return hasTouch ? new[] { new Touch { m_position = pos, m_phase = phase } } : new Touch[0]; }
 		}
 		public static Vector3 mousePosition { get { return new Vector3(pos.x, pos.y, 0f); } }
+		// The device's tilt, set by the host (resting flat: zero).
+		public static Vector3 acceleration { get; internal set; }
 		public static bool GetMouseButton(int button) { return button == 0 && hasTouch && phase != TouchPhase.Ended; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && hasTouch && phase == TouchPhase.Began; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && hasTouch && phase == TouchPhase.Ended; }
