@@ -16,7 +16,8 @@ namespace UnityEngine
 
 		internal AssetBundle() { }
 
-		// Null when the file does not exist. A text file with lines "name=Type" lists what the bundle holds.
+		// Null when the file does not exist. A text file with lines "name=Type" lists what the bundle holds; a GameObject entry
+		// may name the components its prefab carries and a child holding more: "equip=GameObject:ClayGun,Animation/model:Animation".
 		public static AssetBundle CreateFromFile(string path)
 		{
 			if (string.IsNullOrEmpty(path) || !File.Exists(path)) return null;
@@ -30,7 +31,7 @@ namespace UnityEngine
 					int eq = line.IndexOf('=');
 					if (eq <= 0) continue;
 					string type = line.Substring(eq + 1).Trim();
-					if (Array.IndexOf(knownTypes, type) < 0) continue;
+					if (Array.IndexOf(knownTypes, type.Split(':')[0]) < 0) continue;
 					b.entries ??= new Dictionary<string, string>();
 					b.entries[line.Substring(0, eq).Trim()] = type;
 				}
@@ -45,13 +46,13 @@ namespace UnityEngine
 			if (!Contains(name)) return null;
 			if (loaded.TryGetValue(name, out Object o) && !IsNull(o)) return o;
 			string type = entries != null ? entries[name] : "GameObject";
-			switch (type)
+			switch (type.Split(':')[0])
 			{
 				case "AudioClip": o = new AudioClip(); break;
 				case "Texture2D": o = new Texture2D(); break;
 				case "TextAsset": o = new TextAsset(new byte[0]); break;
 				case "Material": o = new Material(); break;
-				default: o = new GameObject(name, true); break;
+				default: o = Prefab(name, type); break;
 			}
 			o.name = name;
 			loaded[name] = o;
@@ -59,6 +60,33 @@ namespace UnityEngine
 		}
 
 		public void Unload(bool unloadAllLoadedObjects) { }
+
+		// A blank prefab with the listed components ("GameObject:A,B/child:C"), each type found by name in the loaded assemblies.
+		static GameObject Prefab(string name, string spec)
+		{
+			GameObject root = new GameObject(name, true);
+			string[] parts = spec.Split('/');
+			for (int i = 0; i < parts.Length; i++)
+			{
+				string[] nameAndTypes = parts[i].Split(':');
+				GameObject go = root;
+				if (i > 0)
+				{
+					go = new GameObject(nameAndTypes[0], true);
+					go.transform.SetParent(root.transform, false);
+				}
+				if (nameAndTypes.Length < 2) continue;
+				foreach (string typeName in nameAndTypes[1].Split(','))
+				{
+					Type t = null;
+					foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+						if ((t = asm.GetType(typeName.Trim()) ?? asm.GetType("UnityEngine." + typeName.Trim())) != null) break;
+					if (t != null && typeof(Component).IsAssignableFrom(t)) go.AddComponent(t);
+					else Debug.LogError("AssetBundle: no component type " + typeName);
+				}
+			}
+			return root;
+		}
 	}
 
 	public static class Resources
