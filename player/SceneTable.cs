@@ -67,7 +67,13 @@ public static partial class SceneTable
 	static void BuildTitle()
 	{
 		Popups();
-		Root<Title>("Title");
+		Title title = Root<Title>("Title");
+		// Title declares its quit popup by the base type; the scene holds the quit message box there.
+		title.uiPopupPanelMsgBoxQuit = Root<UIPopupPanelMsgBoxQuit>("uiPopupPanelMsgBoxQuit");
+		// The login buttons are on the Facebook login popup, so they can be clicked while it shows.
+		title.uiPopupPanelFaceBookLogin = Root<UIPopupPanel>("uiPopupPanelFaceBookLogin");
+		title.loginButton = Child("loginButton", title.uiPopupPanelFaceBookLogin.transform, Vector3.zero);
+		title.guestLoginButton = Child("guestLoginButton", title.uiPopupPanelFaceBookLogin.transform, Vector3.zero);
 	}
 
 	static GameObject Child(string name, Transform parent, Vector3 position)

@@ -139,7 +139,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The names in the resource patch. ResourceManager unzips it into the data folder, where the game loads:
-		/// Experience.xts and PackageItem.xts (XOR-ciphered XML, read at first use: here valid and empty), the BGM and
+		/// Experience.xts and PackageItem.xts (XOR-ciphered XML, read at first use: here valid and empty), the character,
+		/// equipment and shop tables (CharacterInfo.xts, EquipmentInfo.xts, CashShopInfo.xts: see DataTables), the BGM and
 		/// hot-deal bundles, each starter character's and equipment's bundle (asset id = item id), and the default
 		/// equipment bundles that Tennis, Boxing, Clay shooting and Short track load by sport name.
 		/// </summary>
@@ -148,6 +149,9 @@ namespace GameServer
 			List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
 			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Experience>\n</Experience>\n")));
 			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PackageItem>\n</PackageItem>\n")));
+			files.Add(new KeyValuePair<string, byte[]>("CharacterInfo.xts", Xts(DataTables.CharacterInfo())));
+			files.Add(new KeyValuePair<string, byte[]>("EquipmentInfo.xts", Xts(DataTables.EquipmentInfo())));
+			files.Add(new KeyValuePair<string, byte[]>("CashShopInfo.xts", Xts(DataTables.CashShopInfo())));
 			List<string> bundles = new List<string> { "sound_bgm.ab", "hotdeal_package.ab", "equipTennis.ab", "equipBoxing.ab", "equipClayShooting.ab", "equipShortTrack.ab" };
 			for (int s = ServerState.FirstSport; s <= ServerState.LastSport; s++)
 			{
@@ -196,14 +200,21 @@ namespace GameServer
 	{
 		public static int Main(string[] args)
 		{
-			int port = 18080;
+			int port = 18080, minClientVersion = 0, resourceVersion = 1;
+			bool maintenance = false;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port) && port >= 0 && port <= 65535) { i++; continue; }
-				Console.Error.WriteLine("usage: GameServer [--port N]   (default 18080)");
+				if (args[i] == "--min-client-version" && i + 1 < args.Length && int.TryParse(args[i + 1], out minClientVersion)) { i++; continue; }
+				if (args[i] == "--resource-version" && i + 1 < args.Length && int.TryParse(args[i + 1], out resourceVersion)) { i++; continue; }
+				if (args[i] == "--maintenance") { maintenance = true; continue; }
+				Console.Error.WriteLine("usage: GameServer [--port N] [--min-client-version N] [--resource-version N] [--maintenance]   (default 18080, 0, 1, off)");
 				return 2;
 			}
 			StandInServer server = StandInServer.Start(port);
+			server.State.MinClientVersion = minClientVersion;
+			server.State.ResourceVersion = resourceVersion;
+			server.State.Maintenance = maintenance;
 			Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
 			Console.Out.Flush();
 			Thread.Sleep(Timeout.Infinite);
