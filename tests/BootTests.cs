@@ -67,7 +67,7 @@ public class BootTests
 	/// <summary>Runs until the message box shows, and gives its text (null when it does not show within 10 s).</summary>
 	static string AwaitMessage()
 	{
-		return EngineHost.RunUntil(() => MessageBox != null && MessageBox._activeSelf, 10f) ? MessageBox.labelText.text : null;
+		return EngineHost.RunUntil(() => MessageBox._activeSelf, 10f) ? MessageBox.labelText.text : null;
 	}
 
 	static void ClickMessageOk()
@@ -89,18 +89,21 @@ public class BootTests
 	public void FacebookLoginReachesTheMainMenu()
 	{
 		string data = Boot();
-		AcceptTerms();
-		Click("loginButton");
-		List<string> steps = new List<string>();
 		Title title = Find<Title>();
-		Assert.True(EngineHost.RunUntil(() =>
+		List<string> steps = new List<string>();
+		Func<bool> mainmenu = () =>
 		{
-			if (title && (steps.Count == 0 || steps[steps.Count - 1] != title.labelStateText.text)) steps.Add(title.labelStateText.text);
+			if (title && steps.LastOrDefault() != title.labelStateText.text) steps.Add(title.labelStateText.text);
 			return Application.loadedLevelName == "Mainmenu";
-		}, 30f));
+		};
+		EngineHost.RunUntil(mainmenu, 5f);
+		Click("btnOk");
+		mainmenu();
+		Click("loginButton");
+		Assert.True(EngineHost.RunUntil(mainmenu, 30f));
 
-		string[] boot = { "Title_VersionCheck", "Title_Patch1 0", "Title_RankEventBanner", "Title_Login", "Title_GameLogin", "Title_ServiceData", "Title_Friend", "Title_Sports", "Title_PictorialBook", "Title_FreeList", "Title_InAppRestore" };
-		Assert.Equal(boot, steps.Where(boot.Contains).Distinct());
+		Assert.Equal(new[] { "", "Title_BandList", "Title_VersionCheck", "Title_Patch1 0", "Title_VersionCheck", "Title_RankEventBanner", "Title_Login", "Title_GameLogin",
+			"Title_ServiceData", "Title_Friend", "Title_Sports", "Title_PictorialBook", "Title_FreeList", "Title_InAppRestore", "" }, steps);
 		Account account = TestGame.Server.State.GetAccount(StandInUid);
 		var info = AccountManager.Instance.LoginInfo;
 		Assert.Equal(StandInUid, info.UID);
