@@ -18,15 +18,6 @@ public class BootTests
 	/// </summary>
 	static string Boot(string data = null)
 	{
-		foreach (Type t in typeof(Title).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
-				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-		Title.isShowAgreement = false;
-		Utility.UtcNow = () => DateTime.UtcNow;
-		ServerState s = TestGame.Server.State;
-		s.MinClientVersion = 0;
-		s.Maintenance = false;
-		s.ResourceVersion = 1;
 		data = TestGame.Start("Initialize", withServer: true, data: data);
 		EngineHost.Frame();
 		return data;

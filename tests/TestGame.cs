@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Reflection;
 using System.Net;
 using System.Net.Http;
 using GameServer;
@@ -21,8 +23,22 @@ static class TestGame
 		}
 	}
 
+	/// <summary>
+	/// Like a new start of the program: the game's singletons and static settings are cleared too.
+	/// </summary>
 	public static string Start(string scene, bool withServer = false, string data = null)
 	{
+		foreach (Type t in typeof(Title).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+		Title.isShowAgreement = false;
+		Utility.UtcNow = () => DateTime.UtcNow;
+		if (withServer)
+		{
+			Server.State.MinClientVersion = 0;
+			Server.State.Maintenance = false;
+			Server.State.ResourceVersion = 1;
+		}
 		data = data ?? Path.Combine(Path.GetTempPath(), "gametest-" + Path.GetRandomFileName());
 		EngineHost.Reset(data, 1);
 		EngineHost.SceneTable = SceneTable.Build;
