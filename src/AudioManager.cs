@@ -108,4 +108,30 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// Plays a clip once as an effect.
+	/// </summary>
+	public void PlayAudioClip(AudioClip audioClip)
+	{
+		PlayAudioClip(audioClip, false, true);
+	}
+
+	public void StopAudioClip(AudioClip audioClip)
+	{
+		m_listPlaying.RemoveAll(playing => playing.audioClip == audioClip);
+	}
+
+	public bool IsPlaying(AudioClip audioClip)
+	{
+		return audioClip != null && m_listPlaying.Exists(playing => playing.audioClip == audioClip);
+	}
+
+	/// <summary>
+	/// Whether the manager exists, without creating it.
+	/// </summary>
+	public static bool IsInstance()
+	{
+		return m_instance != null;
+	}
 }

@@ -203,8 +203,7 @@ public class OptionManager
 
         if (data.ContainsKey(json_tilt))
         {
-			// The saved tilt value is not read back; tilt always loads as High.
-			m_tiltType = OptionTiltType.High;
+			m_tiltType = (OptionTiltType)Convert.ToInt32(data[json_tilt]);
         }
         else
         {

@@ -80,4 +80,12 @@ public class RankManager
 		get { return m_rankBannerTexture; }
 		set { m_rankBannerTexture = value; }
 	}
+
+	/// <summary>
+	/// Seconds until the weekly tournament ends; 0 once it has ended or when no end is known.
+	/// </summary>
+	public float TournamentRemainTime
+	{
+		get { return Mathf.Max(0.0f, m_fTournamentEndTime - TimeHelper.realtimeSinceStartup); }
+	}
 }

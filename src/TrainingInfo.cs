@@ -28,4 +28,26 @@ public class TrainingInfo
 		m_nextLevel = nextLevel;
 		m_fCompleteTime = TimeHelper.realtimeSinceStartup + (float)remainTime;
 	}
+
+	/// <summary>
+	/// Seconds until the training ends, truncated to whole seconds; negative once it has ended.
+	/// </summary>
+	public int RemainTime
+	{
+		get { return (int)(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
+	}
+
+	public bool IsComplete
+	{
+		get { return m_fCompleteTime <= TimeHelper.realtimeSinceStartup; }
+	}
+
+	/// <summary>
+	/// The push text that tells the training of this character or equipment has ended.
+	/// </summary>
+	public string GetCompleteText()
+	{
+		string key = m_trainingType == TrainingType.Char ? "Push_CharTrainingComplete" : "Push_EquipTrainingComplete";
+		return Localization.instance.Get(key, m_id, m_nextLevel);
+	}
 }

@@ -22,4 +22,22 @@ public class TrainingSystem
 	{
 		m_dictTrainingInfo[id] = new TrainingInfo(trainingType, gameType, id, nextLevel, remainTime);
 	}
+
+	/// <summary>
+	/// The ids that have a training, finished or not.
+	/// </summary>
+	public int[] GetTrainingIds()
+	{
+		return new List<int>(m_dictTrainingInfo.Keys).ToArray();
+	}
+
+	/// <summary>
+	/// The training of this id, or null when it has none.
+	/// </summary>
+	public TrainingInfo GetTrainingInfo(int id)
+	{
+		TrainingInfo trainingInfo;
+		m_dictTrainingInfo.TryGetValue(id, out trainingInfo);
+		return trainingInfo;
+	}
 }
