@@ -93,10 +93,17 @@ public static class Program
 				break;
 			case "pause":
 			case "resume":
+				// "resume MINUTES": the player comes back that many minutes later on the game's clock.
+				if (words[0] == "resume" && words.Length > 1)
+				{
+					Func<DateTime> clock = Utility.UtcNow;
+					TimeSpan away = TimeSpan.FromMinutes(Float(words[1]));
+					Utility.UtcNow = () => clock() + away;
+				}
 				EngineHost.Broadcast("OnApplicationPause", words[0] == "pause");
 				break;
 			default:
-				Console.WriteLine("commands: click NAME, touch X Y, drag X Y, release, key back, wait SECONDS, labels, objects, scene, pause, resume, quit");
+				Console.WriteLine("commands: click NAME, touch X Y, drag X Y, release, key back, wait SECONDS, labels, objects, scene, pause, resume [MINUTES], quit");
 				return true;
 		}
 		EngineHost.Frame();

@@ -154,8 +154,18 @@ namespace GameServer
 				bundles.Add("character" + ServerState.StarterCharId(s) + ".ab");
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
-			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, new byte[0]));
+			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, Encoding.UTF8.GetBytes(BundleContents(b))));
 			return files;
+		}
+
+		/// <summary>What a placeholder bundle lists ("name=Type" lines, "*" for any other name): music clips, hot-deal
+		/// textures, a character's full and head textures, an equipment's image texture and its in-game objects.</summary>
+		static string BundleContents(string bundle)
+		{
+			if (bundle == "sound_bgm.ab") return "*=AudioClip\n";
+			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
+			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
+			return "image=Texture2D\n*=GameObject\n";
 		}
 
 		/// <summary>The .xts data files are XOR-ciphered with the key of the client's DaltaRio.XtsDecrypt (XOR undoes itself).</summary>

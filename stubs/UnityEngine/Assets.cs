@@ -38,13 +38,14 @@ namespace UnityEngine
 			return b;
 		}
 
-		public bool Contains(string name) { return entries == null || entries.ContainsKey(name); }
+		// A "*" line gives the type of every name the file does not list.
+		public bool Contains(string name) { return name != null && (entries == null || entries.ContainsKey(name) || entries.ContainsKey("*")); }
 
 		public Object Load(string name)
 		{
 			if (!Contains(name)) return null;
 			if (loaded.TryGetValue(name, out Object o) && !IsNull(o)) return o;
-			string type = entries != null ? entries[name] : "GameObject";
+			string type = entries == null ? "GameObject" : entries.ContainsKey(name) ? entries[name] : entries["*"];
 			switch (type)
 			{
 				case "AudioClip": o = new AudioClip(); break;

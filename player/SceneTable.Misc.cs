@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// The Components scene: a test scene that holds the helper components (animation events and
+/// queue, billboard, resizers, drag helpers, button particles, colour and fill animations, the
+/// audio helpers, the music player) and the options popup, opened at start as the navigation
+/// bar's option button opens it.
+/// </summary>
+public static partial class SceneTable
+{
+	static void BuildComponents()
+	{
+		GuiCamera();
+		Root<Camera>("MainCamera");
+
+		UIPopupPanelOption option = Root<UIPopupPanelOption>("uiPopupPanelOption");
+		Root<ComponentsSceneStart>("ComponentsSceneStart").popupPanel = option;
+
+		Root<AnimationPlayAudio>("AnimationPlayAudio");
+		PanelActiveAudio panelAudio = Root<PanelActiveAudio>("PanelActiveAudio");
+		panelAudio.activeAudioClips = new AudioClip[] { Clip(), Clip() };
+		panelAudio.isRandom = true;
+		panelAudio.isDisableStop = true;
+		Root<Animation>("UIAnimation").gameObject.AddComponent<UIAnimation>().animationAudio = Clip();
+		VoicePlayer voice = Root<VoicePlayer>("VoicePlayer");
+		voice.m_VoiceList = new AudioClip[] { Clip(), Clip() };
+		voice.m_PriorityVoiceList = new AudioClip[] { Clip() };
+
+		AnimationQueue queue = Root<Animation>("AnimationQueue").gameObject.AddComponent<AnimationQueue>();
+		queue.animations = new string[] { "In", "Loop" };
+		Root<Animation>("AnimationLoop").gameObject.AddComponent<AnimationLoop>().animationName = "Loop";
+		Root<AnimationEventListener>("AnimationEventListener");
+		AnimationEventParticle particle = Root<AnimationEventParticle>("AnimationEventParticle");
+		particle.particle1 = new ParticleSystem[] { Child("Particle", particle.transform, Vector3.zero).AddComponent<ParticleSystem>() };
+		Root<OnDisableAnimation>("OnDisableAnimation");
+
+		Root<Billboard>("Billboard").m_isRotationY = true;
+		Root<AutoResizer>("AutoResizer").anchor = AutoResizer.Anchor.Top;
+		Root<UICover>("UICover");
+		Root<ButtonActivate>("ButtonActivate");
+		Root<PageButton>("PageButton");
+		Root<DragHelper>("DragHelper");
+		Root<TrailRenderer>("DragLineRenderer").gameObject.AddComponent<DragLineRenderer>();
+		NGUIButtonParticle button = Root<NGUIButtonParticle>("NGUIButtonParticle");
+		button.particles = new ParticleSystem[] { Child("Particle", button.transform, Vector3.zero).AddComponent<ParticleSystem>() };
+		Root<UISprite>("NGUIColorAnimation").gameObject.AddComponent<NGUIColorAnimation>();
+		UISprite filled = Root<UISprite>("NGUIFilledSpriteFillAmountAnimation");
+		filled.type = UISprite.Type.Filled;
+		filled.gameObject.AddComponent<NGUIFilledSpriteFillAmountAnimation>().fillAmount = 0.5f;
+		Root<InteractiveCloth>("InteractiveClothTimeCrashSafer").gameObject.AddComponent<InteractiveClothTimeCrashSafer>();
+		Root<SampleInfo>("SampleInfo");
+		HackingInspector.Instance.Init();
+	}
+
+	/// <summary>
+	/// A blank clip, as the engine makes for an unset AudioClip field.
+	/// </summary>
+	static AudioClip Clip()
+	{
+		return (AudioClip)System.Activator.CreateInstance(typeof(AudioClip), true);
+	}
+}
+
+/// <summary>
+/// Host side, not the game's. Places the scene's music player after the engine's field fill, so
+/// that its clip stays unset and comes from the music bundle by name, as the scene file leaves it;
+/// and stands in for the button that opens the options popup.
+/// </summary>
+public class ComponentsSceneStart : MonoBehaviour
+{
+	public UIPopupPanel popupPanel;
+
+	void Awake()
+	{
+		new GameObject("BGAPlayer").AddComponent<BGAPlayer>().bgaName = "BGM_Mainmenu";
+	}
+
+	void Start()
+	{
+		UIPopupPanelManager.PlayPopup(popupPanel);
+	}
+}
