@@ -30,11 +30,6 @@ public static partial class SceneTable
 		Root<Loading>("Loading");
 	}
 
-	static void BuildMainmenu()
-	{
-		GuiCamera();
-	}
-
 	static T Root<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();

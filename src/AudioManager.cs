@@ -108,4 +108,25 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// A clip played once, as an effect sound.
+	/// </summary>
+	public void PlayAudioClip(AudioClip audioClip)
+	{
+		PlayAudioClip(audioClip, false, true);
+	}
+
+	public void StopAudioClip(AudioClip audioClip)
+	{
+		m_listPlaying.RemoveAll(playing => playing.audioClip == audioClip);
+	}
+
+	/// <summary>
+	/// True when an AudioManager exists, without making one (as Instance would).
+	/// </summary>
+	public static bool IsInstance()
+	{
+		return m_instance != null;
+	}
 }

@@ -21,6 +21,11 @@ public class CashShopInfoManager
 
 	bool m_isFreeDiamondButton = false;
 
+	// 핫딜 (상품 목록과 만들어진 핫딜)
+	HotDealInfo m_hotDealInfo = new HotDealInfo();
+	// 상품별 보너스 (ProductID -> 보너스)
+	Dictionary<string, CashShopBonusInfo> m_dictCashShopBonusInfo = new Dictionary<string, CashShopBonusInfo>();
+
 	static CashShopInfoManager m_instance = null;
 	public static CashShopInfoManager Instance
 	{
@@ -149,5 +154,121 @@ public class CashShopInfoManager
 			return defaultValue;
 		}
 		return Convert.ToInt32(child.InnerText);
+	}
+
+	public int GetShopItemCnt(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		return (info != null) ? info.shopItemCnt : 0;
+	}
+
+	/// <summary>
+	/// The price in game money or cash of a product bought inside the game.
+	/// </summary>
+	public int GetShopPrice(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		return (info != null) ? info.price : 0;
+	}
+
+	/// <summary>
+	/// The store price of a product bought with real money (the Google Play price).
+	/// </summary>
+	public float GetShopCashPrice(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		return (info != null) ? (float)info.cashPriceGoolge : 0.0f;
+	}
+
+	public int GetDiscountRate(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		return (info != null) ? info.discountRate : 0;
+	}
+
+	/// <summary>
+	/// The currency of the store prices: the Google Play prices of the table are in won.
+	/// </summary>
+	public CommonDefine.CashShopPriceType GetCashShopPriceType()
+	{
+		return CommonDefine.CashShopPriceType.Won;
+	}
+
+	public void ClearCashShopBonusInfo()
+	{
+		m_dictCashShopBonusInfo.Clear();
+	}
+
+	public void AddCashShopBonusInfo(string productId, CommonDefine.GiftItemID bonusType, int amount, DateTime beginTime, DateTime endTime)
+	{
+		m_dictCashShopBonusInfo[productId] = new CashShopBonusInfo(bonusType, amount, beginTime, endTime);
+	}
+
+	public HotDealInfo.MakeHotDealInfo GetMakeHotDealInfo()
+	{
+		return m_hotDealInfo.MakeInfo;
+	}
+
+	public HotDealInfo.MakeHotDealInfo GetMakeHotDealPassiveInfo()
+	{
+		return m_hotDealInfo.MakePassiveInfo;
+	}
+
+	/// <summary>
+	/// The hot deal made is over (bought, closed or not shown).
+	/// </summary>
+	public void ClearHotDealInfo()
+	{
+		m_hotDealInfo.Clear();
+	}
+
+	/// <summary>
+	/// The shop index of the hot deal's product; -1 when no product of the table is the deal.
+	/// </summary>
+	public int GetHotDealIndex()
+	{
+		CashShopInfo info = FindShopInfo(m_hotDealInfo.MakeInfo.makeProductId);
+		return (info != null) ? info.shopIndex : -1;
+	}
+
+	public CommonDefine.CashShopType GetHotDealShopType()
+	{
+		return FindShopType(m_hotDealInfo.MakeInfo.makeProductId);
+	}
+
+	public int GetHotDealPassiveIndex()
+	{
+		CashShopInfo info = FindShopInfo(m_hotDealInfo.MakePassiveInfo.makeProductId);
+		return (info != null) ? info.shopIndex : -1;
+	}
+
+	public CommonDefine.CashShopType GetHotDealPassiveShopType()
+	{
+		return FindShopType(m_hotDealInfo.MakePassiveInfo.makeProductId);
+	}
+
+	private CashShopInfo FindShopInfo(string productId)
+	{
+		CommonDefine.CashShopType shopType = FindShopType(productId);
+		if (shopType == CommonDefine.CashShopType.None)
+		{
+			return null;
+		}
+		return m_dictShopInfo[shopType].Find(info => info.productId == productId);
+	}
+
+	/// <summary>
+	/// The shop that sells this product; None when no shop does.
+	/// </summary>
+	private CommonDefine.CashShopType FindShopType(string productId)
+	{
+		foreach (KeyValuePair<CommonDefine.CashShopType, List<CashShopInfo>> shop in m_dictShopInfo)
+		{
+			if (!string.IsNullOrEmpty(productId) && shop.Value.Exists(info => info.productId == productId))
+			{
+				return shop.Key;
+			}
+		}
+		return CommonDefine.CashShopType.None;
 	}
 }

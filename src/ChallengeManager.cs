@@ -19,6 +19,9 @@ public class ChallengeManager
 	//지금 플레이하는 도전
 	CommonDefine.ChallengeType m_playChallengeType = CommonDefine.ChallengeType.None;
 	string m_selectChallengeUID = string.Empty;
+	CommonDefine.Game m_selectChallengeGame = CommonDefine.Game.None;
+	// StartGame이 보낸 도전 번호 (b94), 없으면 -1
+	int m_challengeKey = -1;
 
 	static ChallengeManager m_instance = null;
 	public static ChallengeManager Instance
@@ -81,5 +84,27 @@ public class ChallengeManager
 	public string SelectChallengeUID
 	{
 		get { return m_selectChallengeUID; }
+	}
+
+	/// <summary>
+	/// True while a challenge is chosen to be played (new, re-challenge or accepted).
+	/// </summary>
+	public bool IsChallengeInfo
+	{
+		get { return m_playChallengeType != CommonDefine.ChallengeType.None; }
+	}
+
+	public CommonDefine.Game SelectChallengeGame
+	{
+		get { return m_selectChallengeGame; }
+	}
+
+	/// <summary>
+	/// The match starts: keeps the challenge number StartGame answered (-1 when it sent none).
+	/// </summary>
+	public void PlayChallengeGame(CommonDefine.Game game, int challengeKey)
+	{
+		m_selectChallengeGame = game;
+		m_challengeKey = challengeKey;
 	}
 }

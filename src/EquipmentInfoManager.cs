@@ -141,4 +141,12 @@ public class EquipmentInfoManager
 			m_dictScoreBonus[equipType][level] = value;
 		}
 	}
+
+	/// <summary>
+	/// The score bonus as the screens show it, in percent.
+	/// </summary>
+	public float GetScoreBonusView(int equipType, int level)
+	{
+		return GetScoreBonus01(equipType, level) * 100.0f;
+	}
 }

@@ -73,4 +73,45 @@ public class EquipmentManager
 	{
 		get { return m_trainingSystem; }
 	}
+
+	/// <summary>
+	/// The equipment chosen for this sport; null when none is chosen or it is not owned.
+	/// </summary>
+	public Equipment GetCurrentEquipment(CommonDefine.Game game)
+	{
+		Dictionary<int, Equipment> dictEquipment = null;
+		Equipment equipment = null;
+		if (m_dictEquipment.TryGetValue(game, out dictEquipment))
+		{
+			dictEquipment.TryGetValue(GetCurrentEquipmentID(game), out equipment);
+		}
+		return equipment;
+	}
+
+	/// <summary>
+	/// -1 when no equipment is chosen for this sport.
+	/// </summary>
+	public int GetCurrentEquipmentID(CommonDefine.Game game)
+	{
+		int equipmentID = -1;
+		if (m_dictCurrentEquipmentID.TryGetValue(game, out equipmentID))
+		{
+			return equipmentID;
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// The equipment of the match being played, fixed by PlayGame when the match starts. It is the
+	/// owned equipment itself, so the durability the server sends lands on it.
+	/// </summary>
+	public Equipment GetCurrentGameEquipment()
+	{
+		return m_currentGameEquipment;
+	}
+
+	public void PlayGame(CommonDefine.Game game)
+	{
+		m_currentGameEquipment = GetCurrentEquipment(game);
+	}
 }

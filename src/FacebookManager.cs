@@ -225,4 +225,35 @@ public class FacebookManager
 
 		return Convert.ToString(dict[key]);
 	}
+
+	/// <summary>
+	/// The downloaded picture of a remembered user; null until LoadProfile has fetched it.
+	/// </summary>
+	public Texture GetProfileTexture(string uid)
+	{
+		CommonDefine.ProfileInformation info = null;
+		if (uid != null && m_dictProfileInformation.TryGetValue(uid, out info))
+		{
+			return info.Photo;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The Google account sign-in that store purchases ask for. No Google sign-in service is part
+	/// of this build, so it is never signed in.
+	/// </summary>
+	public bool IsGoogleLogin
+	{
+		get { return false; }
+	}
+
+
+	/// <summary>
+	/// Posts a feed story to toId's wall.
+	/// </summary>
+	public void Feed(string toId, string linkName, string linkCaption, string linkDescription, string picture, FacebookDelegate callback = null)
+	{
+		FB.Feed(toId: toId, linkName: linkName, linkCaption: linkCaption, linkDescription: linkDescription, picture: picture, callback: callback);
+	}
 }

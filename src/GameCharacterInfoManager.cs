@@ -120,4 +120,12 @@ public class GameCharacterInfoManager
 			m_dictScoreBonus[grade][level] = value;
 		}
 	}
+
+	/// <summary>
+	/// The score bonus as the screens show it, in percent.
+	/// </summary>
+	public float GetScoreBonusView(int grade, int level)
+	{
+		return GetScoreBonus(grade, level) * 100.0f;
+	}
 }

@@ -73,4 +73,54 @@ public class GameCharacterManager
 	{
 		get { return m_trainingSystem; }
 	}
+
+	/// <summary>
+	/// The character chosen for this sport; null when none is chosen or it is not owned.
+	/// </summary>
+	public GameCharacter GetCurrentCharacter(CommonDefine.Game game)
+	{
+		return GetCharacter(game, GetCurrentCharacterID(game));
+	}
+
+	/// <summary>
+	/// -1 when no character is chosen for this sport.
+	/// </summary>
+	public int GetCurrentCharacterID(CommonDefine.Game game)
+	{
+		int characterID = -1;
+		if (m_dictCurrentCharacterID.TryGetValue(game, out characterID))
+		{
+			return characterID;
+		}
+		return -1;
+	}
+
+	public GameCharacter GetCharacter(CommonDefine.Game game, int characterID)
+	{
+		Dictionary<int, GameCharacter> dictCharacter = null;
+		GameCharacter character = null;
+		if (m_dictCharacter.TryGetValue(game, out dictCharacter))
+		{
+			dictCharacter.TryGetValue(characterID, out character);
+		}
+		return character;
+	}
+
+	/// <summary>
+	/// The character of the match being played, fixed by PlayGame when the match starts.
+	/// </summary>
+	public GameCharacter GetCurrentGameCharacter()
+	{
+		return m_currentGameCharacter;
+	}
+
+	/// <summary>
+	/// A copy of the chosen character plays the match, so a level change during it does not touch
+	/// the match's bonus.
+	/// </summary>
+	public void PlayGame(CommonDefine.Game game)
+	{
+		GameCharacter character = GetCurrentCharacter(game);
+		m_currentGameCharacter = (character != null) ? character.Clone() : null;
+	}
 }

@@ -45,4 +45,48 @@ public class GameSportManager
 	{
 		m_dictSportBaseInfo[game] = new SportBaseInfo(sportIndex, isSpecialLine, badgeType, serviceType);
 	}
+
+	/// <summary>
+	/// NoService for a sport the server did not list.
+	/// </summary>
+	public CommonDefine.SportsServiceType GetServiceType(CommonDefine.Game game)
+	{
+		SportBaseInfo info = null;
+		if (m_dictSportBaseInfo.TryGetValue(game, out info))
+		{
+			return info.serviceType;
+		}
+		return CommonDefine.SportsServiceType.NoService;
+	}
+
+	public CommonDefine.GameBadgeType GetGameBadgeType(CommonDefine.Game game)
+	{
+		SportBaseInfo info = null;
+		if (m_dictSportBaseInfo.TryGetValue(game, out info))
+		{
+			return info.badgeType;
+		}
+		return CommonDefine.GameBadgeType.No;
+	}
+
+	/// <summary>
+	/// The sport's place in the sport list; -1 for a sport the server did not list.
+	/// </summary>
+	public int GetSportIndex(CommonDefine.Game game)
+	{
+		SportBaseInfo info = null;
+		if (m_dictSportBaseInfo.TryGetValue(game, out info))
+		{
+			return info.sportIndex;
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// Every sport the server listed (the Random tile included), in no set order.
+	/// </summary>
+	public CommonDefine.Game[] GetGames()
+	{
+		return new List<CommonDefine.Game>(m_dictSportBaseInfo.Keys).ToArray();
+	}
 }

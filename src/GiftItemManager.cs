@@ -67,4 +67,12 @@ public class GiftItemManager
 			m_listGiftItem.Add(giftItem);
 		}
 	}
+
+	/// <summary>
+	/// The gifts in the mailbox.
+	/// </summary>
+	public int Count()
+	{
+		return m_listGiftItem.Count;
+	}
 }

@@ -32,4 +32,12 @@ public class GoogleAnalyticsManager
 	{
 		GoogleAnalytics.LogEvent(CategoryLogin, "Facebook", FacebookManager.Instance.UserId, 1);
 	}
+
+	/// <summary>
+	/// A match starts (StartGame answered).
+	/// </summary>
+	public void StartGame()
+	{
+		GoogleAnalytics.LogEvent("Game", "StartGame", GameData.Instance.CurrentGame.ToString(), 1);
+	}
 }

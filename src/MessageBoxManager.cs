@@ -10,6 +10,7 @@ public class MessageBoxManager : MonoBehaviour
 	public enum HeadType
 	{
 		None = 0,
+		Shop,
 	}
 
 	public enum ButtonType
@@ -115,4 +116,19 @@ public class MessageBoxManager : MonoBehaviour
 		get { return m_isPlaying && uiPopupPanelMessageBox._activeSelf; }
 	}
 	#endregion
+
+	public void PlayOkPopup(HeadType headType, string msg, UIPopupPanelMessageBox.OnOK onOK)
+	{
+		Play(ButtonType.OK, headType, msg, onOK, null, null);
+	}
+
+	public void PlayOkCancelPopup(string msg, UIPopupPanelMessageBox.OnOK onOK, UIPopupPanelMessageBox.OnCancel onCancel)
+	{
+		PlayOkCancelPopup(HeadType.None, msg, onOK, onCancel);
+	}
+
+	public void PlayOkCancelPopup(HeadType headType, string msg, UIPopupPanelMessageBox.OnOK onOK, UIPopupPanelMessageBox.OnCancel onCancel)
+	{
+		Play(ButtonType.OKCancel, headType, msg, onOK, onCancel, null);
+	}
 }

@@ -84,4 +84,17 @@ public class NetworkLoading : MonoBehaviour
 		uiPopupPanelNetworkLoading.Out();
 	}
 	#endregion
+
+	/// <summary>
+	/// Like Play, for a wait with no end of its own (a purchase): the pop-up stays until Stop.
+	/// </summary>
+	public static void PlayIgnoreTimeout()
+	{
+		NetworkLoading networkLoading = Instance;
+		if (networkLoading != null)
+		{
+			networkLoading.PlayLoading();
+			networkLoading.m_fTimeoutTime = float.MaxValue;
+		}
+	}
 }

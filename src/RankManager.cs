@@ -80,4 +80,30 @@ public class RankManager
 		get { return m_rankBannerTexture; }
 		set { m_rankBannerTexture = value; }
 	}
+
+	/// <summary>
+	/// My place among my friends by this week's best score in the sport: one more than the number
+	/// of friends who scored higher.
+	/// </summary>
+	public int GetMySportRank(CommonDefine.Game game)
+	{
+		float myScore = AccountManager.Instance.GetSportWeeklyBestScore(game);
+		int rank = 1;
+		foreach (GameFriendInfo friendInfo in FriendManager.Instance.GetGameFriendInfos())
+		{
+			if (friendInfo.GetSportWeeklyScore(game) > myScore)
+			{
+				rank++;
+			}
+		}
+		return rank;
+	}
+
+	/// <summary>
+	/// My place in the total ranking that UpdateTotalRank made; 0 before it was made.
+	/// </summary>
+	public int GetMyTotalRank()
+	{
+		return System.Array.FindIndex(m_totalRanks, info => info.isMe) + 1;
+	}
 }

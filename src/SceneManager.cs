@@ -30,6 +30,8 @@ public class SceneManager : MonoBehaviour
 		AFootball,
 		Archery,
 		Boxing,
+		ShortTrack,
+		Bobsleigh,
 		EndGame,
 		Loading,
 		SceneCount
@@ -91,6 +93,8 @@ public class SceneManager : MonoBehaviour
 			RegisterScene(Scene.AFootball, "AFootball");
 			RegisterScene(Scene.Archery, "Archery");
 			RegisterScene(Scene.Boxing, "Boxing");
+			RegisterScene(Scene.ShortTrack, "ShortTrack");
+			RegisterScene(Scene.Bobsleigh, "Bobsleigh");
 			RegisterScene(Scene.EndGame, "EndGame");
 			RegisterScene(Scene.Loading, "Loading");
 			
@@ -264,6 +268,12 @@ public class SceneManager : MonoBehaviour
 		case CommonDefine.Game.Boxing:
 			scene = Scene.Boxing;
 			break;
+		case CommonDefine.Game.ShortTrack:
+			scene = Scene.ShortTrack;
+			break;
+		case CommonDefine.Game.Bobsleigh:
+			scene = Scene.Bobsleigh;
+			break;
 		}
 
 		return scene;
@@ -319,6 +329,12 @@ public class SceneManager : MonoBehaviour
 			break;
 		case Scene.Boxing:
 			game = CommonDefine.Game.Boxing;
+			break;
+		case Scene.ShortTrack:
+			game = CommonDefine.Game.ShortTrack;
+			break;
+		case Scene.Bobsleigh:
+			game = CommonDefine.Game.Bobsleigh;
 			break;
 		}
 

@@ -11,6 +11,8 @@ public class SuperItemManager
 	List<CommonDefine.SuperItemType> m_listSuperItem = new List<CommonDefine.SuperItemType>();
 	//중복 구매 횟수
 	int m_overlapSaleCnt = 0;
+	//이번 게임에 쓰는 슈퍼 아이템
+	List<CommonDefine.SuperItemType> m_listCurrentGameSuperItem = new List<CommonDefine.SuperItemType>();
 
 	static SuperItemManager m_instance = null;
 	public static SuperItemManager Instance
@@ -46,5 +48,14 @@ public class SuperItemManager
 			return;
 		}
 		m_listSuperItem.Add(item);
+	}
+
+	/// <summary>
+	/// The held super items go into the match that starts; they are used up by it.
+	/// </summary>
+	public void PlayGame()
+	{
+		m_listCurrentGameSuperItem = new List<CommonDefine.SuperItemType>(m_listSuperItem);
+		m_listSuperItem.Clear();
 	}
 }

@@ -25,4 +25,14 @@ public class SupporterInfo
 		m_equipmentLevel = equipmentLevel;
 		m_supporterType = supporterType;
 	}
+
+	public int CharacterID
+	{
+		get { return m_characterID; }
+	}
+
+	public bool IsSpecial
+	{
+		get { return m_supporterType == CommonDefine.SupporterType.Special; }
+	}
 }

@@ -13,6 +13,8 @@ public class SupporterManager
 	Dictionary<CommonDefine.Game, float> m_dictCooltime = new Dictionary<CommonDefine.Game, float>();
 	//친구별 응원단 쿨타임이 끝나는 시간
 	Dictionary<string, float> m_dictFriendCoolTime = new Dictionary<string, float>();
+	// 플레이 중인 게임의 응원단
+	SupporterInfo m_currentGameSupporter = null;
 
 	static SupporterManager m_instance = null;
 	public static SupporterManager Instance
@@ -49,5 +51,33 @@ public class SupporterManager
 	public void SetFriendCoolTime(string uid, float endTime)
 	{
 		m_dictFriendCoolTime[uid] = endTime;
+	}
+
+	/// <summary>
+	/// Null when the sport has no supporter.
+	/// </summary>
+	public SupporterInfo GetCurrentSupporter(CommonDefine.Game game)
+	{
+		SupporterInfo supporter = null;
+		m_dictCurrentSupporter.TryGetValue(game, out supporter);
+		return supporter;
+	}
+
+	/// <summary>
+	/// The sport's supporter plays this match; the sport may call one again at requiredTime.
+	/// </summary>
+	public void PlayGame(CommonDefine.Game game, float requiredTime)
+	{
+		m_currentGameSupporter = GetCurrentSupporter(game);
+		SetCooltime(game, requiredTime);
+	}
+
+	/// <summary>
+	/// A friend supports this match; that friend may support again at requiredTime.
+	/// </summary>
+	public void PlayGameWithFriend(CommonDefine.Game game, string friendUID, float requiredTime)
+	{
+		m_currentGameSupporter = GetCurrentSupporter(game);
+		SetFriendCoolTime(friendUID, requiredTime);
 	}
 }

@@ -28,4 +28,22 @@ public class TrainingInfo
 		m_nextLevel = nextLevel;
 		m_fCompleteTime = TimeHelper.realtimeSinceStartup + (float)remainTime;
 	}
+
+	public CommonDefine.Game GameType
+	{
+		get { return m_gameType; }
+	}
+
+	/// <summary>
+	/// Whole seconds left; negative once the training has ended.
+	/// </summary>
+	public int RemainTime
+	{
+		get { return (int)System.Math.Ceiling(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
+	}
+
+	public bool IsComplete
+	{
+		get { return RemainTime <= 0; }
+	}
 }

@@ -22,4 +22,37 @@ public class TrainingSystem
 	{
 		m_dictTrainingInfo[id] = new TrainingInfo(trainingType, gameType, id, nextLevel, remainTime);
 	}
+
+	/// <summary>
+	/// Null when the id is not in training.
+	/// </summary>
+	public TrainingInfo GetTrainingInfo(int id)
+	{
+		TrainingInfo info = null;
+		m_dictTrainingInfo.TryGetValue(id, out info);
+		return info;
+	}
+
+	/// <summary>
+	/// True when a training of this sport has ended and waits to be completed.
+	/// </summary>
+	public bool IsTrainingCompleteGame(CommonDefine.Game game)
+	{
+		foreach (TrainingInfo info in m_dictTrainingInfo.Values)
+		{
+			if (info.GameType == game && info.IsComplete)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The training of this id is over (the level-up was made): it is removed.
+	/// </summary>
+	public void Complete(int id)
+	{
+		m_dictTrainingInfo.Remove(id);
+	}
 }

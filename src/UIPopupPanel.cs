@@ -205,4 +205,41 @@ public class UIPopupPanel : MonoBehaviour
 		get { return anchorSide; }
 	}
 	#endregion
+
+	#region Menu
+	/// <summary>
+	/// Out for going back: the in clip plays in reverse, as BackIn plays the out clip in reverse.
+	/// </summary>
+	public void BackOut(bool isFirstOut = false)
+	{
+		if (m_isOut || !gameObject.activeSelf)
+		{
+			return;
+		}
+
+		m_isOut = true;
+		m_isFirstOut = isFirstOut;
+		m_isFocus = false;
+
+		OnOut();
+
+		if (!PlayAnimation(inAnimationName, Direction.Reverse))
+		{
+			EndOut();
+		}
+	}
+
+	/// <summary>
+	/// True once the panel has come in at least once.
+	/// </summary>
+	public bool IsCreated
+	{
+		get { return m_isCreated; }
+	}
+
+	public void SetActive(bool isActive)
+	{
+		gameObject.SetActive(isActive);
+	}
+	#endregion
 }

@@ -156,4 +156,14 @@ public static class FB
 			}
 		}
 	}
+
+	/// <summary>
+	/// A feed post: logged, nothing is posted; the callback is answered as a post that went through.
+	/// </summary>
+	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", Facebook.FacebookDelegate callback = null)
+	{
+		Debug.Log("FB.Feed(to " + toId + ", " + linkName + ", " + linkCaption + ", " + linkDescription + ", " + picture + "): Facebook stand-in, logged only");
+		if (callback != null)
+			Answer(callback, "{}", null);
+	}
 }

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// The main menu scene: the menu's panels (Rank, Sports, Character, Item), the navigation bar, the
+/// shop entry and the popups the menu opens. The engine fills the rest of the inspector fields.
+/// </summary>
+public static partial class SceneTable
+{
+	static void BuildMainmenu()
+	{
+		Popups();
+		Root<CashShopManager>("CashShopManager");
+
+		Mainmenu menu = Root<Mainmenu>("Mainmenu");
+		menu.uiPopupPanelRank = MenuPanel<UIPopupPanelRank>(menu, "uiPopupPanelRank");
+		menu.uiPopupPanelSportSelect = SportSelect(menu);
+		menu.uiPopupPanelCharacterReady = MenuPanel<UIPopupPanelCharacterReady>(menu, "uiPopupPanelCharacterReady");
+		menu.uiPopupPanelItemSelect = MenuPanel<UIPopupPanel>(menu, "uiPopupPanelItemSelect");
+		// The navigation bar is the top menu; the character the player holds for the sport stands behind every screen.
+		menu.uiPopupPanelTopMenu = MenuPanel<UIPopupPanelNavi>(menu, "uiPopupPanelNavi");
+		menu.uiPopupPanelBack = MenuPanel<UIPopupPanelPlayerManager3D>(menu, "uiPopupPanelPlayerManager3D");
+		// The sport's flag comes in as the eyecatch on the way to the ready screen; one texture slot a sport.
+		UIPopupPanelCharacterReadyFlag flag = MenuPanel<UIPopupPanelCharacterReadyFlag>(menu, "uiPopupPanelCharacterReadyFlag");
+		flag.sportsTexture = new Texture2D[(int)CommonDefine.Game.Game_Count];
+		menu.uiPopupPanelEyecatch = flag;
+
+		// Each button lives on the panel that shows it, so it can be clicked only while that panel is up.
+		menu.btnTournament = Child("btnTournament", menu.uiPopupPanelRank.transform, Vector3.zero);
+		menu.btnTriathlonStart = Child("btnTriathlonStart", menu.uiPopupPanelRank.transform, Vector3.zero);
+		menu.btnConsumerItemStart = Child("btnConsumerItemStart", menu.uiPopupPanelCharacterReady.transform, Vector3.zero);
+		menu.btnConsumerItemStartChallenge = Child("btnConsumerItemStartChallenge", menu.uiPopupPanelCharacterReady.transform, Vector3.zero);
+		menu.btnGameStart = Child("btnGameStart", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
+		menu.btnGameStartChallenge = Child("btnGameStartChallenge", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
+		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
+	}
+
+	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component
+	{
+		T panel = new GameObject(name).AddComponent<T>();
+		panel.transform.parent = menu.transform;
+		return panel;
+	}
+
+	/// <summary>
+	/// The sport list: its row template holds two sport buttons (SportButton0 and SportButton1) that report to the list.
+	/// </summary>
+	static UIPopupPanelSportSelect SportSelect(Mainmenu menu)
+	{
+		UIPopupPanelSportSelect sportSelect = MenuPanel<UIPopupPanelSportSelect>(menu, "uiPopupPanelSportSelect");
+		GameObject row = Child("gameOriginObject", sportSelect.transform, Vector3.zero);
+		SportSelectSportSlot slot = row.AddComponent<SportSelectSportSlot>();
+		slot.sportSelectButton = new SportSelectSportButton[2];
+		for (int i = 0; i < slot.sportSelectButton.Length; i++)
+		{
+			slot.sportSelectButton[i] = Child("SportButton" + i, row.transform, Vector3.zero).AddComponent<SportSelectSportButton>();
+			slot.sportSelectButton[i].uiPopupPanelSportSelect = sportSelect;
+		}
+		sportSelect.gameOriginObject = row;
+		return sportSelect;
+	}
+}
