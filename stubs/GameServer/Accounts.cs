@@ -46,6 +46,8 @@ namespace GameServer
 		/// <summary>The account's best: the sum of its six highest sport bests (the client ranks the six best sports).</summary>
 		public int TotalBest { get { return Sports.Values.Select(r => r.Best).OrderByDescending(x => x).Take(6).Sum(); } }
 		public int TotalWeeklyBest { get { return Sports.Values.Select(r => r.WeeklyBest).OrderByDescending(x => x).Take(6).Sum(); } }
+		/// <summary>The real-money purchases BuyCash_Step1 opened, by purchase token (see Endpoints.Shop).</summary>
+		public Dictionary<string, Purchase> Purchases = new Dictionary<string, Purchase>();
 	}
 
 	public class ServerState

@@ -75,6 +75,14 @@ namespace GameServer
 			if (!m.TryGetValue(key, out e) || e.ValueKind != JsonValueKind.Array) return null;
 			return e.EnumerateArray().Select(x => x.ValueKind == JsonValueKind.String ? x.GetString() : x.GetRawText()).ToList();
 		}
+
+		/// <summary>A nested object's parameters; null when absent or not an object.</summary>
+		public Params Sub(string key)
+		{
+			JsonElement e;
+			if (!m.TryGetValue(key, out e) || e.ValueKind != JsonValueKind.Object) return null;
+			return Parse(e.GetRawText());
+		}
 	}
 
 	public static partial class Endpoints

@@ -7,4 +7,15 @@ public class TapjoyPlugin
 	{
 		Debug.Log("TapjoyPlugin.ActionComplete(" + actionID + "): Tapjoy stand-in, logged only");
 	}
+
+	public static void SetUserID(string userID)
+	{
+		Debug.Log("TapjoyPlugin.SetUserID(" + userID + "): Tapjoy stand-in, logged only");
+	}
+
+	/// <summary>Shows no offerwall: there is no ad network here.</summary>
+	public static void ShowOffers()
+	{
+		Debug.Log("TapjoyPlugin.ShowOffers: Tapjoy stand-in, no offerwall is shown");
+	}
 }
