@@ -25,6 +25,38 @@ namespace GameServer
 
 		static List<XElement> s_products;
 
+		// The hot deals (CommonDefine.HotDealType Non_Bu 1, Bu 2), sold in the cash shop after its own products: the Non_Bu deal's
+		// character package and the cash pack offered beside it (the last product of a deal type), and the Bu deal's package.
+		// HotDealRefItemCnt 2: a package of several items (package 1 of PackageItem.xts).
+		static readonly string[][] HotDeals =
+		{
+			new[] { "10", "hotdeal_starter_pack", "30", "3300", "1", "1" },
+			new[] { "11", "hotdeal_cash_pack", "50", "4400", "1", "0" },
+			new[] { "12", "hotdeal_bu_pack", "40", "3300", "2", "1" },
+		};
+
+		/// <summary>
+		/// The shop's part of the resource patch: PackageItem.xts with package 1 (the Tennis starter character (GiftItemID Char 5) and
+		/// equipment (Equip 6), asset 1), and the hot-deal products added to CashShopInfo.xts (made when the patch has none).
+		/// </summary>
+		public static void AddShopFiles(List<KeyValuePair<string, byte[]>> files, Func<string, byte[]> xts)
+		{
+			XElement package = new XElement("Node", new XElement("PackageItemID", 1),
+				new XElement("ItemID_1", 5), new XElement("Amount_1", ServerState.StarterCharId(6)), new XElement("ItemID_2", 6), new XElement("Amount_2", ServerState.StarterEquipId(6)),
+				new XElement("ItemID_3", -1), new XElement("Amount_3", 0), new XElement("ItemID_4", -1), new XElement("Amount_4", 0), new XElement("ItemID_5", -1), new XElement("Amount_5", 0),
+				new XElement("AssetID", 1));
+			files.RemoveAll(f => f.Key == "PackageItem.xts");
+			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", xts(new XElement("PackageItem", package).ToString())));
+
+			int shop = files.FindIndex(f => f.Key == "CashShopInfo.xts");
+			XElement table = shop < 0 ? new XElement("CashShopInfo") : XElement.Load(new MemoryStream(XtsDecrypt.Decrypt((byte[])files[shop].Value.Clone())));
+			foreach (string[] d in HotDeals)
+				table.Add(new XElement("Node", new XElement("ShopType", 1), new XElement("ShopIndex", d[0]), new XElement("ProductID", d[1]), new XElement("ShopItemCnt", d[2]),
+					new XElement("CashPriceGoogle", d[3]), new XElement("CashPriceIos", d[3]), new XElement("HotDealType", d[4]), new XElement("HotDealRefItemCnt", 2), new XElement("PackageItemID", d[5])));
+			KeyValuePair<string, byte[]> file = new KeyValuePair<string, byte[]>("CashShopInfo.xts", xts(table.ToString()));
+			if (shop < 0) files.Add(file); else files[shop] = file;
+		}
+
 		/// <summary>The product nodes of the served CashShopInfo.xts (ShopType, ShopIndex, ProductID, ShopItemCnt, Price...); none when the patch has no such file.</summary>
 		static List<XElement> Products()
 		{

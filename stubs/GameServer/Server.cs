@@ -155,6 +155,7 @@ namespace GameServer
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, new byte[0]));
+			Endpoints.AddShopFiles(files, Xts);
 			return files;
 		}
 
