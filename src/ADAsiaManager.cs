@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The free-cash offerwall of the shop's free-diamond button. The offers are shown by the Tapjoy
-/// SDK; the user id tells the offerwall whose cash an offer pays.
+/// The free-cash offerwall (Tapjoy): the player earns cash by completing the offers shown.
 /// </summary>
 public class ADAsiaManager
 {
-	public static void OpenOfferwall(string userId)
+	public static void OpenOfferwall(string uid)
 	{
-		TapjoyPlugin.SetUserID(userId);
+		TapjoyPlugin.SetUserID(uid);
 		TapjoyPlugin.ShowOffers();
 	}
 }

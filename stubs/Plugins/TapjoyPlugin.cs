@@ -13,9 +13,8 @@ public class TapjoyPlugin
 		Debug.Log("TapjoyPlugin.SetUserID(" + userID + "): Tapjoy stand-in, logged only");
 	}
 
-	/// <summary>Shows no offerwall: there is no ad network here.</summary>
 	public static void ShowOffers()
 	{
-		Debug.Log("TapjoyPlugin.ShowOffers: Tapjoy stand-in, no offerwall is shown");
+		Debug.Log("TapjoyPlugin.ShowOffers(): Tapjoy stand-in, no offerwall is shown");
 	}
 }
