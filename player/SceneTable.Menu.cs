@@ -9,7 +9,6 @@ public static partial class SceneTable
 	static void BuildMainmenu()
 	{
 		Popups();
-		Root<CashShopManager>("CashShopManager");
 
 		Mainmenu menu = Root<Mainmenu>("Mainmenu");
 		menu.uiPopupPanelRank = MenuPanel<UIPopupPanelRank>(menu, "uiPopupPanelRank");
@@ -32,6 +31,7 @@ public static partial class SceneTable
 		menu.btnGameStart = Child("btnGameStart", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnGameStartChallenge = Child("btnGameStartChallenge", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
+		Shop(menu);
 	}
 
 	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component

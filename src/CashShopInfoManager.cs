@@ -138,6 +138,7 @@ public class CashShopInfoManager
 				m_dictShopInfo.Add(shopType, new List<CashShopInfo>());
 			}
 			m_dictShopInfo[shopType].Add(info);
+			m_hotDealInfo.AddHotDealInfo(info.hotDealType, GetHotDealConditionType(info), info.productId);
 		}
 
 		foreach (List<CashShopInfo> listShopInfo in m_dictShopInfo.Values)
@@ -270,5 +271,94 @@ public class CashShopInfoManager
 			}
 		}
 		return CommonDefine.CashShopType.None;
+	}
+
+	public int GetShopPackageItemId(CommonDefine.CashShopType shopType, int shopIndex)
+	{
+		CashShopInfo info = GetShopInfo(shopType, shopIndex);
+		return (info != null) ? info.packageItemId : 0;
+	}
+
+	/// <summary>
+	/// The shop index of that product in that shop; -1 when the shop does not sell it.
+	/// </summary>
+	public int GetHotDealIndex(CommonDefine.CashShopType shopType, string productId)
+	{
+		List<CashShopInfo> listShopInfo = null;
+		if (string.IsNullOrEmpty(productId) == false && m_dictShopInfo.TryGetValue(shopType, out listShopInfo))
+		{
+			CashShopInfo info = listShopInfo.Find(shopInfo => shopInfo.productId == productId);
+			if (info != null)
+			{
+				return info.shopIndex;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// The cash pack offered beside a Non_Bu deal.
+	/// </summary>
+	public string GetNonBuHotDealPackage()
+	{
+		return m_hotDealInfo.NonBuHotDealPackage;
+	}
+
+	public bool IsMakeOneDay(CommonDefine.HotDealType hotDealType)
+	{
+		return m_hotDealInfo.IsMakeOneDay(hotDealType);
+	}
+
+	/// <summary>
+	/// After a match: may make a hot deal (see HotDealInfo.Make).
+	/// </summary>
+	public void MakeHotDeal()
+	{
+		m_hotDealInfo.Make();
+	}
+
+	/// <summary>
+	/// A hot-deal product's condition: a HotDealRefItemCnt of one item is a signal, more a package;
+	/// none for a product that is no hot deal.
+	/// </summary>
+	private static CommonDefine.HotDealConditionType GetHotDealConditionType(CashShopInfo info)
+	{
+		if (info.hotDealRefItemCnt == 1)
+		{
+			return CommonDefine.HotDealConditionType.Signal;
+		}
+		return (info.hotDealRefItemCnt > 1) ? CommonDefine.HotDealConditionType.Package : CommonDefine.HotDealConditionType.None;
+	}
+
+	/// <summary>
+	/// The items of a package, from PackageItem.xts in the data folder (read at first use); null
+	/// for a package the file does not hold.
+	/// </summary>
+	public PackageHotDealInfo.PackageItemInfo[] GetPackageInfos(int packageId)
+	{
+		return PackageInfo.GetArrayPackageItemInfo(packageId);
+	}
+
+	/// <summary>
+	/// The package's banner from the hot-deal bundle, by the package's asset id.
+	/// </summary>
+	public Texture2D GetPackageImageTexture(int packageId)
+	{
+		return AssetBundleManager.Instance.GetHotDealImagePackage(PackageInfo.GetPackageAssetId(packageId));
+	}
+
+	PackageHotDealInfo m_packageHotDealInfo = null;
+
+	private PackageHotDealInfo PackageInfo
+	{
+		get
+		{
+			if (m_packageHotDealInfo == null)
+			{
+				m_packageHotDealInfo = new PackageHotDealInfo();
+				m_packageHotDealInfo.Load();
+			}
+			return m_packageHotDealInfo;
+		}
 	}
 }

@@ -79,13 +79,7 @@ public class EquipmentManager
 	/// </summary>
 	public Equipment GetCurrentEquipment(CommonDefine.Game game)
 	{
-		Dictionary<int, Equipment> dictEquipment = null;
-		Equipment equipment = null;
-		if (m_dictEquipment.TryGetValue(game, out dictEquipment))
-		{
-			dictEquipment.TryGetValue(GetCurrentEquipmentID(game), out equipment);
-		}
-		return equipment;
+		return GetEquipment(game, GetCurrentEquipmentID(game));
 	}
 
 	/// <summary>
@@ -113,5 +107,19 @@ public class EquipmentManager
 	public void PlayGame(CommonDefine.Game game)
 	{
 		m_currentGameEquipment = GetCurrentEquipment(game);
+	}
+
+	/// <summary>
+	/// The owned equipment of that id in this sport; null when it is not owned.
+	/// </summary>
+	public Equipment GetEquipment(CommonDefine.Game game, int equipmentID)
+	{
+		Dictionary<int, Equipment> dictEquipment = null;
+		Equipment equipment = null;
+		if (m_dictEquipment.TryGetValue(game, out dictEquipment))
+		{
+			dictEquipment.TryGetValue(equipmentID, out equipment);
+		}
+		return equipment;
 	}
 }

@@ -239,13 +239,16 @@ public class FacebookManager
 		return null;
 	}
 
+	bool m_isGoogleLogin = false;
+
 	/// <summary>
-	/// The Google account sign-in that store purchases ask for. No Google sign-in service is part
-	/// of this build, so it is never signed in.
+	/// The Google account that store purchases ask for: signed in when Google Play billing set up
+	/// (InAppListener hears it).
 	/// </summary>
 	public bool IsGoogleLogin
 	{
-		get { return false; }
+		get { return m_isGoogleLogin; }
+		set { m_isGoogleLogin = value; }
 	}
 
 

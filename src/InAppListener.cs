@@ -28,6 +28,7 @@ public class InAppListener : MonoBehaviour
 	void BillingSupportedEvent()
 	{
 		Debug.Log("InAppListener: billing supported");
+		FacebookManager.Instance.IsGoogleLogin = true;
 		// 소비되지 않은 구매가 남아 있는지 확인
 		GoogleIAB.queryInventory(new string[0]);
 	}
@@ -35,6 +36,7 @@ public class InAppListener : MonoBehaviour
 	void BillingNotSupportedEvent(string error)
 	{
 		Debug.Log("InAppListener: billing not supported: " + error);
+		FacebookManager.Instance.IsGoogleLogin = false;
 	}
 
 	/// <summary>

@@ -131,4 +131,9 @@ public class MessageBoxManager : MonoBehaviour
 	{
 		Play(ButtonType.OKCancel, headType, msg, onOK, onCancel, null);
 	}
+
+	public void PlayOkPopup(HeadType headType, string msg)
+	{
+		PlayOkPopup(headType, msg, null);
+	}
 }

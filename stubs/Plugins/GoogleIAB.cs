@@ -21,12 +21,12 @@ public class GoogleIAB
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
 	public static event Action<string> purchaseFailedEvent;
 
-	/// <summary>Answers at once that billing is not supported: no store is connected.</summary>
+	/// <summary>Answers at once that billing is supported (a store account is there); no purchase is ever paid.</summary>
 	public static void init(string publicKey)
 	{
-		Debug.Log("GoogleIAB.init: billing stand-in, no store connected");
-		if (billingNotSupportedEvent != null)
-			billingNotSupportedEvent("billing stand-in: no store connected");
+		Debug.Log("GoogleIAB.init: billing stand-in, supported, nothing is ever paid");
+		if (billingSupportedEvent != null)
+			billingSupportedEvent();
 	}
 
 	/// <summary>Nothing was ever paid, so the inventory is empty.</summary>
