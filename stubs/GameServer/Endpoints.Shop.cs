@@ -36,11 +36,12 @@ namespace GameServer
 		};
 
 		/// <summary>
-		/// The shop's part of the resource patch: PackageItem.xts with package 1 (the Tennis starter character (GiftItemID Char 5) and
+		/// The patch files with the shop's part of the resource patch: PackageItem.xts with package 1 (the Tennis starter character (GiftItemID Char 5) and
 		/// equipment (Equip 6), asset 1), and the hot-deal products added to CashShopInfo.xts (made when the patch has none).
 		/// </summary>
-		public static void AddShopFiles(List<KeyValuePair<string, byte[]>> files, Func<string, byte[]> xts)
+		public static List<KeyValuePair<string, byte[]>> WithShopFiles(List<KeyValuePair<string, byte[]>> files)
 		{
+			Func<string, byte[]> xts = xml => XtsDecrypt.Decrypt(System.Text.Encoding.UTF8.GetBytes(xml));	// the XOR cipher undoes itself
 			XElement package = new XElement("Node", new XElement("PackageItemID", 1),
 				new XElement("ItemID_1", 5), new XElement("Amount_1", ServerState.StarterCharId(6)), new XElement("ItemID_2", 6), new XElement("Amount_2", ServerState.StarterEquipId(6)),
 				new XElement("ItemID_3", -1), new XElement("Amount_3", 0), new XElement("ItemID_4", -1), new XElement("Amount_4", 0), new XElement("ItemID_5", -1), new XElement("Amount_5", 0),
@@ -55,13 +56,14 @@ namespace GameServer
 					new XElement("CashPriceGoogle", d[3]), new XElement("CashPriceIos", d[3]), new XElement("HotDealType", d[4]), new XElement("HotDealRefItemCnt", 2), new XElement("PackageItemID", d[5])));
 			KeyValuePair<string, byte[]> file = new KeyValuePair<string, byte[]>("CashShopInfo.xts", xts(table.ToString()));
 			if (shop < 0) files.Add(file); else files[shop] = file;
+			return files;
 		}
 
 		/// <summary>The product nodes of the served CashShopInfo.xts (ShopType, ShopIndex, ProductID, ShopItemCnt, Price...); none when the patch has no such file.</summary>
 		static List<XElement> Products()
 		{
 			if (s_products != null) return s_products;
-			KeyValuePair<string, byte[]> file = StandInServer.PatchFiles().FirstOrDefault(f => f.Key == "CashShopInfo.xts");
+			KeyValuePair<string, byte[]> file = WithShopFiles(StandInServer.PatchFiles()).FirstOrDefault(f => f.Key == "CashShopInfo.xts");
 			s_products = file.Value == null ? new List<XElement>()
 				: XDocument.Load(new MemoryStream(XtsDecrypt.Decrypt((byte[])file.Value.Clone()))).Root.Elements("Node").ToList();
 			return s_products;

@@ -155,7 +155,6 @@ namespace GameServer
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, new byte[0]));
-			Endpoints.AddShopFiles(files, Xts);
 			return files;
 		}
 
@@ -180,7 +179,7 @@ namespace GameServer
 				using (ZipOutputStream z = new ZipOutputStream(ms))
 				{
 					z.IsStreamOwner = false;
-					foreach (KeyValuePair<string, byte[]> f in PatchFiles())
+					foreach (KeyValuePair<string, byte[]> f in Endpoints.WithShopFiles(PatchFiles()))
 					{
 						z.PutNextEntry(new ZipEntry(f.Key) { DateTime = new DateTime(2014, 1, 1), Size = f.Value.Length });
 						z.Write(f.Value, 0, f.Value.Length);
