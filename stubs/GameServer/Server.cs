@@ -193,7 +193,7 @@ namespace GameServer
 				using (ZipOutputStream z = new ZipOutputStream(ms))
 				{
 					z.IsStreamOwner = false;
-					foreach (KeyValuePair<string, byte[]> f in PatchFiles())
+					foreach (KeyValuePair<string, byte[]> f in Endpoints.WithShopFiles(PatchFiles()))
 					{
 						z.PutNextEntry(new ZipEntry(f.Key) { DateTime = new DateTime(2014, 1, 1), Size = f.Value.Length });
 						z.Write(f.Value, 0, f.Value.Length);
