@@ -46,7 +46,6 @@ namespace GameServer
 				new XElement("ItemID_1", 5), new XElement("Amount_1", ServerState.StarterCharId(6)), new XElement("ItemID_2", 6), new XElement("Amount_2", ServerState.StarterEquipId(6)),
 				new XElement("ItemID_3", -1), new XElement("Amount_3", 0), new XElement("ItemID_4", -1), new XElement("Amount_4", 0), new XElement("ItemID_5", -1), new XElement("Amount_5", 0),
 				new XElement("AssetID", 1));
-			files.RemoveAll(f => f.Key == "PackageItem.xts");
 			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", xts(new XElement("PackageItem", package).ToString())));
 
 			int shop = files.FindIndex(f => f.Key == "CashShopInfo.xts");
@@ -63,7 +62,7 @@ namespace GameServer
 		static List<XElement> Products()
 		{
 			if (s_products != null) return s_products;
-			KeyValuePair<string, byte[]> file = WithShopFiles(StandInServer.PatchFiles()).FirstOrDefault(f => f.Key == "CashShopInfo.xts");
+			KeyValuePair<string, byte[]> file = StandInServer.PatchFiles().FirstOrDefault(f => f.Key == "CashShopInfo.xts");
 			s_products = file.Value == null ? new List<XElement>()
 				: XDocument.Load(new MemoryStream(XtsDecrypt.Decrypt((byte[])file.Value.Clone()))).Root.Elements("Node").ToList();
 			return s_products;

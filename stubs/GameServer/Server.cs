@@ -139,7 +139,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The names in the resource patch. ResourceManager unzips it into the data folder, where the game loads:
-		/// Experience.xts and PackageItem.xts (XOR-ciphered XML, read at first use: here valid and empty), the character,
+		/// Experience.xts (XOR-ciphered XML, read at first use: here valid and empty), the shop's PackageItem.xts, the character,
 		/// equipment and shop tables (CharacterInfo.xts, EquipmentInfo.xts, CashShopInfo.xts: see DataTables), the BGM and
 		/// hot-deal bundles, each starter character's and equipment's bundle (asset id = item id), and the default
 		/// equipment bundles that Tennis, Boxing, Clay shooting and Short track load by sport name.
@@ -148,7 +148,6 @@ namespace GameServer
 		{
 			List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
 			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Experience>\n</Experience>\n")));
-			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PackageItem>\n</PackageItem>\n")));
 			files.Add(new KeyValuePair<string, byte[]>("CharacterInfo.xts", Xts(DataTables.CharacterInfo())));
 			files.Add(new KeyValuePair<string, byte[]>("EquipmentInfo.xts", Xts(DataTables.EquipmentInfo())));
 			files.Add(new KeyValuePair<string, byte[]>("CashShopInfo.xts", Xts(DataTables.CashShopInfo())));
@@ -159,7 +158,7 @@ namespace GameServer
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, Encoding.UTF8.GetBytes(BundleContents(b))));
-			return files;
+			return Endpoints.WithShopFiles(files);
 		}
 
 		/// <summary>What a placeholder bundle lists ("name=Type" lines, "*" for any other name): music clips, hot-deal
@@ -193,7 +192,7 @@ namespace GameServer
 				using (ZipOutputStream z = new ZipOutputStream(ms))
 				{
 					z.IsStreamOwner = false;
-					foreach (KeyValuePair<string, byte[]> f in Endpoints.WithShopFiles(PatchFiles()))
+					foreach (KeyValuePair<string, byte[]> f in PatchFiles())
 					{
 						z.PutNextEntry(new ZipEntry(f.Key) { DateTime = new DateTime(2014, 1, 1), Size = f.Value.Length });
 						z.Write(f.Value, 0, f.Value.Length);
