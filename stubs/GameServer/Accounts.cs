@@ -46,6 +46,8 @@ namespace GameServer
 		/// <summary>The account's best: the sum of its six highest sport bests (the client ranks the six best sports).</summary>
 		public int TotalBest { get { return Sports.Values.Select(r => r.Best).OrderByDescending(x => x).Take(6).Sum(); } }
 		public int TotalWeeklyBest { get { return Sports.Values.Select(r => r.WeeklyBest).OrderByDescending(x => x).Take(6).Sum(); } }
+		/// <summary>The owned characters and equipment by id (made from the sports' starters at first use: see Endpoints.Roster).</summary>
+		public Dictionary<int, RosterItem> Chars, Equips;
 	}
 
 	public class ServerState

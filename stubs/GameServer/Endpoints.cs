@@ -228,8 +228,10 @@ namespace GameServer
 			r[K.SuperItemPurchaseCount] = 0;
 			r[K.FirstSuperItemType] = 1;	// SuperItemType.Normal_CoinBonus
 			r[K.SecondSuperItemType] = 6;	// SuperItemType.Upgrade_LastTimeUp
-			r[K.ArrChar] = a.Sports.Values.Select(x => (object)new Dictionary<string, object> { [K.CharID] = x.CharId, [K.CharLevel] = x.CharLevel }).ToList();
-			r[K.ArrEquip] = a.Sports.Values.Select(x => (object)new Dictionary<string, object> { [K.SportsType] = x.Sport, [K.EquipID] = x.EquipId, [K.EquipLevel] = x.EquipLevel, [K.Durability] = x.Durability }).ToList();
+			r[K.ArrChar] = CharList(a);
+			r[K.ArrEquip] = EquipList(a);
+			r[K.CharTrainingList] = TrainingList(s, a.Chars, K.CharID);
+			r[K.EquipTrainingList] = TrainingList(s, a.Equips, K.EquipID);
 			r[K.ArrSports] = a.Sports.Values.Select(x => (object)new Dictionary<string, object>
 			{
 				[K.SportsType] = x.Sport, [K.BScore] = x.Best, [K.WBScore] = x.WeeklyBest, [K.UseCharID] = x.CharId, [K.UseEquipID] = x.EquipId,

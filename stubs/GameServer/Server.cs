@@ -146,7 +146,7 @@ namespace GameServer
 		public static List<KeyValuePair<string, byte[]>> PatchFiles()
 		{
 			List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
-			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Experience>\n</Experience>\n")));
+			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts(RosterTable.Experience())));
 			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PackageItem>\n</PackageItem>\n")));
 			List<string> bundles = new List<string> { "sound_bgm.ab", "hotdeal_package.ab", "equipTennis.ab", "equipBoxing.ab", "equipClayShooting.ab", "equipShortTrack.ab" };
 			for (int s = ServerState.FirstSport; s <= ServerState.LastSport; s++)
