@@ -36,7 +36,7 @@ namespace GameServer
 		public static string CharacterInfo()
 		{
 			return Table("CharacterInfo", Sports().Select(s => new XElement("Node", E("CharID", ServerState.StarterCharId(s)), E("SportsType", s),
-				E("Grade", StarterGrade), E("MaxLevel", StarterMaxLevel), E("AssetID", ServerState.StarterCharId(s)))),
+				E("Grade", StarterGrade), E("MaxLevel", StarterMaxLevel), E("AssetID", ServerState.StarterCharId(s)))).Concat(RosterTable.CharacterRows()),
 				Levels("Grade"));
 		}
 
@@ -44,7 +44,7 @@ namespace GameServer
 		public static string EquipmentInfo()
 		{
 			return Table("EquipmentInfo", Sports().Select(s => new XElement("Node", E("EquipID", ServerState.StarterEquipId(s)), E("SportsType", s),
-				E("EquipType", StarterGrade), E("AssetID", ServerState.StarterEquipId(s)))),
+				E("EquipType", StarterGrade), E("AssetID", ServerState.StarterEquipId(s)))).Concat(RosterTable.EquipmentRows()),
 				Levels("EquipType"));
 		}
 
