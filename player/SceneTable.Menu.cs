@@ -15,6 +15,7 @@ public static partial class SceneTable
 		menu.uiPopupPanelRank = MenuPanel<UIPopupPanelRank>(menu, "uiPopupPanelRank");
 		menu.uiPopupPanelSportSelect = SportSelect(menu);
 		menu.uiPopupPanelCharacterReady = MenuPanel<UIPopupPanelCharacterReady>(menu, "uiPopupPanelCharacterReady");
+		RosterContents(menu.uiPopupPanelCharacterReady);
 		menu.uiPopupPanelItemSelect = MenuPanel<UIPopupPanel>(menu, "uiPopupPanelItemSelect");
 		// The navigation bar is the top menu; the character the player holds for the sport stands behind every screen.
 		menu.uiPopupPanelTopMenu = MenuPanel<UIPopupPanelNavi>(menu, "uiPopupPanelNavi");

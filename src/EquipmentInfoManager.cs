@@ -140,6 +140,8 @@ public class EquipmentInfoManager
 			}
 			m_dictScoreBonus[equipType][level] = value;
 		}
+
+		LoadStoreInfo(doc);
 	}
 
 	/// <summary>
@@ -148,5 +150,68 @@ public class EquipmentInfoManager
 	public float GetScoreBonusView(int equipType, int level)
 	{
 		return GetScoreBonus01(equipType, level) * 100.0f;
+	}
+
+	//판매 정보 (장비 ID), 레벨별 비용
+	Dictionary<int, EquipmentStoreInfo> m_dictStoreInfo = new Dictionary<int, EquipmentStoreInfo>();
+	ContentsLevelCostInfo m_levelCost = new ContentsLevelCostInfo();
+
+	// EquipmentInfo/Store: StoreIndex, EquipID, ConditionUserLev, Cost, IgnoreCost, CostType, IgnoreCostType (CommonDefine.CostType),
+	//                      ConditionType (CommonDefine.StoreItemCondition); ConditionInviteCnt and IsConditionLogic are not read
+	// EquipmentInfo/LevelCost: see ContentsLevelCostInfo (by EquipType)
+	private void LoadStoreInfo(XmlDocument doc)
+	{
+		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Store"))
+		{
+			EquipmentStoreInfo storeInfo = new EquipmentStoreInfo(
+				Convert.ToInt32(node.SelectSingleNode("StoreIndex").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("EquipID").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("ConditionUserLev").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("Cost").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("IgnoreCost").InnerText),
+				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("CostType").InnerText),
+				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("IgnoreCostType").InnerText),
+				(CommonDefine.StoreItemCondition)Convert.ToInt32(node.SelectSingleNode("ConditionType").InnerText));
+			m_dictStoreInfo[storeInfo.EquipId] = storeInfo;
+		}
+
+		m_levelCost.Load(doc, "EquipmentInfo/LevelCost", "EquipType");
+	}
+
+	/// <summary>
+	/// Null for an equipment that the store does not sell.
+	/// </summary>
+	public EquipmentStoreInfo GetEquipmentStoreInfo(int equipmentID)
+	{
+		EquipmentStoreInfo storeInfo = null;
+		m_dictStoreInfo.TryGetValue(equipmentID, out storeInfo);
+		return storeInfo;
+	}
+
+	/// <summary>
+	/// The equipment ids of this game, in ascending order.
+	/// </summary>
+	public int[] GetGameTotalEquipmentId(CommonDefine.Game game)
+	{
+		List<int> listId = new List<int>();
+		foreach (KeyValuePair<int, EquipmentInfo> pair in m_dictEquipmentInfo)
+		{
+			if (pair.Value.GameType == game)
+			{
+				listId.Add(pair.Key);
+			}
+		}
+		listId.Sort();
+		return listId.ToArray();
+	}
+
+	public int GetTrainingCost(int equipType, int level)			{ return m_levelCost.GetTrainingCost(equipType, level); }
+	public int GetTrainingTime(int equipType, int level)			{ return m_levelCost.GetTrainingTime(equipType, level); }
+	public float GetLevelUpIgnoreCost(int equipType, int level)		{ return m_levelCost.GetIgnoreCost(equipType, level); }
+	public float GetResellingPrice(int equipType, int level)		{ return m_levelCost.GetResellingPrice(equipType, level); }
+
+	public CommonDefine.CostType GetLevelUpIgnoreCostType(int equipType, int level)
+	{
+		return m_levelCost.GetIgnoreCostType(equipType, level);
 	}
 }

@@ -114,4 +114,34 @@ public class EquipmentManager
 	{
 		m_currentGameEquipment = GetCurrentEquipment(game);
 	}
+
+	/// <summary>
+	/// Null when this equipment of this sport is not owned.
+	/// </summary>
+	public Equipment GetEquipment(CommonDefine.Game game, int equipmentID)
+	{
+		Dictionary<int, Equipment> dictEquipment = null;
+		Equipment equipment = null;
+		if (m_dictEquipment.TryGetValue(game, out dictEquipment))
+		{
+			dictEquipment.TryGetValue(equipmentID, out equipment);
+		}
+		return equipment;
+	}
+
+	public void DeleteEquipment(CommonDefine.Game game, int equipmentID)
+	{
+		if (m_dictEquipment.ContainsKey(game))
+		{
+			m_dictEquipment[game].Remove(equipmentID);
+		}
+	}
+
+	/// <summary>
+	/// The free trial plays an equipment that is not owned, at the trial's level and full durability.
+	/// </summary>
+	public void PlayExperienceGame(int equipmentID, int level)
+	{
+		m_currentGameEquipment = new Equipment(equipmentID, level, CommonDefine.ContentsDefine.EquipDurabilityMax);
+	}
 }

@@ -119,6 +119,8 @@ public class GameCharacterInfoManager
 			}
 			m_dictScoreBonus[grade][level] = value;
 		}
+
+		LoadStoreInfo(doc);
 	}
 
 	/// <summary>
@@ -127,5 +129,107 @@ public class GameCharacterInfoManager
 	public float GetScoreBonusView(int grade, int level)
 	{
 		return GetScoreBonus(grade, level) * 100.0f;
+	}
+
+	//판매 정보 (캐릭터 ID), 레벨별 비용, 기술 (기술 ID)
+	Dictionary<int, GameCharacterStoreInfo> m_dictStoreInfo = new Dictionary<int, GameCharacterStoreInfo>();
+	ContentsLevelCostInfo m_levelCost = new ContentsLevelCostInfo();
+	Dictionary<int, GameCharacterSkillInfo> m_dictSkillInfo = new Dictionary<int, GameCharacterSkillInfo>();
+
+	// CharacterInfo/Store: StoreIndex, CharID, ConditionUserLev, ConditionInviteCnt, Cost, IgnoreCost, IsConditionLogic (0/1),
+	//                      CostType, IgnoreCostType (CommonDefine.CostType), ConditionType (CommonDefine.StoreItemCondition)
+	// CharacterInfo/LevelCost: see ContentsLevelCostInfo (by Grade)
+	// CharacterInfo/Skill: SkillID, SkillType (GameCharacterSkillInfo.SkillType), SportsType (0: every game), Level, EffectValue (0~1), a row a level
+	private void LoadStoreInfo(XmlDocument doc)
+	{
+		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Store"))
+		{
+			GameCharacterStoreInfo storeInfo = new GameCharacterStoreInfo(
+				Convert.ToInt32(node.SelectSingleNode("StoreIndex").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("CharID").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("ConditionUserLev").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("ConditionInviteCnt").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("Cost").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("IgnoreCost").InnerText),
+				Convert.ToInt32(node.SelectSingleNode("IsConditionLogic").InnerText) == 1,
+				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("CostType").InnerText),
+				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("IgnoreCostType").InnerText),
+				(CommonDefine.StoreItemCondition)Convert.ToInt32(node.SelectSingleNode("ConditionType").InnerText));
+			m_dictStoreInfo[storeInfo.CharId] = storeInfo;
+		}
+
+		m_levelCost.Load(doc, "CharacterInfo/LevelCost", "Grade");
+
+		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Skill"))
+		{
+			int skillID = Convert.ToInt32(node.SelectSingleNode("SkillID").InnerText);
+			if (m_dictSkillInfo.ContainsKey(skillID) == false)
+			{
+				GameCharacterSkillInfo.SkillType skillType = (GameCharacterSkillInfo.SkillType)Convert.ToInt32(node.SelectSingleNode("SkillType").InnerText);
+				CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
+				m_dictSkillInfo.Add(skillID, new GameCharacterSkillInfo(skillID, skillType, game));
+			}
+			m_dictSkillInfo[skillID].AddEffectValue(Convert.ToInt32(node.SelectSingleNode("Level").InnerText),
+				float.Parse(node.SelectSingleNode("EffectValue").InnerText, CultureInfo.InvariantCulture));
+		}
+	}
+
+	/// <summary>
+	/// Null for a character that the store does not sell.
+	/// </summary>
+	public GameCharacterStoreInfo GetGameCharacterStoreInfo(int characterID)
+	{
+		GameCharacterStoreInfo storeInfo = null;
+		m_dictStoreInfo.TryGetValue(characterID, out storeInfo);
+		return storeInfo;
+	}
+
+	/// <summary>
+	/// Every character id of the table, in ascending order.
+	/// </summary>
+	public int[] GetTotalCharacterId()
+	{
+		List<int> listId = new List<int>(m_dictCharacterInfo.Keys);
+		listId.Sort();
+		return listId.ToArray();
+	}
+
+	public int[] GetGameTotalCharacterId(CommonDefine.Game game)
+	{
+		return Array.FindAll(GetTotalCharacterId(), id => m_dictCharacterInfo[id].GameType == game);
+	}
+
+	public int GetTrainingCost(int grade, int level)			{ return m_levelCost.GetTrainingCost(grade, level); }
+	public int GetTrainingTime(int grade, int level)			{ return m_levelCost.GetTrainingTime(grade, level); }
+	public float GetLevelUpIgnoreCost(int grade, int level)		{ return m_levelCost.GetIgnoreCost(grade, level); }
+	public float GetResellingPrice(int grade, int level)		{ return m_levelCost.GetResellingPrice(grade, level); }
+
+	public CommonDefine.CostType GetLevelUpIgnoreCostType(int grade, int level)
+	{
+		return m_levelCost.GetIgnoreCostType(grade, level);
+	}
+
+	/// <summary>
+	/// None for a skill id that the table does not hold.
+	/// </summary>
+	public GameCharacterSkillInfo.SkillType GetSkillType(int skillID)
+	{
+		GameCharacterSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.Skill : GameCharacterSkillInfo.SkillType.None;
+	}
+
+	public CommonDefine.Game GetSkillGameType(int skillID)
+	{
+		GameCharacterSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GameType : CommonDefine.Game.None;
+	}
+
+	/// <summary>
+	/// The skill's effect at this level as the screens show it, in percent.
+	/// </summary>
+	public float GetSkillValueView(int skillID, int level)
+	{
+		GameCharacterSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GetEffectValue(level) * 100.0f : 0.0f;
 	}
 }

@@ -123,4 +123,20 @@ public class GameCharacterManager
 		GameCharacter character = GetCurrentCharacter(game);
 		m_currentGameCharacter = (character != null) ? character.Clone() : null;
 	}
+
+	public void DeleateCharacter(CommonDefine.Game game, int characterID)
+	{
+		if (m_dictCharacter.ContainsKey(game))
+		{
+			m_dictCharacter[game].Remove(characterID);
+		}
+	}
+
+	/// <summary>
+	/// The free trial plays a character that is not owned, at the trial's level.
+	/// </summary>
+	public void PlayExperienceGame(int characterID, int level)
+	{
+		m_currentGameCharacter = new GameCharacter(characterID, level);
+	}
 }

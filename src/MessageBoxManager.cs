@@ -10,6 +10,8 @@ public class MessageBoxManager : MonoBehaviour
 	public enum HeadType
 	{
 		None = 0,
+		BuyCharacter,
+		BuyEquipment,
 		Shop,
 	}
 

@@ -46,4 +46,9 @@ public class TrainingInfo
 	{
 		get { return RemainTime <= 0; }
 	}
+
+	public int NextLevel
+	{
+		get { return m_nextLevel; }
+	}
 }

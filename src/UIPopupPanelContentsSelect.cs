@@ -26,6 +26,16 @@ public class UIPopupPanelContentsSelect : UIPopupPanel
 	{
 		contentsCharacter.SetActive(m_reserveType == ContentsType.Character);
 		contentsEquipment.SetActive(m_reserveType == ContentsType.Equipment);
+
+		// The list of the sport being readied is made each time it comes in.
+		if (m_reserveType == ContentsType.Character)
+		{
+			contentsCharacter.GetComponent<ContentsSelectCharacter>().MakeCharacterInfos(GameData.Instance.CurrentGame);
+		}
+		else
+		{
+			contentsEquipment.GetComponent<ContentsSelectEquipment>().MakeEquipmentInfos(GameData.Instance.CurrentGame);
+		}
 	}
 
 	protected override void OnUpdate()

@@ -108,6 +108,24 @@ namespace GameServer
 		}
 
 		static XElement E(string name, int value) { return new XElement(name, value.ToString(CultureInfo.InvariantCulture)); }
+
+		/// <summary>
+		/// The bundle of each starter's and store item's character and equipment (asset id = item id): a character's holds its
+		/// full-size and head textures, an equipment's its image texture and the blank prefabs the games load by name.
+		/// </summary>
+		public static IEnumerable<KeyValuePair<string, byte[]>> Bundles()
+		{
+			byte[] character = System.Text.Encoding.UTF8.GetBytes("full=Texture2D\nhead=Texture2D\n");
+			byte[] equipment = System.Text.Encoding.UTF8.GetBytes("image=Texture2D\n" + string.Concat(new[] { "equip", "ball", "strikezone", "pocketball", "arrow",
+				"particle1", "particle2", "golf_particle", "archery_particle", "tennis_particle" }.Select(n => n + "=GameObject\n")));
+			for (int s = ServerState.FirstSport; s <= ServerState.LastSport; s++)
+			{
+				yield return new KeyValuePair<string, byte[]>("character" + ServerState.StarterCharId(s) + ".ab", character);
+				yield return new KeyValuePair<string, byte[]>("equip" + ServerState.StarterEquipId(s) + ".ab", equipment);
+			}
+			foreach (StoreRow r in Chars) yield return new KeyValuePair<string, byte[]>("character" + r.Id + ".ab", character);
+			foreach (StoreRow r in Equips) yield return new KeyValuePair<string, byte[]>("equip" + r.Id + ".ab", equipment);
+		}
 	}
 
 	public static partial class Endpoints

@@ -153,12 +153,8 @@ namespace GameServer
 			files.Add(new KeyValuePair<string, byte[]>("EquipmentInfo.xts", Xts(DataTables.EquipmentInfo())));
 			files.Add(new KeyValuePair<string, byte[]>("CashShopInfo.xts", Xts(DataTables.CashShopInfo())));
 			List<string> bundles = new List<string> { "sound_bgm.ab", "hotdeal_package.ab", "equipTennis.ab", "equipBoxing.ab", "equipClayShooting.ab", "equipShortTrack.ab" };
-			for (int s = ServerState.FirstSport; s <= ServerState.LastSport; s++)
-			{
-				bundles.Add("character" + ServerState.StarterCharId(s) + ".ab");
-				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
-			}
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, new byte[0]));
+			files.AddRange(RosterTable.Bundles());
 			return files;
 		}
 
