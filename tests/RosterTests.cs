@@ -10,15 +10,19 @@ public class RosterTests
 	const string Uid = "100000000000100";
 
 	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
-	static Account ReadyTennis()
+	static Account ReadyTennis(Action<Account> setup = null, string data = null)
 	{
 		foreach (Type t in typeof(Title).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 		Title.isShowAgreement = false;
 		Utility.UtcNow = () => DateTime.UtcNow;
-		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
-		TestGame.Start("Initialize", withServer: true);
+		lock (TestGame.Server.State)
+		{
+			TestGame.Server.State.Accounts.Remove(Uid);
+			if (setup != null) setup(TestGame.Server.State.CreateAccount(Uid, "Sam Player", null));
+		}
+		TestGame.Start("Initialize", withServer: true, data: data);
 		EngineHost.RunFor(5f);
 		Click("btnOk");
 		Click("loginButton");
@@ -117,6 +121,89 @@ public class RosterTests
 		Assert.True(Find<UIPopupPanelCashShop>()._activeSelf);
 		Assert.Null(Owned(account, 602));
 		Assert.Equal(2999, account.GameMoney);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J35: a level-up is a training (500 game money, 10 minutes toward level 2) finished at once for 1 cash.
+	[Fact]
+	public void TrainingAndFinishingItLevelsTheCharacterUp()
+	{
+		Account account = ReadyTennis();
+		int money = account.GameMoney, cash = account.Cash;
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0500/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		EngineHost.RunFor(1f);
+		Assert.Equal(money - 500, account.GameMoney);
+		ContentsSelectCharacterSlot slot = GameObject.Find("02_CharacaterSlot0500").GetComponent<ContentsSelectCharacterSlot>();
+		Assert.Equal("00:10:00", slot.labelTrainingTime.text);
+
+		Click("02_CharacaterSlot0500/btnImmediateTrainingComplete");
+		Confirm();
+		Assert.Equal("Character_Level 2", Find<UIPopupPanelContentsUpgradeResult>().labelLevel.text);
+		Click("uiPopupPanelContentsUpgradeResult/btnOk");
+		EngineHost.RunFor(1f);
+		Assert.Equal("Character_Level 2", slot.labelLevel10.text);
+		Assert.Equal((2, 2, cash - 1), (Owned(account, 601).Level, account.Sport(6).CharLevel, account.Cash));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J36: a worn equipment (10 of 20) is repaired for 2000 game money.
+	[Fact]
+	public void RepairingAnEquipment()
+	{
+		Account account = ReadyTennis(a => a.Sport(6).Durability = 10);
+		int money = account.GameMoney;
+		Click("btnEquipSelect");
+		EngineHost.RunFor(1f);
+		ContentsSelectEquipmentSlot slot = GameObject.Find("1_EquipmentSlot0500").GetComponent<ContentsSelectEquipmentSlot>();
+		Assert.Equal("10/20", slot.labelDurability.text);
+		Click("1_EquipmentSlot0500/btnRepair");
+		Click("uiPopupPanelContentsUpgradeResult/btnRepair");
+		Assert.Equal("Equip_RepairComplete", AwaitMessage());
+		Assert.Equal("20/20", slot.labelDurability.text);
+		Assert.Equal((20, money - 2000), (account.Sport(6).Durability, account.GameMoney));
+		Assert.Equal(account.GameMoney, AccountManager.Instance.LoginInfo.GameMoney);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J37: a character draw (30 cash) gives a character the account did not own.
+	[Fact]
+	public void AGachaGivesACharacter()
+	{
+		Account account = ReadyTennis(a => a.Cash = 100);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("00_GachaSlot/btnBuy");
+		Confirm();
+		Assert.StartsWith("MessageBox_Gacha_Success", MessageBox.labelText.text);
+		RosterItem drawn = account.Chars.Values.Single(c => c.Id % 100 != 1);
+		Assert.Equal(70, account.Cash);
+		Assert.NotNull(GameCharacterManager.Instance.GetCharacter((CommonDefine.Game)drawn.Sport, drawn.Id));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered again.
+	[Fact]
+	public void TheFreeTrialStartsAMatchOnceADay()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gametest-" + System.IO.Path.GetRandomFileName());
+		ReadyTennis(null, data);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("01_CharacaterSlot/btnFreePlay");
+		Click("uiPopupPanelFreePlay/btnPlay");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName != "Mainmenu", 10f));
+		Assert.Equal(GameData.GameMode.Experience, GameData.Instance.CurrentGameMode);
+		GameCharacter character = GameCharacterManager.Instance.GetCurrentGameCharacter();
+		Assert.Equal((603, 5), (character.CharacterID, character.Level));
+		Assert.Equal(603, EquipmentManager.Instance.GetCurrentGameEquipment().EquipmentID);
+
+		ReadyTennis(null, data);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Assert.Null(GameObject.Find("01_CharacaterSlot"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
