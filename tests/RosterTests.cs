@@ -206,4 +206,50 @@ public class RosterTests
 		Assert.Null(GameObject.Find("01_CharacaterSlot"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+
+	// Buy conditions: below user level 5 the grade A character (603) shows and costs its price for skipping the condition (50 cash, not 30).
+	[Fact]
+	public void BelowTheStoreLevelTheSkippingPriceIsPaid()
+	{
+		Account account = ReadyTennis(a => a.Cash = 100);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		ContentsSelectCharacterSlot slot = GameObject.Find("02_CharacaterSlot0310").GetComponent<ContentsSelectCharacterSlot>();
+		Assert.True(slot.lockObj.activeSelf);
+		Assert.Equal("Number 50", slot.labelCashPrice.text);
+		Click("02_CharacaterSlot0310/btnCashBuy");
+		Confirm();
+		Assert.Equal(50, account.Cash);
+		Assert.NotNull(Owned(account, 603));
+	}
+
+	// Error-code messages: one character trains at a time; the server's refusal shows its message.
+	[Fact]
+	public void ASecondTrainingIsRefusedWithItsMessage()
+	{
+		Account account = ReadyTennis(a => a.Chars = new System.Collections.Generic.Dictionary<int, RosterItem> { [601] = new RosterItem { Id = 601, Sport = 6 }, [602] = new RosterItem { Id = 602, Sport = 6 } });
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0500/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0400/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		Assert.Equal("MessageBox_Error_Training_TheSameTypeTrainingCannotHappenAtTheSameTime", AwaitMessage());
+		Assert.Null(Owned(account, 602).TrainingEnd);
+	}
+
+	// Trial cooldown: a trial played 24 hours and one second ago is offered again.
+	[Fact]
+	public void TheTrialComesBackAfterADay()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gametest-" + System.IO.Path.GetRandomFileName());
+		ReadyTennis(null, data);
+		ExperienceInfo.Instance.PlayExperience(CommonDefine.Game.Tennis, 603);
+		DateTime later = DateTime.UtcNow.AddSeconds(ExperienceInfo.iExperienceDelayTime + 1);
+		ReadyTennis(null, data);
+		Assert.Empty(ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
+		Utility.UtcNow = () => later;
+		Assert.Equal(new[] { 603 }, ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
+	}
 }
