@@ -5,9 +5,15 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class RosterTests
+public class RosterTests : IDisposable
 {
 	const string Uid = "100000000000100";
+
+	/// <summary>The stand-in user's account is shared with the other tests: each test here leaves none behind.</summary>
+	public void Dispose()
+	{
+		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
+	}
 
 	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
 	static Account ReadyTennis(Action<Account> setup = null, string data = null)
