@@ -122,4 +122,20 @@ public class EquipmentManager
 		}
 		return equipment;
 	}
+
+	public void DeleteEquipment(CommonDefine.Game game, int equipmentID)
+	{
+		if (m_dictEquipment.ContainsKey(game))
+		{
+			m_dictEquipment[game].Remove(equipmentID);
+		}
+	}
+
+	/// <summary>
+	/// The free trial plays an equipment that is not owned, at the trial's level and full durability.
+	/// </summary>
+	public void PlayExperienceGame(int equipmentID, int level)
+	{
+		m_currentGameEquipment = new Equipment(equipmentID, level, CommonDefine.ContentsDefine.EquipDurabilityMax);
+	}
 }

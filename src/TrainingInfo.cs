@@ -35,11 +35,11 @@ public class TrainingInfo
 	}
 
 	/// <summary>
-	/// Seconds until the training ends, truncated to whole seconds; negative once it has ended.
+	/// Seconds until the training ends, rounded up to whole seconds; negative once it has ended.
 	/// </summary>
 	public int RemainTime
 	{
-		get { return (int)(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
+		get { return (int)System.Math.Ceiling(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
 	}
 
 	public bool IsComplete
@@ -54,5 +54,10 @@ public class TrainingInfo
 	{
 		string key = m_trainingType == TrainingType.Char ? "Push_CharTrainingComplete" : "Push_EquipTrainingComplete";
 		return Localization.instance.Get(key, m_id, m_nextLevel);
+	}
+
+	public int NextLevel
+	{
+		get { return m_nextLevel; }
 	}
 }

@@ -48,6 +48,8 @@ namespace GameServer
 		public int TotalWeeklyBest { get { return Sports.Values.Select(r => r.WeeklyBest).OrderByDescending(x => x).Take(6).Sum(); } }
 		/// <summary>The real-money purchases BuyCash_Step1 opened, by purchase token (see Endpoints.Shop).</summary>
 		public Dictionary<string, Purchase> Purchases = new Dictionary<string, Purchase>();
+		/// <summary>The owned characters and equipment by id (made from the sports' starters at first use: see Endpoints.Roster).</summary>
+		public Dictionary<int, RosterItem> Chars, Equips;
 	}
 
 	public class ServerState

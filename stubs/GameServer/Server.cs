@@ -147,7 +147,7 @@ namespace GameServer
 		public static List<KeyValuePair<string, byte[]>> PatchFiles()
 		{
 			List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
-			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Experience>\n</Experience>\n")));
+			files.Add(new KeyValuePair<string, byte[]>("Experience.xts", Xts(RosterTable.Experience())));
 			files.Add(new KeyValuePair<string, byte[]>("CharacterInfo.xts", Xts(DataTables.CharacterInfo())));
 			files.Add(new KeyValuePair<string, byte[]>("EquipmentInfo.xts", Xts(DataTables.EquipmentInfo())));
 			files.Add(new KeyValuePair<string, byte[]>("CashShopInfo.xts", Xts(DataTables.CashShopInfo())));
@@ -157,6 +157,7 @@ namespace GameServer
 				bundles.Add("character" + ServerState.StarterCharId(s) + ".ab");
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
+			bundles.AddRange(RosterTable.BundleNames());
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, Encoding.UTF8.GetBytes(BundleContents(b))));
 			return Endpoints.WithShopFiles(files);
 		}

@@ -1,0 +1,261 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class RosterTests : IDisposable
+{
+	const string Uid = "100000000000100";
+
+	/// <summary>The stand-in user's account is shared with the other tests: each test here leaves none behind.</summary>
+	public void Dispose()
+	{
+		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
+	}
+
+	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
+	static Account ReadyTennis(Action<Account> setup = null, string data = null)
+	{
+		foreach (Type t in typeof(Title).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+		Title.isShowAgreement = false;
+		Utility.UtcNow = () => DateTime.UtcNow;
+		lock (TestGame.Server.State)
+		{
+			TestGame.Server.State.Accounts.Remove(Uid);
+			if (setup != null) setup(TestGame.Server.State.CreateAccount(Uid, "Sam Player", null));
+		}
+		TestGame.Start("Initialize", withServer: true, data: data);
+		EngineHost.RunFor(5f);
+		Click("btnOk");
+		Click("loginButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
+		EngineHost.RunFor(3f);
+		// The daily reward comes in first (a plain panel in the scene); it goes out as its own close would.
+		GameObject.Find("uiPopupPanelDailyReward").GetComponent<UIPopupPanel>().Out();
+		EngineHost.RunFor(1f);
+		Click("btnTournament");
+		EngineHost.RunFor(2f);
+		Find<UIPopupPanelSportSelect>().SelectGame(CommonDefine.Game.Tennis);
+		Assert.True(EngineHost.RunUntil(() => Find<UIPopupPanelCharacterReady>()._activeSelf, 10f));
+		EngineHost.RunFor(2f);
+		return TestGame.Server.State.GetAccount(Uid);
+	}
+
+	static void Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		Assert.True(go != null, "no active " + name);
+		go.SendMessage("OnClick");
+		EngineHost.Frame();
+	}
+
+	static T Find<T>() where T : Component
+	{
+		return EngineHost.AllObjects.Select(o => o.GetComponent<T>()).First(c => c != null);
+	}
+
+	static UIPopupPanelMessageBox MessageBox { get { return Find<UIPopupPanelMessageBox>(); } }
+
+	static string AwaitMessage()
+	{
+		return EngineHost.RunUntil(() => MessageBox._activeSelf, 10f) ? MessageBox.labelText.text : null;
+	}
+
+	/// <summary>The account's roster as the server keeps it (made at first use).</summary>
+	static RosterItem Owned(Account a, int id, bool isEquip = false)
+	{
+		var items = isEquip ? a.Equips : a.Chars;
+		return items != null && items.ContainsKey(id) ? items[id] : null;
+	}
+
+	static void Confirm()
+	{
+		Assert.NotNull(AwaitMessage());
+		MessageBox.btnOk.SendMessage("OnClick");
+		EngineHost.RunFor(2f);
+	}
+
+	static string ReadyGrade { get { return Find<UIPopupPanelCharacterReady>().readyCharacter.spriteGrade.spriteName; } }
+
+	// J35: Tennis's grade B character (602) is sold for 3000 game money; buying it chooses it, and choosing the starter again shows it.
+	[Fact]
+	public void BuyingAndChoosingACharacter()
+	{
+		Account account = ReadyTennis();
+		int money = account.GameMoney;
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0410/btnBuy");
+		Confirm();
+		Assert.Equal("MessageBox_BuyCharacter_Success", MessageBox.labelText.text);
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+
+		Assert.NotNull(Owned(account, 602));
+		Assert.Equal(money - 3000, account.GameMoney);
+		Assert.Equal(account.GameMoney, AccountManager.Instance.LoginInfo.GameMoney);
+		Assert.NotNull(GameCharacterManager.Instance.GetCharacter(CommonDefine.Game.Tennis, 602));
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(2f);
+		Assert.Equal(CommonSpriteName.GetCharacterGrade(3), ReadyGrade);
+
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0500/btnSelect");
+		EngineHost.RunFor(2f);
+		Assert.Equal(601, account.Sport(6).CharId);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(2f);
+		Assert.Equal(CommonSpriteName.GetCharacterGrade(4), ReadyGrade);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J35: short of game money, the server refuses and the game money shop opens; nothing is bought.
+	[Fact]
+	public void BuyingWithTooLittleMoneyOpensTheShop()
+	{
+		Account account = ReadyTennis();
+		lock (TestGame.Server.State) account.GameMoney = 2999;
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0410/btnBuy");
+		Confirm();
+		Assert.True(Find<UIPopupPanelCashShop>()._activeSelf);
+		Assert.Null(Owned(account, 602));
+		Assert.Equal(2999, account.GameMoney);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J35: a level-up is a training (500 game money, 10 minutes toward level 2) finished at once for 1 cash.
+	[Fact]
+	public void TrainingAndFinishingItLevelsTheCharacterUp()
+	{
+		Account account = ReadyTennis();
+		int money = account.GameMoney, cash = account.Cash;
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0500/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		EngineHost.RunFor(1f);
+		Assert.Equal(money - 500, account.GameMoney);
+		ContentsSelectCharacterSlot slot = GameObject.Find("02_CharacaterSlot0500").GetComponent<ContentsSelectCharacterSlot>();
+		Assert.Equal("00:10:00", slot.labelTrainingTime.text);
+
+		Click("02_CharacaterSlot0500/btnImmediateTrainingComplete");
+		Confirm();
+		Assert.Equal("Character_Level 2", Find<UIPopupPanelContentsUpgradeResult>().labelLevel.text);
+		Click("uiPopupPanelContentsUpgradeResult/btnOk");
+		EngineHost.RunFor(1f);
+		Assert.Equal("Character_Level 2", slot.labelLevel10.text);
+		Assert.Equal((2, 2, cash - 1), (Owned(account, 601).Level, account.Sport(6).CharLevel, account.Cash));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J36: a worn equipment (10 of 20) is repaired for 2000 game money.
+	[Fact]
+	public void RepairingAnEquipment()
+	{
+		Account account = ReadyTennis(a => a.Sport(6).Durability = 10);
+		int money = account.GameMoney;
+		Click("btnEquipSelect");
+		EngineHost.RunFor(1f);
+		ContentsSelectEquipmentSlot slot = GameObject.Find("1_EquipmentSlot0500").GetComponent<ContentsSelectEquipmentSlot>();
+		Assert.Equal("10/20", slot.labelDurability.text);
+		Click("1_EquipmentSlot0500/btnRepair");
+		Click("uiPopupPanelContentsUpgradeResult/btnRepair");
+		Assert.Equal("Equip_RepairComplete", AwaitMessage());
+		Assert.Equal("20/20", slot.labelDurability.text);
+		Assert.Equal((20, money - 2000), (account.Sport(6).Durability, account.GameMoney));
+		Assert.Equal(account.GameMoney, AccountManager.Instance.LoginInfo.GameMoney);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J37: a character draw (30 cash) gives a character the account did not own.
+	[Fact]
+	public void AGachaGivesACharacter()
+	{
+		Account account = ReadyTennis(a => a.Cash = 100);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("00_GachaSlot/btnBuy");
+		Confirm();
+		Assert.StartsWith("MessageBox_Gacha_Success", MessageBox.labelText.text);
+		RosterItem drawn = account.Chars.Values.Single(c => c.Id % 100 != 1);
+		Assert.Equal(70, account.Cash);
+		Assert.NotNull(GameCharacterManager.Instance.GetCharacter((CommonDefine.Game)drawn.Sport, drawn.Id));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered again.
+	[Fact]
+	public void TheFreeTrialStartsAMatchOnceADay()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gametest-" + System.IO.Path.GetRandomFileName());
+		ReadyTennis(null, data);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("01_CharacaterSlot/btnFreePlay");
+		Click("uiPopupPanelFreePlay/btnPlay");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName != "Mainmenu", 10f));
+		Assert.Equal(GameData.GameMode.Experience, GameData.Instance.CurrentGameMode);
+		GameCharacter character = GameCharacterManager.Instance.GetCurrentGameCharacter();
+		Assert.Equal((603, 5), (character.CharacterID, character.Level));
+		Assert.Equal(603, EquipmentManager.Instance.GetCurrentGameEquipment().EquipmentID);
+
+		ReadyTennis(null, data);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Assert.Null(GameObject.Find("01_CharacaterSlot"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// Buy conditions: below user level 5 the grade A character (603) shows and costs its price for skipping the condition (50 cash, not 30).
+	[Fact]
+	public void BelowTheStoreLevelTheSkippingPriceIsPaid()
+	{
+		Account account = ReadyTennis(a => a.Cash = 100);
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		ContentsSelectCharacterSlot slot = GameObject.Find("02_CharacaterSlot0310").GetComponent<ContentsSelectCharacterSlot>();
+		Assert.True(slot.lockObj.activeSelf);
+		Assert.Equal("Number 50", slot.labelCashPrice.text);
+		Click("02_CharacaterSlot0310/btnCashBuy");
+		Confirm();
+		Assert.Equal(50, account.Cash);
+		Assert.NotNull(Owned(account, 603));
+	}
+
+	// Error-code messages: one character trains at a time; the server's refusal shows its message.
+	[Fact]
+	public void ASecondTrainingIsRefusedWithItsMessage()
+	{
+		Account account = ReadyTennis(a => a.Chars = new System.Collections.Generic.Dictionary<int, RosterItem> { [601] = new RosterItem { Id = 601, Sport = 6 }, [602] = new RosterItem { Id = 602, Sport = 6 } });
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0500/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0400/btnLevelUp");
+		Click("uiPopupPanelContentsUpgrade/btnTraining");
+		Assert.Equal("MessageBox_Error_Training_TheSameTypeTrainingCannotHappenAtTheSameTime", AwaitMessage());
+		Assert.Null(Owned(account, 602).TrainingEnd);
+	}
+
+	// Trial cooldown: a trial played 24 hours and one second ago is offered again.
+	[Fact]
+	public void TheTrialComesBackAfterADay()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gametest-" + System.IO.Path.GetRandomFileName());
+		ReadyTennis(null, data);
+		ExperienceInfo.Instance.PlayExperience(CommonDefine.Game.Tennis, 603);
+		DateTime later = DateTime.UtcNow.AddSeconds(ExperienceInfo.iExperienceDelayTime + 1);
+		ReadyTennis(null, data);
+		Assert.Empty(ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
+		Utility.UtcNow = () => later;
+		Assert.Equal(new[] { 603 }, ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
+	}
+}
