@@ -225,4 +225,63 @@ public class FacebookManager
 
 		return Convert.ToString(dict[key]);
 	}
+
+	////////////////////////////////////////////////////////////////////////////////////////
+
+	/// <summary>
+	/// Posts a feed story to toId's wall (the user's own when toId is the user).
+	/// </summary>
+	public void Feed(string toId, string linkName, string linkCaption, string linkDescription, string picture, FacebookDelegate callback = null)
+	{
+		FB.Feed(toId: toId, linkName: linkName, linkCaption: linkCaption, linkDescription: linkDescription, picture: picture, callback: callback);
+	}
+
+	public void Logout()
+	{
+		FB.Logout();
+		ClearAll();
+	}
+
+	/// <summary>
+	/// Brags to a friend about the total rank: rankUp places gained, myRank now, over the friend at targetRank.
+	/// </summary>
+	public void PostAllRank(string toId, string rankUp, string myRank, string targetRank, FacebookDelegate callback)
+	{
+		Feed(toId,
+			Localization.instance.Get("FaceBook_AllRank_Name", rankUp),
+			Localization.instance.Get("GameTitle"),
+			Localization.instance.Get("FaceBook_AllRank_Description", myRank, targetRank),
+			"http://valredor.com/SportsTW/AllRankIcon.png",
+			callback);
+	}
+
+	/// <summary>
+	/// Brags to a friend about the rank in one sport (gameName is the CommonDefine.Game name).
+	/// </summary>
+	public void PostSportsRank(string toId, string gameName, string rankUp, string myRank, string targetRank, FacebookDelegate callback)
+	{
+		Feed(toId,
+			Localization.instance.Get("FaceBook_SportsRank_Name", Localization.instance.Get(gameName), rankUp),
+			Localization.instance.Get("GameTitle"),
+			Localization.instance.Get("FaceBook_SportsRank_Description", myRank, targetRank),
+			"http://valredor.com/SportsTW/SportsRankIcon.png",
+			callback);
+	}
+
+	/// <summary>
+	/// True when a post or request answer says it went through: it names the post or request and was
+	/// not cancelled.
+	/// </summary>
+	public bool IsOk(string text)
+	{
+		Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(text ?? string.Empty) as Dictionary<string, object>;
+		if (dict == null || dict.ContainsKey(FacebookCommon.FacebookMsgKey.Cancelled))
+		{
+			return false;
+		}
+
+		return dict.ContainsKey(FacebookCommon.FacebookMsgKey.PostId)
+			|| dict.ContainsKey(FacebookCommon.FacebookMsgKey.Id)
+			|| dict.ContainsKey(FacebookCommon.FacebookMsgKey.Request);
+	}
 }

@@ -67,4 +67,99 @@ public class GiftItemManager
 			m_listGiftItem.Add(giftItem);
 		}
 	}
+
+	/// <summary>
+	/// Takes a claimed gift out of the mailbox.
+	/// </summary>
+	public void DeleteGiftItem(int giftID)
+	{
+		m_listGiftItem.RemoveAll(item => item.giftID == giftID);
+	}
+
+	/// <summary>
+	/// A gift from the game's operator (master) has no sender; a gift from a friend names the friend's uid.
+	/// </summary>
+	public bool IsMasterGift(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return giftItem != null && string.IsNullOrEmpty(giftItem.fromUID);
+	}
+
+	public int GetFriendGiftCount()
+	{
+		return GetFriendGiftId().Length;
+	}
+
+	public int GetMasterGiftCount()
+	{
+		return GetMasterGiftId().Length;
+	}
+
+	/// <summary>
+	/// The friends' gifts, in the order received.
+	/// </summary>
+	public int[] GetFriendGiftId()
+	{
+		return m_listGiftItem.FindAll(item => !string.IsNullOrEmpty(item.fromUID)).ConvertAll(item => item.giftID).ToArray();
+	}
+
+	/// <summary>
+	/// The operator's gifts, in the order received.
+	/// </summary>
+	public int[] GetMasterGiftId()
+	{
+		return m_listGiftItem.FindAll(item => string.IsNullOrEmpty(item.fromUID)).ConvertAll(item => item.giftID).ToArray();
+	}
+
+	public string GetGiftFromUID(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return (giftItem != null) ? giftItem.fromUID : string.Empty;
+	}
+
+	public string GetGiftRewardText(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return (giftItem != null) ? giftItem.rewardText : string.Empty;
+	}
+
+	public CommonDefine.GiftItemID GetGiftItemId(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return (giftItem != null) ? giftItem.itemID : CommonDefine.GiftItemID.None;
+	}
+
+	/// <summary>
+	/// The count of the gift; for a character or equipment gift, its id.
+	/// </summary>
+	public int GetGiftItemAmount(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return (giftItem != null) ? giftItem.amount : 0;
+	}
+
+	public CommonDefine.GiftDeleteType GetGiftDeleteType(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		return (giftItem != null) ? giftItem.deleteType : CommonDefine.GiftDeleteType.None;
+	}
+
+	/// <summary>
+	/// Seconds left before the server deletes the gift, never below zero.
+	/// </summary>
+	public float GetRemainDeleteTime(int giftID)
+	{
+		GiftItem giftItem = Find(giftID);
+		if (giftItem == null)
+		{
+			return 0.0f;
+		}
+
+		return Mathf.Max(0.0f, giftItem.deleteTime - TimeHelper.realtimeSinceStartup);
+	}
+
+	GiftItem Find(int giftID)
+	{
+		return m_listGiftItem.Find(item => item.giftID == giftID);
+	}
 }

@@ -89,31 +89,12 @@ public class RequestFriendTime
 
 	#region Init
 	/// <summary>
-	/// Stores the delay as given, truncated to int, with no current time added, so this entry is a
-	/// duration rather than a UTC deadline.
+	/// staminaDealyTime is the seconds the server says remain before stamina may go to uid again; it
+	/// is kept as a UTC deadline like every other entry.
 	/// </summary>
 	public void Init(string uid, float staminaDealyTime)
 	{
-		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid))
-		{
-			m_dictNextStaminaSendUtcTime[uid] = (int)staminaDealyTime;
-		}
-		else
-		{
-			m_dictNextStaminaSendUtcTime.Add(uid, (int)staminaDealyTime);
-		}
-	}
-	#endregion
-	
-	#region Send
-	
-	/// <summary>
-	/// Always writes a fixed 10,800 (three hours) without adding the current time, and saves
-	/// nothing to disk.
-	/// </summary>
-	public void StaminaSent(string uid)
-	{
-		int endTime = 60 * 60 * 3;
+		int endTime = Utility.CurrentUtcTime() + (int)staminaDealyTime;
 
 		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid))
 		{
@@ -123,6 +104,28 @@ public class RequestFriendTime
 		{
 			m_dictNextStaminaSendUtcTime.Add(uid, endTime);
 		}
+	}
+	#endregion
+	
+	#region Send
+	
+	/// <summary>
+	/// The next send is allowed three hours from now (UTC), kept in the friend file like the others.
+	/// </summary>
+	public void StaminaSent(string uid)
+	{
+		int endTime = Utility.CurrentUtcTime() + 60 * 60 * 3;
+
+		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid))
+		{
+			m_dictNextStaminaSendUtcTime[uid] = endTime;
+		}
+		else
+		{
+			m_dictNextStaminaSendUtcTime.Add(uid, endTime);
+		}
+
+		Save();
 	}
 
 	/// <summary>
@@ -213,14 +216,15 @@ public class RequestFriendTime
 
 
 	/// <summary>
-	/// Zero means sending is allowed; an entry at or below zero is removed when read.
+	/// 마지막 유저에게 스테미나를 보낼 수 있는 시간 (UTC); zero means sending is allowed, and an
+	/// expired entry is removed when read.
 	/// </summary>
 	public int GetNextStaminaSendTime(string uid)
 	{
 		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid) == false)
 			return 0;
 
-		if(m_dictNextStaminaSendUtcTime[uid] <= 0)
+		if(m_dictNextStaminaSendUtcTime[uid] < Utility.CurrentUtcTime())
 		{
 			m_dictNextStaminaSendUtcTime.Remove(uid);
 			return 0;
@@ -376,8 +380,7 @@ public class RequestFriendTime
 			
 		}
 
-		// Removes expired entries after the load; the stamina map holds durations, so most of its
-		// values fall below the current UTC time and go.
+		// Removes expired entries after the load.
 		UpdateStaminaTime();
 		UpdateInviteTime();
 		UpdateSendGiftTime();

@@ -48,9 +48,10 @@ public class UIPopupPanelMailBox : UIPopupPanel
 
     void Awake()
     {
-        // Both tab buttons share one handler, which tells them apart by the clicked object.
+        // The tab buttons and the claim-all button share one handler, which tells them apart by the clicked object.
         UIEventListener.Get(btnFriendMailBox).onClick += OnClickFunc;
 		UIEventListener.Get(btnMasterMailBox).onClick += OnClickFunc;
+        UIEventListener.Get(btnAllReceiveGift).onClick += OnClickFunc;
     }
 
     protected override void OnIn(bool isFirstCall)
@@ -258,7 +259,7 @@ public class UIPopupPanelMailBox : UIPopupPanel
         }
 
         // 지정우편함 에서 스테미너 꽉차 있을 경우
-        if (m_curTap == MailType.Friend && CommonDefine.ContentsDefine.MaxStaminaCount >= AccountManager.Instance.LoginInfo.MaxStaminaCount)
+        if (m_curTap == MailType.Friend && AccountManager.Instance.LoginInfo.IsMaxStamina)
         {
             return false;
         }
@@ -483,6 +484,10 @@ public class UIPopupPanelMailBox : UIPopupPanel
         else if (go == btnMasterMailBox)
         {
             ChangeTap(MailType.Master);
+        }
+        else if (go == btnAllReceiveGift)
+        {
+            AllReceiveGift();
         }
     }
 }

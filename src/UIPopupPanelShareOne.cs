@@ -124,7 +124,7 @@ public class UIPopupPanelShareOne : UIPopupPanel
 		
 		if(FacebookManager.Instance.IsOk(result.Text))
 		{
-			CSApi.Instance.BoastToFriend(AccountManager.Instance.LoginInfo.UID, BoastToFriendCallback);
+			CSApi.Instance.BoastToFriend(m_targetUID, BoastToFriendCallback);
 		}
 	}
 	

@@ -115,6 +115,36 @@ public static class FB
 		Answer(callback, null, "stand-in: no answer for " + method + " " + query);
 	}
 
+	/// <summary>Signs the stand-in user out.</summary>
+	public static void Logout()
+	{
+		Debug.Log("FB.Logout: Facebook stand-in");
+		s_isLoggedIn = false;
+		s_userId = string.Empty;
+	}
+
+	/// <summary>
+	/// A feed story: logged (who it is to, its name, caption, description and picture) and answered with a post id.
+	/// Signed out, it is answered with an error.
+	/// </summary>
+	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",
+		string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "",
+		Dictionary<string, string[]> properties = null, Facebook.FacebookDelegate callback = null)
+	{
+		Debug.Log("FB.Feed(to " + toId + ", name \"" + linkName + "\", caption \"" + linkCaption + "\", description \"" + linkDescription + "\", picture " + picture + "): Facebook stand-in, logged only");
+		if (!IsLoggedIn)
+		{
+			Answer(callback, null, "stand-in: not logged in");
+			return;
+		}
+		s_postCount++;
+		Dictionary<string, object> result = new Dictionary<string, object>();
+		result["post_id"] = s_userId + "_" + s_postCount;
+		Answer(callback, MiniJSON.Json.Serialize(result), null);
+	}
+
+	static int s_postCount;
+
 	static Dictionary<string, object> Person(Dictionary<string, object> source)
 	{
 		string id = Convert.ToString(source["id"]);

@@ -46,6 +46,14 @@ namespace GameServer
 		/// <summary>The account's best: the sum of its six highest sport bests (the client ranks the six best sports).</summary>
 		public int TotalBest { get { return Sports.Values.Select(r => r.Best).OrderByDescending(x => x).Take(6).Sum(); } }
 		public int TotalWeeklyBest { get { return Sports.Values.Select(r => r.WeeklyBest).OrderByDescending(x => x).Take(6).Sum(); } }
+		// Social: the mailbox (null until first read, see Endpoints.GiftsOf), when stamina went to each friend, coupons used,
+		// friends bragged to, bands posted to, the profile switch, the Facebook like, and counts per kind and day.
+		public List<Gift> Gifts;
+		public Dictionary<string, DateTime> StaminaSent = new Dictionary<string, DateTime>();
+		public HashSet<string> UsedCoupons = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		public List<string> BoastedTo = new List<string>(), BandPosts = new List<string>();
+		public bool OpenProfile = true, LikedFacebook;
+		public Dictionary<string, int> DailyCounts = new Dictionary<string, int>();
 	}
 
 	public class ServerState

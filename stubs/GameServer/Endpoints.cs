@@ -235,7 +235,7 @@ namespace GameServer
 				[K.SportsType] = x.Sport, [K.BScore] = x.Best, [K.WBScore] = x.WeeklyBest, [K.UseCharID] = x.CharId, [K.UseEquipID] = x.EquipId,
 				[K.MercenaryType] = 255, [K.RemainMercenaryCoolTime] = 0,	// SupporterType.Invalid: no supporter chosen
 			}).ToList();
-			r[K.ArrGift] = new List<object>();
+			r[K.ArrGift] = GiftList(s, a);
 			r[K.IsOpenPopUpDailyAttendance] = attendance;
 			r[K.DailyAttendanceCnt] = a.AttendanceCount;
 			a.IsJoined = true;
@@ -285,7 +285,7 @@ namespace GameServer
 				info[uid] = new Dictionary<string, object>
 				{
 					[K.UserLevel] = f.Level, [K.BScore] = f.TotalBest, [K.WBScore] = f.TotalWeeklyBest,
-					[K.IsReceiveStamina] = f.ReceiveStamina, [K.RemainSendTime] = 0, [K.IsDormantUser] = false,
+					[K.IsReceiveStamina] = f.ReceiveStamina, [K.RemainSendTime] = StaminaCooldownLeft(s, a, f.Uid), [K.IsDormantUser] = false,
 					["Name"] = f.Name, [K.ProfileURL] = f.ProfileUrl, [K.IsReceiveChallenge] = f.ReceiveChallenge,
 					[K.WinCnt] = f.Win, [K.DrawCnt] = f.Draw, [K.LoseCnt] = f.Lose,
 					[K.ArrSports] = f.Sports.Values.Select(x => (object)new Dictionary<string, object>
