@@ -108,4 +108,33 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// A clip played once, as an effect sound.
+	/// </summary>
+	public void PlayAudioClip(AudioClip audioClip)
+	{
+		PlayAudioClip(audioClip, false, true);
+	}
+
+	public void StopAudioClip(AudioClip audioClip)
+	{
+		m_listPlaying.RemoveAll(playing => playing.audioClip == audioClip);
+	}
+
+	/// <summary>
+	/// True when an AudioManager exists, without making one (as Instance would).
+	/// </summary>
+	public static bool IsInstance()
+	{
+		return m_instance != null;
+	}
+
+	/// <summary>
+	/// True while the clip plays (a clip played once counts until the next frame's update).
+	/// </summary>
+	public bool IsPlaying(AudioClip audioClip)
+	{
+		return audioClip != null && m_listPlaying.Exists(playing => playing.audioClip == audioClip);
+	}
 }

@@ -162,4 +162,12 @@ public class GiftItemManager
 	{
 		return m_listGiftItem.Find(item => item.giftID == giftID);
 	}
+
+	/// <summary>
+	/// The gifts in the mailbox.
+	/// </summary>
+	public int Count()
+	{
+		return m_listGiftItem.Count;
+	}
 }

@@ -32,4 +32,20 @@ public class GoogleAnalyticsManager
 	{
 		GoogleAnalytics.LogEvent(CategoryLogin, "Facebook", FacebookManager.Instance.UserId, 1);
 	}
+
+	/// <summary>
+	/// A match starts (StartGame answered).
+	/// </summary>
+	public void StartGame()
+	{
+		GoogleAnalytics.LogEvent("Game", "StartGame", GameData.Instance.CurrentGame.ToString(), 1);
+	}
+
+	/// <summary>
+	/// The mailbox was opened (its gift list answered).
+	/// </summary>
+	public void OpenMailBox()
+	{
+		GoogleAnalytics.LogEvent("Social", "OpenMailBox", FacebookManager.Instance.UserId, 1);
+	}
 }

@@ -80,4 +80,58 @@ public class RankManager
 		get { return m_rankBannerTexture; }
 		set { m_rankBannerTexture = value; }
 	}
+
+	/// <summary>
+	/// My place among my friends by this week's best score in the sport: one more than the number
+	/// of friends who scored higher.
+	/// </summary>
+	public int GetMySportRank(CommonDefine.Game game)
+	{
+		float myScore = AccountManager.Instance.GetSportWeeklyBestScore(game);
+		int rank = 1;
+		foreach (GameFriendInfo friendInfo in FriendManager.Instance.GetGameFriendInfos())
+		{
+			if (friendInfo.GetSportWeeklyScore(game) > myScore)
+			{
+				rank++;
+			}
+		}
+		return rank;
+	}
+
+	/// <summary>
+	/// My place in the total ranking that UpdateTotalRank made; 0 before it was made.
+	/// </summary>
+	public int GetMyTotalRank()
+	{
+		return System.Array.FindIndex(m_totalRanks, info => info.isMe) + 1;
+	}
+
+	/// <summary>
+	/// The total ranking that UpdateTotalRank made, highest first; the player's own entry is in it.
+	/// </summary>
+	public RankInfo[] GetTotalRanks()
+	{
+		return m_totalRanks;
+	}
+
+	/// <summary>
+	/// Places gained in the total ranking by the last finished match (0 when none).
+	/// </summary>
+	public int LastUpdateTotalRankUp
+	{
+		get { return m_lastUpdateTotalRankUp; }
+		set { m_lastUpdateTotalRankUp = value; }
+	}
+	int m_lastUpdateTotalRankUp = 0;
+
+	/// <summary>
+	/// Places gained in the sport's ranking by the last finished match (0 when none).
+	/// </summary>
+	public int LastUpdateSportRankUp
+	{
+		get { return m_lastUpdateSportRankUp; }
+		set { m_lastUpdateSportRankUp = value; }
+	}
+	int m_lastUpdateSportRankUp = 0;
 }
