@@ -626,15 +626,21 @@ public class RequestFriendTime
 		#endregion
 
 	/// <summary>
-	/// Counts invites whose 31-day deadline is at or after the window end; with a zero window end
-	/// every remembered invite counts.
+	/// Counts the invites sent inside the current 24-hour window (their 31-day deadline began at or
+	/// after the window's start); once the window has ended none count.
 	/// </summary>
 	int GetTodayInviteCount()
 	{
+		if(m_firstInviteEndUtcTime < Utility.CurrentUtcTime())
+		{
+			return 0;
+		}
+
+		int windowStartUtcTime = m_firstInviteEndUtcTime - send_invite_first_delay_time;
 		int count = 0;
 		foreach(int time in m_dictNextInviteUtcTime.Values)
 		{
-			if(time >= m_firstInviteEndUtcTime)
+			if(time - send_invite_delay_time >= windowStartUtcTime)
 			{
 				count ++;
 			}
