@@ -33,6 +33,7 @@ public static partial class SceneTable
 		menu.btnGameStartChallenge = Child("btnGameStartChallenge", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
 		Shop(menu);
+		SocialPopups(menu);
 	}
 
 	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component

@@ -122,6 +122,9 @@ public class AudioManager : MonoBehaviour
 		m_listPlaying.RemoveAll(playing => playing.audioClip == audioClip);
 	}
 
+	/// <summary>
+	/// True while the clip plays (a clip played once counts until the next frame's update).
+	/// </summary>
 	public bool IsPlaying(AudioClip audioClip)
 	{
 		return audioClip != null && m_listPlaying.Exists(playing => playing.audioClip == audioClip);
@@ -134,4 +137,5 @@ public class AudioManager : MonoBehaviour
 	{
 		return m_instance != null;
 	}
+
 }

@@ -40,4 +40,12 @@ public class GoogleAnalyticsManager
 	{
 		GoogleAnalytics.LogEvent("Game", "StartGame", GameData.Instance.CurrentGame.ToString(), 1);
 	}
+
+	/// <summary>
+	/// The mailbox was opened (its gift list answered).
+	/// </summary>
+	public void OpenMailBox()
+	{
+		GoogleAnalytics.LogEvent("Social", "OpenMailBox", FacebookManager.Instance.UserId, 1);
+	}
 }

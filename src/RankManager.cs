@@ -114,4 +114,32 @@ public class RankManager
 	{
 		return System.Array.FindIndex(m_totalRanks, info => info.isMe) + 1;
 	}
+
+	/// <summary>
+	/// The total ranking that UpdateTotalRank made, highest first; the player's own entry is in it.
+	/// </summary>
+	public RankInfo[] GetTotalRanks()
+	{
+		return m_totalRanks;
+	}
+
+	/// <summary>
+	/// Places gained in the total ranking by the last finished match (0 when none).
+	/// </summary>
+	public int LastUpdateTotalRankUp
+	{
+		get { return m_lastUpdateTotalRankUp; }
+		set { m_lastUpdateTotalRankUp = value; }
+	}
+	int m_lastUpdateTotalRankUp = 0;
+
+	/// <summary>
+	/// Places gained in the sport's ranking by the last finished match (0 when none).
+	/// </summary>
+	public int LastUpdateSportRankUp
+	{
+		get { return m_lastUpdateSportRankUp; }
+		set { m_lastUpdateSportRankUp = value; }
+	}
+	int m_lastUpdateSportRankUp = 0;
 }
