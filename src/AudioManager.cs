@@ -129,4 +129,38 @@ public class AudioManager : MonoBehaviour
 	{
 		return m_instance != null;
 	}
+
+	#region Match
+	private List<AudioClip> m_listPausedBGA = new List<AudioClip>();
+
+	/// <summary>
+	/// A paused background clip is not playing.
+	/// </summary>
+	public bool IsPlaying(AudioClip audioClip)
+	{
+		return !m_listPausedBGA.Contains(audioClip) && m_listPlaying.Exists(playing => playing.audioClip == audioClip);
+	}
+
+	public void PlayBGAClip(AudioClip audioClip, bool isLoop)
+	{
+		m_listPausedBGA.Remove(audioClip);
+		PlayAudioClip(audioClip, isLoop, false);
+	}
+
+	/// <summary>
+	/// Holds a playing background clip where it is, until ResumeBGA.
+	/// </summary>
+	public void PauseBGA(AudioClip audioClip)
+	{
+		if (m_listPlaying.Exists(playing => playing.audioClip == audioClip) && !m_listPausedBGA.Contains(audioClip))
+		{
+			m_listPausedBGA.Add(audioClip);
+		}
+	}
+
+	public void ResumeBGA(AudioClip audioClip)
+	{
+		m_listPausedBGA.Remove(audioClip);
+	}
+	#endregion
 }

@@ -271,4 +271,12 @@ public class CashShopInfoManager
 		}
 		return CommonDefine.CashShopType.None;
 	}
+
+	/// <summary>
+	/// After a finished game: may make a hot deal, by HotDealInfo's rule.
+	/// </summary>
+	public void MakeHotDeal()
+	{
+		m_hotDealInfo.Make();
+	}
 }

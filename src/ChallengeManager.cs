@@ -107,4 +107,41 @@ public class ChallengeManager
 		m_selectChallengeGame = game;
 		m_challengeKey = challengeKey;
 	}
+
+	//지금 플레이하는 도전 (받은 도전에 응하거나, 새로 보내거나, 다시 보내는 도전)
+	ReceiveChallengeInfo m_playChallenge = null;
+
+	/// <summary>
+	/// The challenge being played; null when the game is not a challenge.
+	/// </summary>
+	public ReceiveChallengeInfo PlayChallenge
+	{
+		get { return m_playChallenge; }
+	}
+
+	public int ChallengeKey
+	{
+		get { return m_challengeKey; }
+	}
+
+	/// <summary>
+	/// A challenge game was recorded by the server: a challenge sent (new or again) joins the sent
+	/// list with both scores, a challenge answered leaves the received list. The played challenge
+	/// ends either way.
+	/// </summary>
+	public void EndChallengeGame(CommonDefine.ChallengeType challengeType, int challengeID, string playerUID, CommonDefine.ChallengeState challengeState, CommonDefine.Game game, int myScore, int targetScore, bool isRankMonopoly)
+	{
+		if (challengeType == CommonDefine.ChallengeType.NewChallenge || challengeType == CommonDefine.ChallengeType.ReChallenge)
+		{
+			m_listSendChallenge.RemoveAll(info => info.IsCompare(challengeID, playerUID));
+			m_listSendChallenge.Add(new SendChallengeInfo(challengeType, challengeID, playerUID, game, 0, challengeState, myScore, targetScore));
+		}
+		else if (challengeType == CommonDefine.ChallengeType.Accept)
+		{
+			m_listRecvChallenge.RemoveAll(info => info.IsCompare(challengeID, playerUID));
+		}
+
+		m_playChallenge = null;
+		m_playChallengeType = CommonDefine.ChallengeType.None;
+	}
 }

@@ -149,4 +149,83 @@ public class EquipmentInfoManager
 	{
 		return GetScoreBonus01(equipType, level) * 100.0f;
 	}
+
+	//스킬 정보 (스킬 ID), 처음 쓸 때 읽는다
+	Dictionary<int, EquipmentSkillInfo> m_dictSkillInfo = null;
+
+	public bool IsEnableSkill(int skillID, CommonDefine.Game game)
+	{
+		EquipmentSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo != null && skillInfo.IsEnableSkill(game);
+	}
+
+	public EquipmentSkillInfo.SkillType GetSkillType(int skillID)
+	{
+		EquipmentSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo == null ? EquipmentSkillInfo.SkillType.None : skillInfo.Skill;
+	}
+
+	/// <summary>
+	/// The skill's effect (0~1) at the equipment's level; 0 for an unknown skill or level.
+	/// </summary>
+	public float GetSkillValue01(int skillID, int level)
+	{
+		EquipmentSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo == null ? 0.0f : skillInfo.GetEffectValue(level);
+	}
+
+	EquipmentSkillInfo GetSkillInfo(int skillID)
+	{
+		if (m_dictSkillInfo == null)
+		{
+			m_dictSkillInfo = new Dictionary<int, EquipmentSkillInfo>();
+			foreach (SkillRow row in ReadSkillRows(equipmentinfo_filename, "EquipmentInfo/Skill"))
+			{
+				if (m_dictSkillInfo.ContainsKey(row.skillID) == false)
+				{
+					m_dictSkillInfo.Add(row.skillID, new EquipmentSkillInfo(row.skillID, (EquipmentSkillInfo.SkillType)row.skillType, row.game));
+				}
+				m_dictSkillInfo[row.skillID].AddEffectValue(row.level, row.value);
+			}
+		}
+
+		EquipmentSkillInfo skillInfo = null;
+		m_dictSkillInfo.TryGetValue(skillID, out skillInfo);
+		return skillInfo;
+	}
+
+	public struct SkillRow
+	{
+		public int skillID;
+		public int skillType;
+		public CommonDefine.Game game;
+		public int level;
+		public float value;
+	}
+
+	// <root>: SkillID, SkillType, SportsType (CommonDefine.Game; All for every game), Level, Value (0~1); one row per skill
+	// and level. The equipment and character tables each hold theirs; without the file there are no skills.
+	public static List<SkillRow> ReadSkillRows(string filename, string root)
+	{
+		List<SkillRow> rows = new List<SkillRow>();
+		string path = Path.Combine(CommonDefine.DataPath(), filename);
+		if (File.Exists(path) == false)
+		{
+			return rows;
+		}
+
+		XmlDocument doc = new XmlDocument();
+		doc.Load(new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path))));
+		foreach (XmlNode node in doc.SelectNodes(root))
+		{
+			SkillRow row = new SkillRow();
+			row.skillID = Convert.ToInt32(node.SelectSingleNode("SkillID").InnerText);
+			row.skillType = Convert.ToInt32(node.SelectSingleNode("SkillType").InnerText);
+			row.game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
+			row.level = Convert.ToInt32(node.SelectSingleNode("Level").InnerText);
+			row.value = float.Parse(node.SelectSingleNode("Value").InnerText, CultureInfo.InvariantCulture);
+			rows.Add(row);
+		}
+		return rows;
+	}
 }

@@ -256,4 +256,34 @@ public class FacebookManager
 	{
 		FB.Feed(toId: toId, linkName: linkName, linkCaption: linkCaption, linkDescription: linkDescription, picture: picture, callback: callback);
 	}
+
+	/// <summary>
+	/// A Facebook answer is ok when it came back without an error.
+	/// </summary>
+	public bool IsOk(string text)
+	{
+		if (string.IsNullOrEmpty(text))
+		{
+			return false;
+		}
+
+		Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
+		return dict != null && !dict.ContainsKey("error");
+	}
+
+	/// <summary>
+	/// Tells the challenged friend about the challenge with a notification.
+	/// </summary>
+	public void PostChallenge(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_Challenge_Message")), HttpMethod.POST, callback);
+	}
+
+	/// <summary>
+	/// Tells the friend that the player won their challenge, with a notification.
+	/// </summary>
+	public void PostChallengeWin(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_ChallengeWin_Message")), HttpMethod.POST, callback);
+	}
 }

@@ -32,4 +32,18 @@ public class GCMManager
 
 		ms_registrationID = registrationID;
 	}
+
+	/// <summary>
+	/// Sends a push message to another player; nothing is sent while this device has push off.
+	/// </summary>
+	public static void PushToPeerSetup(string toUid, string title, string message, CommonDefine.GCMPushType pushType)
+	{
+		if (string.IsNullOrEmpty(ms_registrationID))
+		{
+			Debug.Log("GCMManager: push is off, no " + pushType + " push to " + toUid);
+			return;
+		}
+
+		GCMPush.SendToPeer(ms_uid, toUid, title, message, (int)pushType);
+	}
 }

@@ -128,4 +128,48 @@ public class GameCharacterInfoManager
 	{
 		return GetScoreBonus(grade, level) * 100.0f;
 	}
+
+	//스킬 정보 (스킬 ID), 처음 쓸 때 읽는다
+	Dictionary<int, GameCharacterSkillInfo> m_dictSkillInfo = null;
+
+	public bool IsEnableSkill(int skillID, CommonDefine.Game game)
+	{
+		GameCharacterSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo != null && skillInfo.IsEnableSkill(game);
+	}
+
+	public GameCharacterSkillInfo.SkillType GetSkillType(int skillID)
+	{
+		GameCharacterSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo == null ? GameCharacterSkillInfo.SkillType.None : skillInfo.Skill;
+	}
+
+	/// <summary>
+	/// The skill's effect at the character's level; 0 for an unknown skill or level.
+	/// </summary>
+	public float GetSkillValue01(int skillID, int level)
+	{
+		GameCharacterSkillInfo skillInfo = GetSkillInfo(skillID);
+		return skillInfo == null ? 0.0f : skillInfo.GetEffectValue(level);
+	}
+
+	GameCharacterSkillInfo GetSkillInfo(int skillID)
+	{
+		if (m_dictSkillInfo == null)
+		{
+			m_dictSkillInfo = new Dictionary<int, GameCharacterSkillInfo>();
+			foreach (EquipmentInfoManager.SkillRow row in EquipmentInfoManager.ReadSkillRows(characterinfo_filename, "CharacterInfo/Skill"))
+			{
+				if (m_dictSkillInfo.ContainsKey(row.skillID) == false)
+				{
+					m_dictSkillInfo.Add(row.skillID, new GameCharacterSkillInfo(row.skillID, (GameCharacterSkillInfo.SkillType)row.skillType, row.game));
+				}
+				m_dictSkillInfo[row.skillID].AddEffectValue(row.level, row.value);
+			}
+		}
+
+		GameCharacterSkillInfo skillInfo = null;
+		m_dictSkillInfo.TryGetValue(skillID, out skillInfo);
+		return skillInfo;
+	}
 }

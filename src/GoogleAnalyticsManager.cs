@@ -40,4 +40,12 @@ public class GoogleAnalyticsManager
 	{
 		GoogleAnalytics.LogEvent("Game", "StartGame", GameData.Instance.CurrentGame.ToString(), 1);
 	}
+
+	/// <summary>
+	/// The player finished a match (sent with the sport played).
+	/// </summary>
+	public void FinishGame()
+	{
+		GoogleAnalytics.LogEvent("Game", "Finish", GameData.Instance.CurrentGame.ToString(), 1);
+	}
 }

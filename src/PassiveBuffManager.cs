@@ -39,4 +39,28 @@ public class PassiveBuffManager
 		}
 		m_dictMyPassiveBuff[gameType][passiveBuffType] = level;
 	}
+
+	//레벨당 효과값: 시간 연장 확률, 시작 점수, 아이템 상자 확률
+	static readonly Dictionary<CommonDefine.PassiveBuffType, float> s_dictEffectPerLevel = new Dictionary<CommonDefine.PassiveBuffType, float>
+	{
+		{ CommonDefine.PassiveBuffType.TimeUp, 0.05f },
+		{ CommonDefine.PassiveBuffType.StartScore, 500.0f },
+		{ CommonDefine.PassiveBuffType.ItemBoxUp, 0.05f },
+	};
+
+	/// <summary>
+	/// The effect of my buff of that type in the sport being played: its level times the effect of
+	/// one level; 0 without the buff.
+	/// </summary>
+	public float GetMyPassiveEffectValue(CommonDefine.PassiveBuffType passiveBuffType)
+	{
+		Dictionary<CommonDefine.PassiveBuffType, int> dictBuff;
+		int level;
+		float perLevel;
+		if (!m_dictMyPassiveBuff.TryGetValue((int)GameData.Instance.CurrentGame, out dictBuff) || !dictBuff.TryGetValue(passiveBuffType, out level) || !s_dictEffectPerLevel.TryGetValue(passiveBuffType, out perLevel))
+		{
+			return 0f;
+		}
+		return level * perLevel;
+	}
 }

@@ -52,21 +52,29 @@ public class RankManager
 	/// </summary>
 	public void UpdateTotalRank()
 	{
+		m_totalRanks = MakeRanks(AccountManager.Instance.LoginInfo.WeeklyBestScore, friendInfo => friendInfo.WeeklyBestScore);
+	}
+
+	/// <summary>
+	/// The player (with myScore) and each game friend (with friendScore), highest first.
+	/// </summary>
+	static RankInfo[] MakeRanks(float myScore, System.Func<GameFriendInfo, float> friendScore)
+	{
 		List<RankInfo> listRank = new List<RankInfo>();
 
 		AccountData.LoginInfo loginInfo = AccountManager.Instance.LoginInfo;
-		listRank.Add(new RankInfo(loginInfo.UID, loginInfo.Name, (int)loginInfo.WeeklyBestScore, loginInfo.ProfileUrl,
+		listRank.Add(new RankInfo(loginInfo.UID, loginInfo.Name, (int)myScore, loginInfo.ProfileUrl,
 			-1, -1, false, 0.0f, false, true, false));
 
 		foreach (GameFriendInfo friendInfo in FriendManager.Instance.GetGameFriendInfos())
 		{
-			listRank.Add(new RankInfo(friendInfo.UID, friendInfo.Name, (int)friendInfo.WeeklyBestScore, friendInfo.ProfileURL,
+			listRank.Add(new RankInfo(friendInfo.UID, friendInfo.Name, (int)friendScore(friendInfo), friendInfo.ProfileURL,
 				friendInfo.LastPlayCharID, friendInfo.LastPlayEquipID, friendInfo.IsReceiveStamina, friendInfo.StaminaDealyTime,
 				friendInfo.IsReceiveChallenge, false, friendInfo.IsDormantUser));
 		}
 
 		// OrderByDescending is a stable sort, so ties stay in the order added.
-		m_totalRanks = listRank.OrderByDescending(info => info.score).ToArray();
+		return listRank.OrderByDescending(info => info.score).ToArray();
 	}
 
 	public string RankBannerURL
@@ -105,5 +113,33 @@ public class RankManager
 	public int GetMyTotalRank()
 	{
 		return System.Array.FindIndex(m_totalRanks, info => info.isMe) + 1;
+	}
+
+	//종목별 주간 랭킹 (점수가 높은 순)
+	Dictionary<CommonDefine.Game, RankInfo[]> m_dictSportRanks = new Dictionary<CommonDefine.Game, RankInfo[]>();
+
+	// How many places the last finished game moved the player up.
+	int m_lastUpdateTotalRankUp = 0;
+	int m_lastUpdateSportRankUp = 0;
+
+	/// <summary>
+	/// Rebuilds the sport's ranking from the player's weekly best in that sport and each game
+	/// friend's, highest first; equal scores keep the player ahead.
+	/// </summary>
+	public void UpdateSportRank(CommonDefine.Game game)
+	{
+		m_dictSportRanks[game] = MakeRanks(AccountManager.Instance.GetSportWeeklyBestScore(game), friendInfo => friendInfo.GetSportWeeklyScore(game));
+	}
+
+	public int LastUpdateTotalRankUp
+	{
+		get { return m_lastUpdateTotalRankUp; }
+		set { m_lastUpdateTotalRankUp = value; }
+	}
+
+	public int LastUpdateSportRankUp
+	{
+		get { return m_lastUpdateSportRankUp; }
+		set { m_lastUpdateSportRankUp = value; }
 	}
 }

@@ -58,4 +58,50 @@ public class SuperItemManager
 		m_listCurrentGameSuperItem = new List<CommonDefine.SuperItemType>(m_listSuperItem);
 		m_listSuperItem.Clear();
 	}
+
+	//슈퍼 아이템 효과값 (확률, 보너스 비율, 초)
+	static readonly Dictionary<CommonDefine.SuperItemType, float> s_dictEffectValue = new Dictionary<CommonDefine.SuperItemType, float>
+	{
+		{ CommonDefine.SuperItemType.Normal_CoinBonus, 0.1f },
+		{ CommonDefine.SuperItemType.Normal_BalloonScore, 0.5f },
+		{ CommonDefine.SuperItemType.Normal_FeverGauge, 0.1f },
+		{ CommonDefine.SuperItemType.Normal_Exp, 0.1f },
+		{ CommonDefine.SuperItemType.Normal_FinalFever, 0.3f },
+		{ CommonDefine.SuperItemType.Upgrade_LastTimeUp, 5.0f },
+		{ CommonDefine.SuperItemType.Upgrade_FeverStart, 0.38f },
+		{ CommonDefine.SuperItemType.Upgrade_CoinBonus, 0.2f },
+		{ CommonDefine.SuperItemType.Upgrade_BalloonScore, 1.0f },
+		{ CommonDefine.SuperItemType.Upgrade_FinalFever, 0.5f },
+		{ CommonDefine.SuperItemType.Upgrade_ComboBonus, 0.2f },
+		{ CommonDefine.SuperItemType.Unique_LastTimeUp, 10.0f },
+		{ CommonDefine.SuperItemType.Unique_FeverStart, 0.51f },
+		{ CommonDefine.SuperItemType.Unique_CoinBonus, 0.3f },
+		{ CommonDefine.SuperItemType.Unique_BalloonScore, 1.5f },
+		{ CommonDefine.SuperItemType.Unique_FeverGauge, 0.3f },
+		{ CommonDefine.SuperItemType.Unique_Exp, 0.3f },
+		{ CommonDefine.SuperItemType.Unique_ComboBonus, 0.5f },
+	};
+
+	public CommonDefine.SuperItemType[] GetCurrentGameSuperItems()
+	{
+		return m_listCurrentGameSuperItem.ToArray();
+	}
+
+	public bool IsCurrentItem(CommonDefine.SuperItemType item)
+	{
+		return m_listCurrentGameSuperItem.Contains(item);
+	}
+
+	/// <summary>
+	/// The effect of an item used in this game; 0 when it is not.
+	/// </summary>
+	public float GetCurrentItemEffectValue(CommonDefine.SuperItemType item)
+	{
+		float value = 0f;
+		if (IsCurrentItem(item))
+		{
+			s_dictEffectValue.TryGetValue(item, out value);
+		}
+		return value;
+	}
 }

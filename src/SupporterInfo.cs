@@ -35,4 +35,29 @@ public class SupporterInfo
 	{
 		get { return m_supporterType == CommonDefine.SupporterType.Special; }
 	}
+
+	public string UID
+	{
+		get { return m_uid; }
+	}
+
+	public int CharacterLevel
+	{
+		get { return m_characterLevel; }
+	}
+
+	public int EquipmentID
+	{
+		get { return m_equipmentID; }
+	}
+
+	public int EquipmentLevel
+	{
+		get { return m_equipmentLevel; }
+	}
+
+	public bool IsFriend
+	{
+		get { return m_supporterType == CommonDefine.SupporterType.Friend; }
+	}
 }

@@ -80,4 +80,35 @@ public class SupporterManager
 		m_currentGameSupporter = GetCurrentSupporter(game);
 		SetFriendCoolTime(friendUID, requiredTime);
 	}
+
+	/// <summary>
+	/// The supporter who came along in the game being played (set when the game starts), or null.
+	/// </summary>
+	public SupporterInfo CurrentGameSupporter
+	{
+		get { return m_currentGameSupporter; }
+	}
+
+	/// <summary>
+	/// The result score bonus a supporter brings: its character's and its equipment's score bonus
+	/// at their levels; a special supporter brings them in full, any other half.
+	/// </summary>
+	public static float GetScoreBonus01(int characterID, int characterLevel, int equipmentID, int equipmentLevel, bool isSpecial)
+	{
+		float bonus = 0f;
+
+		GameCharacterInfo charInfo = GameCharacterInfoManager.Instance.GetCharacterInfo(characterID);
+		if (charInfo != null)
+		{
+			bonus += GameCharacterInfoManager.Instance.GetScoreBonus(charInfo.Grade, characterLevel);
+		}
+
+		EquipmentInfo equipInfo = EquipmentInfoManager.Instance.GetEquipmentInfo(equipmentID);
+		if (equipInfo != null)
+		{
+			bonus += EquipmentInfoManager.Instance.GetScoreBonus01(equipInfo.EquipType, equipmentLevel);
+		}
+
+		return isSpecial ? bonus : bonus * 0.5f;
+	}
 }

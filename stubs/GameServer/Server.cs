@@ -154,8 +154,19 @@ namespace GameServer
 				bundles.Add("character" + ServerState.StarterCharId(s) + ".ab");
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
-			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, new byte[0]));
+			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, BundleList(b)));
 			return files;
+		}
+
+		/// <summary>
+		/// What a placeholder bundle lists ("name=Type" lines; empty: any name gives a blank GameObject). A Tennis racket bundle (sport 6)
+		/// (the default one and the starter racket's) holds the racket, which plays its swing, and its hit particle.
+		/// </summary>
+		static byte[] BundleList(string bundle)
+		{
+			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId(6) + ".ab")
+				return Encoding.UTF8.GetBytes("equip=Animation\ntennis_particle=ParticleSystem\n");
+			return new byte[0];
 		}
 
 		/// <summary>The .xts data files are XOR-ciphered with the key of the client's DaltaRio.XtsDecrypt (XOR undoes itself).</summary>

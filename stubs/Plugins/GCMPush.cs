@@ -9,4 +9,10 @@ public class GCMPush
 		Debug.Log("GCMPush.Register(" + senderId + "): push stand-in, not available, no registration id");
 		return null;
 	}
+
+	/// <summary>Sends a push message from one player to another. Logged only: push is not available here.</summary>
+	public static void SendToPeer(string fromUid, string toUid, string title, string message, int pushType)
+	{
+		Debug.Log("GCMPush.SendToPeer(" + fromUid + " -> " + toUid + ", " + title + "): push stand-in, not sent");
+	}
 }

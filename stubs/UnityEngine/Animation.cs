@@ -76,19 +76,43 @@ namespace UnityEngine
 		internal string name;
 		internal bool playing;
 		internal int startFrame;
+		internal AnimationClip clip;
+		internal float eventTime = -1f;
 		float m_speed = 1f;
 
 		internal AnimationState(string name) { this.name = name; }
 
 		public float time { get; set; }
-		public float length { get { return 0f; } }
+		public float length { get { return clip != null ? clip.length : 0f; } }
 		public float speed { get { return m_speed; } set { m_speed = value; } }
 		public float normalizedSpeed { get { return length > 0f ? m_speed / length : m_speed; } set { m_speed = length > 0f ? value * length : value; } }
 		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 		public WrapMode wrapMode { get; set; }
 	}
 
-	// Knows the clip names it was asked to play; the clips have no data (length 0), so a clip ends on the next frame unless it loops.
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
+	}
+
+	// A clip holds no curves here, only its events: it lasts until its last event.
+	public sealed class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+
+		public float length { get; private set; }
+		public AnimationEvent[] events { get { return m_events.ToArray(); } }
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			m_events.Add(evt);
+			if (evt.time > length) length = evt.time;
+		}
+	}
+
+	// Knows the clip names it was asked to play. A clip added with AddClip lasts its length and sends its events (SendMessage to
+	// this object, when the play time passes each) ; any other clip has no data (length 0) and ends on the next frame unless it loops.
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -111,6 +135,10 @@ namespace UnityEngine
 			get { foreach (AnimationState s in states.Values) if (s.playing) return true; return false; }
 		}
 
+		public void AddClip(AnimationClip clip, string newName) { State(newName).clip = clip; }
+
+		public AnimationClip GetClip(string name) { return name != null && states.TryGetValue(name, out AnimationState s) ? s.clip : null; }
+
 		public bool IsPlaying(string name) { return name != null && states.TryGetValue(name, out AnimationState s) && s.playing; }
 
 		public bool Play() { return m_last != null && Play(m_last); }
@@ -129,6 +157,7 @@ namespace UnityEngine
 			AnimationState s = State(animation);
 			s.playing = true;
 			s.time = 0f;
+			s.eventTime = -1f;
 			s.startFrame = Engine.frame;
 			m_last = animation;
 		}
@@ -153,13 +182,27 @@ namespace UnityEngine
 		internal override void EngineUpdate(float dt)
 		{
 			if (!m_enabled) return;
-			foreach (AnimationState s in states.Values)
+			foreach (AnimationState s in new List<AnimationState>(states.Values))
 			{
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
+				if (s.clip != null) SendEvents(s);
 				if (s.wrapMode != WrapMode.Loop && s.startFrame < Engine.frame && s.time >= s.length) s.playing = false;
 			}
 			if (queued.Count > 0 && !isPlaying) Start(queued.Dequeue());
+		}
+
+		// Each event whose time the state has now passed, once a play; a handler may stop or restart the animation.
+		void SendEvents(AnimationState s)
+		{
+			float from = s.eventTime, to = s.time;
+			s.eventTime = to;
+			foreach (AnimationEvent evt in s.clip.events)
+			{
+				if (evt.time <= from || evt.time > to) continue;
+				go.SendMessage(evt.functionName, SendMessageOptions.DontRequireReceiver);
+				if (!s.playing || s.eventTime != to) return;
+			}
 		}
 
 		internal override void CloneFixup(Dictionary<Object, Object> map)

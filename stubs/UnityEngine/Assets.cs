@@ -16,7 +16,8 @@ namespace UnityEngine
 
 		internal AssetBundle() { }
 
-		// Null when the file does not exist. A text file with lines "name=Type" lists what the bundle holds.
+		// Null when the file does not exist. A text file with lines "name=Type" lists what the bundle holds; Type may be an
+		// engine component, for a GameObject that holds one.
 		public static AssetBundle CreateFromFile(string path)
 		{
 			if (string.IsNullOrEmpty(path) || !File.Exists(path)) return null;
@@ -30,7 +31,7 @@ namespace UnityEngine
 					int eq = line.IndexOf('=');
 					if (eq <= 0) continue;
 					string type = line.Substring(eq + 1).Trim();
-					if (Array.IndexOf(knownTypes, type) < 0) continue;
+					if (Array.IndexOf(knownTypes, type) < 0 && ComponentType(type) == null) continue;
 					b.entries ??= new Dictionary<string, string>();
 					b.entries[line.Substring(0, eq).Trim()] = type;
 				}
@@ -51,7 +52,11 @@ namespace UnityEngine
 				case "Texture2D": o = new Texture2D(); break;
 				case "TextAsset": o = new TextAsset(new byte[0]); break;
 				case "Material": o = new Material(); break;
-				default: o = new GameObject(name, true); break;
+				default:
+					GameObject g = new GameObject(name, true);
+					if (ComponentType(type) != null) g.AddComponent(ComponentType(type));
+					o = g;
+					break;
 			}
 			o.name = name;
 			loaded[name] = o;
@@ -59,6 +64,13 @@ namespace UnityEngine
 		}
 
 		public void Unload(bool unloadAllLoadedObjects) { }
+
+		// A listed type that is an engine component (Animation, ParticleSystem...) is a GameObject holding one.
+		static Type ComponentType(string name)
+		{
+			Type t = typeof(Component).Assembly.GetType("UnityEngine." + name);
+			return t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract ? t : null;
+		}
 	}
 
 	public static class Resources

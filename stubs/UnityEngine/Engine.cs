@@ -625,6 +625,7 @@ namespace UnityEngine
 					if (c is MonoBehaviour mb) { if (mb.started && Runs(mb)) Send(mb, Msg.FixedUpdate); }
 					else if (!c.destroyed && c.go.activeInHierarchy) BuiltIn(c, true);
 				}
+				Triggers.Send();
 			}
 
 			foreach (Component c in components.ToArray())

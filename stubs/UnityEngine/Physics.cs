@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras, ray casts, colliders, rigidbodies, layers and the nav mesh agent. Not Unity's code.
+// Stand-in for the Unity engine: cameras, ray casts, colliders and trigger contacts, rigidbodies, layers and the nav mesh agent. Not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -107,6 +107,42 @@ namespace UnityEngine
 		}
 	}
 
+	// Trigger contacts, sent once a frame after the fixed step: when two active colliders start to overlap, one of them a
+	// trigger and one on an object with a Rigidbody, each object gets OnTriggerEnter(the other collider).
+	internal static class Triggers
+	{
+		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+
+		internal static void Send()
+		{
+			List<Collider> colliders = new List<Collider>();
+			foreach (Component c in Engine.components)
+				if (c is Collider col && !col.destroyed && col.go.activeInHierarchy) colliders.Add(col);
+
+			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if (a.go == b.go || (!a.isTrigger && !b.isTrigger)) continue;
+					if (a.go.GetComponent<Rigidbody>() == null && b.go.GetComponent<Rigidbody>() == null) continue;
+					a.WorldBox(out Vector3 amin, out Vector3 amax);
+					b.WorldBox(out Vector3 bmin, out Vector3 bmax);
+					if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
+					touching.Add((a, b));
+					if (!s_touching.Contains((a, b))) entered.Add((a, b));
+				}
+			s_touching = touching;
+
+			foreach ((Collider a, Collider b) in entered)
+			{
+				if (!a.destroyed && a.go.activeInHierarchy) Engine.SendMessage(a.go, "OnTriggerEnter", b, true, SendMessageOptions.DontRequireReceiver);
+				if (!b.destroyed && b.go.activeInHierarchy) Engine.SendMessage(b.go, "OnTriggerEnter", a, true, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
 	public struct LayerMask
 	{
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int>
@@ -134,13 +170,26 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
+		public bool isTrigger { get; set; }
+
 		internal virtual bool Intersect(Ray ray, out float t) { t = 0f; return false; }
+
+		// The world-space box around the collider (rotation ignored), for trigger contacts.
+		internal virtual void WorldBox(out Vector3 min, out Vector3 max) { min = max = transform.position; }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+
+		internal override void WorldBox(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale;
+			Vector3 half = new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)) * 0.5f;
+			Vector3 c = transform.TransformPoint(center);
+			min = c - half; max = c + half;
+		}
 
 		internal override bool Intersect(Ray ray, out float t)
 		{
@@ -173,6 +222,13 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
+
+		internal override void WorldBox(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale;
+			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			min = transform.position - Vector3.one * r; max = transform.position + Vector3.one * r;
+		}
 
 		internal override bool Intersect(Ray ray, out float t)
 		{
