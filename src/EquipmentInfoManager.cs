@@ -155,10 +155,12 @@ public class EquipmentInfoManager
 	//판매 정보 (장비 ID), 레벨별 비용
 	Dictionary<int, EquipmentStoreInfo> m_dictStoreInfo = new Dictionary<int, EquipmentStoreInfo>();
 	ContentsLevelCostInfo m_levelCost = new ContentsLevelCostInfo();
+	Dictionary<int, EquipmentSkillInfo> m_dictSkillInfo = new Dictionary<int, EquipmentSkillInfo>();
 
 	// EquipmentInfo/Store: StoreIndex, EquipID, ConditionUserLev, Cost, IgnoreCost, CostType, IgnoreCostType (CommonDefine.CostType),
 	//                      ConditionType (CommonDefine.StoreItemCondition); ConditionInviteCnt and IsConditionLogic are not read
 	// EquipmentInfo/LevelCost: see ContentsLevelCostInfo (by EquipType)
+	// EquipmentInfo/Skill: SkillID, SkillType (EquipmentSkillInfo.SkillType), SportsType (0: every game), Level, EffectValue (0~1), a row a level
 	private void LoadStoreInfo(XmlDocument doc)
 	{
 		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Store"))
@@ -176,6 +178,19 @@ public class EquipmentInfoManager
 		}
 
 		m_levelCost.Load(doc, "EquipmentInfo/LevelCost", "EquipType");
+
+		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Skill"))
+		{
+			int skillID = Convert.ToInt32(node.SelectSingleNode("SkillID").InnerText);
+			if (m_dictSkillInfo.ContainsKey(skillID) == false)
+			{
+				EquipmentSkillInfo.SkillType skillType = (EquipmentSkillInfo.SkillType)Convert.ToInt32(node.SelectSingleNode("SkillType").InnerText);
+				CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
+				m_dictSkillInfo.Add(skillID, new EquipmentSkillInfo(skillID, skillType, game));
+			}
+			m_dictSkillInfo[skillID].AddEffectValue(Convert.ToInt32(node.SelectSingleNode("Level").InnerText),
+				float.Parse(node.SelectSingleNode("EffectValue").InnerText, CultureInfo.InvariantCulture));
+		}
 	}
 
 	/// <summary>
@@ -213,5 +228,26 @@ public class EquipmentInfoManager
 	public CommonDefine.CostType GetLevelUpIgnoreCostType(int equipType, int level)
 	{
 		return m_levelCost.GetIgnoreCostType(equipType, level);
+	}
+
+	public bool IsEnableSkill(int skillID, CommonDefine.Game game)
+	{
+		EquipmentSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) && skillInfo.IsEnableSkill(game);
+	}
+
+	public EquipmentSkillInfo.SkillType GetSkillType(int skillID)
+	{
+		EquipmentSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.Skill : EquipmentSkillInfo.SkillType.None;
+	}
+
+	/// <summary>
+	/// The skill's effect (0~1) at the equipment's level; 0 for an unknown skill or level.
+	/// </summary>
+	public float GetSkillValue01(int skillID, int level)
+	{
+		EquipmentSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GetEffectValue(level) : 0.0f;
 	}
 }

@@ -308,4 +308,20 @@ public class FacebookManager
 			|| dict.ContainsKey(FacebookCommon.FacebookMsgKey.Id)
 			|| dict.ContainsKey(FacebookCommon.FacebookMsgKey.Request);
 	}
+
+	/// <summary>
+	/// Tells the challenged friend about the challenge with a notification.
+	/// </summary>
+	public void PostChallenge(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_Challenge_Message")), HttpMethod.POST, callback);
+	}
+
+	/// <summary>
+	/// Tells the friend that the player won their challenge, with a notification.
+	/// </summary>
+	public void PostChallengeWin(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_ChallengeWin_Message")), HttpMethod.POST, callback);
+	}
 }

@@ -232,4 +232,20 @@ public class GameCharacterInfoManager
 		GameCharacterSkillInfo skillInfo = null;
 		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GetEffectValue(level) * 100.0f : 0.0f;
 	}
+
+	//스킬 정보 (스킬 ID), 처음 쓸 때 읽는다
+	public bool IsEnableSkill(int skillID, CommonDefine.Game game)
+	{
+		GameCharacterSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) && skillInfo.IsEnableSkill(game);
+	}
+
+	/// <summary>
+	/// The skill's effect (0~1) at the character's level; 0 for an unknown skill or level.
+	/// </summary>
+	public float GetSkillValue01(int skillID, int level)
+	{
+		GameCharacterSkillInfo skillInfo = null;
+		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GetEffectValue(level) : 0.0f;
+	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras, ray casts, colliders, rigidbodies, layers and the nav mesh agent. Not Unity's code.
+// Stand-in for the Unity engine: cameras, ray casts, colliders and trigger contacts, rigidbodies, layers and the nav mesh agent. Not Unity's code.
 using System;
 using System.Collections.Generic;
 
