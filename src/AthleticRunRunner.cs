@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A runner of the relay. The player's runner (isChrSelect) speeds up by GetAcceletion with each
-/// tap and loses as much each second between taps. Fever is the player's: the runner sprints at
-/// twice the top speed, which the fever state scales by half the fever hit's speed. A rival keeps
+/// tap and loses as much each second between taps; in fever it runs in the fever state (which
+/// scales its speed by the fever hit's speed). A rival keeps
 /// pace with the player by OverTake. When the race ends every runner finishes and slows to a jog.
 /// </summary>
 public class AthleticRunRunner : AthleticRunCharacter
@@ -42,12 +42,11 @@ public class AthleticRunRunner : AthleticRunCharacter
 	private void RunByTap(AthleticRunGameSystem system)
 	{
 		m_is_Accel = InputHelper.IsPressed;
-		if (system.IsMaxFever)
+		if (system.IsMaxFever && athleticstate != athleticState.Fever)
 		{
-			m_speedTarget = AthleticRunDefine.GetMaxSpeed() * 2.0f;
-			if (athleticstate != athleticState.Fever) { updateathlet = athleticRun_Fever; }
+			updateathlet = athleticRun_Fever;
 		}
-		else if (m_is_Accel)
+		if (m_is_Accel)
 		{
 			m_speedTarget = Mathf.Min(m_speedTarget + AthleticRunDefine.GetAcceletion(), AthleticRunDefine.GetMaxSpeed());
 		}
