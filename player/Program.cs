@@ -87,6 +87,9 @@ public static class Program
 			case "release":
 				EngineHost.TouchUp();
 				break;
+			case "tilt":
+				EngineHost.Tilt(Float(words[1]), 0f, 0f);
+				break;
 			case "key":
 				if (words.Length < 2 || words[1] != "back") { Console.WriteLine("keys: back"); return true; }
 				EngineHost.PressKey(KeyCode.Escape);
@@ -103,7 +106,7 @@ public static class Program
 				EngineHost.Broadcast("OnApplicationPause", words[0] == "pause");
 				break;
 			default:
-				Console.WriteLine("commands: click NAME, touch X Y, drag X Y, release, key back, wait SECONDS, labels, objects, scene, pause, resume [MINUTES], quit");
+				Console.WriteLine("commands: click NAME, touch X Y, drag X Y, release, tilt X, key back, wait SECONDS, labels, objects, scene, pause, resume [MINUTES], quit");
 				return true;
 		}
 		EngineHost.Frame();
