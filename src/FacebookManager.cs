@@ -225,4 +225,65 @@ public class FacebookManager
 
 		return Convert.ToString(dict[key]);
 	}
+
+	/// <summary>
+	/// The downloaded picture of a remembered user; null until LoadProfile has fetched it.
+	/// </summary>
+	public Texture GetProfileTexture(string uid)
+	{
+		CommonDefine.ProfileInformation info = null;
+		if (uid != null && m_dictProfileInformation.TryGetValue(uid, out info))
+		{
+			return info.Photo;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The Google account sign-in that store purchases ask for. No Google sign-in service is part
+	/// of this build, so it is never signed in.
+	/// </summary>
+	public bool IsGoogleLogin
+	{
+		get { return false; }
+	}
+
+
+	/// <summary>
+	/// Posts a feed story to toId's wall.
+	/// </summary>
+	public void Feed(string toId, string linkName, string linkCaption, string linkDescription, string picture, FacebookDelegate callback = null)
+	{
+		FB.Feed(toId: toId, linkName: linkName, linkCaption: linkCaption, linkDescription: linkDescription, picture: picture, callback: callback);
+	}
+
+	/// <summary>
+	/// A Facebook answer is ok when it came back without an error.
+	/// </summary>
+	public bool IsOk(string text)
+	{
+		if (string.IsNullOrEmpty(text))
+		{
+			return false;
+		}
+
+		Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
+		return dict != null && !dict.ContainsKey("error");
+	}
+
+	/// <summary>
+	/// Tells the challenged friend about the challenge with a notification.
+	/// </summary>
+	public void PostChallenge(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_Challenge_Message")), HttpMethod.POST, callback);
+	}
+
+	/// <summary>
+	/// Tells the friend that the player won their challenge, with a notification.
+	/// </summary>
+	public void PostChallengeWin(string uid, FacebookDelegate callback)
+	{
+		FB.API("/" + uid + "/notifications?template=" + Uri.EscapeDataString(Localization.instance.Get("Facebook_ChallengeWin_Message")), HttpMethod.POST, callback);
+	}
 }
