@@ -7,6 +7,46 @@ using UnityEngine;
 public static partial class SceneTable
 {
 	/// <summary>
+	/// The sled, its camera, the track (rail manager, pattern, object pool with the item box), the bomb
+	/// warnings, the distance bonus, the fever background, the in-game display and the match popups.
+	/// </summary>
+	static void BuildBobsleigh()
+	{
+		Popups();
+		Root<BobsleighTimer>("BobsleighTimer");
+
+		BobsleighGameSystem system = Root<BobsleighGameSystem>("BobsleighGameSystem");
+		system.feverSystem = FeverLevels(system);
+		system.m_railManager = Child("RailManager", system.transform, Vector3.zero).AddComponent<BobsleighRailManager>();
+		system.m_pattern = Child("Pattern", system.transform, Vector3.zero).AddComponent<BobsleighPattern>();
+		system.m_warnings = Child("Warnings", system.transform, Vector3.zero).AddComponent<BobsleighWarning>();
+		system.m_objectPool = Child("ObjectPool", system.transform, Vector3.zero).AddComponent<BobsleighObjectPool>();
+		system.m_objectPool.hurdles = Child("hurdles", system.m_objectPool.transform, Vector3.zero);
+		// The pool's item box is the one the item manager gives the next item to.
+		BobsleighHurdle itemBox = Child("ItemBox", system.m_objectPool.hurdles.transform, Vector3.zero).AddComponent<BobsleighHurdle>();
+		itemBox.hurdleType = BobsleighDefine.HurdleType.ItemBox;
+
+		system.m_player = Root<BobsleighPlayer>("Bobsleigh");
+		Camera camera = Root<Camera>("MainCamera");
+		camera.transform.position = new Vector3(0f, 3f, -7f);
+		system.m_gameCamera = camera.gameObject.AddComponent<BobsleighCamera>();
+		system.m_gameCamera.bobsleigh = system.m_player;
+		system.m_gameCamera.radialBlur = camera.gameObject.AddComponent<BobsleighRadialBlur>();
+
+		Root<BobsleighDistanceBonus>("BobsleighDistanceBonus").m_distance = 100f;
+		Root<MeshRenderer>("BobsleighBackground").gameObject.AddComponent<BobsleighBackground>();
+
+		BobsleighMainGame game = Root<BobsleighMainGame>("BobsleighMainGame");
+		ItemManager itemManager = Child("itemManager", game.transform, Vector3.zero).AddComponent<ItemManager>();
+		itemManager.gameSystemInstance = system;
+		itemManager.itemBox = itemBox;
+		itemBox.itemManager = itemManager;
+		game.itemManager = itemManager;
+		IngameDisplay(game.transform);
+		MatchPopups(game, system);
+	}
+
+	/// <summary>
 	/// The relay: the track round the origin, five runners (the first is the player's), the fever hit
 	/// mark with its button and message, and the dog that chases the runners.
 	/// </summary>
@@ -46,5 +86,26 @@ public static partial class SceneTable
 		dog.AddComponent<NavMeshAgent>();
 		dog.AddComponent<Animation>();
 		dog.AddComponent<AthleticRunDog>().playerTrsn = runners;
+	}
+
+	/// <summary>
+	/// The Baseball background: the stands' fever animation and one effect a fever level, and the
+	/// particle of a hit, driven by the game system's hit count and fever level.
+	/// </summary>
+	static void BuildBaseball()
+	{
+		BaseballGameSystem system = Root<BaseballGameSystem>("BaseballGameSystem");
+		system.feverSystem = FeverLevels(system);
+		BaseballBackground background = Root<BaseballBackground>("BaseballBackground");
+		background.feverAnimation = Child("feverAnimation", background.transform, Vector3.zero).AddComponent<Animation>();
+		int levels = system.feverSystem.feverTerm.Length;
+		background.animations = new string[levels];
+		background.effects = new GameObject[levels];
+		for (int i = 0; i < levels; i++)
+		{
+			background.animations[i] = "fever" + i;
+			background.effects[i] = Child("effect" + i, background.transform, Vector3.zero);
+			background.effects[i].SetActive(false);
+		}
 	}
 }

@@ -23,6 +23,17 @@ public class SlopeTests
 	}
 
 	/// <summary>
+	/// The Bobsleigh scene by name, run until the sled is on its way.
+	/// </summary>
+	static BobsleighMainGame StartBobsleigh()
+	{
+		TestGame.Start("Bobsleigh");
+		BobsleighMainGame game = Find<BobsleighMainGame>();
+		Assert.True(EngineHost.RunUntil(() => game.CurrentGameState == GameBase.GameState.Play, 15f));
+		return game;
+	}
+
+	/// <summary>
 	/// The Athletic run scene by name, run until the race starts.
 	/// </summary>
 	static AthleticRunGameSystem StartRace()
@@ -38,6 +49,136 @@ public class SlopeTests
 		EngineHost.Frame();
 		EngineHost.TouchUp();
 		EngineHost.Frame();
+	}
+
+	[Fact]
+	public void J18_BobsleighFromTheMenuScoresAndSendsTheScore()
+	{
+		TestGame.Start("Title", withServer: true);
+		Account account = TestGame.Server.State.GetAccount(Uid);
+		if (account != null)
+		{
+			SportRecord record = account.Sport((int)CommonDefine.Game.Bobsleigh);
+			if (record != null) record.Best = record.WeeklyBest = 0;
+			account.Stamina = account.MaxStamina;
+		}
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			if (GameObject.Find("btnOk") != null) Click("btnOk");
+			if (GameObject.Find("loginButton") != null) Click("loginButton");
+			return Application.loadedLevelName == "Mainmenu";
+		}, 60f));
+		EngineHost.RunFor(1f);
+		while (GameObject.Find("btnClose") != null)
+		{
+			Click("btnClose");
+			EngineHost.RunFor(0.5f);
+		}
+
+		// The sport chosen and the game started as the menu's ready screen does.
+		GameData.Instance.ChangeGameMode(GameData.GameMode.Default);
+		GameData.Instance.CurrentGame = CommonDefine.Game.Bobsleigh;
+		GameObject.Find("Mainmenu").SendMessage("PlayGame");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Bobsleigh", 10f));
+
+		BobsleighMainGame game = Find<BobsleighMainGame>();
+		// The final chance (offered once at the end) is declined.
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			if (game.CurrentGameState == GameBase.GameState.FinalChance) game.uiPopupPanelFinalChance.btnCancel.SendMessage("OnClick");
+			return game.CurrentGameState == GameBase.GameState.Result;
+		}, 120f));
+		BobsleighGameSystem system = BobsleighGameSystem.Instance;
+		Assert.True(system.AvoidCount > 0);
+		Assert.True(system.GameScore > 0);
+		Assert.True(system.Player.IsFinish);
+		int score = (int)GameData.Instance.LastGameScore;
+		Assert.Equal((int)system.ResultScore, score);
+		Assert.Equal(score, TestGame.Server.State.GetAccount(Uid).BestScore((int)CommonDefine.Game.Bobsleigh));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	/// <summary>
+	/// The pattern lays straights through step 0, then side lines and, from step 2, corners that run
+	/// Begin, two 30-degree pieces and End the same way; bombs come only from step 1.
+	/// </summary>
+	[Fact]
+	public void RailPatternStepsLayCornersAndBombs()
+	{
+		StartBobsleigh();
+		BobsleighGameSystem system = BobsleighGameSystem.Instance;
+		BobsleighPattern pattern = system.Pattern;
+		var rails = new Dictionary<int, List<BobsleighDefine.RailType>>();
+		var bombs = new Dictionary<int, int>();
+		for (int step = 0; step <= 3; step++)
+		{
+			system.CurrentGameStep = step;
+			rails[step] = new List<BobsleighDefine.RailType>();
+			bombs[step] = 0;
+			BobsleighDefine.RailType prev = BobsleighDefine.RailType.Rail_S_Center;
+			for (int i = 0; i < 400; i++)
+			{
+				BobsleighDefine.RailType rail = pattern.getRail();
+				rails[step].Add(rail);
+				bombs[step] += pattern.getDeploy(prev, rail, 0.5f).Count(h => h == BobsleighDefine.HurdleType.Bomb);
+				prev = rail;
+			}
+		}
+
+		Assert.All(rails[0], r => Assert.Equal(BobsleighDefine.RailType.Rail_S_Center, r));
+		Assert.Equal(0, bombs[0]);
+		Assert.DoesNotContain(rails[1], r => r == BobsleighDefine.RailType.Rail_L_Begin || r == BobsleighDefine.RailType.Rail_R_Begin);
+		Assert.Contains(BobsleighDefine.RailType.Rail_S_Begin, rails[1]);
+		Assert.True(bombs[1] > 0 && bombs[2] > bombs[1] && bombs[3] > bombs[2]);
+		foreach (int step in new[] { 2, 3 })
+		{
+			List<BobsleighDefine.RailType> list = rails[step];
+			int begins = 0;
+			for (int i = 0; i + 3 < list.Count; i++)
+			{
+				if (list[i] != BobsleighDefine.RailType.Rail_L_Begin && list[i] != BobsleighDefine.RailType.Rail_R_Begin) continue;
+				begins++;
+				bool left = list[i] == BobsleighDefine.RailType.Rail_L_Begin;
+				Assert.Equal(left ? BobsleighDefine.RailType.Rail_L_Center_30 : BobsleighDefine.RailType.Rail_R_Center_30, list[i + 1]);
+				Assert.Equal(list[i + 1], list[i + 2]);
+				Assert.Equal(left ? BobsleighDefine.RailType.Rail_L_End : BobsleighDefine.RailType.Rail_R_End, list[i + 3]);
+			}
+			Assert.True(begins > 0);
+		}
+	}
+
+	/// <summary>
+	/// Every m_distance metres outside fever scores a Bonus (1000 times the score bonus); none while
+	/// fever lasts.
+	/// </summary>
+	[Fact]
+	public void DistanceBonusEveryHundredMetresOutsideFever()
+	{
+		StartBobsleigh();
+		BobsleighGameSystem system = BobsleighGameSystem.Instance;
+		Find<BobsleighDistanceBonus>().m_distance = 20f;
+		float distance = 0f;
+		int bonuses = 0;
+		float score = system.GameScore;
+		for (float t = 0f; t < 8f; t += Time.deltaTime)
+		{
+			EngineHost.Frame();
+			distance += system.Player.Speed * Time.deltaTime;
+			if (system.GameScore - score >= 1000f) bonuses++;
+			score = system.GameScore;
+		}
+		Assert.True(distance > 40f);
+		Assert.Equal((int)(distance / 20f), bonuses);
+
+		system.feverSystem.SetFever(system.feverSystem.MaxFever, system.feverSystem.MaxFeverGauge);
+		system.feverSystem.SetFeverGageHold(true);
+		for (float t = 0f; t < 4f; t += Time.deltaTime)
+		{
+			EngineHost.Frame();
+			Assert.True(system.GameScore - score < 1000f * system.TotalScoreBonus);
+			score = system.GameScore;
+		}
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
 	[Fact]
@@ -106,6 +247,29 @@ public class SlopeTests
 		EngineHost.RunFor(8f);
 		Assert.True(system.AthleticChar[0].RunSpeed < 5f);
 		Assert.All(rivals, r => Assert.Equal(20f, r.RunSpeed, 1));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J21_BaseballBackgroundReactsToHitsAndFever()
+	{
+		TestGame.Start("Baseball");
+		EngineHost.Frame();
+		BaseballGameSystem system = BaseballGameSystem.Instance;
+		BaseballBackground background = Find<BaseballBackground>();
+		ParticleSystem hit = background.hitParticle;
+		Assert.False(hit.isPlaying);
+
+		system.HitCount++;
+		EngineHost.Frame();
+		Assert.True(hit.isPlaying);
+
+		system.feverSystem.SetFever(2, system.feverSystem.feverTerm[2]);
+		system.feverSystem.SetFeverGageHold(true);
+		EngineHost.Frame();
+		Assert.True(background.effects[2].activeSelf);
+		Assert.False(background.effects[0].activeSelf);
+		Assert.True(background.feverAnimation.IsPlaying("fever2"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
