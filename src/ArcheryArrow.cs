@@ -95,8 +95,7 @@ public class ArcheryArrow : MonoBehaviourObject
 		if (m_mainGame.archeryTarget.Cross(from, to, out point))
 		{
 			// An item box in front of the face takes the arrow's item; the arrow still goes on.
-			if (m_mainGame.archeryItemBox != null)
-				m_mainGame.archeryItemBox.Hit(point);
+			m_mainGame.archeryItemBox.Hit(point);
 
 			int ring = m_mainGame.archeryTarget.GetRing(point);
 			ArcheryGameSystem.Instance.HitArrow(ring, IsLucky);

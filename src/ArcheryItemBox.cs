@@ -18,28 +18,23 @@ public class ArcheryItemBox : ItemBoxBase
 	}
 
 	/// <summary>
-	/// Returns true when the arrow's point on the target plane breaks the box.
+	/// An arrow's point on the target plane breaks the box when it passes within radius.
 	/// </summary>
-	public bool Hit(Vector3 point)
+	public void Hit(Vector3 point)
 	{
 		if (!is_play() || Vector3.Distance(point, _position) > radius)
-			return false;
+			return;
 
 		DoItem();
 		Stop();
 
-		if (itemBoxEffect != null)
-		{
-			itemBoxEffect.transform.position = _position;
-			itemBoxEffect.Play();
-		}
-		return true;
+		itemBoxEffect.transform.position = _position;
+		itemBoxEffect.Play();
 	}
 
 	protected override void OnPlay()
 	{
-		if (m_points != null && m_points.Length > 0)
-			_position = m_points[Random.Range(0, m_points.Length)];
+		_position = m_points[Random.Range(0, m_points.Length)];
 
 		_gameObject.SetActive(true);
 	}

@@ -40,8 +40,7 @@ public class ArcheryMainGame : GameBase
 			Application.targetFrameRate = 60;
 
 		archeryUI.Init();
-		// Starts the first round by name; the string must match the NextRound method.
-		StartCoroutine("NextRound", false);
+		NextRound();
 
 	}
 

@@ -276,7 +276,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutineByName(MonoBehaviour mb, string name, object arg, bool hasArg)
 		{
 			MethodInfo m = Pick(mb.GetType(), name, hasArg, arg);
-			if (m == null)
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + name + "' couldn't be started!");
 				return new Coroutine { owner = mb, done = true };
