@@ -142,7 +142,7 @@ namespace GameServer
 		/// Experience.xts and PackageItem.xts (XOR-ciphered XML, read at first use: here valid and empty), the character,
 		/// equipment and shop tables (CharacterInfo.xts, EquipmentInfo.xts, CashShopInfo.xts: see DataTables), the BGM and
 		/// hot-deal bundles, each starter character's and equipment's bundle (asset id = item id), and the default
-		/// equipment bundles that Tennis, Boxing, Clay shooting and Short track load by sport name.
+		/// equipment bundles that Tennis, Boxing, Clay shooting, Short track load by sport name.
 		/// </summary>
 		public static List<KeyValuePair<string, byte[]>> PatchFiles()
 		{
@@ -158,6 +158,7 @@ namespace GameServer
 				bundles.Add("character" + ServerState.StarterCharId(s) + ".ab");
 				bundles.Add("equip" + ServerState.StarterEquipId(s) + ".ab");
 			}
+			bundles.Add("equipGolf.ab");	// Golf's default equipment
 			foreach (string b in bundles) files.Add(new KeyValuePair<string, byte[]>(b, Encoding.UTF8.GetBytes(BundleContents(b))));
 			return files;
 		}
@@ -169,6 +170,8 @@ namespace GameServer
 			if (bundle == "sound_bgm.ab") return "*=AudioClip\n";
 			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
 			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
+			// A golf club (Golf's default one, the starter golf equipment's) carries its GolfHammerEquipment.
+			if (bundle == "equipGolf.ab" || bundle == "equip" + ServerState.StarterEquipId(8) + ".ab") return "image=Texture2D\nequip=GameObject:GolfHammerEquipment\n*=GameObject\n";
 			return "image=Texture2D\n*=GameObject\n";
 		}
 
