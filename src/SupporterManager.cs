@@ -13,6 +13,8 @@ public class SupporterManager
 	Dictionary<CommonDefine.Game, float> m_dictCooltime = new Dictionary<CommonDefine.Game, float>();
 	//친구별 응원단 쿨타임이 끝나는 시간
 	Dictionary<string, float> m_dictFriendCoolTime = new Dictionary<string, float>();
+	// 플레이 중인 게임의 응원단
+	SupporterInfo m_currentGameSupporter = null;
 
 	static SupporterManager m_instance = null;
 	public static SupporterManager Instance
@@ -49,5 +51,64 @@ public class SupporterManager
 	public void SetFriendCoolTime(string uid, float endTime)
 	{
 		m_dictFriendCoolTime[uid] = endTime;
+	}
+
+	/// <summary>
+	/// Null when the sport has no supporter.
+	/// </summary>
+	public SupporterInfo GetCurrentSupporter(CommonDefine.Game game)
+	{
+		SupporterInfo supporter = null;
+		m_dictCurrentSupporter.TryGetValue(game, out supporter);
+		return supporter;
+	}
+
+	/// <summary>
+	/// The sport's supporter plays this match; the sport may call one again at requiredTime.
+	/// </summary>
+	public void PlayGame(CommonDefine.Game game, float requiredTime)
+	{
+		m_currentGameSupporter = GetCurrentSupporter(game);
+		SetCooltime(game, requiredTime);
+	}
+
+	/// <summary>
+	/// A friend supports this match; that friend may support again at requiredTime.
+	/// </summary>
+	public void PlayGameWithFriend(CommonDefine.Game game, string friendUID, float requiredTime)
+	{
+		m_currentGameSupporter = GetCurrentSupporter(game);
+		SetFriendCoolTime(friendUID, requiredTime);
+	}
+
+	/// <summary>
+	/// The supporter who came along in the game being played (set when the game starts), or null.
+	/// </summary>
+	public SupporterInfo CurrentGameSupporter
+	{
+		get { return m_currentGameSupporter; }
+	}
+
+	/// <summary>
+	/// The result score bonus a supporter brings: its character's and its equipment's score bonus
+	/// at their levels; a special supporter brings them in full, any other half.
+	/// </summary>
+	public static float GetScoreBonus01(int characterID, int characterLevel, int equipmentID, int equipmentLevel, bool isSpecial)
+	{
+		float bonus = 0f;
+
+		GameCharacterInfo charInfo = GameCharacterInfoManager.Instance.GetCharacterInfo(characterID);
+		if (charInfo != null)
+		{
+			bonus += GameCharacterInfoManager.Instance.GetScoreBonus(charInfo.Grade, characterLevel);
+		}
+
+		EquipmentInfo equipInfo = EquipmentInfoManager.Instance.GetEquipmentInfo(equipmentID);
+		if (equipInfo != null)
+		{
+			bonus += EquipmentInfoManager.Instance.GetScoreBonus01(equipInfo.EquipType, equipmentLevel);
+		}
+
+		return isSpecial ? bonus : bonus * 0.5f;
 	}
 }

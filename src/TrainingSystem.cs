@@ -40,4 +40,27 @@ public class TrainingSystem
 		m_dictTrainingInfo.TryGetValue(id, out trainingInfo);
 		return trainingInfo;
 	}
+
+	/// <summary>
+	/// True when a training of this sport has ended and waits to be completed.
+	/// </summary>
+	public bool IsTrainingCompleteGame(CommonDefine.Game game)
+	{
+		foreach (TrainingInfo info in m_dictTrainingInfo.Values)
+		{
+			if (info.GameType == game && info.IsComplete)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The training of this id is over (the level-up was made): it is removed.
+	/// </summary>
+	public void Complete(int id)
+	{
+		m_dictTrainingInfo.Remove(id);
+	}
 }
