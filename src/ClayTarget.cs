@@ -86,31 +86,20 @@ public class ClayTarget : MonoBehaviourObject
 		switch(targetType)
 		{
 		case ClayDefine.TargetType.Item:
-			ClayItemBox itemBox = GetComponent<ClayItemBox>();
-			if(itemBox != null)
-			{
-				itemBox.Hit();
-			}
+			GetComponent<ClayItemBox>().Hit();
 			break;
 		case ClayDefine.TargetType.Coin:
 			ClayGameSystem.Instance.AddCoin();
 			break;
 		case ClayDefine.TargetType.Bomb:
-			ClayCamera clayCamera = FindObjectOfType(typeof(ClayCamera)) as ClayCamera;
-			if(clayCamera != null)
-			{
-				clayCamera.CollisionShake(0.0f, 1.0f);
-			}
+			(FindObjectOfType(typeof(ClayCamera)) as ClayCamera).CollisionShake(0.0f, 1.0f);
 			break;
 		}
 
 		ClayGameSystem.Instance.HitTarget(targetType, m_timer, isClear);
 
-		if(hitEffect != null)
-		{
-			hitEffect.transform.position = _position;
-			hitEffect.Play();
-		}
+		hitEffect.transform.position = _position;
+		hitEffect.Play();
 
 		if(isClear)
 		{

@@ -22,7 +22,7 @@ public class ClayUI : MonoBehaviour
 			fireLock.SetActive(isLock);
 		}
 
-		if(isLock && fireLockSlider != null)
+		if(isLock)
 		{
 			fireLockSlider.sliderValue = (ClayGameSystem.Instance.ClayFireLockEndTime - ClayGameSystem.Instance.CurrentTime) / ClayDefine.fire_lock_time;
 		}

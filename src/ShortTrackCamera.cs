@@ -17,17 +17,12 @@ public class ShortTrackCamera : MonoBehaviourObject
 	void LateUpdate()
 	{
 		ShortTrackSkater player = ShortTrackGameSystem.Instance.Player;
-		if(player == null)
-		{
-			return;
-		}
-
 		Vector3 lookAt = player._position + Vector3.up * lookHeight;
 
 		if(m_isIntro == true)
 		{
-			// The intro lasts one second; without intro points the camera starts behind the player.
-			if(introPath == null || introPath.m_introPoints == null || introPath.m_introPoints.Length < 3 || introPath.UpdatePath(Time.deltaTime))
+			// The intro flies along the intro path for one second, then the camera is behind the player.
+			if(introPath.UpdatePath(Time.deltaTime))
 			{
 				m_isIntro = false;
 				_transform.position = player._position + player.RefRotation * offset;

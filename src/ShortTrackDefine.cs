@@ -119,10 +119,11 @@ public class ShortTrackDefine
 	}
 
 	/// <summary>
-	/// Combo 1 gives 100, each further combo 100 more, up to 1000 from combo 10.
+	/// The bonus of a point scored with combo points before it: 100 for the first, 100 more for
+	/// each, up to 1000 from the tenth.
 	/// </summary>
 	public static float GetComboScore(int combo)
 	{
-		return comboScore[Mathf.Clamp(combo - 1, 0, comboScore.Length - 1)];
+		return comboScore[Mathf.Clamp(combo, 0, comboScore.Length - 1)];
 	}
 }

@@ -13,15 +13,12 @@ public class ShortTrackUI : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		if(touchGuide != null)
-		{
-			touchGuide.Play();
-		}
+		touchGuide.Play();
 	}
 
 	void Update()
 	{
-		if(touchGuide != null && touchGuide.IsPlay == true
+		if(touchGuide.IsPlay == true
 			&& ShortTrackGameSystem.Instance.Player.CurrentState == ShortTrackDefine.SkaterState.Play)
 		{
 			touchGuide.Stop();

@@ -169,6 +169,14 @@ namespace GameServer
 			if (bundle == "sound_bgm.ab") return "*=AudioClip\n";
 			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
 			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
+			// The default and starter equipment of Boxing (15: the gloves, with their punch trail and hit effect), Clay
+			// shooting (3: the gun) and Short track (18: the player's skater model).
+			if (bundle == "equipBoxing.ab" || bundle == "equip" + ServerState.StarterEquipId(15) + ".ab")
+				return "image=Texture2D\nequip=GameObject:BoxingPunch,Animation/effect_tail:Animation/Punch effect:ParticleSystem\n";
+			if (bundle == "equipClayShooting.ab" || bundle == "equip" + ServerState.StarterEquipId(3) + ".ab")
+				return "image=Texture2D\nequip=GameObject:ClayGun,Animation\n";
+			if (bundle == "equipShortTrack.ab" || bundle == "equip" + ServerState.StarterEquipId(18) + ".ab")
+				return "image=Texture2D\nequip=GameObject:Animation\n";
 			return "image=Texture2D\n*=GameObject\n";
 		}
 
