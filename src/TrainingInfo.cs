@@ -29,17 +29,22 @@ public class TrainingInfo
 		m_fCompleteTime = TimeHelper.realtimeSinceStartup + (float)remainTime;
 	}
 
+	public CommonDefine.Game GameType
+	{
+		get { return m_gameType; }
+	}
+
 	/// <summary>
-	/// Seconds until the training ends, truncated to whole seconds; negative once it has ended.
+	/// Whole seconds left; negative once the training has ended.
 	/// </summary>
 	public int RemainTime
 	{
-		get { return (int)(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
+		get { return (int)System.Math.Ceiling(m_fCompleteTime - TimeHelper.realtimeSinceStartup); }
 	}
 
 	public bool IsComplete
 	{
-		get { return m_fCompleteTime <= TimeHelper.realtimeSinceStartup; }
+		get { return RemainTime <= 0; }
 	}
 
 	/// <summary>

@@ -169,6 +169,9 @@ namespace GameServer
 			if (bundle == "sound_bgm.ab") return "*=AudioClip\n";
 			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
 			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
+			// The default and starter Tennis racket (sport 6), which plays its swing, and its hit particle.
+			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId(6) + ".ab")
+				return "image=Texture2D\nequip=GameObject:Animation\ntennis_particle=GameObject:ParticleSystem\n";
 			// The default and starter equipment of Boxing (15: the gloves, with their punch trail and hit effect), Clay
 			// shooting (3: the gun) and Short track (18: the player's skater model).
 			if (bundle == "equipBoxing.ab" || bundle == "equip" + ServerState.StarterEquipId(15) + ".ab")
