@@ -154,7 +154,15 @@ public static partial class SceneTable
 
 		Camera gameCamera = Root<Camera>("MainCamera");
 		gameCamera.gameObject.AddComponent<ClayCamera>();
-		Root<ClayBackGround>("ClayBackGround").gameObject.AddComponent<Animation>();
+		// The background changes with each fever level: one effect and one clip a level.
+		ClayBackGround background = Animated<ClayBackGround>("ClayBackGround", null);
+		background.animations = new string[] { "fever0", "fever1", "fever2", "fever3" };
+		background.effects = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			background.effects[i] = Child("effect" + i, background.transform, Vector3.zero);
+			background.effects[i].SetActive(i == 0);
+		}
 
 		ClayFire fire = Root<ClayFire>("ClayFire");
 		fire.gameCamera = gameCamera;
