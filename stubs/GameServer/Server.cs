@@ -174,6 +174,14 @@ namespace GameServer
 			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId(6) + ".ab") return "image=Texture2D\nequip=GameObject:Animation\ntennis_particle=GameObject:ParticleSystem\n*=GameObject\n";
 			// A golf club (Golf's default one, the starter golf equipment's) carries its GolfHammerEquipment.
 			if (bundle == "equipGolf.ab" || bundle == "equip" + ServerState.StarterEquipId(8) + ".ab") return "image=Texture2D\nequip=GameObject:GolfHammerEquipment\n*=GameObject\n";
+			// The default and starter equipment of Boxing (15: the gloves, with their punch trail and hit effect), Clay
+			// shooting (3: the gun) and Short track (18: the player's skater model).
+			if (bundle == "equipBoxing.ab" || bundle == "equip" + ServerState.StarterEquipId(15) + ".ab")
+				return "image=Texture2D\nequip=GameObject:BoxingPunch,Animation/effect_tail:Animation/Punch effect:ParticleSystem\n";
+			if (bundle == "equipClayShooting.ab" || bundle == "equip" + ServerState.StarterEquipId(3) + ".ab")
+				return "image=Texture2D\nequip=GameObject:ClayGun,Animation\n";
+			if (bundle == "equipShortTrack.ab" || bundle == "equip" + ServerState.StarterEquipId(18) + ".ab")
+				return "image=Texture2D\nequip=GameObject:Animation\n";
 			return "image=Texture2D\n*=GameObject\n";
 		}
 
