@@ -46,6 +46,8 @@ namespace GameServer
 		/// <summary>The account's best: the sum of its six highest sport bests (the client ranks the six best sports).</summary>
 		public int TotalBest { get { return Sports.Values.Select(r => r.Best).OrderByDescending(x => x).Take(6).Sum(); } }
 		public int TotalWeeklyBest { get { return Sports.Values.Select(r => r.WeeklyBest).OrderByDescending(x => x).Take(6).Sum(); } }
+		/// <summary>The week (WeekKey) that ended last for this account and its total weekly best then; the week whose ranking the account was last shown.</summary>
+		public int LastWeekKey, LastWeekScore, LastWeekShown;
 	}
 
 	public class ServerState
@@ -153,6 +155,8 @@ namespace GameServer
 			int week = WeekKey(Now());
 			if (a.WeekKey != week)
 			{
+				a.LastWeekKey = a.WeekKey;
+				a.LastWeekScore = a.TotalWeeklyBest;
 				a.WeekKey = week;
 				foreach (SportRecord r in a.Sports.Values) r.WeeklyBest = 0;
 			}

@@ -238,6 +238,7 @@ namespace GameServer
 			r[K.ArrGift] = new List<object>();
 			r[K.IsOpenPopUpDailyAttendance] = attendance;
 			r[K.DailyAttendanceCnt] = a.AttendanceCount;
+			LastWeekRank(s, a, r);
 			a.IsJoined = true;
 			return r;
 		}
