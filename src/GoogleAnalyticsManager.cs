@@ -32,4 +32,20 @@ public class GoogleAnalyticsManager
 	{
 		GoogleAnalytics.LogEvent(CategoryLogin, "Facebook", FacebookManager.Instance.UserId, 1);
 	}
+
+	/// <summary>
+	/// A match starts (StartGame answered).
+	/// </summary>
+	public void StartGame()
+	{
+		GoogleAnalytics.LogEvent("Game", "StartGame", GameData.Instance.CurrentGame.ToString(), 1);
+	}
+
+	/// <summary>
+	/// The player finished a match (sent with the sport played).
+	/// </summary>
+	public void FinishGame()
+	{
+		GoogleAnalytics.LogEvent("Game", "Finish", GameData.Instance.CurrentGame.ToString(), 1);
+	}
 }

@@ -29,6 +29,11 @@ public class TrainingInfo
 		m_fCompleteTime = TimeHelper.realtimeSinceStartup + (float)remainTime;
 	}
 
+	public CommonDefine.Game GameType
+	{
+		get { return m_gameType; }
+	}
+
 	/// <summary>
 	/// Seconds until the training ends, truncated to whole seconds; negative once it has ended.
 	/// </summary>

@@ -169,6 +169,9 @@ namespace GameServer
 			if (bundle == "sound_bgm.ab") return "*=AudioClip\n";
 			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
 			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
+			// A Tennis racket bundle (the default one and the starter racket's) holds the racket, which plays its swing, and its hit particle.
+			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId(6) + ".ab")
+				return "image=Texture2D\nequip=GameObject:Animation\ntennis_particle=GameObject:ParticleSystem\n*=GameObject\n";
 			return "image=Texture2D\n*=GameObject\n";
 		}
 
