@@ -139,7 +139,7 @@ public static partial class SceneTable
 	static void MatchPopups(GameBase game, GameSystemBase system)
 	{
 		game.uiPopupPanelPause = Child("uiPopupPanelPause", game.transform, Vector3.zero).AddComponent<UIPopupPanelPause>();
-		game.uiPopupPanelChallengeStart = AutoOut<UIPopupPanel>("uiPopupPanelChallengeStart", game.transform, 1.5f);
+		game.uiPopupPanelChallengeStart = AutoOut<UIPopupPanelChallengeStart>("uiPopupPanelChallengeStart", game.transform, 1.5f);
 		game.uiPopupPanelReadyGo = AutoOut<UIPopupPanel>("uiPopupPanelReadyGo", game.transform, 1.5f);
 		game.uiPopupPanelFinish = AutoOut<UIPopupPanel>("uiPopupPanelFinish", game.transform, 1f);
 		game.uiPopupPanelFinalFever = AutoOut<UIPopupPanel>("uiPopupPanelFinalFever", game.transform, 1f);

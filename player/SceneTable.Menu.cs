@@ -32,6 +32,7 @@ public static partial class SceneTable
 		menu.btnGameStart = Child("btnGameStart", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnGameStartChallenge = Child("btnGameStartChallenge", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
+		ChallengePopups(menu);
 	}
 
 	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component

@@ -127,7 +127,7 @@ public class ChallengeManager
 	/// <summary>
 	/// A challenge game was recorded by the server: a challenge sent (new or again) joins the sent
 	/// list with both scores, a challenge answered leaves the received list. The played challenge
-	/// ends either way.
+	/// stays chosen: the result screen shows it, and a re-challenge plays it again.
 	/// </summary>
 	public void EndChallengeGame(CommonDefine.ChallengeType challengeType, int challengeID, string playerUID, CommonDefine.ChallengeState challengeState, CommonDefine.Game game, int myScore, int targetScore, bool isRankMonopoly)
 	{
@@ -140,8 +140,35 @@ public class ChallengeManager
 		{
 			m_listRecvChallenge.RemoveAll(info => info.IsCompare(challengeID, playerUID));
 		}
+	}
 
-		m_playChallenge = null;
-		m_playChallengeType = CommonDefine.ChallengeType.None;
+	/// <summary>
+	/// Chooses the challenge to play: a received one (Accept) from the received list, or a new one
+	/// or one sent again to uid, whose friend side comes from the local friend info.
+	/// </summary>
+	public void SetChallenge(CommonDefine.ChallengeType challengeType, int challengeID, string uid, CommonDefine.Game game)
+	{
+		m_playChallengeType = challengeType;
+		m_selectChallengeUID = uid;
+		m_selectChallengeGame = game;
+
+		if (challengeType == CommonDefine.ChallengeType.Accept)
+		{
+			m_playChallenge = m_listRecvChallenge.Find(info => info.IsCompare(challengeID, uid));
+		}
+		else
+		{
+			m_playChallenge = new ReceiveChallengeInfo(challengeType, challengeID, uid, game, 0, 0, -1, -1, 0);
+		}
+	}
+
+	public ReceiveChallengeInfo[] GetRecvChallenges()
+	{
+		return m_listRecvChallenge.ToArray();
+	}
+
+	public SendChallengeInfo[] GetSendChallenges()
+	{
+		return m_listSendChallenge.ToArray();
 	}
 }

@@ -150,4 +150,16 @@ public class RankManager
 		get { return m_lastUpdateSportRankUp; }
 		set { m_lastUpdateSportRankUp = value; }
 	}
+
+	/// <summary>
+	/// The sport's ranking, highest first; made by UpdateSportRank when it was not made yet.
+	/// </summary>
+	public RankInfo[] GetSportRanks(CommonDefine.Game game)
+	{
+		if (!m_dictSportRanks.ContainsKey(game))
+		{
+			UpdateSportRank(game);
+		}
+		return m_dictSportRanks[game];
+	}
 }
