@@ -31,6 +31,8 @@ public static partial class SceneTable
 		lastWeek.pageButtonObject = Child("pageButtonObject", lastWeek.uiGrid.transform, Vector3.zero);
 		lastWeek.pageButtonObject.AddComponent<PageButton>();
 		lastWeek.pageButtonObject.SetActive(false);
+		// Its close button (and the back key) takes it out.
+		Child("btnClose", lastWeek.transform, Vector3.zero).AddComponent<UIPopupPanelOutFromButton>().outPopupPanel = lastWeek;
 		menu.uiPopupPanelLastWeekRank = lastWeek;
 		menu.uiPopupPanelLastWeekRank2 = lastWeek;
 	}

@@ -42,6 +42,24 @@ public class ChallengeTests
 		return text;
 	}
 
+	/// <summary>From the ready screen of a challenge: the items, StartGame, the Tennis match (the VS screen first) to its result.</summary>
+	static UIPopupPanelChallengeResult PlayChallengeMatch()
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("btnConsumerItemStartChallenge") != null, 5f));
+		Click("btnConsumerItemStartChallenge");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("btnGameStartChallenge") != null, 5f));
+		Click("btnGameStartChallenge");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Tennis", 10f));
+		UIPopupPanelChallengeStart vs = Find<UIPopupPanelChallengeStart>();
+		Assert.True(EngineHost.RunUntil(() => vs._activeSelf, 5f));
+		TennisMainGame game = (TennisMainGame)UnityEngine.Object.FindObjectOfType(typeof(TennisMainGame));
+		Assert.True(EngineHost.RunUntil(() => game.CurrentGameState == GameBase.GameState.FinalChance, 90f));
+		Click("btnCancel");
+		UIPopupPanelChallengeResult result = Find<UIPopupPanelChallengeResult>();
+		Assert.True(EngineHost.RunUntil(() => result._activeSelf, 10f));
+		return result;
+	}
+
 	/// <summary>Sets up the server's accounts (and clears the challenges) before the login, and puts them back after.</summary>
 	static void WithServer(Action<ServerState> setup, Action test)
 	{
@@ -68,6 +86,65 @@ public class ChallengeTests
 	static Challenge Ended(string to, int sport, int myScore, int friendScore)
 	{
 		return new Challenge { Id = State.NextChallengeId(), FromUid = Me, ToUid = to, Sport = sport, FromScore = myScore, ToScore = friendScore, Ended = true, Sent = DateTime.UtcNow, Expires = DateTime.UtcNow.AddDays(3) };
+	}
+
+	// J33: a challenge to a friend: the sport, the match in Challenge mode (Tennis, after the VS screen), the
+	// challenge kept by the server with the score; the result screen sends it to the friend (push, Facebook message).
+	[Fact]
+	public void ChallengeSentToAFriendPlaysTennisAndReachesTheServer()
+	{
+		WithServer(s => { }, () =>
+		{
+			Login();
+			Click("btnChallenge_" + Robin);
+			UIPopupPanelSportSelect sports = Find<UIPopupPanelSportSelect>();
+			Assert.True(EngineHost.RunUntil(() => sports._activeSelf, 5f));
+			sports.SelectGame(CommonDefine.Game.Tennis);
+			UIPopupPanelChallengeResult result = PlayChallengeMatch();
+
+			Assert.Equal((GameData.GameMode.Challenge, CommonDefine.Game.Tennis), (GameData.Instance.CurrentGameMode, GameData.Instance.CurrentGame));
+			Challenge sent;
+			lock (State) sent = State.Challenges.Single();
+			Assert.Equal((Me, Robin, (int)CommonDefine.Game.Tennis, (int)GameData.Instance.LastGameScore, false), (sent.FromUid, sent.ToUid, sent.Sport, sent.FromScore, sent.Ended));
+			Assert.True(result.btnChallengeSend.activeSelf && result.defaultTitle.activeSelf);
+
+			System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+			EngineHost.Log = s => log.Add(s);
+			Click("btnChallengeSend");
+			Assert.True(EngineHost.RunUntil(() => result.uiPopupPanelChallengeMsg._activeSelf, 5f));
+			Click("btnSend");
+			EngineHost.Log = Console.WriteLine;
+			Assert.Contains(log, s => s.StartsWith("GCMManager: push is off") && s.EndsWith(Robin));
+			Assert.Contains(log, s => s.StartsWith("FB.API(POST /" + Robin + "/notifications"));
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		});
+	}
+
+	// Accepting a friend's challenge: the match's result screen compares the two scores (here equal: a draw, with the
+	// revenge button), and the server ends the challenge with the same outcome.
+	[Fact]
+	public void AcceptedChallengeEndsInTheOutcomeOfTheTwoScores()
+	{
+		Challenge received = null;
+		int draws = 0;
+		WithServer(s =>
+		{
+			received = new Challenge { Id = s.NextChallengeId(), FromUid = Robin, ToUid = Me, Sport = (int)CommonDefine.Game.Tennis, FromScore = 0, FromCharId = 601, FromEquipId = 601, Sent = DateTime.UtcNow, Expires = DateTime.UtcNow.AddDays(3) };
+			s.Challenges.Add(received);
+			draws = s.GetAccount(Me).Draw;
+		}, () =>
+		{
+			Login();
+			Click("btnAccept_" + received.Id);
+			UIPopupPanelChallengeResult result = PlayChallengeMatch();
+			Assert.Equal("Robin Hale", Find<UIPopupPanelChallengeStart>().labelFriendName.text);
+
+			Assert.Equal(0, (int)GameData.Instance.LastGameScore);
+			Assert.Equal(new[] { false, true, false }, new[] { result.winTitle.activeSelf, result.drawTitle.activeSelf, result.loseTitle.activeSelf });
+			Assert.True(result.btnRevenge.activeSelf && !result.btnShare.activeSelf);
+			lock (State) Assert.Equal((true, 0, draws + 1), (received.Ended, received.ToScore, State.GetAccount(Me).Draw));
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		});
 	}
 
 	// J33: a friend who takes no challenges is refused with its message; nothing is chosen to play.

@@ -54,5 +54,54 @@ namespace GameServer
 			r[K.SRef_LastWeeklyRankRewardAmount_Rank2] = LastWeekRankRewards[1];
 			r[K.SRef_LastWeeklyRankRewardAmount_Rank3] = LastWeekRankRewards[2];
 		}
+	
+
+		// ---- start options: the friends' side of challenges and last week, which the one player of the Facebook stand-in cannot play ----
+
+		public const string StandInUser = "100000000000100";
+		public static readonly string[] ChallengeOptions = { "--refuse-challenges", "--challenge-from", "--last-week" };
+
+		/// <summary>
+		/// --refuse-challenges UID: that account takes no challenges. --challenge-from UID:SPORT:SCORE: that friend has sent the
+		/// stand-in user a challenge in the sport with the score. --last-week SCORE: last week the stand-in friends scored their
+		/// weekly bests and the stand-in user SCORE, so the user's first login shows last week's ranking. False for a bad value.
+		/// </summary>
+		public static bool ApplyChallengeOption(ServerState s, string option, string value)
+		{
+			lock (s)
+			{
+				Account user = s.GetAccount(StandInUser) ?? s.CreateAccount(StandInUser, "Sam Player", null);
+				string[] parts = value.Split(':');
+				int sport, score;
+				if (option == "--refuse-challenges")
+				{
+					Account a = s.GetAccount(value);
+					if (a == null) return false;
+					a.ReceiveChallenge = false;
+				}
+				else if (option == "--challenge-from")
+				{
+					Account from = s.GetAccount(parts[0]);
+					if (from == null || parts.Length != 3 || !int.TryParse(parts[1], out sport) || !ServerState.IsSport(sport) || !int.TryParse(parts[2], out score)) return false;
+					SportRecord rec = from.Sport(sport);
+					s.Challenges.Add(new Challenge
+					{
+						Id = s.NextChallengeId(), FromUid = from.Uid, ToUid = StandInUser, Sport = sport, FromScore = score, FromCharId = rec.CharId, FromEquipId = rec.EquipId,
+						Sent = s.Now(), Expires = s.Now().AddDays(ChallengeDays),
+					});
+				}
+				else if (option == "--last-week" && int.TryParse(value, out score))
+				{
+					int lastWeek = ServerState.WeekKey(s.Now().AddDays(-7));
+					foreach (Account a in s.Accounts.Values)
+					{
+						a.LastWeekKey = lastWeek;
+						a.LastWeekScore = a == user ? score : a.TotalWeeklyBest;
+					}
+				}
+				else return false;
+				return true;
+			}
+		}
 	}
 }
