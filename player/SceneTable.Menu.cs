@@ -34,6 +34,7 @@ public static partial class SceneTable
 		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
 		Shop(menu);
 		SocialPopups(menu);
+		ChallengePopups(menu);
 	}
 
 	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component

@@ -58,6 +58,8 @@ namespace GameServer
 		public List<string> BoastedTo = new List<string>(), BandPosts = new List<string>();
 		public bool OpenProfile = true, LikedFacebook;
 		public Dictionary<string, int> DailyCounts = new Dictionary<string, int>();
+		/// <summary>The week (WeekKey) that ended last for this account and its total weekly best then; the week whose ranking the account was last shown.</summary>
+		public int LastWeekKey, LastWeekScore, LastWeekShown;
 	}
 
 	public class ServerState
@@ -165,6 +167,8 @@ namespace GameServer
 			int week = WeekKey(Now());
 			if (a.WeekKey != week)
 			{
+				a.LastWeekKey = a.WeekKey;
+				a.LastWeekScore = a.TotalWeeklyBest;
 				a.WeekKey = week;
 				foreach (SportRecord r in a.Sports.Values) r.WeeklyBest = 0;
 			}

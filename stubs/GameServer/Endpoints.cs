@@ -248,6 +248,7 @@ namespace GameServer
 			r[K.ArrGift] = GiftList(s, a);
 			r[K.IsOpenPopUpDailyAttendance] = attendance;
 			r[K.DailyAttendanceCnt] = a.AttendanceCount;
+			LastWeekRank(s, a, r);
 			a.IsJoined = true;
 			return r;
 		}
