@@ -32,8 +32,21 @@ public static partial class SceneTable
 		menu.btnGameStart = Child("btnGameStart", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnGameStartChallenge = Child("btnGameStartChallenge", menu.uiPopupPanelItemSelect.transform, Vector3.zero);
 		menu.btnBack = Child("btnBack", menu.uiPopupPanelBack.transform, Vector3.zero);
+
+		// The menu's entry popups and the stamina popup close with their own close button.
+		menu.uiPopupPanelMsgBoxQuit = MenuPanel<UIPopupPanelMsgBoxQuit>(menu, "uiPopupPanelMsgBoxQuit");
+		menu.uiPopupPanelDailyReward = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelDailyReward"));
+		menu.uiPopupPanelFirstLogin = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelFirstLogin"));
+		menu.uiPopupPanelLastWeekRank = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelLastWeekRank"));
+		menu.uiPopupPanelStaminaDetail = Closable(MenuPanel<UIPopupPanelStaminaDetail>(menu, "uiPopupPanelStaminaDetail"));
 		Shop(menu);
 		SocialPopups(menu);
+	}
+
+	static T Closable<T>(T popup) where T : UIPopupPanel
+	{
+		Child("btnClose", popup.transform, Vector3.zero).AddComponent<UIPopupPanelOutFromButton>().outPopupPanel = popup;
+		return popup;
 	}
 
 	static T MenuPanel<T>(Mainmenu menu, string name) where T : Component

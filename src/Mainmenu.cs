@@ -359,6 +359,7 @@ public class Mainmenu : MonoBehaviour
 		if (m_isFirstPopup == false)
 		{
 			m_isFirstPopup = true;
+			PlayFirstLogin();
 		}
 
 		PlayShopHotDeal();

@@ -1,0 +1,254 @@
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : System.IDisposable
+{
+	/// <summary>
+	/// What a test leaves in the game's statics is cleared as a new run would: a new CSApi (no
+	/// request in flight, no answers kept from a clock that the next test starts again), and the
+	/// terms asked again by the next Title.
+	/// </summary>
+	public void Dispose()
+	{
+		typeof(CSApi).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		Title.isShowAgreement = false;
+	}
+
+	const string Uid = "100000000000100";
+
+	/// <summary>
+	/// The main menu of the stand-in account, with full stamina. The Facebook login runs once a run
+	/// (Title keeps statics of its own); later tests come back to the menu as a finished game does.
+	/// </summary>
+	static void Login(bool closePopups = true)
+	{
+		if (AccountManager.Instance.LoginInfo.UID != Uid)
+		{
+			TestGame.Start("Title", withServer: true);
+			EngineHost.RunFor(5f);
+			Click("btnOk");
+			Click("loginButton");
+			Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
+		}
+		else
+		{
+			TestGame.Start("Mainmenu", withServer: true);
+		}
+		Account account = TestGame.Server.State.GetAccount(Uid);
+		account.Stamina = account.MaxStamina;
+		AccountManager.Instance.LoginInfo.ChangeStamina(account.Stamina);
+		EngineHost.RunFor(1f);
+		while (closePopups && UIPopupPanelManager.CurrentLevel > 0)
+		{
+			Click(GameObject.Find("btnClose") != null ? "btnClose" : "btnCancel");
+			EngineHost.RunFor(0.5f);
+		}
+	}
+
+	static void Click(string name)
+	{
+		GameObject.Find(name).SendMessage("OnClick");
+		EngineHost.Frame();
+	}
+
+	static bool Shown(string panel)
+	{
+		GameObject go = GameObject.Find(panel);
+		return go != null && go.activeInHierarchy;
+	}
+
+	static SportSelectSportButton SportButton(CommonDefine.Game game)
+	{
+		return Object.FindObjectsOfType(typeof(SportSelectSportButton)).Cast<SportSelectSportButton>().First(b => b.gameObject.activeInHierarchy && b.GameType == game);
+	}
+
+	static void ChooseSport(CommonDefine.Game game)
+	{
+		Click("btnTournament");
+		EngineHost.RunFor(0.5f);
+		SportButton(game).gameObject.SendMessage("OnClick");
+		EngineHost.RunFor(0.5f);
+	}
+
+	/// <summary>To the Item panel: the empty-equipment question is answered Cancel.</summary>
+	static void ToItemPanel(CommonDefine.Game game)
+	{
+		ChooseSport(game);
+		if (Shown("uiPopupPanelMessageBox")) Click("btnCancel");
+		Click("btnConsumerItemStart");
+		EngineHost.RunFor(0.5f);
+	}
+
+	[Fact]
+	public void J8_PanelsChangeOnTheirButtonsAndBack()
+	{
+		Login();
+		Assert.True(Shown("uiPopupPanelRank"));
+		Assert.True(Shown("uiPopupPanelNavi"));
+
+		Click("btnTournament");
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelSportSelect"));
+		Assert.False(Shown("uiPopupPanelRank"));
+
+		SportButton(CommonDefine.Game.Tennis).gameObject.SendMessage("OnClick");
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelCharacterReady"));
+		Assert.Equal(CommonDefine.Game.Tennis, GameData.Instance.CurrentGame);
+		Assert.Equal("Tennis", GameObject.Find("labelSportName").GetComponent<UILabel>().text);
+
+		if (Shown("uiPopupPanelMessageBox")) Click("btnCancel");
+		Click("btnBack");
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelSportSelect"));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelRank"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J9_GameStartSpendsStaminaAndLoadsTheGame()
+	{
+		Login();
+		int stamina = TestGame.Server.State.CurrentStamina(Uid);
+		ToItemPanel(CommonDefine.Game.Golf);
+		Click("btnGameStart");
+
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Golf", 10f));
+		Assert.Equal(stamina - 1, TestGame.Server.State.CurrentStamina(Uid));
+		Assert.Equal(stamina - 1, AccountManager.Instance.LoginInfo.CurrentStaminaCount);
+		Assert.Equal(1, GameData.Instance.PlayGameCount);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J9_NoStaminaOpensTheStaminaPopup()
+	{
+		Login();
+		Account account = TestGame.Server.State.GetAccount(Uid);
+		account.Stamina = 0;
+		account.StaminaAnchor = TestGame.Server.State.Now();
+		ToItemPanel(CommonDefine.Game.Golf);
+		Click("btnGameStart");
+
+		Assert.True(EngineHost.RunUntil(() => Shown("uiPopupPanelStaminaDetail"), 5f));
+		Assert.Equal("Mainmenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ChallengeErrorsShowTheirMessageAndReturnToRank()
+	{
+		Login();
+		Mainmenu menu = Object.FindObjectOfType(typeof(Mainmenu)) as Mainmenu;
+		MethodInfo callback = typeof(Mainmenu).GetMethod("PlayGameCallback", BindingFlags.Instance | BindingFlags.NonPublic);
+		ChooseSport(CommonDefine.Game.Golf);
+		if (Shown("uiPopupPanelMessageBox")) Click("btnCancel");
+
+		callback.Invoke(menu, new object[] { false, (int)DaltaRio.eErrorCode.AlreadyChallenging, null });
+		EngineHost.Frame();
+		Assert.Equal("MessageBox_Challenge_AlreadyChallenging", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Click("btnCenterOk");
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelRank"));
+
+		// An error the menu does not know leaves it as it is.
+		callback.Invoke(menu, new object[] { false, 999, null });
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, UIPopupPanelManager.CurrentLevel);
+		Assert.True(Shown("uiPopupPanelRank"));
+	}
+
+	[Fact]
+	public void SportsNotInServiceAreNotListedNorSelected()
+	{
+		Login();
+		Click("btnTournament");
+		EngineHost.RunFor(0.5f);
+		SportSelectSportButton[] buttons = Object.FindObjectsOfType(typeof(SportSelectSportButton)).Cast<SportSelectSportButton>().Where(b => b.gameObject.activeInHierarchy).ToArray();
+		Assert.DoesNotContain(buttons, b => b.GameType == CommonDefine.Game.Soccer);
+		Assert.Contains(buttons, b => b.GameType == CommonDefine.Game.Random);
+
+		// Soccer is only "Ready" on the stand-in server: choosing it does nothing.
+		UIPopupPanelSportSelect sportSelect = Object.FindObjectOfType(typeof(UIPopupPanelSportSelect)) as UIPopupPanelSportSelect;
+		sportSelect.SelectGame(CommonDefine.Game.Soccer);
+		EngineHost.RunFor(0.5f);
+		Assert.True(Shown("uiPopupPanelSportSelect"));
+		Assert.False(Shown("uiPopupPanelCharacterReady"));
+	}
+
+	[Fact]
+	public void RandomTilePicksAServicedSportOtherThanItsLastPick()
+	{
+		Login();
+		ServerState state = TestGame.Server.State;
+		CommonDefine.Game last = CommonDefine.Game.None;
+		for (int i = 0; i < 4; i++)
+		{
+			Click("btnTournament");
+			EngineHost.RunFor(0.5f);
+			SportButton(CommonDefine.Game.Random).gameObject.SendMessage("OnClick");
+			EngineHost.RunFor(0.5f);
+			CommonDefine.Game picked = GameData.Instance.CurrentGame;
+			Assert.True(state.ServicedSports.Contains((int)picked), picked + " is not in service");
+			Assert.NotEqual(last, picked);
+			last = picked;
+			if (Shown("uiPopupPanelMessageBox")) Click("btnCancel");
+			Click("btnBack");
+			EngineHost.RunFor(0.5f);
+			Click("btnBack");
+			EngineHost.RunFor(0.5f);
+		}
+	}
+
+	[Fact]
+	public void J10_TriathlonAsksThenLoadsItsFirstGame()
+	{
+		Login();
+		TriathlonManager.Instance.AddGame(SceneManager.Scene.Tennis);
+		TriathlonManager.Instance.AddGame(SceneManager.Scene.Golf);
+		TriathlonManager.Instance.AddGame(SceneManager.Scene.Archery);
+
+		Click("btnTriathlonStart");
+		Assert.Equal("MessageBox_Start_Triathlon", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Click("btnCancel");
+		EngineHost.RunFor(1f);
+		Assert.Equal("Mainmenu", Application.loadedLevelName);
+
+		Click("btnTriathlonStart");
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Tennis", 5f));
+		Assert.True(TriathlonManager.Instance.IsEventOn);
+
+		TriathlonManager.Instance.NextGame();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Golf", 5f));
+	}
+
+	[Fact]
+	public void J11_DailyRewardAndTheReviewEveryThirdGame()
+	{
+		AccountManager.Instance.SetDailyReward(true, 1);
+		Login(closePopups: false);
+		Assert.True(Shown("uiPopupPanelDailyReward"));
+		Assert.False(AccountManager.Instance.IsShowDailyReward);
+		Click("btnClose");
+		EngineHost.RunFor(0.5f);
+
+		// Back to the menu after the third game: the review is asked for (once a run); OK pays the reward.
+		typeof(Mainmenu).GetField("m_isCheckReview", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		TestGame.Server.State.GetAccount(Uid).Reviewed = false;
+		do GameData.Instance.PlayGame(0); while (GameData.Instance.PlayGameCount % 3 != 0);
+		int cash = TestGame.Server.State.GetAccount(Uid).Cash;
+		SceneManager.Instance.ChangeScene(SceneManager.Scene.Mainmenu);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal("MessageBox_WriteReview", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => TestGame.Server.State.GetAccount(Uid).Cash > cash, 5f));
+		Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith("market://"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+}
