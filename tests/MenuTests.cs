@@ -20,23 +20,17 @@ public class MenuTests : System.IDisposable
 	const string Uid = "100000000000100";
 
 	/// <summary>
-	/// The main menu of the stand-in account, with full stamina. The Facebook login runs once a run
-	/// (Title keeps statics of its own); later tests come back to the menu as a finished game does.
+	/// The main menu of a fresh stand-in account (the server keeps other tests' accounts), with full
+	/// stamina: a Facebook login from Title, as every TestGame.Start is a new run of the game.
 	/// </summary>
 	static void Login(bool closePopups = true)
 	{
-		if (AccountManager.Instance.LoginInfo.UID != Uid)
-		{
-			TestGame.Start("Title", withServer: true);
-			EngineHost.RunFor(5f);
-			Click("btnOk");
-			Click("loginButton");
-			Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-		}
-		else
-		{
-			TestGame.Start("Mainmenu", withServer: true);
-		}
+		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
+		TestGame.Start("Title", withServer: true);
+		EngineHost.RunFor(5f);
+		Click("btnOk");
+		Click("loginButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		Account account = TestGame.Server.State.GetAccount(Uid);
 		account.Stamina = account.MaxStamina;
 		AccountManager.Instance.LoginInfo.ChangeStamina(account.Stamina);
@@ -231,7 +225,6 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void J11_DailyRewardAndTheReviewEveryThirdGame()
 	{
-		AccountManager.Instance.SetDailyReward(true, 1);
 		Login(closePopups: false);
 		Assert.True(Shown("uiPopupPanelDailyReward"));
 		Assert.False(AccountManager.Instance.IsShowDailyReward);

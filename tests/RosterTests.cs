@@ -34,9 +34,12 @@ public class RosterTests : IDisposable
 		Click("loginButton");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		EngineHost.RunFor(3f);
-		// The daily reward comes in first (a plain panel in the scene); it goes out as its own close would.
-		GameObject.Find("uiPopupPanelDailyReward").GetComponent<UIPopupPanel>().Out();
-		EngineHost.RunFor(1f);
+		// The menu's entry popups of a new account (daily reward, first login) go out with their close buttons.
+		while (UIPopupPanelManager.CurrentLevel > 0)
+		{
+			Click("btnClose");
+			EngineHost.RunFor(0.5f);
+		}
 		Click("btnTournament");
 		EngineHost.RunFor(2f);
 		Find<UIPopupPanelSportSelect>().SelectGame(CommonDefine.Game.Tennis);

@@ -17,7 +17,9 @@ public class ShopTests : System.IDisposable
 		Account a;
 		lock (TestGame.Server.State)
 		{
-			a = TestGame.Server.State.GetAccount(Uid) ?? TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);
+			// A fresh account: the server keeps other tests' (a review written, a hot deal bought...).
+			TestGame.Server.State.Accounts.Remove(Uid);
+			a = TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);
 			a.Cash = cash;
 			a.MaxStamina = a.Stamina = maxStamina;
 			a.BuyCashCount = 0;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Net;
@@ -24,15 +25,33 @@ static class TestGame
 	}
 
 	/// <summary>
-	/// Like a new start of the program: the game's singletons and static settings are cleared too.
+	/// The game's static settings (values, strings, delegates) as a start of the program finds them,
+	/// read before the first Start.
+	/// </summary>
+	static readonly List<KeyValuePair<FieldInfo, object>> s_firstStatics = FirstStatics();
+
+	static List<KeyValuePair<FieldInfo, object>> FirstStatics()
+	{
+		List<KeyValuePair<FieldInfo, object>> statics = new List<KeyValuePair<FieldInfo, object>>();
+		foreach (Type t in typeof(Title).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if (!t.ContainsGenericParameters && !f.IsInitOnly && !f.IsLiteral
+					&& (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
+					statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+		return statics;
+	}
+
+	/// <summary>
+	/// Like a new start of the program: the game's singletons are cleared and its static settings
+	/// (the terms asked once a run, the menu's review asked once a run, the clock, the plug-ins'
+	/// listeners...) are as the program starts with them.
 	/// </summary>
 	public static string Start(string scene, bool withServer = false, string data = null)
 	{
 		foreach (Type t in typeof(Title).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-		Title.isShowAgreement = false;
-		Utility.UtcNow = () => DateTime.UtcNow;
+		foreach (KeyValuePair<FieldInfo, object> f in s_firstStatics) f.Key.SetValue(null, f.Value);
 		if (withServer)
 		{
 			Server.State.MinClientVersion = 0;
