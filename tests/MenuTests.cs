@@ -4,19 +4,8 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : System.IDisposable
+public class MenuTests
 {
-	/// <summary>
-	/// What a test leaves in the game's statics is cleared as a new run would: a new CSApi (no
-	/// request in flight, no answers kept from a clock that the next test starts again), and the
-	/// terms asked again by the next Title.
-	/// </summary>
-	public void Dispose()
-	{
-		typeof(CSApi).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		Title.isShowAgreement = false;
-	}
-
 	const string Uid = "100000000000100";
 
 	/// <summary>
@@ -232,7 +221,6 @@ public class MenuTests : System.IDisposable
 		EngineHost.RunFor(0.5f);
 
 		// Back to the menu after the third game: the review is asked for (once a run); OK pays the reward.
-		typeof(Mainmenu).GetField("m_isCheckReview", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		TestGame.Server.State.GetAccount(Uid).Reviewed = false;
 		do GameData.Instance.PlayGame(0); while (GameData.Instance.PlayGameCount % 3 != 0);
 		int cash = TestGame.Server.State.GetAccount(Uid).Cash;

@@ -8,8 +8,6 @@ using Xunit;
 
 /// <summary>
 /// Options (J39), the background service (J40), asset bundles (J41) and the helper components.
-/// Each test starts and ends as a new run would: fresh managers that read their files once a run,
-/// the terms not yet shown, the real clock.
 /// </summary>
 public class MiscTests : IDisposable
 {
@@ -17,13 +15,11 @@ public class MiscTests : IDisposable
 
 	public MiscTests()
 	{
-		Fresh();
 		EngineHost.Log = line => { m_log.Add(line); };
 	}
 
 	public void Dispose()
 	{
-		Fresh();
 		EngineHost.Log = Console.WriteLine;
 	}
 
@@ -52,7 +48,6 @@ public class MiscTests : IDisposable
 		EngineHost.RunFor(0.5f);
 		Assert.Contains("\"bgm\":false", File.ReadAllText(Path.Combine(CachePath(data), "option")));
 
-		Fresh();
 		TestGame.Start("Components", data: data);
 		EngineHost.RunFor(0.5f);
 

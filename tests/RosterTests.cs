@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -18,11 +17,6 @@ public class RosterTests : IDisposable
 	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
 	static Account ReadyTennis(Action<Account> setup = null, string data = null)
 	{
-		foreach (Type t in typeof(Title).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
-				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-		Title.isShowAgreement = false;
-		Utility.UtcNow = () => DateTime.UtcNow;
 		lock (TestGame.Server.State)
 		{
 			TestGame.Server.State.Accounts.Remove(Uid);

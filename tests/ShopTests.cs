@@ -4,12 +4,9 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class ShopTests : System.IDisposable
+public class ShopTests
 {
 	const string Uid = "100000000000100";
-
-	/// <summary>The terms are asked again at the next start, as other tests expect of a new start.</summary>
-	public void Dispose() { Title.isShowAgreement = false; }
 
 	/// <summary>Logs in with the stand-in user, whose account starts with this cash and stamina cap, and waits in the main menu.</summary>
 	static Account Login(int cash, int maxStamina = 5)
@@ -24,14 +21,6 @@ public class ShopTests : System.IDisposable
 			a.MaxStamina = a.Stamina = maxStamina;
 			a.BuyCashCount = 0;
 		}
-		// A new program start: the game's singletons cleared (as main's TestGame.Start does; redundant once merged).
-		foreach (System.Type t in typeof(Title).Assembly.GetTypes())
-			foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
-				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-		Title.isShowAgreement = false;
-		// The billing plug-in's events still hold the listeners of the last start's (dropped) InAppManager.
-		foreach (System.Reflection.FieldInfo f in typeof(GoogleIAB).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
-			if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		TestGame.Start("Title", withServer: true);
 		LogInFromTitle();
 		return a;

@@ -18,8 +18,6 @@ public class SocialTests
 		// A fresh account: the server keeps the last test's.
 		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove("100000000000100");
 		TestGame.Start("Title", withServer: true);
-		// A new run of the game: CSApi's answers of the last test would pass for fresh ones (its clock restarts with the engine).
-		typeof(CSApi).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		EngineHost.RunFor(5f);
 		// The terms are asked once a run (Title.isShowAgreement).
 		if (GameObject.Find("btnOk") != null) Click("btnOk");
@@ -113,17 +111,13 @@ public class FriendTimeTests
 	{
 		TestGame.Start("Park");
 		At(0);
-		try
-		{
-			RequestFriendTime.Instance.Load();
-			RequestFriendTime.Instance.StaminaSent("f1");
-			At(2.9);
-			RequestFriendTime.Instance.Load();
-			Assert.True(RequestFriendTime.Instance.GetNextStaminaSendTime("f1") > 0);
-			At(3.1);
-			Assert.Equal(0, RequestFriendTime.Instance.GetNextStaminaSendTime("f1"));
-		}
-		finally { Utility.UtcNow = () => System.DateTime.UtcNow; }
+		RequestFriendTime.Instance.Load();
+		RequestFriendTime.Instance.StaminaSent("f1");
+		At(2.9);
+		RequestFriendTime.Instance.Load();
+		Assert.True(RequestFriendTime.Instance.GetNextStaminaSendTime("f1") > 0);
+		At(3.1);
+		Assert.Equal(0, RequestFriendTime.Instance.GetNextStaminaSendTime("f1"));
 	}
 
 	[Fact]
@@ -131,21 +125,17 @@ public class FriendTimeTests
 	{
 		TestGame.Start("Park");
 		At(0);
-		try
+		RequestFriendTime.Instance.Load();
+		for (int i = 0; i < 30; i++)
 		{
-			RequestFriendTime.Instance.Load();
-			for (int i = 0; i < 30; i++)
-			{
-				Assert.True(RequestFriendTime.Instance.IsInvitePossible);
-				RequestFriendTime.Instance.InviteSent("u" + i);
-			}
-			Assert.False(RequestFriendTime.Instance.IsInvitePossible);
-			Assert.True(RequestFriendTime.Instance.GetNextInviteTime("u0") > 0);
-			At(25);
 			Assert.True(RequestFriendTime.Instance.IsInvitePossible);
-			RequestFriendTime.Instance.InviteSent("v0");
-			Assert.Equal(1, RequestFriendTime.Instance.TodayInviteCount);
+			RequestFriendTime.Instance.InviteSent("u" + i);
 		}
-		finally { Utility.UtcNow = () => System.DateTime.UtcNow; }
+		Assert.False(RequestFriendTime.Instance.IsInvitePossible);
+		Assert.True(RequestFriendTime.Instance.GetNextInviteTime("u0") > 0);
+		At(25);
+		Assert.True(RequestFriendTime.Instance.IsInvitePossible);
+		RequestFriendTime.Instance.InviteSent("v0");
+		Assert.Equal(1, RequestFriendTime.Instance.TodayInviteCount);
 	}
 }
