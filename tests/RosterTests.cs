@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -18,11 +17,6 @@ public class RosterTests : IDisposable
 	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
 	static Account ReadyTennis(Action<Account> setup = null, string data = null)
 	{
-		foreach (Type t in typeof(Title).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
-				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-		Title.isShowAgreement = false;
-		Utility.UtcNow = () => DateTime.UtcNow;
 		lock (TestGame.Server.State)
 		{
 			TestGame.Server.State.Accounts.Remove(Uid);
@@ -34,9 +28,12 @@ public class RosterTests : IDisposable
 		Click("loginButton");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		EngineHost.RunFor(3f);
-		// The daily reward comes in first (a plain panel in the scene); it goes out as its own close would.
-		GameObject.Find("uiPopupPanelDailyReward").GetComponent<UIPopupPanel>().Out();
-		EngineHost.RunFor(1f);
+		// The menu's entry popups of a new account (daily reward, first login) go out with their close buttons.
+		while (UIPopupPanelManager.CurrentLevel > 0)
+		{
+			Click("btnClose");
+			EngineHost.RunFor(0.5f);
+		}
 		Click("btnTournament");
 		EngineHost.RunFor(2f);
 		Find<UIPopupPanelSportSelect>().SelectGame(CommonDefine.Game.Tennis);
