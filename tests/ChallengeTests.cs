@@ -10,7 +10,7 @@ public class ChallengeTests
 
 	static ServerState State { get { return TestGame.Server.State; } }
 
-	static void Login()
+	static void Login(bool closePopups = true)
 	{
 		TestGame.Start("Title", withServer: true);
 		EngineHost.RunFor(5f);
@@ -18,6 +18,12 @@ public class ChallengeTests
 		Click("loginButton");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		EngineHost.RunFor(1f);
+		// The menu's entry popups (the first login's) close with their own button.
+		while (closePopups && UIPopupPanelManager.CurrentLevel > 0)
+		{
+			Click("btnClose");
+			EngineHost.RunFor(0.5f);
+		}
 	}
 
 	static void Click(string name)
@@ -241,7 +247,7 @@ public class ChallengeTests
 			s.Now = () => week.AddDays(7);
 		}, () =>
 		{
-			Login();
+			Login(closePopups: false);
 			UIPopupPanelLastWeekRank2 popup = Find<UIPopupPanelLastWeekRank2>();
 			Assert.True(EngineHost.RunUntil(() => popup._activeSelf, 5f));
 			Assert.Equal(("Rank 3", "Number 10000"), (popup.myWeekRankInfo.labelRank.text, popup.myWeekRankInfo.labelReward.text));
