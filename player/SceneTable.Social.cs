@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The social popups of the main menu scene: the mailbox the navigation bar opens, the coupon popup
-/// in the options, and the share list with its brag popup. The engine fills the rest of their fields.
+/// in the options, the share list with its brag popup, and the BAND SDK's listener. The engine fills the rest of their fields.
 /// </summary>
 public static partial class SceneTable
 {
@@ -50,6 +50,11 @@ public static partial class SceneTable
 		ScenePopupButton shareButton = PopupButton("btnShareRank", menu.uiPopupPanelRank.transform, share);
 		shareButton.shareMessage = Localization.instance.Get("Share_AllRank_Message");
 		shareButton.shareImageUrl = "http://valredor.com/SportsTW/AllRankIcon.png";
+
+		// The object the BAND SDK sends its results to by name: BandListener hands them to BandPlatformManager,
+		// and SportBandListener shows their popups in this scene's message box.
+		GameObject band = Root<BandListener>("BandListener").gameObject;
+		band.AddComponent<SportBandListener>();
 	}
 
 	static ScenePopupButton PopupButton(string name, Transform parent, UIPopupPanel popup)

@@ -12,11 +12,28 @@ public class SocialTests
 		EngineHost.Frame();
 	}
 
+	const string Me = "100000000000100";
+
+	/// <summary>The stand-in user's account made ahead of the login (the login finds it), to hold what a test needs.</summary>
+	static GameServer.Account AccountBeforeLogin()
+	{
+		return TestGame.Server.State.CreateAccount(Me, "Me", null);
+	}
+
+	static UIPopupPanelMessageBox MessageBox
+	{
+		get { return EngineHost.AllObjects.Select(o => o.GetComponent<UIPopupPanelMessageBox>()).First(c => c != null); }
+	}
+
+	/// <summary>Runs until the message box shows, and gives its text (null when it does not show).</summary>
+	static string AwaitMessage()
+	{
+		return EngineHost.RunUntil(() => MessageBox._activeSelf, 5f) ? MessageBox.labelText.text : null;
+	}
+
 	/// <summary>Logs the stand-in Facebook user in and waits in the main menu.</summary>
 	static GameServer.Account Login()
 	{
-		// A fresh account: the server keeps the last test's.
-		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove("100000000000100");
 		TestGame.Start("Title", withServer: true);
 		// A new run of the game: CSApi's answers of the last test would pass for fresh ones (its clock restarts with the engine).
 		typeof(CSApi).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
@@ -52,6 +69,44 @@ public class SocialTests
 		Click("btnAllReceiveGift");
 		Assert.True(EngineHost.RunUntil(() => GiftItemManager.Instance.GetMasterGiftCount() == 0, 5f));
 		Assert.DoesNotContain(account.Gifts, g => g.FromUid == string.Empty);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void ClaimAllTakesTheShownPageOnlyAndLeavesWhatIsClaimedOneByOne()
+	{
+		// The operator's list: the 2 starting gifts, 60 of 1 game money, then a gift of cash a friend bought (claimed one by one).
+		GameServer.Account account = AccountBeforeLogin();
+		for (int i = 0; i < 60; i++) GameServer.Endpoints.AddGift(TestGame.Server.State, account, string.Empty, "Event", GameServer.Endpoints.GiftGameMoney, 1, false);
+		GameServer.Gift giftCash = GameServer.Endpoints.AddGift(TestGame.Server.State, account, string.Empty, "Gift", (int)CommonDefine.GiftItemID.GiftCash, 3, false);
+		Login();
+		Click("btnMail");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("uiPopupPanelMailBox") != null, 5f));
+
+		// The friends' tab while stamina is full: nothing is claimed.
+		Click("btnAllReceiveGift");
+		EngineHost.RunFor(1f);
+		Assert.DoesNotContain("ReceiveGift", TestGame.Server.State.CallLog);
+
+		// 63 operator gifts: 50 on the first page, then a button to the next one with the other 13.
+		Click("btnMasterMailBox");
+		Assert.NotNull(GameObject.Find("2_mailInfo_000049"));
+		Assert.Null(GameObject.Find("2_mailInfo_000050"));
+		Assert.Null(GameObject.Find("1_mailPageButton"));
+		Click("3_mailPageButton");
+		Assert.Null(GameObject.Find("2_mailInfo_000049"));
+		Assert.NotNull(GameObject.Find("2_mailInfo_000062"));
+		Assert.NotNull(GameObject.Find("1_mailPageButton"));
+		Assert.Null(GameObject.Find("3_mailPageButton"));
+
+		// Claim-all takes the 12 game-money gifts of this page and leaves the gift cash.
+		int money = account.GameMoney;
+		Click("btnAllReceiveGift");
+		Assert.True(EngineHost.RunUntil(() => account.GameMoney == money + 12, 10f));
+		EngineHost.RunFor(1f);
+		Assert.Equal(12, TestGame.Server.State.CallLog.Count(c => c == "ReceiveGift"));
+		Assert.Equal(51, GiftItemManager.Instance.GetMasterGiftCount());
+		Assert.Contains(giftCash, account.Gifts);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -100,6 +155,68 @@ public class SocialTests
 		}
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+	[Fact]
+	public void TheServersStaminaWaitReachesTheFriendTimesAtLogin()
+	{
+		GameServer.Account account = AccountBeforeLogin();
+		account.StaminaSent[Robin] = System.DateTime.UtcNow.AddHours(-1);
+		Login();
+		int next = RequestFriendTime.Instance.GetNextStaminaSendTime(Robin);
+		Assert.InRange(next - Utility.CurrentUtcTime(), 2 * 3600 - 60, 2 * 3600);
+		Assert.Equal(0, RequestFriendTime.Instance.GetNextStaminaSendTime(Casey));
+		try
+		{
+			Utility.UtcNow = () => System.DateTime.UtcNow.AddHours(2.1);
+			Assert.Equal(0, RequestFriendTime.Instance.GetNextStaminaSendTime(Robin));
+		}
+		finally { Utility.UtcNow = () => System.DateTime.UtcNow; }
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	/// <summary>A BAND SDK result, sent as the SDK sends it: by method name to the object named BandListener.</summary>
+	static void BandSdkAnswers(string method, string json)
+	{
+		GameObject.Find("BandListener").SendMessage(method, json);
+	}
+
+	[Fact]
+	public void BandResultsShowTheirPopups()
+	{
+		Login();
+		BandSdkAnswers("OnWritePostSuccess", "{\"result_code\":1}");
+		Assert.Equal("MessageBox_BandPost_Success", AwaitMessage());
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => !MessageBox._activeSelf, 5f));
+
+		// A known error code gives its own message; OK on it leaves the player where they are.
+		BandSdkAnswers("OnSendInvitationFailed", "{\"result_code\":60700}");
+		Assert.Equal("MessageBox_BandError_GuildInvite_NotAllowedUser", AwaitMessage());
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => !MessageBox._activeSelf, 5f));
+
+		// An unknown one shows the SDK's own message.
+		BandSdkAnswers("OnSendMessageFailed", "{\"result_code\":12345,\"result_data\":{\"message\":\"chat is closed\"}}");
+		Assert.Equal("chat is closed", AwaitMessage());
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+		Assert.Equal("Mainmenu", Application.loadedLevelName);
+		Assert.True(FB.IsLoggedIn);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void BandCertificationErrorLogsOutAndReturnsToTitle()
+	{
+		Login();
+		Title.isShowAgreement = true;
+		BandSdkAnswers("OnWritePostFailed", "{\"result_code\":10401}");
+		Assert.Equal("MessageBox_BandError_Certification_Error", AwaitMessage());
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Title", 10f));
+		Assert.False(FB.IsLoggedIn);
+		Assert.False(Title.isShowAgreement);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
 }
 
 public class FriendTimeTests
@@ -107,24 +224,6 @@ public class FriendTimeTests
 	static readonly System.DateTime Start = new System.DateTime(2014, 3, 1, 12, 0, 0, System.DateTimeKind.Utc);
 
 	static void At(double hours) { Utility.UtcNow = () => Start.AddHours(hours); }
-
-	[Fact]
-	public void StaminaWaitsThreeHoursAndOutlastsAReload()
-	{
-		TestGame.Start("Park");
-		At(0);
-		try
-		{
-			RequestFriendTime.Instance.Load();
-			RequestFriendTime.Instance.StaminaSent("f1");
-			At(2.9);
-			RequestFriendTime.Instance.Load();
-			Assert.True(RequestFriendTime.Instance.GetNextStaminaSendTime("f1") > 0);
-			At(3.1);
-			Assert.Equal(0, RequestFriendTime.Instance.GetNextStaminaSendTime("f1"));
-		}
-		finally { Utility.UtcNow = () => System.DateTime.UtcNow; }
-	}
 
 	[Fact]
 	public void ThirtyInvitesFillTheDayAndTheNextDayOpensANewWindow()
