@@ -89,20 +89,18 @@ public class RequestFriendTime
 
 	#region Init
 	/// <summary>
-	/// staminaDealyTime is the seconds the server says remain before stamina may go to uid again; it
-	/// is kept as a UTC deadline like every other entry.
+	/// Stores the delay as given, truncated to int, with no current time added, so this entry is a
+	/// duration rather than a UTC deadline.
 	/// </summary>
 	public void Init(string uid, float staminaDealyTime)
 	{
-		int endTime = Utility.CurrentUtcTime() + (int)staminaDealyTime;
-
 		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid))
 		{
-			m_dictNextStaminaSendUtcTime[uid] = endTime;
+			m_dictNextStaminaSendUtcTime[uid] = (int)staminaDealyTime;
 		}
 		else
 		{
-			m_dictNextStaminaSendUtcTime.Add(uid, endTime);
+			m_dictNextStaminaSendUtcTime.Add(uid, (int)staminaDealyTime);
 		}
 	}
 	#endregion
@@ -110,11 +108,12 @@ public class RequestFriendTime
 	#region Send
 	
 	/// <summary>
-	/// The next send is allowed three hours from now (UTC), kept in the friend file like the others.
+	/// Always writes a fixed 10,800 (three hours) without adding the current time, and saves
+	/// nothing to disk.
 	/// </summary>
 	public void StaminaSent(string uid)
 	{
-		int endTime = Utility.CurrentUtcTime() + 60 * 60 * 3;
+		int endTime = 60 * 60 * 3;
 
 		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid))
 		{
@@ -124,8 +123,6 @@ public class RequestFriendTime
 		{
 			m_dictNextStaminaSendUtcTime.Add(uid, endTime);
 		}
-
-		Save();
 	}
 
 	/// <summary>
@@ -216,15 +213,14 @@ public class RequestFriendTime
 
 
 	/// <summary>
-	/// 마지막 유저에게 스테미나를 보낼 수 있는 시간 (UTC); zero means sending is allowed, and an
-	/// expired entry is removed when read.
+	/// Zero means sending is allowed; an entry at or below zero is removed when read.
 	/// </summary>
 	public int GetNextStaminaSendTime(string uid)
 	{
 		if(m_dictNextStaminaSendUtcTime.ContainsKey(uid) == false)
 			return 0;
 
-		if(m_dictNextStaminaSendUtcTime[uid] < Utility.CurrentUtcTime())
+		if(m_dictNextStaminaSendUtcTime[uid] <= 0)
 		{
 			m_dictNextStaminaSendUtcTime.Remove(uid);
 			return 0;
@@ -380,7 +376,8 @@ public class RequestFriendTime
 			
 		}
 
-		// Removes expired entries after the load.
+		// Removes expired entries after the load; the stamina map holds durations, so most of its
+		// values fall below the current UTC time and go.
 		UpdateStaminaTime();
 		UpdateInviteTime();
 		UpdateSendGiftTime();
@@ -626,21 +623,15 @@ public class RequestFriendTime
 		#endregion
 
 	/// <summary>
-	/// Counts the invites sent inside the current 24-hour window (their 31-day deadline began at or
-	/// after the window's start); once the window has ended none count.
+	/// Counts invites whose 31-day deadline is at or after the window end; with a zero window end
+	/// every remembered invite counts.
 	/// </summary>
 	int GetTodayInviteCount()
 	{
-		if(m_firstInviteEndUtcTime < Utility.CurrentUtcTime())
-		{
-			return 0;
-		}
-
-		int windowStartUtcTime = m_firstInviteEndUtcTime - send_invite_first_delay_time;
 		int count = 0;
 		foreach(int time in m_dictNextInviteUtcTime.Values)
 		{
-			if(time - send_invite_delay_time >= windowStartUtcTime)
+			if(time >= m_firstInviteEndUtcTime)
 			{
 				count ++;
 			}
