@@ -12,12 +12,7 @@ public class ChallengeTests
 
 	static void Login(bool closePopups = true)
 	{
-		TestGame.Start("Title", withServer: true);
-		EngineHost.RunFor(5f);
-		Click("btnOk");
-		Click("loginButton");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-		EngineHost.RunFor(1f);
+		TestGame.LogIn();
 		// The menu's entry popups (the first login's) close with their own button.
 		while (closePopups && UIPopupPanelManager.CurrentLevel > 0)
 		{

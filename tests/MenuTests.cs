@@ -15,11 +15,7 @@ public class MenuTests
 	static void Login(bool closePopups = true)
 	{
 		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
-		TestGame.Start("Title", withServer: true);
-		EngineHost.RunFor(5f);
-		Click("btnOk");
-		Click("loginButton");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
+		TestGame.LogIn();
 		Account account = TestGame.Server.State.GetAccount(Uid);
 		account.Stamina = account.MaxStamina;
 		AccountManager.Instance.LoginInfo.ChangeStamina(account.Stamina);

@@ -89,16 +89,6 @@ public class MiscTests : IDisposable
 		Assert.True(OptionManager.Instance.IsPlayTutorial((CommonDefine.Game)19));
 	}
 
-	static void LogIn()
-	{
-		TestGame.Start("Title", withServer: true);
-		EngineHost.RunFor(5f);
-		GameObject.Find("btnOk").SendMessage("OnClick");
-		EngineHost.Frame();
-		GameObject.Find("loginButton").SendMessage("OnClick");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-	}
-
 	List<int[]> Alarms()
 	{
 		List<int[]> alarms = new List<int[]>();
@@ -113,7 +103,7 @@ public class MiscTests : IDisposable
 	[Fact]
 	public void PauseInTheMenuSchedulesTheAlarmsSoonestFirst()
 	{
-		LogIn();
+		TestGame.LogIn();
 		AccountManager.Instance.LoginInfo.ChangeStaminaTime(2, 100f);
 		EquipmentManager.Instance.TrainingSystem.SetTrainingInfo(TrainingInfo.TrainingType.Equip, CommonDefine.Game.Tennis, 901, 2, 500);
 		EquipmentManager.Instance.TrainingSystem.SetTrainingInfo(TrainingInfo.TrainingType.Equip, CommonDefine.Game.Tennis, 902, 2, 0);
@@ -134,7 +124,7 @@ public class MiscTests : IDisposable
 	[Fact]
 	public void ReturnAfterMoreThanHalfAnHourShowsTitle()
 	{
-		LogIn();
+		TestGame.LogIn();
 		DateTime left = DateTime.UtcNow;
 		Utility.UtcNow = () => left;
 		OptionManager.Instance.SetPush(false);
@@ -165,7 +155,7 @@ public class MiscTests : IDisposable
 	[Fact]
 	public void PatchedBundlesGiveCharacterEquipmentAndMusic()
 	{
-		LogIn();
+		TestGame.LogIn();
 		int id = GameServer.ServerState.StarterCharId(1);
 
 		Assert.NotNull(GameCharacterResources.Instance.GetFullSizeTexture(id));

@@ -34,14 +34,8 @@ public class SocialTests
 	/// <summary>Logs the stand-in Facebook user in and waits in the main menu.</summary>
 	static GameServer.Account Login()
 	{
-		TestGame.Start("Title", withServer: true);
-		EngineHost.RunFor(5f);
-		// The terms are asked once a run (Title.isShowAgreement).
-		if (GameObject.Find("btnOk") != null) Click("btnOk");
-		Click("loginButton");
-		bool reached = EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f);
-		Assert.True(reached);
-		EngineHost.RunFor(2f);
+		TestGame.LogIn();
+		EngineHost.RunFor(1f);
 		GameServer.Account account = TestGame.Server.State.GetAccount(AccountManager.Instance.LoginInfo.UID);
 		Assert.True(account != null, "no account for '" + AccountManager.Instance.LoginInfo.UID + "' in " + Application.loadedLevelName);
 		return account;

@@ -67,4 +67,18 @@ static class TestGame
 		EngineHost.LoadScene(scene);
 		return data;
 	}
+
+	/// <summary>
+	/// From Title: the terms accepted, the stand-in Facebook user logged in, a second in the main menu.
+	/// </summary>
+	public static void LogIn()
+	{
+		Start("Title", withServer: true);
+		EngineHost.RunFor(5f);
+		GameObject.Find("btnOk").SendMessage("OnClick");
+		EngineHost.Frame();
+		GameObject.Find("loginButton").SendMessage("OnClick");
+		Xunit.Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
+		EngineHost.RunFor(1f);
+	}
 }
