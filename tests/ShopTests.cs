@@ -85,6 +85,38 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void J23_StaminaIsBoughtWithCashAndTooLittleCashChangesNothing()
+	{
+		Account a = Login(cash: 20);
+		GameObject.Find("btnShop").SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+		GameObject.Find("btnStamina").SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+		// stamina_5: 5 stamina for 5 cash; the confirmation shows price, count, price.
+		Assert.Equal("Number 5", Shop.cashShopStamina.cashShopItemSlot[0].labelName.text);
+		GameObject.Find("Stamina0btnBuy").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Box._activeSelf, 5f));
+		Assert.Equal("MessageBox_CashShop_Stamina 5 5 5", Box.labelText.text);
+		Box.btnOk.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Box._activeSelf && Box.labelText.text == "MessageBox_CashShop_StaminaSuccess", 10f), Box.labelText.text);
+		Assert.Equal(10, AccountManager.Instance.LoginInfo.CurrentStaminaCount);
+		Assert.Equal(15, AccountManager.Instance.LoginInfo.Cash);
+		lock (TestGame.Server.State) { Assert.Equal(10, a.Stamina); Assert.Equal(15, a.Cash); }
+
+		// stamina_20 costs 16: the shortage (LackCash) takes the player to the cash tab.
+		Box.btnCenterOk.SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+		GameObject.Find("Stamina2btnBuy").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Box._activeSelf, 5f));
+		Box.btnOk.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Shop.cashShopCash.gameObject.activeSelf, 5f));
+		Assert.Equal(10, AccountManager.Instance.LoginInfo.CurrentStaminaCount);
+		Assert.Equal(15, AccountManager.Instance.LoginInfo.Cash);
+		lock (TestGame.Server.State) { Assert.Equal(10, a.Stamina); Assert.Equal(15, a.Cash); }
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
 	public void J23_AtTheCapTheShopShowsItBoughtAndTheServerRefuses()
 	{
 		Login(cash: 500, maxStamina: CommonDefine.ContentsDefine.MaxStaminaCount);
