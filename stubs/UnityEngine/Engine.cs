@@ -591,13 +591,7 @@ namespace UnityEngine
 			if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
 			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
 			if (ft == typeof(string)) return "";
-			if (typeof(Object).IsAssignableFrom(ft))
-			{
-				if (ft.IsAbstract || ft == typeof(Object)) return null;
-				Object o = (Object)Activator.CreateInstance(ft, true);
-				o.name = name;
-				return o;
-			}
+			if (typeof(Object).IsAssignableFrom(ft)) return null;	// assets (clips, textures, materials) stay unset
 			if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericTypeDefinition && ft.IsDefined(typeof(SerializableAttribute), false)
 				&& !typeof(Delegate).IsAssignableFrom(ft) && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null)
 				return Activator.CreateInstance(ft);
