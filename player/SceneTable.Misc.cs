@@ -15,6 +15,8 @@ public static partial class SceneTable
 
 		UIPopupPanelOption option = Root<UIPopupPanelOption>("uiPopupPanelOption");
 		Root<ComponentsSceneStart>("ComponentsSceneStart").popupPanel = option;
+		// The music player's clip is left unset: it comes from the music bundle by name.
+		Root<BGAPlayer>("BGAPlayer").bgaName = "BGM_Mainmenu";
 
 		Root<AnimationPlayAudio>("AnimationPlayAudio");
 		PanelActiveAudio panelAudio = Root<PanelActiveAudio>("PanelActiveAudio");
@@ -53,7 +55,7 @@ public static partial class SceneTable
 	}
 
 	/// <summary>
-	/// A blank clip, as the engine makes for an unset AudioClip field.
+	/// A blank clip, as the scene holds for these components.
 	/// </summary>
 	static AudioClip Clip()
 	{
@@ -62,18 +64,11 @@ public static partial class SceneTable
 }
 
 /// <summary>
-/// Host side, not the game's. Places the scene's music player after the engine's field fill, so
-/// that its clip stays unset and comes from the music bundle by name, as the scene file leaves it;
-/// and stands in for the button that opens the options popup.
+/// Host side, not the game's: stands in for the button that opens the options popup.
 /// </summary>
 public class ComponentsSceneStart : MonoBehaviour
 {
 	public UIPopupPanel popupPanel;
-
-	void Awake()
-	{
-		new GameObject("BGAPlayer").AddComponent<BGAPlayer>().bgaName = "BGM_Mainmenu";
-	}
 
 	void Start()
 	{
