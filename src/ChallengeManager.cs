@@ -12,8 +12,7 @@ public class ChallengeManager
 	//받은 도전
 	List<ReceiveChallengeInfo> m_listRecvChallenge = new List<ReceiveChallengeInfo>();
 
-	// The UTC second (Utility.CurrentUtcTime) at which the lists were received; their remaining
-	// times count from it.
+	// The UTC second (Utility.CurrentUtcTime) at which the lists were received.
 	int m_utcTime = 0;
 
 	//지금 플레이하는 도전
@@ -66,7 +65,6 @@ public class ChallengeManager
 
 	public int UtcTime
 	{
-		get { return m_utcTime; }
 		set { m_utcTime = value; }
 	}
 

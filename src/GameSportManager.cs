@@ -2,22 +2,20 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// How each sport appears in the sport select: its slot, whether the slot is special, its badge
-/// and whether the sport is in service.
+/// How each sport appears in the sport select: its slot, its badge and whether the sport is in
+/// service.
 /// </summary>
 public class GameSportManager
 {
 	private class SportBaseInfo
 	{
 		public int sportIndex;
-		public bool isSpecialLine;
 		public CommonDefine.GameBadgeType badgeType;
 		public CommonDefine.SportsServiceType serviceType;
 
-		public SportBaseInfo(int _sportIndex, bool _isSpecialLine, CommonDefine.GameBadgeType _badgeType, CommonDefine.SportsServiceType _serviceType)
+		public SportBaseInfo(int _sportIndex, CommonDefine.GameBadgeType _badgeType, CommonDefine.SportsServiceType _serviceType)
 		{
 			sportIndex = _sportIndex;
-			isSpecialLine = _isSpecialLine;
 			badgeType = _badgeType;
 			serviceType = _serviceType;
 		}
@@ -43,7 +41,7 @@ public class GameSportManager
 	/// </summary>
 	public void AddSportBaseInfo(CommonDefine.Game game, int sportIndex, bool isSpecialLine, CommonDefine.GameBadgeType badgeType, CommonDefine.SportsServiceType serviceType)
 	{
-		m_dictSportBaseInfo[game] = new SportBaseInfo(sportIndex, isSpecialLine, badgeType, serviceType);
+		m_dictSportBaseInfo[game] = new SportBaseInfo(sportIndex, badgeType, serviceType);
 	}
 
 	/// <summary>

@@ -79,13 +79,11 @@ public class RankManager
 
 	public string RankBannerURL
 	{
-		get { return m_rankBannerURL; }
 		set { m_rankBannerURL = value; }
 	}
 
 	public Texture RankBanneTextre
 	{
-		get { return m_rankBannerTexture; }
 		set { m_rankBannerTexture = value; }
 	}
 

@@ -1,24 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// The supporter chosen for one sport: who it is and the character and equipment it brings.
+/// The supporter chosen for one sport: who it is (uid) and the character and equipment it brings.
 /// </summary>
 public class SupporterInfo
 {
 	private string m_uid;
-	private string m_name;
-	private string m_profileURL;
 	private int m_characterID;
 	private int m_characterLevel;
 	private int m_equipmentID;
 	private int m_equipmentLevel;
 	private CommonDefine.SupporterType m_supporterType;
 
-	public SupporterInfo(string uid, string name, string profileURL, int characterID, int characterLevel, int equipmentID, int equipmentLevel, CommonDefine.SupporterType supporterType)
+	public SupporterInfo(string uid, int characterID, int characterLevel, int equipmentID, int equipmentLevel, CommonDefine.SupporterType supporterType)
 	{
 		m_uid = uid;
-		m_name = name;
-		m_profileURL = profileURL;
 		m_characterID = characterID;
 		m_characterLevel = characterLevel;
 		m_equipmentID = equipmentID;

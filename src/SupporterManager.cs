@@ -34,7 +34,7 @@ public class SupporterManager
 	/// </summary>
 	public void SetCurrentSupporter(CommonDefine.Game game, string uid, string name, string profileURL, int characterID, int characterLevel, int equipmentID, int equipmentLevel, CommonDefine.SupporterType supporterType)
 	{
-		m_dictCurrentSupporter[game] = new SupporterInfo(uid, name, profileURL, characterID, characterLevel, equipmentID, equipmentLevel, supporterType);
+		m_dictCurrentSupporter[game] = new SupporterInfo(uid, characterID, characterLevel, equipmentID, equipmentLevel, supporterType);
 	}
 
 	/// <summary>
