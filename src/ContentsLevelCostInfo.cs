@@ -1,4 +1,3 @@
-using System;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -27,15 +26,15 @@ public class ContentsLevelCostInfo
 	{
 		foreach (XmlNode node in doc.SelectNodes(path))
 		{
-			int grade = Convert.ToInt32(node.SelectSingleNode(gradeName).InnerText);
-			int level = Convert.ToInt32(node.SelectSingleNode("Level").InnerText);
+			int grade = ContentsTable.GetInt(node, gradeName);
+			int level = ContentsTable.GetInt(node, "Level");
 
 			LevelCost cost = new LevelCost();
-			cost.trainingCost = Convert.ToInt32(node.SelectSingleNode("TrainingCost").InnerText);
-			cost.trainingTime = Convert.ToInt32(node.SelectSingleNode("TrainingTime").InnerText);
-			cost.ignoreCost = Convert.ToInt32(node.SelectSingleNode("IgnoreCost").InnerText);
-			cost.ignoreCostType = (CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("IgnoreCostType").InnerText);
-			cost.resellPrice = Convert.ToInt32(node.SelectSingleNode("ResellPrice").InnerText);
+			cost.trainingCost = ContentsTable.GetInt(node, "TrainingCost");
+			cost.trainingTime = ContentsTable.GetInt(node, "TrainingTime");
+			cost.ignoreCost = ContentsTable.GetInt(node, "IgnoreCost");
+			cost.ignoreCostType = (CommonDefine.CostType)ContentsTable.GetInt(node, "IgnoreCostType");
+			cost.resellPrice = ContentsTable.GetInt(node, "ResellPrice");
 
 			if (m_dictLevelCost.ContainsKey(grade) == false)
 			{

@@ -1,10 +1,5 @@
-using UnityEngine;
-using System;
-using System.IO;
 using System.Xml;
-using System.Globalization;
 using System.Collections.Generic;
-using DaltaRio;
 
 /// <summary>
 /// The equipment table: each equipment the game knows (its sport, equip type, asset and skills)
@@ -20,7 +15,7 @@ public class EquipmentInfoManager
 	//장비 정보 (장비 ID)
 	Dictionary<int, EquipmentInfo> m_dictEquipmentInfo = new Dictionary<int, EquipmentInfo>();
 	//장비 타입별, 레벨별 스코어 보너스 (0~1)
-	Dictionary<int, Dictionary<int, float>> m_dictScoreBonus = new Dictionary<int, Dictionary<int, float>>();
+	ContentsScoreBonusInfo m_scoreBonus = new ContentsScoreBonusInfo();
 
 	static EquipmentInfoManager m_instance = null;
 	public static EquipmentInfoManager Instance
@@ -55,16 +50,7 @@ public class EquipmentInfoManager
 	/// </summary>
 	public int GetMaxLevel(int equipType)
 	{
-		int maxLevel = 0;
-		Dictionary<int, float> dictLevel = null;
-		if (m_dictScoreBonus.TryGetValue(equipType, out dictLevel))
-		{
-			foreach (int level in dictLevel.Keys)
-			{
-				maxLevel = Mathf.Max(maxLevel, level);
-			}
-		}
-		return maxLevel;
+		return m_scoreBonus.GetMaxLevel(equipType);
 	}
 
 	public bool IsMaxLevel(int equipType, int level)
@@ -78,16 +64,7 @@ public class EquipmentInfoManager
 	/// </summary>
 	public float GetScoreBonus01(int equipType, int level)
 	{
-		Dictionary<int, float> dictLevel = null;
-		if (m_dictScoreBonus.TryGetValue(equipType, out dictLevel))
-		{
-			float bonus = 0.0f;
-			if (dictLevel.TryGetValue(level, out bonus))
-			{
-				return bonus;
-			}
-		}
-		return 0.0f;
+		return m_scoreBonus.GetScoreBonus(equipType, level);
 	}
 
 	// EquipmentInfo/Node: EquipID, SportsType (CommonDefine.Game), Name (may be left out), EquipType (CommonDefine.EquipType),
@@ -95,51 +72,22 @@ public class EquipmentInfoManager
 	// EquipmentInfo/Level: EquipType, Level, ScoreBonus (0~1); the highest Level of a type is its maximum
 	private void LoadEquipmentInfo()
 	{
-		string path = Path.Combine(CommonDefine.DataPath(), equipmentinfo_filename);
-		if (File.Exists(path) == false)
+		XmlDocument doc = ContentsTable.Load(equipmentinfo_filename, "EquipmentInfoManager", "equipment");
+		if (doc == null)
 		{
-			Debug.Log("EquipmentInfoManager: no " + equipmentinfo_filename + " in the data folder, the equipment table is empty");
 			return;
 		}
 
-		// A node that lacks a required child or holds a non-number throws, like the other data files.
-		MemoryStream decryptStream = new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path)));
-		XmlDocument doc = new XmlDocument();
-		doc.Load(decryptStream);
-
 		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Node"))
 		{
-			int equipmentID = Convert.ToInt32(node.SelectSingleNode("EquipID").InnerText);
-			CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
-			XmlNode nameNode = node.SelectSingleNode("Name");
-			string name = (nameNode != null) ? nameNode.InnerText : string.Empty;
-			int equipType = Convert.ToInt32(node.SelectSingleNode("EquipType").InnerText);
-			int assetID = Convert.ToInt32(node.SelectSingleNode("AssetID").InnerText);
-			XmlNode eventNode = node.SelectSingleNode("IsEventEquip");
-			bool isEventEquip = (eventNode != null) && Convert.ToInt32(eventNode.InnerText) == 1;
-
-			List<int> listSkillId = new List<int>();
-			foreach (XmlNode skillNode in node.SelectNodes("SkillID"))
-			{
-				listSkillId.Add(Convert.ToInt32(skillNode.InnerText));
-			}
-
+			int equipmentID = ContentsTable.GetInt(node, "EquipID");
 			// A repeated id keeps the last row.
-			m_dictEquipmentInfo[equipmentID] = new EquipmentInfo(equipmentID, name, equipType, game, assetID, isEventEquip, listSkillId.ToArray());
+			m_dictEquipmentInfo[equipmentID] = new EquipmentInfo(equipmentID, ContentsTable.GetOptionalText(node, "Name"), ContentsTable.GetInt(node, "EquipType"),
+				(CommonDefine.Game)ContentsTable.GetInt(node, "SportsType"), ContentsTable.GetInt(node, "AssetID"),
+				ContentsTable.GetOptionalFlag(node, "IsEventEquip"), ContentsTable.GetSkillIds(node));
 		}
 
-		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Level"))
-		{
-			int equipType = Convert.ToInt32(node.SelectSingleNode("EquipType").InnerText);
-			int level = Convert.ToInt32(node.SelectSingleNode("Level").InnerText);
-			float value = float.Parse(node.SelectSingleNode("ScoreBonus").InnerText, CultureInfo.InvariantCulture);
-
-			if (m_dictScoreBonus.ContainsKey(equipType) == false)
-			{
-				m_dictScoreBonus.Add(equipType, new Dictionary<int, float>());
-			}
-			m_dictScoreBonus[equipType][level] = value;
-		}
+		m_scoreBonus.Load(doc, "EquipmentInfo/Level", "EquipType");
 
 		LoadStoreInfo(doc);
 	}
@@ -166,31 +114,22 @@ public class EquipmentInfoManager
 		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Store"))
 		{
 			EquipmentStoreInfo storeInfo = new EquipmentStoreInfo(
-				Convert.ToInt32(node.SelectSingleNode("StoreIndex").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("EquipID").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("ConditionUserLev").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("Cost").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("IgnoreCost").InnerText),
-				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("CostType").InnerText),
-				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("IgnoreCostType").InnerText),
-				(CommonDefine.StoreItemCondition)Convert.ToInt32(node.SelectSingleNode("ConditionType").InnerText));
+				ContentsTable.GetInt(node, "StoreIndex"),
+				ContentsTable.GetInt(node, "EquipID"),
+				ContentsTable.GetInt(node, "ConditionUserLev"),
+				ContentsTable.GetInt(node, "Cost"),
+				ContentsTable.GetInt(node, "IgnoreCost"),
+				(CommonDefine.CostType)ContentsTable.GetInt(node, "CostType"),
+				(CommonDefine.CostType)ContentsTable.GetInt(node, "IgnoreCostType"),
+				(CommonDefine.StoreItemCondition)ContentsTable.GetInt(node, "ConditionType"));
 			m_dictStoreInfo[storeInfo.EquipId] = storeInfo;
 		}
 
 		m_levelCost.Load(doc, "EquipmentInfo/LevelCost", "EquipType");
 
-		foreach (XmlNode node in doc.SelectNodes("EquipmentInfo/Skill"))
-		{
-			int skillID = Convert.ToInt32(node.SelectSingleNode("SkillID").InnerText);
-			if (m_dictSkillInfo.ContainsKey(skillID) == false)
-			{
-				EquipmentSkillInfo.SkillType skillType = (EquipmentSkillInfo.SkillType)Convert.ToInt32(node.SelectSingleNode("SkillType").InnerText);
-				CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
-				m_dictSkillInfo.Add(skillID, new EquipmentSkillInfo(skillID, skillType, game));
-			}
-			m_dictSkillInfo[skillID].AddEffectValue(Convert.ToInt32(node.SelectSingleNode("Level").InnerText),
-				float.Parse(node.SelectSingleNode("EffectValue").InnerText, CultureInfo.InvariantCulture));
-		}
+		ContentsTable.LoadSkills(doc, "EquipmentInfo/Skill", m_dictSkillInfo,
+			(skillID, skillType, game) => new EquipmentSkillInfo(skillID, (EquipmentSkillInfo.SkillType)skillType, game),
+			(skillInfo, level, value) => skillInfo.AddEffectValue(level, value));
 	}
 
 	/// <summary>

@@ -1,10 +1,6 @@
-using UnityEngine;
 using System;
-using System.IO;
 using System.Xml;
-using System.Globalization;
 using System.Collections.Generic;
-using DaltaRio;
 
 /// <summary>
 /// The character table: each character the game knows (its sport, grade, maximum level, asset and
@@ -20,7 +16,7 @@ public class GameCharacterInfoManager
 	//캐릭터 정보 (캐릭터 ID)
 	Dictionary<int, GameCharacterInfo> m_dictCharacterInfo = new Dictionary<int, GameCharacterInfo>();
 	//등급별, 레벨별 스코어 보너스 (0~1)
-	Dictionary<int, Dictionary<int, float>> m_dictScoreBonus = new Dictionary<int, Dictionary<int, float>>();
+	ContentsScoreBonusInfo m_scoreBonus = new ContentsScoreBonusInfo();
 
 	static GameCharacterInfoManager m_instance = null;
 	public static GameCharacterInfoManager Instance
@@ -56,16 +52,7 @@ public class GameCharacterInfoManager
 	/// </summary>
 	public float GetScoreBonus(int grade, int level)
 	{
-		Dictionary<int, float> dictLevel = null;
-		if (m_dictScoreBonus.TryGetValue(grade, out dictLevel))
-		{
-			float bonus = 0.0f;
-			if (dictLevel.TryGetValue(level, out bonus))
-			{
-				return bonus;
-			}
-		}
-		return 0.0f;
+		return m_scoreBonus.GetScoreBonus(grade, level);
 	}
 
 	// CharacterInfo/Node: CharID, SportsType (CommonDefine.Game), Name (may be left out), Grade (CommonDefine.CharGrade),
@@ -73,52 +60,21 @@ public class GameCharacterInfoManager
 	// CharacterInfo/Level: Grade, Level, ScoreBonus (0~1)
 	private void LoadCharacterInfo()
 	{
-		string path = Path.Combine(CommonDefine.DataPath(), characterinfo_filename);
-		if (File.Exists(path) == false)
+		XmlDocument doc = ContentsTable.Load(characterinfo_filename, "GameCharacterInfoManager", "character");
+		if (doc == null)
 		{
-			Debug.Log("GameCharacterInfoManager: no " + characterinfo_filename + " in the data folder, the character table is empty");
 			return;
 		}
 
-		// A node that lacks a required child or holds a non-number throws, like the other data files.
-		MemoryStream decryptStream = new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path)));
-		XmlDocument doc = new XmlDocument();
-		doc.Load(decryptStream);
-
 		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Node"))
 		{
-			int characterID = Convert.ToInt32(node.SelectSingleNode("CharID").InnerText);
-			CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
-			XmlNode nameNode = node.SelectSingleNode("Name");
-			string name = (nameNode != null) ? nameNode.InnerText : string.Empty;
-			int grade = Convert.ToInt32(node.SelectSingleNode("Grade").InnerText);
-			int maxLevel = Convert.ToInt32(node.SelectSingleNode("MaxLevel").InnerText);
-			int assetID = Convert.ToInt32(node.SelectSingleNode("AssetID").InnerText);
-			XmlNode eventNode = node.SelectSingleNode("IsEventChar");
-			bool isEventChar = (eventNode != null) && Convert.ToInt32(eventNode.InnerText) == 1;
-
-			List<int> listSkillId = new List<int>();
-			foreach (XmlNode skillNode in node.SelectNodes("SkillID"))
-			{
-				listSkillId.Add(Convert.ToInt32(skillNode.InnerText));
-			}
-
 			// A repeated id keeps the last row.
-			m_dictCharacterInfo[characterID] = new GameCharacterInfo(game, name, grade, maxLevel, assetID, isEventChar, listSkillId.ToArray());
+			m_dictCharacterInfo[ContentsTable.GetInt(node, "CharID")] = new GameCharacterInfo((CommonDefine.Game)ContentsTable.GetInt(node, "SportsType"),
+				ContentsTable.GetOptionalText(node, "Name"), ContentsTable.GetInt(node, "Grade"), ContentsTable.GetInt(node, "MaxLevel"),
+				ContentsTable.GetInt(node, "AssetID"), ContentsTable.GetOptionalFlag(node, "IsEventChar"), ContentsTable.GetSkillIds(node));
 		}
 
-		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Level"))
-		{
-			int grade = Convert.ToInt32(node.SelectSingleNode("Grade").InnerText);
-			int level = Convert.ToInt32(node.SelectSingleNode("Level").InnerText);
-			float value = float.Parse(node.SelectSingleNode("ScoreBonus").InnerText, CultureInfo.InvariantCulture);
-
-			if (m_dictScoreBonus.ContainsKey(grade) == false)
-			{
-				m_dictScoreBonus.Add(grade, new Dictionary<int, float>());
-			}
-			m_dictScoreBonus[grade][level] = value;
-		}
+		m_scoreBonus.Load(doc, "CharacterInfo/Level", "Grade");
 
 		LoadStoreInfo(doc);
 	}
@@ -145,33 +101,24 @@ public class GameCharacterInfoManager
 		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Store"))
 		{
 			GameCharacterStoreInfo storeInfo = new GameCharacterStoreInfo(
-				Convert.ToInt32(node.SelectSingleNode("StoreIndex").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("CharID").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("ConditionUserLev").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("ConditionInviteCnt").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("Cost").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("IgnoreCost").InnerText),
-				Convert.ToInt32(node.SelectSingleNode("IsConditionLogic").InnerText) == 1,
-				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("CostType").InnerText),
-				(CommonDefine.CostType)Convert.ToInt32(node.SelectSingleNode("IgnoreCostType").InnerText),
-				(CommonDefine.StoreItemCondition)Convert.ToInt32(node.SelectSingleNode("ConditionType").InnerText));
+				ContentsTable.GetInt(node, "StoreIndex"),
+				ContentsTable.GetInt(node, "CharID"),
+				ContentsTable.GetInt(node, "ConditionUserLev"),
+				ContentsTable.GetInt(node, "ConditionInviteCnt"),
+				ContentsTable.GetInt(node, "Cost"),
+				ContentsTable.GetInt(node, "IgnoreCost"),
+				ContentsTable.GetInt(node, "IsConditionLogic") == 1,
+				(CommonDefine.CostType)ContentsTable.GetInt(node, "CostType"),
+				(CommonDefine.CostType)ContentsTable.GetInt(node, "IgnoreCostType"),
+				(CommonDefine.StoreItemCondition)ContentsTable.GetInt(node, "ConditionType"));
 			m_dictStoreInfo[storeInfo.CharId] = storeInfo;
 		}
 
 		m_levelCost.Load(doc, "CharacterInfo/LevelCost", "Grade");
 
-		foreach (XmlNode node in doc.SelectNodes("CharacterInfo/Skill"))
-		{
-			int skillID = Convert.ToInt32(node.SelectSingleNode("SkillID").InnerText);
-			if (m_dictSkillInfo.ContainsKey(skillID) == false)
-			{
-				GameCharacterSkillInfo.SkillType skillType = (GameCharacterSkillInfo.SkillType)Convert.ToInt32(node.SelectSingleNode("SkillType").InnerText);
-				CommonDefine.Game game = (CommonDefine.Game)Convert.ToInt32(node.SelectSingleNode("SportsType").InnerText);
-				m_dictSkillInfo.Add(skillID, new GameCharacterSkillInfo(skillID, skillType, game));
-			}
-			m_dictSkillInfo[skillID].AddEffectValue(Convert.ToInt32(node.SelectSingleNode("Level").InnerText),
-				float.Parse(node.SelectSingleNode("EffectValue").InnerText, CultureInfo.InvariantCulture));
-		}
+		ContentsTable.LoadSkills(doc, "CharacterInfo/Skill", m_dictSkillInfo,
+			(skillID, skillType, game) => new GameCharacterSkillInfo(skillID, (GameCharacterSkillInfo.SkillType)skillType, game),
+			(skillInfo, level, value) => skillInfo.AddEffectValue(level, value));
 	}
 
 	/// <summary>
@@ -233,7 +180,6 @@ public class GameCharacterInfoManager
 		return m_dictSkillInfo.TryGetValue(skillID, out skillInfo) ? skillInfo.GetEffectValue(level) * 100.0f : 0.0f;
 	}
 
-	//스킬 정보 (스킬 ID), 처음 쓸 때 읽는다
 	public bool IsEnableSkill(int skillID, CommonDefine.Game game)
 	{
 		GameCharacterSkillInfo skillInfo = null;
