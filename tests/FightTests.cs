@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -14,27 +13,16 @@ public class FightTests
 
 	/// <summary>
 	/// Logs in (as a joined player whose day's attendance is paid: no entry popups), chooses the
-	/// sport in the sport list, goes past the ready screen and presses btnGameStart; the sport's best
-	/// on the server is cleared first, so the finish alone sets it. Returns once the match plays.
+	/// sport in the sport list, goes past the ready screen and presses btnGameStart; a new account's
+	/// best is 0, so the finish alone sets it. Returns once the match plays.
 	/// </summary>
 	static T StartFromMenu<T>(CommonDefine.Game sport, string scene) where T : GameBase
 	{
-		TestGame.Start("Title", withServer: true);
 		ServerState state = TestGame.Server.State;
-		Account account = state.GetAccount(Uid) ?? state.CreateAccount(Uid, null, null);
+		Account account = state.CreateAccount(Uid, null, null);
 		account.IsJoined = account.Reviewed = true;
 		account.LastAttendance = state.Now().Date;
-		account.Stamina = account.MaxStamina;
-		account.Sport((int)sport).Best = 0;
-		foreach (string name in new[] { "m_isFirstPopup", "m_isCheckReview" })
-			typeof(Mainmenu).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		Assert.True(EngineHost.RunUntil(() =>
-		{
-			foreach (string button in new[] { "btnOk", "loginButton" })
-				if (GameObject.Find(button) != null) Click(button);
-			return Application.loadedLevelName == "Mainmenu";
-		}, 60f));
-		EngineHost.RunFor(1f);
+		TestGame.LogIn();
 
 		Click("btnTournament");
 		EngineHost.RunFor(0.5f);

@@ -1,45 +1,17 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class MatchTests : System.IDisposable
+public class MatchTests
 {
-	/// <summary>
-	/// The terms are asked once a process (a static of Title): the next test that logs in sees them again.
-	/// </summary>
-	public void Dispose()
-	{
-		Title.isShowAgreement = false;
-	}
-
 	/// <summary>
 	/// Logs in to the main menu, then starts a Tennis tournament match as the menu does (StartGame,
 	/// then the Tennis scene through Loading), and runs until the match plays.
 	/// </summary>
 	static TennisMainGame StartTennis()
 	{
-		Title.isShowAgreement = false;
-		string data = TestGame.Start("Title", withServer: true);
-		// CSApi is a plain singleton that replays a response until a time on the engine clock, and the
-		// clock starts again with each test: a fresh one asks the server.
-		typeof(CSApi).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		// ResourceManager keeps the patch version of the first data folder of the process, so a later
-		// test gets the patch files (the racket bundle) as the boot would have unzipped them.
-		string cache = Path.Combine(data, "cache");
-		Directory.CreateDirectory(cache);
-		foreach (KeyValuePair<string, byte[]> file in StandInServer.PatchFiles())
-			File.WriteAllBytes(Path.Combine(cache, file.Key), file.Value);
-		EngineHost.RunFor(5f);
-		GameObject.Find("btnOk").SendMessage("OnClick");
-		EngineHost.Frame();
-		GameObject.Find("loginButton").SendMessage("OnClick");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-
-		// The tests share the stand-in user, who has a few plays' stamina.
-		TestGame.Server.State.GetAccount(AccountManager.Instance.LoginInfo.UID).Stamina = 5;
+		TestGame.LogIn();
 		GameData.Instance.ChangeGameMode(GameData.GameMode.Default);
 		GameData.Instance.CurrentGame = CommonDefine.Game.Tennis;
 		GameObject.Find("Mainmenu").SendMessage("PlayGame");

@@ -8,12 +8,7 @@ public class RangeTests
 	/// </summary>
 	static T StartFromMenu<T>(CommonDefine.Game sport, string scene) where T : GameBase
 	{
-		TestGame.Start("Title", withServer: true);
-		EngineHost.RunFor(5f);
-		GameObject.Find("btnOk").SendMessage("OnClick");
-		EngineHost.Frame();
-		GameObject.Find("loginButton").SendMessage("OnClick");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
+		TestGame.LogIn();
 
 		GameData.Instance.ChangeGameMode(GameData.GameMode.Default);
 		GameData.Instance.CurrentGame = sport;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -54,27 +53,7 @@ public class SlopeTests
 	[Fact]
 	public void J18_BobsleighFromTheMenuScoresAndSendsTheScore()
 	{
-		TestGame.Start("Title", withServer: true);
-		Account account = TestGame.Server.State.GetAccount(Uid);
-		if (account != null)
-		{
-			SportRecord record = account.Sport((int)CommonDefine.Game.Bobsleigh);
-			if (record != null) record.Best = record.WeeklyBest = 0;
-			account.Stamina = account.MaxStamina;
-		}
-		Assert.True(EngineHost.RunUntil(() =>
-		{
-			if (GameObject.Find("btnOk") != null) Click("btnOk");
-			if (GameObject.Find("loginButton") != null) Click("loginButton");
-			return Application.loadedLevelName == "Mainmenu";
-		}, 60f));
-		EngineHost.RunFor(1f);
-		while (GameObject.Find("btnClose") != null)
-		{
-			Click("btnClose");
-			EngineHost.RunFor(0.5f);
-		}
-
+		TestGame.LogIn();
 		// The sport chosen and the game started as the menu's ready screen does.
 		GameData.Instance.ChangeGameMode(GameData.GameMode.Default);
 		GameData.Instance.CurrentGame = CommonDefine.Game.Bobsleigh;

@@ -71,14 +71,15 @@ static class TestGame
 	/// <summary>
 	/// From Title: the terms accepted, the stand-in Facebook user logged in, a second in the main menu.
 	/// </summary>
-	public static void LogIn()
+	public static string LogIn(string data = null)
 	{
-		Start("Title", withServer: true);
+		data = Start("Title", withServer: true, data: data);
 		EngineHost.RunFor(5f);
 		GameObject.Find("btnOk").SendMessage("OnClick");
 		EngineHost.Frame();
 		GameObject.Find("loginButton").SendMessage("OnClick");
 		Xunit.Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		EngineHost.RunFor(1f);
+		return data;
 	}
 }
