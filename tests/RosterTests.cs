@@ -4,30 +4,16 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class RosterTests : IDisposable
+public class RosterTests
 {
 	const string Uid = "100000000000100";
-
-	/// <summary>The stand-in user's account is shared with the other tests: each test here leaves none behind.</summary>
-	public void Dispose()
-	{
-		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
-	}
 
 	/// <summary>A fresh account logs in and opens Tennis's ready screen.</summary>
 	static Account ReadyTennis(Action<Account> setup = null, string data = null)
 	{
-		lock (TestGame.Server.State)
-		{
-			TestGame.Server.State.Accounts.Remove(Uid);
-			if (setup != null) setup(TestGame.Server.State.CreateAccount(Uid, "Sam Player", null));
-		}
-		TestGame.Start("Initialize", withServer: true, data: data);
-		EngineHost.RunFor(5f);
-		Click("btnOk");
-		Click("loginButton");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-		EngineHost.RunFor(3f);
+		if (setup != null) setup(TestGame.Server.State.CreateAccount(Uid, "Sam Player", null));
+		TestGame.LogIn(data);
+		EngineHost.RunFor(2f);
 		// The menu's entry popups of a new account (daily reward, first login) go out with their close buttons.
 		while (UIPopupPanelManager.CurrentLevel > 0)
 		{
@@ -187,7 +173,8 @@ public class RosterTests : IDisposable
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered again.
+	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered
+	// again, 24 hours and one second after it is.
 	[Fact]
 	public void TheFreeTrialStartsAMatchOnceADay()
 	{
@@ -202,12 +189,15 @@ public class RosterTests : IDisposable
 		GameCharacter character = GameCharacterManager.Instance.GetCurrentGameCharacter();
 		Assert.Equal((603, 5), (character.CharacterID, character.Level));
 		Assert.Equal(603, EquipmentManager.Instance.GetCurrentGameEquipment().EquipmentID);
+		DateTime later = DateTime.UtcNow.AddSeconds(ExperienceInfo.iExperienceDelayTime + 1);
 
 		ReadyTennis(null, data);
 		Click("btnCharacterSelect");
 		EngineHost.RunFor(1f);
 		Assert.Null(GameObject.Find("01_CharacaterSlot"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
+		Utility.UtcNow = () => later;
+		Assert.Equal(new[] { 603 }, ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
 	}
 
 	// Buy conditions: below user level 5 the grade A character (603) shows and costs its price for skipping the condition (50 cash, not 30).
@@ -240,19 +230,5 @@ public class RosterTests : IDisposable
 		Click("uiPopupPanelContentsUpgrade/btnTraining");
 		Assert.Equal("MessageBox_Error_Training_TheSameTypeTrainingCannotHappenAtTheSameTime", AwaitMessage());
 		Assert.Null(Owned(account, 602).TrainingEnd);
-	}
-
-	// Trial cooldown: a trial played 24 hours and one second ago is offered again.
-	[Fact]
-	public void TheTrialComesBackAfterADay()
-	{
-		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gametest-" + System.IO.Path.GetRandomFileName());
-		ReadyTennis(null, data);
-		ExperienceInfo.Instance.PlayExperience(CommonDefine.Game.Tennis, 603);
-		DateTime later = DateTime.UtcNow.AddSeconds(ExperienceInfo.iExperienceDelayTime + 1);
-		ReadyTennis(null, data);
-		Assert.Empty(ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
-		Utility.UtcNow = () => later;
-		Assert.Equal(new[] { 603 }, ExperienceInfo.Instance.GetPlayExperienceCharId(CommonDefine.Game.Tennis));
 	}
 }

@@ -11,30 +11,12 @@ public class ShopTests
 	/// <summary>Logs in with the stand-in user, whose account starts with this cash and stamina cap, and waits in the main menu.</summary>
 	static Account Login(int cash, int maxStamina = 5)
 	{
-		Account a;
-		lock (TestGame.Server.State)
-		{
-			// A fresh account: the server keeps other tests' (a review written, a hot deal bought...).
-			TestGame.Server.State.Accounts.Remove(Uid);
-			a = TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);
-			a.Cash = cash;
-			a.MaxStamina = a.Stamina = maxStamina;
-			a.BuyCashCount = 0;
-		}
-		TestGame.Start("Title", withServer: true);
-		LogInFromTitle();
+		Account a = TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);
+		a.Cash = cash;
+		a.MaxStamina = a.Stamina = maxStamina;
+		TestGame.LogIn();
+		EngineHost.RunFor(1f);
 		return a;
-	}
-
-	static void LogInFromTitle()
-	{
-		EngineHost.RunFor(5f);
-		// The terms are asked once a data folder; a start after a login may log in by itself.
-		if (GameObject.Find("btnOk") != null) GameObject.Find("btnOk").SendMessage("OnClick");
-		EngineHost.Frame();
-		if (GameObject.Find("loginButton") != null) GameObject.Find("loginButton").SendMessage("OnClick");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
-		EngineHost.RunFor(2f);
 	}
 
 	static UIPopupPanelCashShop Shop { get { return CashShopManager.Instance.uiPopupPanelCashShop; } }
@@ -159,9 +141,7 @@ public class ShopTests
 		Assert.True(File.Exists(file));
 
 		lock (TestGame.Server.State) TestGame.Server.State.CallLog.Clear();
-		Title.isShowAgreement = false;
-		EngineHost.LoadScene("Title");
-		LogInFromTitle();
+		TestGame.LogIn(EngineHost.DataPath);
 
 		lock (TestGame.Server.State) Assert.Contains("BuyCash_Final", TestGame.Server.State.CallLog);
 		Assert.False(File.Exists(file));
