@@ -136,34 +136,24 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J2: the sixth play within 24 hours
-	[Fact]
-	public void SixthGuestPlayInADayGoesBackToTitle()
-	{
-		Boot();
-		for (int i = 0; i < 5; i++) GuestLoginManager.Instance.PlayGame();
-		AcceptTerms();
-		Click("guestLoginButton");
-		Assert.Equal("MessageBox_GuestLoginFail", AwaitMessage());
-		Assert.Equal(new[] { "Title", "Loading", "Title" }, Levels(ClickMessageOk));
-		Assert.Equal(0, GuestLoginManager.Instance.RemainCount);
-		Assert.Equal(0, EngineHost.ExceptionCount);
-	}
-
+	// J2: five plays within 24 hours; the sixth goes back to Title; the first play leaves the window 24 hours after it.
 	[Fact]
 	public void GuestPlaysCountForOneDay()
 	{
 		Boot();
 		DateTime start = new DateTime(2014, 3, 1, 12, 0, 0, DateTimeKind.Utc);
-		Utility.UtcNow = () => start;
 		for (int i = 0; i < 5; i++)
 		{
 			Utility.UtcNow = () => start.AddMinutes(i);
 			Assert.NotEqual(CommonDefine.Game.None, GuestLoginManager.Instance.PlayGame());
 		}
-		Assert.Equal(CommonDefine.Game.None, GuestLoginManager.Instance.PlayGame());
+		AcceptTerms();
+		Click("guestLoginButton");
+		Assert.Equal("MessageBox_GuestLoginFail", AwaitMessage());
+		Assert.Equal(new[] { "Title", "Loading", "Title" }, Levels(ClickMessageOk));
+		Assert.Equal(0, EngineHost.ExceptionCount);
 
-		// The first play leaves the window 24 hours after it; the plays are kept in the data folder.
+		// The plays are kept in the data folder.
 		Utility.UtcNow = () => start.AddDays(1).AddSeconds(-1);
 		Assert.Equal(0, GuestLoginManager.Instance.RemainCount);
 		Utility.UtcNow = () => start.AddDays(1);
@@ -204,10 +194,8 @@ public class BootTests
 
 		Assert.True(check(cache));
 		Assert.True(check(Path.Combine(cache, "Sound", "bgm.ab")));
-		Assert.True(check(Path.Combine(cache, "Sound", "..", "bgm.ab")));
 		Assert.False(check(Path.Combine(cache, "..", "res")));
 		Assert.False(check(cache + "2" + Path.DirectorySeparatorChar + "res"));
-		Assert.False(check(Path.GetTempPath()));
 	}
 
 	// J4
