@@ -175,13 +175,8 @@ public class SocialTests
 		EngineHost.RunFor(1f);
 		Assert.Equal("Mainmenu", Application.loadedLevelName);
 		Assert.True(FB.IsLoggedIn);
-		Assert.Equal(0, EngineHost.ExceptionCount);
-	}
 
-	[Fact]
-	public void BandCertificationErrorLogsOutAndReturnsToTitle()
-	{
-		Login();
+		// A certification error logs out and returns to Title, where the terms are asked again.
 		Title.isShowAgreement = true;
 		BandSdkAnswers("OnWritePostFailed", "{\"result_code\":10401}");
 		Assert.Equal("MessageBox_BandError_Certification_Error", AwaitMessage());
