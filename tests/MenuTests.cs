@@ -9,12 +9,10 @@ public class MenuTests
 	const string Uid = "100000000000100";
 
 	/// <summary>
-	/// The main menu of a fresh stand-in account (the server keeps other tests' accounts), with full
-	/// stamina: a Facebook login from Title, as every TestGame.Start is a new run of the game.
+	/// The main menu of a fresh stand-in account with full stamina, its entry popups closed.
 	/// </summary>
 	static void Login(bool closePopups = true)
 	{
-		lock (TestGame.Server.State) TestGame.Server.State.Accounts.Remove(Uid);
 		TestGame.LogIn();
 		Account account = TestGame.Server.State.GetAccount(Uid);
 		account.Stamina = account.MaxStamina;
@@ -143,7 +141,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SportsNotInServiceAreNotListedNorSelected()
+	public void OnlySportsInServiceAreListedChosenOrPicked()
 	{
 		Login();
 		Click("btnTournament");
@@ -158,27 +156,18 @@ public class MenuTests
 		EngineHost.RunFor(0.5f);
 		Assert.True(Shown("uiPopupPanelSportSelect"));
 		Assert.False(Shown("uiPopupPanelCharacterReady"));
-	}
 
-	[Fact]
-	public void RandomTilePicksAServicedSportOtherThanItsLastPick()
-	{
-		Login();
-		ServerState state = TestGame.Server.State;
+		// The random tile picks a sport in service, other than its last pick.
 		CommonDefine.Game last = CommonDefine.Game.None;
 		for (int i = 0; i < 4; i++)
 		{
-			Click("btnTournament");
-			EngineHost.RunFor(0.5f);
 			SportButton(CommonDefine.Game.Random).gameObject.SendMessage("OnClick");
 			EngineHost.RunFor(0.5f);
 			CommonDefine.Game picked = GameData.Instance.CurrentGame;
-			Assert.True(state.ServicedSports.Contains((int)picked), picked + " is not in service");
+			Assert.True(TestGame.Server.State.ServicedSports.Contains((int)picked), picked + " is not in service");
 			Assert.NotEqual(last, picked);
 			last = picked;
 			if (Shown("uiPopupPanelMessageBox")) Click("btnCancel");
-			Click("btnBack");
-			EngineHost.RunFor(0.5f);
 			Click("btnBack");
 			EngineHost.RunFor(0.5f);
 		}
