@@ -61,27 +61,13 @@ public class ChallengeTests
 		return result;
 	}
 
-	/// <summary>Sets up the server's accounts (and clears the challenges) before the login, and puts them back after.</summary>
+	/// <summary>Sets up the server's accounts before the login (today's attendance paid: no daily reward popup in front of the menu).</summary>
 	static void WithServer(Action<ServerState> setup, Action test)
 	{
-		lock (State)
-		{
-			State.Challenges.Clear();
-			if (State.GetAccount(Me) == null) State.CreateAccount(Me, "Sam Player", null);
-			setup(State);
-			// Today's attendance is paid already: no daily reward popup in front of the menu.
-			State.GetAccount(Me).LastAttendance = State.Now().Date;
-		}
-		try { test(); }
-		finally
-		{
-			lock (State)
-			{
-				State.Challenges.Clear();
-				State.Now = () => DateTime.UtcNow;
-				foreach (Account a in State.Accounts.Values) a.ReceiveChallenge = true;
-			}
-		}
+		State.CreateAccount(Me, "Sam Player", null);
+		setup(State);
+		State.GetAccount(Me).LastAttendance = State.Now().Date;
+		test();
 	}
 
 	static Challenge Ended(string to, int sport, int myScore, int friendScore)

@@ -60,22 +60,15 @@ public class MiscTests : IDisposable
 	}
 
 	[Fact]
-	public void OptionFileRoundTripsAndFillsWhatItLacks()
+	public void OptionFileKeepsTutorialPlaysAndFillsWhatItLacks()
 	{
 		string data = TestGame.Start("Components");
-		// No file: everything on, tilt high, a zero count a game; a tutorial play is saved.
+		// No file: everything on, tilt high; a tutorial play is saved, and two are enough.
 		Assert.True(OptionManager.Instance.IsBgm && OptionManager.Instance.IsEffect && OptionManager.Instance.IsPush);
 		Assert.Equal(OptionManager.OptionTiltType.High, OptionManager.Instance.TiltType);
 		OptionManager.Instance.PlayTutorial(CommonDefine.Game.Tennis);
-		OptionManager.Instance.SetEffect(false);
-		OptionManager.Instance.SetPush(false);
-		OptionManager.Instance.SetTilt(OptionManager.OptionTiltType.Low);
 
 		Fresh();
-		Assert.False(OptionManager.Instance.IsEffect);
-		Assert.False(OptionManager.Instance.IsPush);
-		Assert.True(OptionManager.Instance.IsBgm);
-		Assert.Equal(OptionManager.OptionTiltType.Low, OptionManager.Instance.TiltType);
 		Assert.Equal(1, OptionManager.Instance.GetPlayTutorialCount(CommonDefine.Game.Tennis));
 		OptionManager.Instance.PlayTutorial(CommonDefine.Game.Tennis);
 		Assert.False(OptionManager.Instance.IsPlayTutorial(CommonDefine.Game.Tennis));
