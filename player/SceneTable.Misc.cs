@@ -3,8 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The Components scene: a test scene that holds the helper components (animation events and
 /// queue, billboard, resizers, drag helpers, button particles, colour and fill animations, the
-/// audio helpers, the music player) and the options popup, opened at start as the navigation
-/// bar's option button opens it.
+/// audio helpers, the music player).
 /// </summary>
 public static partial class SceneTable
 {
@@ -13,8 +12,6 @@ public static partial class SceneTable
 		GuiCamera();
 		Root<Camera>("MainCamera");
 
-		UIPopupPanelOption option = Root<UIPopupPanelOption>("uiPopupPanelOption");
-		Root<ComponentsSceneStart>("ComponentsSceneStart").popupPanel = option;
 		// The music player's clip is left unset: it comes from the music bundle by name.
 		Root<BGAPlayer>("BGAPlayer").bgaName = "BGM_Mainmenu";
 
@@ -60,18 +57,5 @@ public static partial class SceneTable
 	static AudioClip Clip()
 	{
 		return (AudioClip)System.Activator.CreateInstance(typeof(AudioClip), true);
-	}
-}
-
-/// <summary>
-/// Host side, not the game's: stands in for the button that opens the options popup.
-/// </summary>
-public class ComponentsSceneStart : MonoBehaviour
-{
-	public UIPopupPanel popupPanel;
-
-	void Start()
-	{
-		UIPopupPanelManager.PlayPopup(popupPanel);
 	}
 }

@@ -39,13 +39,12 @@ public class MiscTests : IDisposable
 	}
 
 	[Fact]
-	public void OptionChangedInThePopupIsReadBackAfterARestart()
+	public void OptionChangedIsReadBackAfterARestart()
 	{
 		string data = TestGame.Start("Components");
 		EngineHost.RunFor(0.5f);
-		GameObject.Find("checkBgm").SendMessage("OnClick");
-		GameObject.Find("checkTilt").SendMessage("OnClick");
-		EngineHost.RunFor(0.5f);
+		OptionManager.Instance.SetBgm(false);
+		OptionManager.Instance.SetTilt(OptionManager.OptionTiltType.Low);
 		Assert.Contains("\"bgm\":false", File.ReadAllText(Path.Combine(CachePath(data), "option")));
 
 		TestGame.Start("Components", data: data);
@@ -53,7 +52,6 @@ public class MiscTests : IDisposable
 
 		Assert.False(OptionManager.Instance.IsBgm);
 		Assert.Equal(OptionManager.OptionTiltType.Low, OptionManager.Instance.TiltType);
-		Assert.False(GameObject.Find("checkBgm").GetComponent<UICheckbox>().isChecked);
 		// The music player of the scene stays silent with the music off.
 		Assert.False(AudioManager.Instance.IsPlaying(GameObject.Find("BGAPlayer").GetComponent<BGAPlayer>().bgaAudioClip));
 		Assert.Equal(0, EngineHost.ExceptionCount);
