@@ -60,6 +60,11 @@ public class UIPopupPanel : MonoBehaviour
 	/// </summary>
 	public void Out(bool isFirstOut = false)
 	{
+		PlayOut(outAnimationName, Direction.Forward, isFirstOut);
+	}
+
+	private void PlayOut(string clipName, Direction direction, bool isFirstOut)
+	{
 		if (m_isOut || !gameObject.activeSelf)
 		{
 			return;
@@ -71,7 +76,7 @@ public class UIPopupPanel : MonoBehaviour
 
 		OnOut();
 
-		if (!PlayAnimation(outAnimationName, Direction.Forward))
+		if (!PlayAnimation(clipName, direction))
 		{
 			EndOut();
 		}
@@ -212,21 +217,7 @@ public class UIPopupPanel : MonoBehaviour
 	/// </summary>
 	public void BackOut(bool isFirstOut = false)
 	{
-		if (m_isOut || !gameObject.activeSelf)
-		{
-			return;
-		}
-
-		m_isOut = true;
-		m_isFirstOut = isFirstOut;
-		m_isFocus = false;
-
-		OnOut();
-
-		if (!PlayAnimation(inAnimationName, Direction.Reverse))
-		{
-			EndOut();
-		}
+		PlayOut(inAnimationName, Direction.Reverse, isFirstOut);
 	}
 
 	/// <summary>
