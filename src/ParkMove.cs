@@ -4,9 +4,7 @@ public class ParkMove : MonoBehaviour
 {
 	public delegate void OnFinish();
 
-	private Vector3 m_start;
-	private Vector3 m_control;
-	private Vector3 m_end;
+	private Bezier3 m_curve = new Bezier3();
 	private float m_time;
 	private float m_duration;
 	private bool m_isPlay = false;
@@ -19,9 +17,7 @@ public class ParkMove : MonoBehaviour
 	/// Each Play hides the object on arrival unless NoHide follows, and forgets the last callback.
 	/// </summary>
 	public void Play(Vector3 start, Vector3 end, Vector3 endFront, float curve, float time){
-		m_start = start;
-		m_end = end;
-		m_control = end - endFront.normalized * (Vector3.Distance(start, end) * curve);
+		m_curve.Set(start, end - endFront.normalized * (Vector3.Distance(start, end) * curve), end);
 		m_duration = time;
 		m_time = 0;
 		m_isPlay = true;
@@ -45,11 +41,10 @@ public class ParkMove : MonoBehaviour
 		m_time += Time.deltaTime;
 		float t = (m_duration > 0) ? Mathf.Clamp01(m_time / m_duration) : 1f;
 
-		Vector3 a = Vector3.Lerp(m_start, m_control, t);
-		Vector3 b = Vector3.Lerp(m_control, m_end, t);
-		Vector3 front = b - a;
+		Vector3 position = m_curve.GetVec3(t);
+		Vector3 front = position - transform.position;
 		if(front.magnitude > 0) transform.rotation = Quaternion.LookRotation(front);
-		transform.position = Vector3.Lerp(a, b, t);
+		transform.position = position;
 
 		if(t >= 1f){
 			m_isPlay = false;
