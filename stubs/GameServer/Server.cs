@@ -185,12 +185,10 @@ namespace GameServer
 			return "image=Texture2D\n*=GameObject\n";
 		}
 
-		/// <summary>The .xts data files are XOR-ciphered with the key of the client's DaltaRio.XtsDecrypt (XOR undoes itself).</summary>
-		static byte[] Xts(string xml)
+		/// <summary>The .xts data files are ciphered by the client's own DaltaRio.XtsDecrypt (its XOR undoes itself).</summary>
+		internal static byte[] Xts(string xml)
 		{
-			byte[] data = Encoding.UTF8.GetBytes(xml), key = Encoding.UTF8.GetBytes("YOUR_XOR_KEY");
-			for (int i = 0; i < data.Length; i++) data[i] ^= key[i % key.Length];
-			return data;
+			return XtsDecrypt.Decrypt(Encoding.UTF8.GetBytes(xml));
 		}
 
 		static byte[] s_patchZip;
