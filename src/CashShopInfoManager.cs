@@ -103,6 +103,7 @@ public class CashShopInfoManager
 	//                    ShopItemCnt, Price, IconIndex, CashPriceGoogle, CashPriceIos, DiscountRate,
 	//                    HotDealType (CommonDefine.HotDealType), HotDealRefItemCnt, PackageItemID.
 	// Only ShopType and ShopIndex are required; a left-out number is 0 (HotDealType: None), a left-out ProductID empty.
+	// CashShopInfo/PriceType (CommonDefine.CashShopPriceType), the currency of the store prices, may be left out (won).
 	private void LoadCashShopInfo()
 	{
 		string path = Path.Combine(CommonDefine.DataPath(), cashshopinfo_filename);
@@ -115,6 +116,12 @@ public class CashShopInfoManager
 		MemoryStream decryptStream = new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path)));
 		XmlDocument doc = new XmlDocument();
 		doc.Load(decryptStream);
+
+		XmlNode priceTypeNode = doc.SelectSingleNode("CashShopInfo/PriceType");
+		if (priceTypeNode != null)
+		{
+			m_priceType = (CommonDefine.CashShopPriceType)Convert.ToInt32(priceTypeNode.InnerText);
+		}
 
 		foreach (XmlNode node in doc.SelectNodes("CashShopInfo/Node"))
 		{
@@ -188,12 +195,14 @@ public class CashShopInfoManager
 	}
 
 	/// <summary>
-	/// The currency of the store prices: the Google Play prices of the table are in won.
+	/// The currency of the table's store prices (its PriceType; won when the table does not say).
 	/// </summary>
 	public CommonDefine.CashShopPriceType GetCashShopPriceType()
 	{
-		return CommonDefine.CashShopPriceType.Won;
+		return m_priceType;
 	}
+
+	CommonDefine.CashShopPriceType m_priceType = CommonDefine.CashShopPriceType.Won;
 
 	public void ClearCashShopBonusInfo()
 	{

@@ -51,9 +51,10 @@ namespace GameServer
 		/// <summary>CashShopInfo/Node (ShopType, ShopIndex, ProductID, ShopItemCnt, Price, CashPriceGoogle, CashPriceIos) for each product.</summary>
 		public static string CashShopInfo()
 		{
+			// The store prices are in won (CommonDefine.CashShopPriceType.Won).
 			return Table("CashShopInfo", Products.Select(p => new XElement("Node", E("ShopType", p.ShopType), E("ShopIndex", p.ShopIndex),
 				new XElement("ProductID", p.ProductId), E("ShopItemCnt", p.ShopItemCnt), E("Price", p.Price), E("CashPriceGoogle", p.CashPrice), E("CashPriceIos", p.CashPrice))),
-				Enumerable.Empty<XElement>());
+				new[] { E("PriceType", 0) });
 		}
 
 		static IEnumerable<int> Sports() { return Enumerable.Range(ServerState.FirstSport, ServerState.LastSport - ServerState.FirstSport + 1); }
