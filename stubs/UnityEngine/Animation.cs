@@ -51,24 +51,6 @@ namespace UnityEngine
 		{
 			if (index >= 0 && index < m_keys.Count) m_keys.RemoveAt(index);
 		}
-
-		// Cubic Hermite between neighbouring keys; clamped outside the keys.
-		public float Evaluate(float time)
-		{
-			int n = m_keys.Count;
-			if (n == 0) return 0f;
-			if (n == 1 || time <= m_keys[0].time) return m_keys[0].value;
-			if (time >= m_keys[n - 1].time) return m_keys[n - 1].value;
-			int i = 1;
-			while (m_keys[i].time < time) i++;
-			Keyframe a = m_keys[i - 1], b = m_keys[i];
-			float dt = b.time - a.time;
-			if (dt <= 0f) return b.value;
-			if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
-			float s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
-			return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * dt * a.outTangent
-				+ (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * dt * b.inTangent;
-		}
 	}
 
 	public sealed class AnimationState

@@ -46,8 +46,6 @@ namespace UnityEngine
 		internal TouchPhase m_phase;
 
 		public Vector2 position { get { return m_position; } }
-		public TouchPhase phase { get { return m_phase; } }
-		public int fingerId { get { return 0; } }
 	}
 
 	// One finger, fed by the host between frames; mouse button 0 mirrors it.
@@ -71,7 +69,6 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; internal set; }
 		public static bool GetMouseButton(int button) { return button == 0 && hasTouch && phase != TouchPhase.Ended; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && hasTouch && phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && hasTouch && phase == TouchPhase.Ended; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
 		internal static void Feed(int kind, float x, float y) { events.Enqueue(((Kind)kind, new Vector2(x, y))); }
@@ -181,12 +178,8 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { return s.ints.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return s.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return s.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Forget(key); s.ints[key] = value; Write(); }
 		public static void SetFloat(string key, float value) { Forget(key); s.floats[key] = value; Write(); }
-		public static void SetString(string key, string value) { Forget(key); s.strings[key] = value ?? ""; Write(); }
-		public static bool HasKey(string key) { return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Forget(key); Write(); }
 		public static void Save() { Write(); }
 	}
 

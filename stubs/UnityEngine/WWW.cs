@@ -18,7 +18,6 @@ namespace UnityEngine
 		string m_error;
 
 		public WWW(string url) { Start(url, null, null); }
-		public WWW(string url, WWWForm form) { Start(url, form.data, form.headers); }
 		public WWW(string url, byte[] postData, Hashtable headers) { Start(url, postData, headers); }
 
 		public bool isDone { get { return m_done; } }
@@ -105,56 +104,13 @@ namespace UnityEngine
 		internal static void Forget() { lock (pending) pending.Clear(); }
 	}
 
+	// The game fills a form and posts the bytes itself, so the form only keeps its fields.
 	public sealed class WWWForm
 	{
-		readonly List<(string name, string value, byte[] data)> fields = new List<(string, string, byte[])>();
-		readonly string boundary = "----StandInBoundary" + Guid.NewGuid().ToString("N");
+		readonly List<(string name, byte[] data)> fields = new List<(string, byte[])>();
 
 		public WWWForm() { }
 
-		public void AddField(string fieldName, string value) { fields.Add((fieldName, value ?? "", null)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
-		public void AddBinaryData(string fieldName, byte[] contents) { fields.Add((fieldName, null, contents ?? new byte[0])); }
-
-		bool Multipart { get { foreach (var f in fields) if (f.data != null) return true; return false; } }
-
-		public Hashtable headers
-		{
-			get
-			{
-				Hashtable h = new Hashtable();
-				h["Content-Type"] = Multipart ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded";
-				return h;
-			}
-		}
-
-		public byte[] data
-		{
-			get
-			{
-				if (!Multipart)
-				{
-					List<string> parts = new List<string>();
-					foreach (var f in fields) parts.Add(Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(f.value));
-					return Encoding.UTF8.GetBytes(string.Join("&", parts));
-				}
-				MemoryStream ms = new MemoryStream();
-				void W(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
-				foreach (var f in fields)
-				{
-					W("--" + boundary + "\r\n");
-					if (f.data == null)
-						W("Content-Disposition: form-data; name=\"" + f.name + "\"\r\nContent-Type: text/plain; charset=\"utf-8\"\r\n\r\n" + f.value + "\r\n");
-					else
-					{
-						W("Content-Disposition: form-data; name=\"" + f.name + "\"; filename=\"file.dat\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-						ms.Write(f.data, 0, f.data.Length);
-						W("\r\n");
-					}
-				}
-				W("--" + boundary + "--\r\n");
-				return ms.ToArray();
-			}
-		}
+		public void AddBinaryData(string fieldName, byte[] contents) { fields.Add((fieldName, contents ?? new byte[0])); }
 	}
 }
