@@ -119,7 +119,6 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName) { State(newName).clip = clip; }
 
-		public AnimationClip GetClip(string name) { return name != null && states.TryGetValue(name, out AnimationState s) ? s.clip : null; }
 
 		public bool IsPlaying(string name) { return name != null && states.TryGetValue(name, out AnimationState s) && s.playing; }
 

@@ -36,7 +36,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
+	internal enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
 	public enum KeyCode { Escape = 27 }
 
@@ -110,7 +110,6 @@ namespace UnityEngine
 	{
 		internal static string s_loadedLevelName = "";
 
-		public static string persistentDataPath { get { return EngineHost.DataPath; } }
 		public static string dataPath { get { return EngineHost.DataPath; } }
 		public static string temporaryCachePath
 		{
