@@ -13,7 +13,6 @@ public class GooglePurchase
 
 public class GoogleIAB
 {
-	static int s_testOrderCount;
 
 	public static event Action billingSupportedEvent;
 	public static event Action<string> billingNotSupportedEvent;
@@ -50,24 +49,4 @@ public class GoogleIAB
 			purchaseFailedEvent("billing stand-in: " + sku + " was not paid (no store connected)");
 	}
 
-	/// <summary>
-	/// For tests only: raises the purchase-succeeded event for sku, as if Google Play had been paid, with a receipt that
-	/// carries developerPayload (the purchase token the game server gave). Nothing in the game calls this.
-	/// </summary>
-	public static void TestCompletePurchase(string sku, string developerPayload)
-	{
-		Debug.Log("GoogleIAB.TestCompletePurchase(" + sku + "): billing stand-in, paid by the test");
-		Dictionary<string, object> receipt = new Dictionary<string, object>();
-		receipt["orderId"] = "stand-in-order-" + (++s_testOrderCount);
-		receipt["productId"] = sku;
-		receipt["purchaseState"] = 0;
-		receipt["developerPayload"] = developerPayload;
-		receipt["purchaseToken"] = "stand-in-purchase-" + sku;
-		GooglePurchase purchase = new GooglePurchase();
-		purchase.productId = sku;
-		purchase.originalJson = MiniJSON.Json.Serialize(receipt);
-		purchase.signature = "stand-in-signature";
-		if (purchaseSucceededEvent != null)
-			purchaseSucceededEvent(purchase);
-	}
 }
