@@ -105,12 +105,13 @@ public static partial class SceneTable
 		game.m_UIHoleIn.gameObject.SetActive(false);
 
 		GolfCourse(game);
+		// The course is built at a large scale: its gravity is set to match.
+		Physics.gravity = new Vector3(0f, -280f, 0f);
 
 		GolfBall ball = Root<GolfBall>("GolfBall");
 		ball.transform.position = GolfTee;
 		ball.gameObject.AddComponent<Rigidbody>();
 		ball.gameObject.AddComponent<SphereCollider>().radius = 1f;
-		ball.gameObject.AddComponent<CourseGravity>().gravity = 280f;
 		ball.m_idnr = 1;
 		ball.m_txtHoleinOne = Animated<Animation>("m_txtHoleinOne", ball.transform).gameObject;
 		ball.m_txtNicehhot = Animated<Animation>("m_txtNicehhot", ball.transform).gameObject;
@@ -199,20 +200,5 @@ public static partial class SceneTable
 	{
 		BoxCollider box = Child(name, parent, new Vector3((x0 + x1) * 0.5f, y - 20f, (z0 + z1) * 0.5f)).AddComponent<BoxCollider>();
 		box.size = new Vector3(x1 - x0, 40f, z1 - z0);
-	}
-
-	/// <summary>
-	/// The golf course's gravity (the engine's is Earth's, at the scale of metres): added to a
-	/// rigidbody that falls, on top of the engine's.
-	/// </summary>
-	class CourseGravity : MonoBehaviour
-	{
-		public float gravity;
-
-		void FixedUpdate()
-		{
-			if (rigidbody.useGravity && !rigidbody.IsSleeping())
-				rigidbody.velocity = rigidbody.velocity + Vector3.down * (gravity - 9.81f) * Time.fixedDeltaTime;
-		}
 	}
 }

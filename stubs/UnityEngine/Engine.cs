@@ -546,6 +546,7 @@ namespace UnityEngine
 				if (!go.destroyed && go.m_transform.m_parent == null && !go.keepOnLoad) DestroyGameObject(go, true);
 			Cleanup();
 			Application.s_loadedLevelName = name;
+			Physics.gravity = Physics.DefaultGravity;
 			building = true; fillDepth = 0; pending.Clear();
 			bool ok = false;
 			try { ok = EngineHost.SceneTable != null && EngineHost.SceneTable(name); }

@@ -82,6 +82,10 @@ namespace UnityEngine
 	public static class Physics
 	{
 		const int DefaultRaycastLayers = ~(1 << 2);
+		internal static readonly Vector3 DefaultGravity = new Vector3(0f, -9.81f, 0f);
+
+		// The scene's gravity (a project setting in Unity); each scene load starts from Earth's.
+		public static Vector3 gravity { get; set; } = DefaultGravity;
 
 		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -348,7 +352,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		static readonly Vector3 Gravity = new Vector3(0f, -9.81f, 0f);
 		Vector3 m_velocity;
 		bool m_sleeping;
 
@@ -371,7 +374,7 @@ namespace UnityEngine
 		internal override void EngineFixedUpdate(float dt)
 		{
 			if (m_sleeping) return;
-			if (useGravity) m_velocity = m_velocity + Gravity * dt;
+			if (useGravity) m_velocity = m_velocity + Physics.gravity * dt;
 			if (drag > 0f) m_velocity = m_velocity * Mathf.Max(0f, 1f - drag * dt);
 			transform.position = transform.position + m_velocity * dt;
 		}
