@@ -50,13 +50,10 @@ namespace GameServer
 		public Dictionary<string, Purchase> Purchases = new Dictionary<string, Purchase>();
 		/// <summary>The owned characters and equipment by id (made from the sports' starters at first use: see Endpoints.Roster).</summary>
 		public Dictionary<int, RosterItem> Chars, Equips;
-		// Social: the mailbox (null until first read, see Endpoints.GiftsOf), when stamina went to each friend, coupons used,
-		// friends bragged to, bands posted to, the profile switch, the Facebook like, and counts per kind and day.
+		// Social: the mailbox (null until first read, see Endpoints.GiftsOf), coupons used, friends bragged to, and counts per kind and day.
 		public List<Gift> Gifts;
-		public Dictionary<string, DateTime> StaminaSent = new Dictionary<string, DateTime>();
 		public HashSet<string> UsedCoupons = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-		public List<string> BoastedTo = new List<string>(), BandPosts = new List<string>();
-		public bool OpenProfile = true, LikedFacebook;
+		public List<string> BoastedTo = new List<string>();
 		public Dictionary<string, int> DailyCounts = new Dictionary<string, int>();
 		/// <summary>The week (WeekKey) that ended last for this account and its total weekly best then; the week whose ranking the account was last shown.</summary>
 		public int LastWeekKey, LastWeekScore, LastWeekShown;

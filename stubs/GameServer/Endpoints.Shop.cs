@@ -148,15 +148,6 @@ namespace GameServer
 			return error == null ? to : null;
 		}
 
-		// In: PurchaseType, ToUID. Checks a cash gift could be sent; Out: Result.
-		static Dictionary<string, object> BuyCashPreset(ServerState s, Params p, Account a)
-		{
-			int purchaseType;
-			Dictionary<string, object> error;
-			Receiver(s, p, a, out purchaseType, out error);
-			return error ?? Ok();
-		}
-
 		// In: ProductID, PurchaseType, ToUID, SportsType, PassiveBuffID. Out: PurchaseToken, which the store carries as the developer payload of its receipt.
 		static Dictionary<string, object> BuyCash_Step1(ServerState s, Params p, Account a)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the social endpoints (mailbox, coupon, stamina to friends, invites, profile and its switches, brag, band post, Facebook like). Plain stand-in: an in-memory account per UID; not the real server.
+// Stand-in for the game's server: the social endpoints (mailbox, coupon, the friends' switches, brag). Plain stand-in: an in-memory account per UID; not the real server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace GameServer
 	{
 		// GiftItemID values (CommonDefine.GiftItemID).
 		public const int GiftStamina = 1, GiftGameMoney = 2, GiftCash = 3, GiftPoint = 4;
-		public const int StaminaSendCooldownSec = 60 * 60 * 3, GiftDays = 7, InviteLimit = 30, BoastGiftPoint = 6, BandPostGiftPoint = 6;
+		public const int GiftDays = 7, BoastGiftPoint = 6;
 		/// <summary>The coupon codes the stand-in knows, each paying its gift into the mailbox once per account.</summary>
 		public static readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase)
 		{
@@ -123,29 +123,6 @@ namespace GameServer
 			return string.IsNullOrEmpty(uid) || uid == a.Uid || !a.Friends.Contains(uid) ? null : s.GetAccount(uid);
 		}
 
-		// In: ToUID. Puts 1 stamina in the friend's mailbox. Not a friend → NotExistsTargetUser; the friend refuses stamina →
-		// DeniedReceiveStamina; sent to that friend less than 3 hours ago → Social_WaitAMonth. Out: b95 seconds until the next send.
-		static Dictionary<string, object> SendStamina(ServerState s, Params p, Account a)
-		{
-			Account f = FriendOf(s, a, p.Str("ToUID"));
-			if (f == null) return Fail(eErrorCode.NotExistsTargetUser);
-			if (!f.ReceiveStamina) return Fail(eErrorCode.DeniedReceiveStamina);
-			if (StaminaCooldownLeft(s, a, f.Uid) > 0) return Fail(eErrorCode.Social_WaitAMonth);
-			a.StaminaSent[f.Uid] = s.Now();
-			AddGift(s, f, a.Uid, string.Empty, GiftStamina, 1, false);
-			Dictionary<string, object> r = Ok();
-			r[K.RemainSendTime] = StaminaSendCooldownSec;
-			return r;
-		}
-
-		/// <summary>Seconds before the account may send stamina to uid again (0: now).</summary>
-		public static int StaminaCooldownLeft(ServerState s, Account a, string uid)
-		{
-			DateTime last;
-			if (!a.StaminaSent.TryGetValue(uid, out last)) return 0;
-			return Math.Max(0, StaminaSendCooldownSec - (int)(s.Now() - last).TotalSeconds);
-		}
-
 		// In: ToUID. Out: v04 whether that friend receives stamina (and so brags and gifts).
 		static Dictionary<string, object> CheckReceiveStaminaOnOff(ServerState s, Params p, Account a)
 		{
@@ -166,53 +143,6 @@ namespace GameServer
 			return r;
 		}
 
-		// The account's switches. In: v04 / v05 / v11. Out: the switch as now set.
-		static Dictionary<string, object> ReceiveStaminaOnOff(ServerState s, Params p, Account a)
-		{
-			if (!p.Has(K.IsReceiveStamina)) return Fail(eErrorCode.Unknow);
-			a.ReceiveStamina = p.Bool(K.IsReceiveStamina);
-			Dictionary<string, object> r = Ok();
-			r[K.IsReceiveStamina] = a.ReceiveStamina;
-			return r;
-		}
-
-		static Dictionary<string, object> OpenProfileOnOff(ServerState s, Params p, Account a)
-		{
-			if (!p.Has(K.IsOpenProfile)) return Fail(eErrorCode.Unknow);
-			a.OpenProfile = p.Bool(K.IsOpenProfile);
-			Dictionary<string, object> r = Ok();
-			r[K.IsOpenProfile] = a.OpenProfile;
-			return r;
-		}
-
-		static Dictionary<string, object> ReceiveChallengeOnOff(ServerState s, Params p, Account a)
-		{
-			if (!p.Has(K.IsReceiveChallenge)) return Fail(eErrorCode.Unknow);
-			a.ReceiveChallenge = p.Bool(K.IsReceiveChallenge);
-			Dictionary<string, object> r = Ok();
-			r[K.IsReceiveChallenge] = a.ReceiveChallenge;
-			return r;
-		}
-
-		// In: ToUID. A friend whose profile is closed → NoPermission. Out: Name, ProfileURL, a85 level, a12/a13 bests, b50/b49/b51 wins/draws/losses.
-		static Dictionary<string, object> Profile(ServerState s, Params p, Account a)
-		{
-			string uid = p.Str("ToUID");
-			Account f = uid == a.Uid ? a : FriendOf(s, a, uid);
-			if (f == null) return Fail(eErrorCode.NotExistsTargetUser);
-			if (f != a && !f.OpenProfile) return Fail(eErrorCode.NoPermission);
-			Dictionary<string, object> r = Ok();
-			r["Name"] = f.Name;
-			r[K.ProfileURL] = f.ProfileUrl;
-			r[K.UserLevel] = f.Level;
-			r[K.BScore] = f.TotalBest;
-			r[K.WBScore] = f.TotalWeeklyBest;
-			r[K.WinCnt] = f.Win;
-			r[K.DrawCnt] = f.Draw;
-			r[K.LoseCnt] = f.Lose;
-			return r;
-		}
-
 		// In: ToUID, the friend bragged to. Pays 6 gift points, up to DailyLimit_SendGameMessageCount (5) brags a day
 		// (then GameMessageCountLimit). Not a friend → NotExistsTargetUser. Out: a76 gift points.
 		static Dictionary<string, object> BoastToFriend(ServerState s, Params p, Account a)
@@ -224,41 +154,6 @@ namespace GameServer
 			a.GiftPoint += BoastGiftPoint;
 			Dictionary<string, object> r = Ok();
 			r[K.RemainGiftPoint] = a.GiftPoint;
-			return r;
-		}
-
-		// In: BandKey, the band posted to. Pays 6 gift points, within the same daily limit. Out: a76.
-		static Dictionary<string, object> BandMessage(ServerState s, Params p, Account a)
-		{
-			string key = p.Str(K.BandKey);
-			if (string.IsNullOrEmpty(key)) return Fail(eErrorCode.Unknow);
-			if (!CountToday(s, a, "band")) return Fail(eErrorCode.GameMessageCountLimit);
-			a.BandPosts.Add(key);
-			a.GiftPoint += BandPostGiftPoint;
-			Dictionary<string, object> r = Ok();
-			r[K.RemainGiftPoint] = a.GiftPoint;
-			return r;
-		}
-
-		// The Facebook like: 5 cash into the mailbox, once per account (then AlreadyHave).
-		static Dictionary<string, object> LikeFaceBook(ServerState s, Params p, Account a)
-		{
-			if (a.LikedFacebook) return Fail(eErrorCode.AlreadyHave);
-			a.LikedFacebook = true;
-			AddGift(s, a, string.Empty, "LikeFacebook", GiftCash, 5, false);
-			return Ok();
-		}
-
-		// In: ToUID (the UIDs invited). Counts them; more than 30 in a day → FriendInviteCountLimit. Out: the account's invited total (InvitedFriendTotalCount).
-		static Dictionary<string, object> InviteFriend(ServerState s, Params p, Account a)
-		{
-			List<string> uids = p.Strs("ToUID");
-			if (uids == null || uids.Count == 0) return Fail(eErrorCode.Unknow);
-			for (int i = 0; i < uids.Count; i++)
-				if (!CountToday(s, a, "invite", InviteLimit)) return Fail(eErrorCode.FriendInviteCountLimit);
-			a.InvitedFriendCount += uids.Count;
-			Dictionary<string, object> r = Ok();
-			r[K.InvitedFriendTotalCount] = a.InvitedFriendCount;
 			return r;
 		}
 

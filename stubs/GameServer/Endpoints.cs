@@ -296,7 +296,7 @@ namespace GameServer
 				info[uid] = new Dictionary<string, object>
 				{
 					[K.UserLevel] = f.Level, [K.BScore] = f.TotalBest, [K.WBScore] = f.TotalWeeklyBest,
-					[K.IsReceiveStamina] = f.ReceiveStamina, [K.RemainSendTime] = StaminaCooldownLeft(s, a, f.Uid), [K.IsDormantUser] = false,
+					[K.IsReceiveStamina] = f.ReceiveStamina, [K.RemainSendTime] = 0, [K.IsDormantUser] = false,
 					["Name"] = f.Name, [K.ProfileURL] = f.ProfileUrl, [K.IsReceiveChallenge] = f.ReceiveChallenge,
 					[K.WinCnt] = f.Win, [K.DrawCnt] = f.Draw, [K.LoseCnt] = f.Lose,
 					[K.ArrSports] = f.Sports.Values.Select(x => (object)new Dictionary<string, object>
