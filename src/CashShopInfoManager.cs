@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using System.IO;
 using System.Xml;
 using System.Collections.Generic;
-using DaltaRio;
 
 /// <summary>
 /// The shop's products per shop type (game money, cash, stamina, gift point), and the shop
@@ -25,6 +23,9 @@ public class CashShopInfoManager
 	HotDealInfo m_hotDealInfo = new HotDealInfo();
 	// 상품별 보너스 (ProductID -> 보너스)
 	Dictionary<string, CashShopBonusInfo> m_dictCashShopBonusInfo = new Dictionary<string, CashShopBonusInfo>();
+
+	CommonDefine.CashShopPriceType m_priceType = CommonDefine.CashShopPriceType.Won;
+	PackageHotDealInfo m_packageHotDealInfo = null;
 
 	static CashShopInfoManager m_instance = null;
 	public static CashShopInfoManager Instance
@@ -106,39 +107,30 @@ public class CashShopInfoManager
 	// CashShopInfo/PriceType (CommonDefine.CashShopPriceType), the currency of the store prices, may be left out (won).
 	private void LoadCashShopInfo()
 	{
-		string path = Path.Combine(CommonDefine.DataPath(), cashshopinfo_filename);
-		if (File.Exists(path) == false)
+		XmlDocument doc = ContentsTable.Load(cashshopinfo_filename, "CashShopInfoManager", "shop");
+		if (doc == null)
 		{
-			Debug.Log("CashShopInfoManager: no " + cashshopinfo_filename + " in the data folder, the shops are empty");
 			return;
 		}
 
-		MemoryStream decryptStream = new MemoryStream(XtsDecrypt.Decrypt(File.ReadAllBytes(path)));
-		XmlDocument doc = new XmlDocument();
-		doc.Load(decryptStream);
-
-		XmlNode priceTypeNode = doc.SelectSingleNode("CashShopInfo/PriceType");
-		if (priceTypeNode != null)
-		{
-			m_priceType = (CommonDefine.CashShopPriceType)Convert.ToInt32(priceTypeNode.InnerText);
-		}
+		m_priceType = (CommonDefine.CashShopPriceType)ContentsTable.GetOptionalInt(doc.SelectSingleNode("CashShopInfo"), "PriceType", (int)m_priceType);
 
 		foreach (XmlNode node in doc.SelectNodes("CashShopInfo/Node"))
 		{
-			CommonDefine.CashShopType shopType = (CommonDefine.CashShopType)Convert.ToInt32(node.SelectSingleNode("ShopType").InnerText);
-			int shopIndex = Convert.ToInt32(node.SelectSingleNode("ShopIndex").InnerText);
+			CommonDefine.CashShopType shopType = (CommonDefine.CashShopType)ContentsTable.GetInt(node, "ShopType");
+			int shopIndex = ContentsTable.GetInt(node, "ShopIndex");
 
 			CashShopInfo info = new CashShopInfo(shopIndex,
-				ReadInt(node, "ShopItemCnt", 0),
-				ReadInt(node, "Price", 0),
-				ReadInt(node, "IconIndex", 0),
-				ReadInt(node, "CashPriceGoogle", 0),
-				ReadInt(node, "CashPriceIos", 0),
-				ReadInt(node, "DiscountRate", 0),
-				(node.SelectSingleNode("ProductID") != null) ? node.SelectSingleNode("ProductID").InnerText : string.Empty,
-				(CommonDefine.HotDealType)ReadInt(node, "HotDealType", (int)CommonDefine.HotDealType.None),
-				ReadInt(node, "HotDealRefItemCnt", 0),
-				ReadInt(node, "PackageItemID", 0));
+				ContentsTable.GetOptionalInt(node, "ShopItemCnt", 0),
+				ContentsTable.GetOptionalInt(node, "Price", 0),
+				ContentsTable.GetOptionalInt(node, "IconIndex", 0),
+				ContentsTable.GetOptionalInt(node, "CashPriceGoogle", 0),
+				ContentsTable.GetOptionalInt(node, "CashPriceIos", 0),
+				ContentsTable.GetOptionalInt(node, "DiscountRate", 0),
+				ContentsTable.GetOptionalText(node, "ProductID"),
+				(CommonDefine.HotDealType)ContentsTable.GetOptionalInt(node, "HotDealType", (int)CommonDefine.HotDealType.None),
+				ContentsTable.GetOptionalInt(node, "HotDealRefItemCnt", 0),
+				ContentsTable.GetOptionalInt(node, "PackageItemID", 0));
 
 			if (m_dictShopInfo.ContainsKey(shopType) == false)
 			{
@@ -152,16 +144,6 @@ public class CashShopInfoManager
 		{
 			listShopInfo.Sort((info1, info2) => info1.shopIndex.CompareTo(info2.shopIndex));
 		}
-	}
-
-	private static int ReadInt(XmlNode node, string name, int defaultValue)
-	{
-		XmlNode child = node.SelectSingleNode(name);
-		if (child == null)
-		{
-			return defaultValue;
-		}
-		return Convert.ToInt32(child.InnerText);
 	}
 
 	public int GetShopItemCnt(CommonDefine.CashShopType shopType, int shopIndex)
@@ -201,8 +183,6 @@ public class CashShopInfoManager
 	{
 		return m_priceType;
 	}
-
-	CommonDefine.CashShopPriceType m_priceType = CommonDefine.CashShopPriceType.Won;
 
 	public void ClearCashShopBonusInfo()
 	{
@@ -355,8 +335,6 @@ public class CashShopInfoManager
 	{
 		return AssetBundleManager.Instance.GetHotDealImagePackage(PackageInfo.GetPackageAssetId(packageId));
 	}
-
-	PackageHotDealInfo m_packageHotDealInfo = null;
 
 	private PackageHotDealInfo PackageInfo
 	{

@@ -21,6 +21,8 @@ public class ChallengeManager
 	CommonDefine.Game m_selectChallengeGame = CommonDefine.Game.None;
 	// StartGame이 보낸 도전 번호 (b94), 없으면 -1
 	int m_challengeKey = -1;
+	//지금 플레이하는 도전 (받은 도전에 응하거나, 새로 보내거나, 다시 보내는 도전)
+	ReceiveChallengeInfo m_playChallenge = null;
 
 	static ChallengeManager m_instance = null;
 	public static ChallengeManager Instance
@@ -105,9 +107,6 @@ public class ChallengeManager
 		m_selectChallengeGame = game;
 		m_challengeKey = challengeKey;
 	}
-
-	//지금 플레이하는 도전 (받은 도전에 응하거나, 새로 보내거나, 다시 보내는 도전)
-	ReceiveChallengeInfo m_playChallenge = null;
 
 	/// <summary>
 	/// The challenge being played; null when the game is not a challenge.

@@ -7,9 +7,9 @@ using System.Collections.Generic;
 using DaltaRio;
 
 /// <summary>
-/// What the character table (CharacterInfo.xts) and the equipment table (EquipmentInfo.xts) read
-/// alike: the file, XtsDecrypt-ciphered XML in the data folder that the resource patch delivers,
-/// and the row parts written the same way in both. A row that lacks a required child or holds a
+/// What the character table (CharacterInfo.xts), the equipment table (EquipmentInfo.xts) and the
+/// shop table (CashShopInfo.xts) read alike: the file, XtsDecrypt-ciphered XML in the data folder
+/// that the resource patch delivers, and the row parts written the same way in them. A row that lacks a required child or holds a
 /// non-number throws, like the other data files.
 /// </summary>
 public static class ContentsTable
@@ -48,6 +48,15 @@ public static class ContentsTable
 	{
 		XmlNode child = node.SelectSingleNode(name);
 		return (child != null) ? child.InnerText : string.Empty;
+	}
+
+	/// <summary>
+	/// A number child that may be left out: defaultValue then.
+	/// </summary>
+	public static int GetOptionalInt(XmlNode node, string name, int defaultValue)
+	{
+		XmlNode child = node.SelectSingleNode(name);
+		return (child != null) ? Convert.ToInt32(child.InnerText) : defaultValue;
 	}
 
 	/// <summary>

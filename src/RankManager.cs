@@ -11,6 +11,12 @@ public class RankManager
 	//주간 전체 랭킹 (점수가 높은 순)
 	RankInfo[] m_totalRanks = new RankInfo[0];
 
+	//종목별 주간 랭킹 (점수가 높은 순)
+	Dictionary<CommonDefine.Game, RankInfo[]> m_dictSportRanks = new Dictionary<CommonDefine.Game, RankInfo[]>();
+
+	int m_lastUpdateTotalRankUp = 0;
+	int m_lastUpdateSportRankUp = 0;
+
 	// The tournament end on the realtimeSinceStartup clock.
 	float m_fTournamentEndTime = 0.0f;
 
@@ -121,9 +127,6 @@ public class RankManager
 		return System.Array.FindIndex(m_totalRanks, info => info.isMe) + 1;
 	}
 
-	//종목별 주간 랭킹 (점수가 높은 순)
-	Dictionary<CommonDefine.Game, RankInfo[]> m_dictSportRanks = new Dictionary<CommonDefine.Game, RankInfo[]>();
-
 	/// <summary>
 	/// Rebuilds the sport's ranking from the player's weekly best in that sport and each game
 	/// friend's, highest first; equal scores keep the player ahead.
@@ -149,7 +152,6 @@ public class RankManager
 		get { return m_lastUpdateTotalRankUp; }
 		set { m_lastUpdateTotalRankUp = value; }
 	}
-	int m_lastUpdateTotalRankUp = 0;
 
 	/// <summary>
 	/// Places gained in the sport's ranking by the last finished match (0 when none).
@@ -171,5 +173,4 @@ public class RankManager
 		}
 		return m_dictSportRanks[game];
 	}
-	int m_lastUpdateSportRankUp = 0;
 }
