@@ -413,7 +413,7 @@ namespace GameServer
 
 		// ---- gacha ----
 
-		// GachaType 0 Char_Once / 1 Equip_Once: 30 cash; 2 Char_Normal_Once / 3 Equip_Normal_Once: 10000 game money (as ServiceData's GachaCostInfo).
+		// GachaType 0 Char_Once / 1 Equip_Once: 30 cash; 2 Char_Normal_Once / 3 Equip_Normal_Once: 10000 game money (ServiceData sends them as GachaCostInfo).
 		static readonly int[][] GachaCost = { new[] { 1, 30 }, new[] { 1, 30 }, new[] { 0, 10000 }, new[] { 0, 10000 } };
 		static readonly Random s_gachaRandom = new Random(7);
 

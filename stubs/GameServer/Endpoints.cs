@@ -262,10 +262,10 @@ namespace GameServer
 				[K.SRef_StaminaRecoverySec] = s.StaminaRecoverySec,
 				[K.SRef_SendStaminaDelayTime] = 1,
 				[K.SRef_EquipDurabilityMax] = ServerState.EquipDurabilityMax,
-				[K.SRef_EquipRepairGameMoney] = 2000,
+				[K.SRef_EquipRepairGameMoney] = RepairGameMoney,
 				[K.ServerVersion] = "1",
-				// GachaType Char_Once, Equip_Once (cash), Char_Normal_Once, Equip_Normal_Once (game money), Christmas_Once (cash).
-				[K.GachaCostInfo] = new List<object> { Gacha(0, 1, 30), Gacha(1, 1, 30), Gacha(2, 0, 10000), Gacha(3, 0, 10000), Gacha(4, 1, 10) },
+				// The gachas BuyGacha sells (GachaCost), then Christmas_Once (10 cash).
+				[K.GachaCostInfo] = GachaCost.Select((cost, type) => (object)Gacha(type, cost[0], cost[1])).Append(Gacha(4, 1, 10)).ToList(),
 				[K.ArrDailyAttendanceReward] = ServerState.AttendanceRewards.Select(x => (object)new Dictionary<string, object>
 					{ [K.DailyAttendanceCnt] = x[0], [K.DailyAttendanceRewardType] = x[1], [K.Amount] = x[2] }).ToList(),
 				[K.EventSwitch_LikeFaceBook] = new Dictionary<string, object> { [K.IsOn] = false },
