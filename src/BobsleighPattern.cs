@@ -280,8 +280,8 @@ public class BobsleighPattern : MonoBehaviour
         }
         else
         {
-			// After every 5 seconds of straight track, a side line is chosen 50/50, or a corner
-			// instead with pecent chance.
+			// After every 5 seconds of straight track, a straight piece shifted left or right
+			// (Rail_S_Begin / Rail_S_End) is chosen 50/50, or a corner instead with pecent chance.
 			if (GetRailTime(type) >= 5)
 			{
 	            SetRailTime(type, 0);

@@ -123,7 +123,7 @@ public class EquipmentSkillInfo
     /// <returns></returns>
     public bool IsEnableSkill(CommonDefine.Game game)
     {
-        // EQUIP_GAME_ALL makes the skill apply in every game. Otherwise it applies only in the one
+        // Game.All makes the skill apply in every game. Otherwise it applies only in the one
         // matching game.
         if(CommonDefine.Game.All == m_gameType)
         {
