@@ -187,15 +187,18 @@ public class BootTests
 	[Fact]
 	public void PatchWritesOnlyInsideTheDataFolder()
 	{
-		Boot();
-		MethodInfo inside = typeof(ResourceManager).GetMethod("IsInsideDataPath", BindingFlags.Static | BindingFlags.NonPublic);
-		Func<string, bool> check = p => (bool)inside.Invoke(null, new object[] { p });
-		string cache = CommonDefine.DataPath();
-
-		Assert.True(check(cache));
-		Assert.True(check(Path.Combine(cache, "Sound", "bgm.ab")));
-		Assert.False(check(Path.Combine(cache, "..", "res")));
-		Assert.False(check(cache + "2" + Path.DirectorySeparatorChar + "res"));
+		string data = Boot();
+		string zip = Path.Combine(data, "patch.zip");
+		using (var z = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(zip)))
+			foreach (string name in new[] { "Sound/bgm.ab", "../escape.ab" })
+			{
+				z.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+				z.Write(new byte[] { 1 }, 0, 1);
+			}
+		ResourceManager.Instance.ProcessPatch(2, new[] { new Uri(zip).AbsoluteUri });
+		Assert.True(EngineHost.RunUntil(() => ResourceManager.Instance.ResourceVersion == 2, 10f));
+		Assert.True(File.Exists(CacheFile(data, Path.Combine("Sound", "bgm.ab"))));
+		Assert.False(File.Exists(Path.Combine(data, "escape.ab")));
 	}
 
 	// J4
@@ -241,7 +244,8 @@ public class BootTests
 		Assert.Equal("MessageBox_Error_ExitGame", AwaitMessage());
 		Assert.False(EngineHost.QuitRequested);
 		ClickMessageOk();
-		Assert.True(EngineHost.QuitRequested);		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.True(EngineHost.QuitRequested);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
 	[Fact]
@@ -253,7 +257,8 @@ public class BootTests
 		CSApi.Instance.GameLogin(null);
 		Assert.Equal("MessageBox_Error_InvalidToken", AwaitMessage());
 		Assert.Equal(new[] { "Title", "Loading", "Title" }, Levels(ClickMessageOk));
-		Assert.False(EngineHost.QuitRequested);		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.False(EngineHost.QuitRequested);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
 	[Fact]
@@ -265,7 +270,8 @@ public class BootTests
 		Click("loginButton");
 		Assert.Equal("MessageBox_WWWError", AwaitMessage());
 		Assert.False(EngineHost.QuitRequested);
-		Assert.Empty(EngineHost.OpenedUrls);		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.Empty(EngineHost.OpenedUrls);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
 	// J5

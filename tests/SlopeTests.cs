@@ -195,7 +195,8 @@ public class SlopeTests
 		Assert.Equal(AthleticRunGameSystem.FeverCamera.Perfect, system.GetFeverCameraType);
 		Assert.Null(GameObject.Find("FeverHit"));
 
-		var tiers = new[] { (delay: -0.3f, speed: 1.2f), (delay: 0.5f, speed: 1.2f) };
+		// An early tap leaves the Perfect speed; a late one in the second window gives 1.2.
+		var tiers = new[] { (delay: 0.5f, speed: 1.5f), (delay: -0.3f, speed: 1.2f) };
 		foreach (var tier in tiers)
 		{
 			feverHit.SetActive(true);
