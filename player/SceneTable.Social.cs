@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The social popups of the main menu scene: the mailbox the navigation bar opens, the coupon popup
-/// in the options, the share list with its brag popup, and the BAND SDK's listener. The engine fills the rest of their fields.
+/// The social popups of the main menu scene: the mailbox and the options (with their coupon popup) the navigation bar
+/// opens, the share list with its brag popup, and the BAND SDK's listener. The engine fills the rest of their fields.
 /// </summary>
 public static partial class SceneTable
 {
@@ -33,15 +33,15 @@ public static partial class SceneTable
 		mailBox.mailBoxMasterBox = MailList(mailBox, "mailBoxMasterBox", UIPopupPanelMailBox.MailType.Master);
 		navi.uiPopupPanelMailBox = mailBox;
 
-		// The coupon popup opens from the options.
-		UIPopupPanel option = Root<UIPopupPanel>("uiPopupPanelOption");
+		// The options, closed by their close button; the coupon popup opens from them.
+		UIPopupPanelOption option = Closable(Root<UIPopupPanelOption>("uiPopupPanelOption"));
+		option.uiPopupPanelCoupon = Root<UIPopupPanelCoupon>("uiPopupPanelCoupon");
 		navi.uiPopupPanelOption = option;
-		PopupButton("btnCoupon", option.transform, Root<UIPopupPanelCoupon>("uiPopupPanelCoupon"));
 
 		// The share list of the total ranking opens from the rank screen; each friend in it opens the brag popup.
 		UIPopupPanelShareOne shareOne = Root<UIPopupPanelShareOne>("uiPopupPanelShareOne");
 		shareOne.shareOneFriendOne = Child("shareOneFriendOne", shareOne.transform, Vector3.zero).AddComponent<ShareOneFriendOne>();
-		UIPopupPanelShare share = Root<UIPopupPanelShare>("uiPopupPanelShare");
+		UIPopupPanelShare share = Closable(Root<UIPopupPanelShare>("uiPopupPanelShare"));
 		share.uiGrid = Child("uiGrid", share.transform, Vector3.zero).AddComponent<UIGrid>();
 		ShareFriendOne slot = Template("oneSlotOriginalObject", share.uiGrid.transform).AddComponent<ShareFriendOne>();
 		slot.uiPopupPanelShareOne = shareOne;

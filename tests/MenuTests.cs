@@ -11,9 +11,9 @@ public class MenuTests
 	/// <summary>
 	/// The main menu of a fresh stand-in account with full stamina, its entry popups closed.
 	/// </summary>
-	static void Login(bool closePopups = true)
+	static string Login(bool closePopups = true, string data = null)
 	{
-		TestGame.LogIn();
+		data = TestGame.LogIn(data);
 		Account account = TestGame.Server.State.GetAccount(Uid);
 		account.Stamina = account.MaxStamina;
 		AccountManager.Instance.LoginInfo.ChangeStamina(account.Stamina);
@@ -23,6 +23,7 @@ public class MenuTests
 			Click(GameObject.Find("btnClose") != null ? "btnClose" : "btnCancel");
 			EngineHost.RunFor(0.5f);
 		}
+		return data;
 	}
 
 	static void Click(string name)
@@ -215,6 +216,29 @@ public class MenuTests
 		Click("btnOk");
 		Assert.True(EngineHost.RunUntil(() => TestGame.Server.State.GetAccount(Uid).Cash > cash, 5f));
 		Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith("market://"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// Issue 16: music switched off in the option popup is off after the game is started again on the same data folder;
+	// the coupon button shows only while the server's coupon event is on. The popup closes with the back key.
+	[Fact]
+	public void OptionSwitchedInThePopupOutlastsARestart()
+	{
+		string data = Login();
+		Click("btnOption");
+		Assert.True(Shown("btnCoupon"));
+		Click("btnBgm");
+		Assert.Equal("Option_Off", GameObject.Find("labelBgm").GetComponent<UILabel>().text);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, UIPopupPanelManager.CurrentLevel);
+
+		Login(data: data);
+		OptionManager.Instance.IsShowCoupon = false;
+		Click("btnOption");
+		Assert.False(OptionManager.Instance.IsBgm);
+		Assert.Equal("Option_Off", GameObject.Find("labelBgm").GetComponent<UILabel>().text);
+		Assert.False(Shown("btnCoupon"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }

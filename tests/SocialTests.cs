@@ -140,6 +140,9 @@ public class SocialTests
 			Assert.True(EngineHost.RunUntil(() => account.BoastedTo.Contains(friend), 5f));
 			Assert.Contains(log, line => line.StartsWith("FB.Feed(to " + friend));
 			Assert.True(EngineHost.RunUntil(() => AccountManager.Instance.GiftPoint == account.GiftPoint, 5f));
+			// The share list closes with its close button.
+			Click("uiPopupPanelShare/btnClose");
+			Assert.Null(GameObject.Find("uiPopupPanelShare"));
 		}
 		finally
 		{
