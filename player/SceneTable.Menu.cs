@@ -17,7 +17,9 @@ public static partial class SceneTable
 		RosterContents(menu.uiPopupPanelCharacterReady);
 		menu.uiPopupPanelItemSelect = MenuPanel<UIPopupPanel>(menu, "uiPopupPanelItemSelect");
 		// The navigation bar is the top menu; the character the player holds for the sport stands behind every screen.
-		menu.uiPopupPanelTopMenu = MenuPanel<UIPopupPanelNavi>(menu, "uiPopupPanelNavi");
+		UIPopupPanelNavi navi = MenuPanel<UIPopupPanelNavi>(menu, "uiPopupPanelNavi");
+		navi.uiPopupPanelGachas = GachaPopups(menu.uiPopupPanelCharacterReady.uiPopupPanelContentsSelect);
+		menu.uiPopupPanelTopMenu = navi;
 		menu.uiPopupPanelBack = MenuPanel<UIPopupPanelPlayerManager3D>(menu, "uiPopupPanelPlayerManager3D");
 		// The sport's flag comes in as the eyecatch on the way to the ready screen; one texture slot a sport.
 		UIPopupPanelCharacterReadyFlag flag = MenuPanel<UIPopupPanelCharacterReadyFlag>(menu, "uiPopupPanelCharacterReadyFlag");

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The roster in the main menu: the ready screen's character and equipment lists (UIPopupPanelContentsSelect), each with its
-/// slot templates (gacha first, then one slot an item), its grid and the level-up, result, free-play and Halloween popups.
+/// slot templates (gacha first, then one slot an item), its grid and the level-up, result, free-play and Halloween popups;
+/// and the navigation bar's gacha popups.
 /// </summary>
 public static partial class SceneTable
 {
@@ -48,5 +49,40 @@ public static partial class SceneTable
 		slot.contentsSelectCharacter = characters;
 		slot.contentsSelectEquipment = equipments;
 		return slot.gameObject;
+	}
+
+	/// <summary>
+	/// The navigation bar's gacha popups in UIPopupPanelManager.EUIPopupGacha's order, each with its gacha slot (reporting
+	/// to the roster's lists) and a close button: Diamond draws a character for cash (Char_Once), Gold for game money
+	/// (Char_Normal_Once), as the login's GachaCostInfo prices them.
+	/// </summary>
+	static UIPopupPanel[] GachaPopups(UIPopupPanelContentsSelect select)
+	{
+		ContentsSelectCharacter characters = select.contentsCharacter.GetComponent<ContentsSelectCharacter>();
+		ContentsSelectEquipment equipments = select.contentsEquipment.GetComponent<ContentsSelectEquipment>();
+		CommonDefine.GachaType[] types = { CommonDefine.GachaType.Char_Once, CommonDefine.GachaType.Char_Normal_Once };
+		UIPopupPanel[] popups = new UIPopupPanel[types.Length];
+		for (int i = 0; i < popups.Length; i++)
+		{
+			popups[i] = Closable(Root<UIPopupPanel>("uiPopupPanelGacha" + (UIPopupPanelManager.EUIPopupGacha)i));
+			GameObject slot = GachaSlot(popups[i].transform, characters, equipments);
+			slot.name = "gachaSlot";
+			slot.AddComponent<SceneGachaSlot>().gachaType = types[i];
+		}
+		return popups;
+	}
+
+	/// <summary>
+	/// Host side, not the game's: plays a gacha popup's slot with the popup's gacha type each time the popup opens, as
+	/// the roster's lists play theirs when they make it.
+	/// </summary>
+	public class SceneGachaSlot : MonoBehaviour
+	{
+		public CommonDefine.GachaType gachaType;
+
+		void OnEnable()
+		{
+			GetComponent<ContentsSelectGachaSlot>().Play(gachaType);
+		}
 	}
 }

@@ -219,6 +219,39 @@ public class MenuTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	// Issue 16: the navigation bar's gacha draws a character for 30 cash; the gold gacha's 10000 game money is more than a
+	// new account holds: refused, the game-money shop opens. Each closes with its close button.
+	[Fact]
+	public void GachaFromTheNavigationBar()
+	{
+		TestGame.Server.State.CreateAccount(Uid, "Sam Player", null).Cash = 30;
+		Login();
+		Account account = TestGame.Server.State.GetAccount(Uid);
+		int chars = account.Chars.Count;
+		Click("btnGacha");
+		Assert.Equal("Number 30", GameObject.Find("gachaSlot/labelPrice").GetComponent<UILabel>().text);
+		Click("gachaSlot/btnBuy");
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => Shown("btnCenterOk"), 5f));
+		Assert.StartsWith("MessageBox_Gacha_Success", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Assert.Equal((0, chars + 1), (account.Cash, account.Chars.Count));
+		Click("btnCenterOk");
+		Click("uiPopupPanelGachaDiamond/btnClose");
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, UIPopupPanelManager.CurrentLevel);
+
+		UIPopupPanelManager.CurrentGacha = UIPopupPanelManager.EUIPopupGacha.Gold;
+		Click("btnGacha");
+		Assert.False(Shown("uiPopupPanelGachaDiamond"));
+		int money = account.GameMoney;
+		Click("uiPopupPanelGachaGold/gachaSlot/btnBuy");
+		Assert.Equal("MessageBox_Gacha_GameMoney 10000", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => Shown("cashShopGameMoney"), 5f));
+		Assert.Equal((money, chars + 1), (account.GameMoney, account.Chars.Count));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	// Issue 16: music switched off in the option popup is off after the game is started again on the same data folder;
 	// the coupon button shows only while the server's coupon event is on. The popup closes with the back key.
 	[Fact]
