@@ -37,13 +37,32 @@ public static partial class SceneTable
 
 		// The menu's entry popups and the stamina popup close with their own close button.
 		menu.uiPopupPanelMsgBoxQuit = MenuPanel<UIPopupPanelMsgBoxQuit>(menu, "uiPopupPanelMsgBoxQuit");
-		menu.uiPopupPanelDailyReward = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelDailyReward"));
+		menu.uiPopupPanelDailyReward = DailyReward(menu);
 		menu.uiPopupPanelFirstLogin = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelFirstLogin"));
 		menu.uiPopupPanelLastWeekRank = Closable(MenuPanel<UIPopupPanel>(menu, "uiPopupPanelLastWeekRank"));
 		menu.uiPopupPanelStaminaDetail = Closable(MenuPanel<UIPopupPanelStaminaDetail>(menu, "uiPopupPanelStaminaDetail"));
 		Shop(menu);
 		SocialPopups(menu);
 		ChallengePopups(menu);
+	}
+
+	/// <summary>
+	/// The daily reward popup: a day slot (Day1, Day2...) a day of the attendance cycle the server sends (the stand-in's
+	/// three days), each with its reward label and today's mark.
+	/// </summary>
+	static UIPopupPanelDailyReward DailyReward(Mainmenu menu)
+	{
+		const int days = 3;
+		UIPopupPanelDailyReward dailyReward = Closable(MenuPanel<UIPopupPanelDailyReward>(menu, "uiPopupPanelDailyReward"));
+		dailyReward.labelRewards = new UILabel[days];
+		dailyReward.objTodays = new GameObject[days];
+		for (int i = 0; i < days; i++)
+		{
+			Transform day = Child("Day" + (i + 1), dailyReward.transform, Vector3.zero).transform;
+			dailyReward.labelRewards[i] = Child("labelReward", day, Vector3.zero).AddComponent<UILabel>();
+			dailyReward.objTodays[i] = Child("objToday", day, Vector3.zero);
+		}
+		return dailyReward;
 	}
 
 	static T Closable<T>(T popup) where T : UIPopupPanel

@@ -203,6 +203,11 @@ public class MenuTests
 		Login(closePopups: false);
 		Assert.True(Shown("uiPopupPanelDailyReward"));
 		Assert.False(AccountManager.Instance.IsShowDailyReward);
+		// The rewards the server sent, a label a day; the first attendance marks day 1.
+		string[] labels = Enumerable.Range(1, 3).Select(d => GameObject.Find("Day" + d + "/labelReward").GetComponent<UILabel>().text).ToArray();
+		Assert.Equal(new[] { "DailyReward_GameMoney 500", "DailyReward_GameMoney 1000", "DailyReward_Cash 2" }, labels);
+		Assert.True(Shown("Day1/objToday"));
+		Assert.False(Shown("Day2/objToday"));
 		Click("btnClose");
 		EngineHost.RunFor(0.5f);
 
