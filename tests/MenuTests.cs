@@ -11,9 +11,9 @@ public class MenuTests
 	/// <summary>
 	/// The main menu of a fresh stand-in account with full stamina, its entry popups closed.
 	/// </summary>
-	static void Login(bool closePopups = true)
+	static string Login(bool closePopups = true, string data = null)
 	{
-		TestGame.LogIn();
+		data = TestGame.LogIn(data);
 		Account account = TestGame.Server.State.GetAccount(Uid);
 		account.Stamina = account.MaxStamina;
 		AccountManager.Instance.LoginInfo.ChangeStamina(account.Stamina);
@@ -23,6 +23,7 @@ public class MenuTests
 			Click(GameObject.Find("btnClose") != null ? "btnClose" : "btnCancel");
 			EngineHost.RunFor(0.5f);
 		}
+		return data;
 	}
 
 	static void Click(string name)
@@ -202,6 +203,11 @@ public class MenuTests
 		Login(closePopups: false);
 		Assert.True(Shown("uiPopupPanelDailyReward"));
 		Assert.False(AccountManager.Instance.IsShowDailyReward);
+		// The rewards the server sent, a label a day; the first attendance marks day 1.
+		string[] labels = Enumerable.Range(1, 3).Select(d => GameObject.Find("Day" + d + "/labelReward").GetComponent<UILabel>().text).ToArray();
+		Assert.Equal(new[] { "DailyReward_GameMoney 500", "DailyReward_GameMoney 1000", "DailyReward_Cash 2" }, labels);
+		Assert.True(Shown("Day1/objToday"));
+		Assert.False(Shown("Day2/objToday"));
 		Click("btnClose");
 		EngineHost.RunFor(0.5f);
 
@@ -215,6 +221,62 @@ public class MenuTests
 		Click("btnOk");
 		Assert.True(EngineHost.RunUntil(() => TestGame.Server.State.GetAccount(Uid).Cash > cash, 5f));
 		Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith("market://"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// Issue 16: the navigation bar's gacha draws a character for 30 cash; the gold gacha's 10000 game money is more than a
+	// new account holds: refused, the game-money shop opens. Each closes with its close button.
+	[Fact]
+	public void GachaFromTheNavigationBar()
+	{
+		TestGame.Server.State.CreateAccount(Uid, "Sam Player", null).Cash = 30;
+		Login();
+		Account account = TestGame.Server.State.GetAccount(Uid);
+		int chars = account.Chars.Count;
+		Click("btnGacha");
+		Assert.Equal("Number 30", GameObject.Find("gachaSlot/labelPrice").GetComponent<UILabel>().text);
+		Click("gachaSlot/btnBuy");
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => Shown("btnCenterOk"), 5f));
+		Assert.StartsWith("MessageBox_Gacha_Success", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Assert.Equal((0, chars + 1), (account.Cash, account.Chars.Count));
+		Click("btnCenterOk");
+		Click("uiPopupPanelGachaDiamond/btnClose");
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, UIPopupPanelManager.CurrentLevel);
+
+		UIPopupPanelManager.CurrentGacha = UIPopupPanelManager.EUIPopupGacha.Gold;
+		Click("btnGacha");
+		Assert.False(Shown("uiPopupPanelGachaDiamond"));
+		int money = account.GameMoney;
+		Click("uiPopupPanelGachaGold/gachaSlot/btnBuy");
+		Assert.Equal("MessageBox_Gacha_GameMoney 10000", GameObject.Find("labelText").GetComponent<UILabel>().text);
+		Click("btnOk");
+		Assert.True(EngineHost.RunUntil(() => Shown("cashShopGameMoney"), 5f));
+		Assert.Equal((money, chars + 1), (account.GameMoney, account.Chars.Count));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// Issue 16: music switched off in the option popup is off after the game is started again on the same data folder;
+	// the coupon button shows only while the server's coupon event is on. The popup closes with the back key.
+	[Fact]
+	public void OptionSwitchedInThePopupOutlastsARestart()
+	{
+		string data = Login();
+		Click("btnOption");
+		Assert.True(Shown("btnCoupon"));
+		Click("btnBgm");
+		Assert.Equal("Option_Off", GameObject.Find("labelBgm").GetComponent<UILabel>().text);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, UIPopupPanelManager.CurrentLevel);
+
+		Login(data: data);
+		OptionManager.Instance.IsShowCoupon = false;
+		Click("btnOption");
+		Assert.False(OptionManager.Instance.IsBgm);
+		Assert.Equal("Option_Off", GameObject.Find("labelBgm").GetComponent<UILabel>().text);
+		Assert.False(Shown("btnCoupon"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
