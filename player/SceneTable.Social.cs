@@ -39,7 +39,7 @@ public static partial class SceneTable
 		navi.uiPopupPanelOption = option;
 
 		// The share list of the total ranking opens from the rank screen; each friend in it opens the brag popup.
-		UIPopupPanelShareOne shareOne = Root<UIPopupPanelShareOne>("uiPopupPanelShareOne");
+		UIPopupPanelShareOne shareOne = Closable(Root<UIPopupPanelShareOne>("uiPopupPanelShareOne"));
 		shareOne.shareOneFriendOne = Child("shareOneFriendOne", shareOne.transform, Vector3.zero).AddComponent<ShareOneFriendOne>();
 		UIPopupPanelShare share = Closable(Root<UIPopupPanelShare>("uiPopupPanelShare"));
 		share.uiGrid = Child("uiGrid", share.transform, Vector3.zero).AddComponent<UIGrid>();
