@@ -4,10 +4,12 @@ public static partial class SceneTable
 {
 	/// <summary>
 	/// The game's first scene (SceneManager assumes Initialize comes first), which hands on to Title
-	/// through SceneManager so that SceneManager knows Title as the current scene.
+	/// through SceneManager so that SceneManager knows Title as the current scene. The background
+	/// service lives on the scene manager's object, whose scene it reads.
 	/// </summary>
 	static void BuildInitialize()
 	{
+		SceneManager.Instance.gameObject.AddComponent<BackGroundService>();
 		Root<InitializeScene>("Initialize");
 	}
 }

@@ -102,8 +102,6 @@ public class SceneManager : MonoBehaviour
 			// Initialize is assumed to be the first scene, so PrevScene and CurrentScene start
 			// there.
 			m_prevScene = m_currentScene = Scene.Initialize;
-			// The background service lives beside the scene manager, whose scene it reads.
-			gameObject.AddComponent<BackGroundService>();
 		}
 	}
 	

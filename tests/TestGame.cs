@@ -69,11 +69,11 @@ static class TestGame
 	}
 
 	/// <summary>
-	/// From Title: the terms accepted, the stand-in Facebook user logged in, a second in the main menu.
+	/// From the first scene: the terms accepted, the stand-in Facebook user logged in, a second in the main menu.
 	/// </summary>
 	public static string LogIn(string data = null)
 	{
-		data = Start("Title", withServer: true, data: data);
+		data = Start("Initialize", withServer: true, data: data);
 		EngineHost.RunFor(5f);
 		GameObject.Find("btnOk").SendMessage("OnClick");
 		EngineHost.Frame();
