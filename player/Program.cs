@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -40,12 +41,27 @@ public static class Program
 	}
 
 	/// <summary>
+	/// The commands that take arguments, as their usage shows them.
+	/// </summary>
+	static readonly Dictionary<string, string> s_usage = new Dictionary<string, string>
+	{
+		{ "click", "click NAME" }, { "type", "type NAME TEXT" }, { "touch", "touch X Y" }, { "drag", "drag X Y" },
+		{ "tilt", "tilt X" }, { "wait", "wait SECONDS" },
+	};
+
+	/// <summary>
 	/// Runs one command; false ends the program.
 	/// </summary>
 	public static bool Command(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
+		string usage;
+		if (s_usage.TryGetValue(words[0], out usage) && words.Length < usage.Split(' ').Length)
+		{
+			Console.WriteLine("usage: " + usage);
+			return true;
+		}
 		switch (words[0])
 		{
 			case "quit":
@@ -72,10 +88,19 @@ public static class Program
 				return true;
 			case "click":
 			{
-				string name = line.Substring(line.IndexOf(' ') + 1).Trim();
-				GameObject target = EngineHost.AllObjects.FirstOrDefault(o => o.activeInHierarchy && (o.name == name || PathOf(o) == name || PathOf(o).EndsWith("/" + name)));
-				if (target == null) { Console.WriteLine("no active object " + name); return true; }
+				GameObject target = Active(line.Substring(line.IndexOf(' ') + 1).Trim());
+				if (target == null) return true;
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				break;
+			}
+			case "type":
+			{
+				// "type NAME TEXT": TEXT is the rest of the line, put into the active UIInput NAME.
+				GameObject target = Active(words[1]);
+				if (target == null) return true;
+				UIInput input = target.GetComponent<UIInput>();
+				if (input == null) { Console.WriteLine(words[1] + " is no UIInput"); return true; }
+				input.text = line.Substring(line.IndexOf(words[1], line.IndexOf(' ')) + words[1].Length).Trim();
 				break;
 			}
 			case "touch":
@@ -106,11 +131,21 @@ public static class Program
 				EngineHost.Broadcast("OnApplicationPause", words[0] == "pause");
 				break;
 			default:
-				Console.WriteLine("commands: click NAME, touch X Y, drag X Y, release, tilt X, key back, wait SECONDS, labels, objects, scene, pause, resume [MINUTES], quit");
+				Console.WriteLine("commands: click NAME, type NAME TEXT, touch X Y, drag X Y, release, tilt X, key back, wait SECONDS, labels, objects, scene, pause, resume [MINUTES], quit");
 				return true;
 		}
 		EngineHost.Frame();
 		return true;
+	}
+
+	/// <summary>
+	/// The active object NAME, or the one whose path ends in NAME; null (and said) when there is none.
+	/// </summary>
+	static GameObject Active(string name)
+	{
+		GameObject target = EngineHost.AllObjects.FirstOrDefault(o => o.activeInHierarchy && (o.name == name || PathOf(o) == name || PathOf(o).EndsWith("/" + name)));
+		if (target == null) Console.WriteLine("no active object " + name);
+		return target;
 	}
 
 	static float Float(string s)

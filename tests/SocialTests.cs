@@ -103,18 +103,19 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void CouponCodeReachesTheServerAndAnEmptyOneIsRefused()
+	public void CouponCodeTypedReachesTheServerAndAnEmptyOneIsRefused()
 	{
 		GameServer.Account account = Login();
 		Click("btnOption");
 		Click("btnCoupon");
-		UIPopupPanelCoupon coupon = GameObject.Find("uiPopupPanelCoupon").GetComponent<UIPopupPanelCoupon>();
 
 		Click("btnOk");
 		EngineHost.RunFor(1f);
 		Assert.DoesNotContain("UseCoupon", TestGame.Server.State.CallLog);
 
-		coupon.m_inputCode.text = "welcome2014";
+		// Typed as the player's command does; a command without its text only shows its usage.
+		Assert.True(Program.Command("type m_inputCode"));
+		Program.Command("type m_inputCode welcome2014");
 		Click("btnOk");
 		Assert.True(EngineHost.RunUntil(() => account.UsedCoupons.Contains("WELCOME2014"), 5f));
 		Assert.Equal(0, EngineHost.ExceptionCount);
