@@ -106,15 +106,20 @@ public class BootTests
 		Assert.True(File.Exists(CacheFile(data, "CharacterInfo.xts")) && File.Exists(CacheFile(data, "equip601.ab")));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 
-		// A second start with the same data folder has the server's version already: no patch.
+		// A second start with the same data folder keeps the Facebook session (no terms, no login click) and
+		// has the server's version already: no patch.
 		File.Delete(CacheFile(data, "sound_bgm.ab"));
 		Boot(data);
-		AcceptTerms();
-		Click("loginButton");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		Assert.False(File.Exists(CacheFile(data, "sound_bgm.ab")));
 		Assert.Equal(account.Sports.Count, HeldCount(GameCharacterManager.Instance, "m_dictCharacter"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
+
+		// After a Facebook logout the next start asks for the terms again.
+		FacebookManager.Instance.Logout();
+		Boot(data);
+		EngineHost.RunFor(5f);
+		Assert.True(Find<UIPopupPanelAgreement>()._activeSelf);
 	}
 
 	// J2

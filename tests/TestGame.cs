@@ -69,15 +69,19 @@ static class TestGame
 	}
 
 	/// <summary>
-	/// From the first scene: the terms accepted, the stand-in Facebook user logged in, a second in the main menu.
+	/// From the first scene: the terms accepted, the stand-in Facebook user logged in (a data folder that kept
+	/// the Facebook session starts signed in, with neither), a second in the main menu.
 	/// </summary>
 	public static string LogIn(string data = null)
 	{
 		data = Start("Initialize", withServer: true, data: data);
 		EngineHost.RunFor(5f);
-		GameObject.Find("btnOk").SendMessage("OnClick");
-		EngineHost.Frame();
-		GameObject.Find("loginButton").SendMessage("OnClick");
+		if (!FB.IsLoggedIn)
+		{
+			GameObject.Find("btnOk").SendMessage("OnClick");
+			EngineHost.Frame();
+			GameObject.Find("loginButton").SendMessage("OnClick");
+		}
 		Xunit.Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mainmenu", 30f));
 		EngineHost.RunFor(1f);
 		return data;

@@ -18,7 +18,8 @@ public static class FB
 {
 	const string UsersResource = "Facebook.users.json";
 
-	// The SDK's own object. The session lives as long as it does, so a reset engine (tests) starts signed out.
+	// The SDK's own object. The session is kept, as the SDK keeps it between starts, in the data folder
+	// until Logout, so a start on a new data folder is signed out.
 	static GameObject s_host;
 	static bool s_isLoggedIn;
 	static string s_userId;
@@ -34,8 +35,8 @@ public static class FB
 		Debug.Log("FB.Init: Facebook stand-in, users from " + UsersResource);
 		s_host = new GameObject("FacebookStandIn");
 		UnityEngine.Object.DontDestroyOnLoad(s_host);
-		s_isLoggedIn = false;
-		s_userId = string.Empty;
+		s_userId = File.Exists(SessionFile) ? File.ReadAllText(SessionFile) : string.Empty;
+		s_isLoggedIn = s_userId.Length > 0;
 		LoadUsers();
 		if (onInitComplete != null)
 			onInitComplete();
@@ -52,6 +53,7 @@ public static class FB
 		}
 		s_isLoggedIn = true;
 		s_userId = Convert.ToString(s_user["id"]);
+		File.WriteAllText(SessionFile, s_userId);
 		Dictionary<string, object> result = new Dictionary<string, object>();
 		result["is_logged_in"] = true;
 		result["user_id"] = s_userId;
@@ -121,7 +123,10 @@ public static class FB
 		Debug.Log("FB.Logout: Facebook stand-in");
 		s_isLoggedIn = false;
 		s_userId = string.Empty;
+		File.Delete(SessionFile);
 	}
+
+	static string SessionFile { get { return Path.Combine(Application.dataPath, "FacebookSession"); } }
 
 	/// <summary>
 	/// A feed story: logged (who it is to, its name, caption, description and picture) and answered with a post id.
