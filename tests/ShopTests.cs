@@ -11,8 +11,8 @@ public class ShopTests
 	/// <summary>Logs in with the stand-in user, whose account starts with this cash and stamina cap, and waits in the main menu.</summary>
 	static Account Login(int cash, int maxStamina = 5)
 	{
+		TestGame.Server.State.NewAccountCash = cash;	// as the server's --cash
 		Account a = TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);
-		a.Cash = cash;
 		a.MaxStamina = a.Stamina = maxStamina;
 		TestGame.LogIn();
 		EngineHost.RunFor(1f);

@@ -90,6 +90,8 @@ namespace GameServer
 		public int MinClientVersion = 0;
 		public bool Maintenance = false;
 		public int ResourceVersion = 1;
+		/// <summary>The cash a new account starts with (--cash).</summary>
+		public int NewAccountCash = StartCash;
 		public int StaminaRecoverySec = 600;
 		public string GameServerUrl = "http://game.server.example";
 		public string PatchUrlFormat = "http://patch.server.example/Patch/Resource_{0}.zip";
@@ -140,7 +142,7 @@ namespace GameServer
 		public Account CreateAccount(string uid, string name, string profileUrl)
 		{
 			Account a = new Account { Uid = uid, Name = name ?? string.Empty, ProfileUrl = profileUrl ?? ProfileUrlOf(uid) };
-			a.GameMoney = StartGameMoney; a.Cash = StartCash;
+			a.GameMoney = StartGameMoney; a.Cash = NewAccountCash;
 			a.Stamina = a.MaxStamina = DefaultStamina;
 			a.StaminaAnchor = Now();
 			a.WeekKey = WeekKey(Now());
