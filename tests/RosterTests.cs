@@ -64,7 +64,7 @@ public class RosterTests
 
 	static string ReadyGrade { get { return Find<UIPopupPanelCharacterReady>().readyCharacter.spriteGrade.spriteName; } }
 
-	// J35: Tennis's grade B character (602) is sold for 3000 game money; buying it chooses it, and choosing the starter again shows it.
+	// J35: Tennis's grade B character (602) is sold for 3000 game money, asked by its name; buying it chooses it, and choosing the starter again shows it.
 	[Fact]
 	public void BuyingAndChoosingACharacter()
 	{
@@ -73,6 +73,7 @@ public class RosterTests
 		Click("btnCharacterSelect");
 		EngineHost.RunFor(1f);
 		Click("02_CharacaterSlot0410/btnBuy");
+		Assert.Equal("MessageBox_BuyCharacter_GameMoney 3000 Tennis player B", AwaitMessage());
 		Confirm();
 		Assert.Equal("MessageBox_BuyCharacter_Success", MessageBox.labelText.text);
 		MessageBox.btnCenterOk.SendMessage("OnClick");

@@ -32,20 +32,26 @@ namespace GameServer
 			return new Product { ShopType = type, ShopIndex = index, ProductId = id, ShopItemCnt = count, Price = price, CashPrice = cashPrice };
 		}
 
-		/// <summary>CharacterInfo/Node (CharID, SportsType, Grade, MaxLevel, AssetID) for each sport's starter, and CharacterInfo/Level rows.</summary>
+		/// <summary>CharacterInfo/Node (CharID, Name, SportsType, Grade, MaxLevel, AssetID) for each sport's starter, and CharacterInfo/Level rows.</summary>
 		public static string CharacterInfo()
 		{
-			return Table("CharacterInfo", Sports().Select(s => new XElement("Node", E("CharID", ServerState.StarterCharId(s)), E("SportsType", s),
+			return Table("CharacterInfo", Sports().Select(s => new XElement("Node", E("CharID", ServerState.StarterCharId(s)), Name(s, "player", StarterGrade), E("SportsType", s),
 				E("Grade", StarterGrade), E("MaxLevel", StarterMaxLevel), E("AssetID", ServerState.StarterCharId(s)))).Concat(RosterTable.CharacterRows()),
 				Levels("Grade"));
 		}
 
-		/// <summary>EquipmentInfo/Node (EquipID, SportsType, EquipType, AssetID) for each sport's starter, and EquipmentInfo/Level rows.</summary>
+		/// <summary>EquipmentInfo/Node (EquipID, Name, SportsType, EquipType, AssetID) for each sport's starter, and EquipmentInfo/Level rows.</summary>
 		public static string EquipmentInfo()
 		{
-			return Table("EquipmentInfo", Sports().Select(s => new XElement("Node", E("EquipID", ServerState.StarterEquipId(s)), E("SportsType", s),
+			return Table("EquipmentInfo", Sports().Select(s => new XElement("Node", E("EquipID", ServerState.StarterEquipId(s)), Name(s, "gear", StarterGrade), E("SportsType", s),
 				E("EquipType", StarterGrade), E("AssetID", ServerState.StarterEquipId(s)))).Concat(RosterTable.EquipmentRows()),
 				Levels("EquipType"));
+		}
+
+		/// <summary>A row's Name: its sport, what it is and its grade's letter, e.g. "Tennis player C".</summary>
+		public static XElement Name(int sport, string kind, int grade)
+		{
+			return new XElement("Name", (CommonDefine.Game)sport + " " + kind + " " + ((CommonDefine.CharGrade)grade).ToString().Substring("Grade_".Length));
 		}
 
 		/// <summary>CashShopInfo/Node (ShopType, ShopIndex, ProductID, ShopItemCnt, Price, CashPriceGoogle, CashPriceIos) for each product.</summary>

@@ -67,7 +67,7 @@ namespace GameServer
 		public static IEnumerable<XElement> CharacterRows()
 		{
 			foreach (StoreRow r in Chars)
-				yield return new XElement("Node", E("CharID", r.Id), E("SportsType", r.Sport), E("Grade", r.Grade), E("MaxLevel", MaxLevel), E("AssetID", r.Id));
+				yield return new XElement("Node", E("CharID", r.Id), DataTables.Name(r.Sport, "player", r.Grade), E("SportsType", r.Sport), E("Grade", r.Grade), E("MaxLevel", MaxLevel), E("AssetID", r.Id));
 			foreach (XElement e in StoreRows(Chars, "CharID")) yield return e;
 			foreach (XElement e in LevelRows("Grade")) yield return e;
 		}
@@ -75,7 +75,7 @@ namespace GameServer
 		public static IEnumerable<XElement> EquipmentRows()
 		{
 			foreach (StoreRow r in Equips)
-				yield return new XElement("Node", E("EquipID", r.Id), E("SportsType", r.Sport), E("EquipType", r.Grade), E("AssetID", r.Id));
+				yield return new XElement("Node", E("EquipID", r.Id), DataTables.Name(r.Sport, "gear", r.Grade), E("SportsType", r.Sport), E("EquipType", r.Grade), E("AssetID", r.Id));
 			foreach (XElement e in StoreRows(Equips, "EquipID")) yield return e;
 			foreach (XElement e in LevelRows("EquipType")) yield return e;
 		}
