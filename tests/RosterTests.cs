@@ -174,6 +174,38 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	// J37: in the Halloween event (--halloween) Tennis's candy-priced equipment (604) is listed; a buy after the event ended is
+	// refused (PassedEvent) with the event popup, a buy in the event takes 20 candies.
+	[Fact]
+	public void TheCandyEquipmentIsBoughtWithCandiesInTheHalloweenEventOnly()
+	{
+		TestGame.Server.State.Halloween = true;
+		Account account = ReadyTennis();
+		Assert.Equal(ServerState.StartCandies, AccountManager.Instance.GetCandyCount());
+		Click("btnEquipSelect");
+		EngineHost.RunFor(1f);
+
+		TestGame.Server.State.Halloween = false;
+		Click("1_EquipmentSlot0210/btnCandy");
+		Assert.Equal("MessageBox_BuyEquipment_Candy 20 Tennis gear S", AwaitMessage());
+		Confirm();
+		UIPopupPanelEventHalloween halloween = Find<UIPopupPanelEventHalloween>();
+		Assert.True(halloween._activeSelf);
+		Assert.Equal("MessageBox_Error_PassedEvent", MessageBox.labelText.text);
+		Assert.Null(Owned(account, 604, true));
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		halloween.btnClose.SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+
+		TestGame.Server.State.Halloween = true;
+		Click("1_EquipmentSlot0210/btnCandy");
+		Confirm();
+		Assert.NotNull(Owned(account, 604, true));
+		Assert.Equal(ServerState.StartCandies - 20, account.Candies);
+		Assert.Equal(account.Candies, AccountManager.Instance.GetCandyCount());
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered
 	// again, 24 hours and one second after it is.
 	[Fact]

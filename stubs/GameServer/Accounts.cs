@@ -35,6 +35,8 @@ namespace GameServer
 		public bool IsJoined, Reviewed, ReceiveStamina = true, ReceiveChallenge = true;
 		public int Level = 1, Exp, GameMoney, Cash, Stamina, MaxStamina, GiftPoint, BuyCashCount, InvitedFriendCount;
 		public int Win, Draw, Lose, AttendanceCount, WeekKey, Games;
+		// The Halloween event's pumpkins and candies (see ServerState.Halloween).
+		public int Pumpkins = ServerState.StartPumpkins, Candies = ServerState.StartCandies;
 		public DateTime StaminaAnchor, LastAttendance;
 		public SortedDictionary<int, SportRecord> Sports = new SortedDictionary<int, SportRecord>();
 		public List<string> Friends = new List<string>();
@@ -80,6 +82,7 @@ namespace GameServer
 		public const int StartGameMoney = 5000, StartCash = 20, DefaultStamina = 5, MaxStaminaLimit = 8, EquipDurabilityMax = 20;
 		public const int LevelExp = 150, MaxLevel = 99, ReviewRewardCash = 10;
 		public const int FinalMatchItemGameMoney = 1000, FinalMatchItemCash = 3;
+		public const int StartPumpkins = 5, StartCandies = 30;
 		public const int FirstSport = 1, LastSport = 18;	// CommonDefine.Game Baseball .. ShortTrack
 		public static int StarterCharId(int sport) { return sport * 100 + 1; }
 		public static int StarterEquipId(int sport) { return sport * 100 + 1; }
@@ -92,6 +95,8 @@ namespace GameServer
 		public int ResourceVersion = 1;
 		/// <summary>The cash a new account starts with (--cash).</summary>
 		public int NewAccountCash = StartCash;
+		/// <summary>The Halloween event is on (--halloween): the login says so, and the candy-priced equipment is sold.</summary>
+		public bool Halloween = false;
 		public int StaminaRecoverySec = 600;
 		public string GameServerUrl = "http://game.server.example";
 		public string PatchUrlFormat = "http://patch.server.example/Patch/Resource_{0}.zip";

@@ -17,7 +17,7 @@ namespace GameServer
 		public DateTime? TrainingEnd;
 	}
 
-	/// <summary>A store row: what the store sells at StoreIndex, and its price (CostType 0 game money, 1 cash) when the buy condition
+	/// <summary>A store row: what the store sells at StoreIndex, and its price (CostType 0 game money, 1 cash, 3 candy) when the buy condition
 	/// (user level, invited friends; Or: either one) is met, else the price for skipping it.</summary>
 	public class StoreRow
 	{
@@ -28,14 +28,15 @@ namespace GameServer
 
 	/// <summary>
 	/// The roster's rows. In every sport 1-18, besides the starter (id sport*100+1, grade C): a grade B character and equipment
-	/// (id sport*100+2) for 3000 game money, and a grade A one (id sport*100+3) for 30 cash from user level 5, or 50 cash below it.
+	/// (id sport*100+2) for 3000 game money, and a grade A one (id sport*100+3) for 30 cash from user level 5, or 50 cash below it;
+	/// in Tennis also a grade S equipment (604) for 20 candies, sold in the Halloween event.
 	/// Each grade trains toward level L for 500*(L-1) game money in 600*(L-1) seconds; finishing at once costs L-1 cash; reselling at
 	/// level L gives 300*L game money. The trial (Experience.xts): in every sport the grade A character at level 5 with the grade A
 	/// equipment at level 5.
 	/// </summary>
 	public static class RosterTable
 	{
-		public const int MaxLevel = 10, TrialLevel = 5;
+		public const int MaxLevel = 10, TrialLevel = 5, CandyCost = 3;
 
 		public static int TrainingCost(int level) { return 500 * (level - 1); }
 		public static int TrainingTime(int level) { return 600 * (level - 1); }
@@ -43,7 +44,7 @@ namespace GameServer
 		public static int ResellPrice(int level) { return 300 * level; }
 
 		public static readonly StoreRow[] Chars = Rows(0);
-		public static readonly StoreRow[] Equips = Rows(1000);
+		public static readonly StoreRow[] Equips = Rows(1000).Append(new StoreRow { StoreIndex = 1064, Id = 604, Sport = 6, Grade = 1, Cost = 20, CostType = CandyCost, IgnoreCost = 20, IgnoreCostType = CandyCost }).ToArray();
 
 		static StoreRow[] Rows(int indexBase)
 		{
@@ -95,14 +96,14 @@ namespace GameServer
 				E("CostType", r.CostType), E("IgnoreCostType", r.IgnoreCostType), E("ConditionType", 0)));
 		}
 
-		// The grades 2 (A) and 3 (B) get Level rows here (score bonus 0.02 a level above 1); every grade's rows get the training columns.
+		// The grades 1 (S), 2 (A) and 3 (B) get Level rows here (score bonus 0.02 a level above 1); every grade's rows get the training columns.
 		static IEnumerable<XElement> LevelRows(string gradeName)
 		{
-			foreach (int grade in new[] { 2, 3, 4 })
+			foreach (int grade in new[] { 1, 2, 3, 4 })
 				for (int l = 1; l <= MaxLevel; l++)
 					yield return new XElement("LevelCost", E(gradeName, grade), E("Level", l), E("TrainingCost", TrainingCost(l)), E("TrainingTime", TrainingTime(l)),
 						E("IgnoreCost", IgnoreCost(l)), E("IgnoreCostType", 1), E("ResellPrice", ResellPrice(l)));
-			foreach (int grade in new[] { 2, 3 })
+			foreach (int grade in new[] { 1, 2, 3 })
 				for (int l = 1; l <= MaxLevel; l++)
 					yield return new XElement("Level", E(gradeName, grade), E("Level", l), new XElement("ScoreBonus", ((l - 1) * 0.02).ToString("0.00", CultureInfo.InvariantCulture)));
 		}
@@ -177,11 +178,12 @@ namespace GameServer
 			return p.Int(key, out id) && items.TryGetValue(id, out item) ? item : null;
 		}
 
-		/// <summary>Takes a price (0 game money, 1 cash); null when paid, else the shortage.</summary>
+		/// <summary>Takes a price (0 game money, 1 cash, 3 candy); null when paid, else the shortage.</summary>
 		static Dictionary<string, object> Pay(Account a, int costType, int cost)
 		{
 			if (costType == 0) { if (a.GameMoney < cost) return Fail(eErrorCode.LackGameMoney); a.GameMoney -= cost; return null; }
 			if (costType == 1) { if (a.Cash < cost) return Fail(eErrorCode.LackCash); a.Cash -= cost; return null; }
+			if (costType == RosterTable.CandyCost) { if (a.Candies < cost) return Fail(eErrorCode.LackCanDy); a.Candies -= cost; return null; }
 			return Fail(eErrorCode.PassedEvent);
 		}
 
@@ -198,9 +200,10 @@ namespace GameServer
 
 		/// <summary>
 		/// In: StoreIndex, a81 (0 Check, 1 Ignore). An unmet condition needs Ignore (else LowLev) and costs the skipping price.
-		/// Unknown index → NotExistsProduct; owned → AlreadyHave; short → LackGameMoney / LackCash. The bought item becomes its sport's choice.
+		/// Unknown index → NotExistsProduct; owned → AlreadyHave; candy-priced outside the Halloween event → PassedEvent; short → LackGameMoney /
+		/// LackCash / LackCanDy. The bought item becomes its sport's choice.
 		/// </summary>
-		static Dictionary<string, object> Buy(Account a, Params p, StoreRow[] rows, Dictionary<int, RosterItem> items, out RosterItem bought)
+		static Dictionary<string, object> Buy(ServerState s, Account a, Params p, StoreRow[] rows, Dictionary<int, RosterItem> items, out RosterItem bought)
 		{
 			bought = null;
 			int index, check;
@@ -208,6 +211,7 @@ namespace GameServer
 			StoreRow row = rows.FirstOrDefault(r => r.StoreIndex == index);
 			if (row == null) return Fail(eErrorCode.NotExistsProduct);
 			if (items.ContainsKey(row.Id)) return Fail(eErrorCode.AlreadyHave);
+			if (row.CostType == RosterTable.CandyCost && !s.Halloween) return Fail(eErrorCode.PassedEvent);
 			bool met = row.IsMet(a);
 			if (!met && check != 1) return Fail(eErrorCode.LowLev);
 			Dictionary<string, object> fail = met ? Pay(a, row.CostType, row.Cost) : Pay(a, row.IgnoreCostType, row.IgnoreCost);
@@ -217,27 +221,35 @@ namespace GameServer
 			return null;
 		}
 
-		// Out: a74, a75, a76, a40 the character, b02 its level.
+		/// <summary>A buy's reply: the money left and, in the Halloween event, a69 the pumpkins and a70 the candies left.</summary>
+		static Dictionary<string, object> Bought(ServerState s, Account a)
+		{
+			Dictionary<string, object> r = Money(a);
+			if (s.Halloween) { r[K.RemainPumpKin] = a.Pumpkins; r[K.RemainCanDy] = a.Candies; }
+			return r;
+		}
+
+		// Out: a74, a75, a76, (a69, a70), a40 the character, b02 its level.
 		static Dictionary<string, object> BuyChar(ServerState s, Params p, Account a)
 		{
 			RosterItem item;
-			Dictionary<string, object> fail = Buy(a, p, RosterTable.Chars, CharsOf(a), out item);
+			Dictionary<string, object> fail = Buy(s, a, p, RosterTable.Chars, CharsOf(a), out item);
 			if (fail != null) return fail;
 			Choose(a, item, false);
-			Dictionary<string, object> r = Money(a);
+			Dictionary<string, object> r = Bought(s, a);
 			r[K.CharID] = item.Id;
 			r[K.CharLevel] = item.Level;
 			return r;
 		}
 
-		// Out: a74, a75, a76, a49 the equipment, b03 its level, a50 its durability.
+		// Out: a74, a75, a76, (a69, a70), a49 the equipment, b03 its level, a50 its durability.
 		static Dictionary<string, object> BuyEquip(ServerState s, Params p, Account a)
 		{
 			RosterItem item;
-			Dictionary<string, object> fail = Buy(a, p, RosterTable.Equips, EquipsOf(a), out item);
+			Dictionary<string, object> fail = Buy(s, a, p, RosterTable.Equips, EquipsOf(a), out item);
 			if (fail != null) return fail;
 			Choose(a, item, true);
-			Dictionary<string, object> r = Money(a);
+			Dictionary<string, object> r = Bought(s, a);
 			r[K.EquipID] = item.Id;
 			r[K.EquipLevel] = item.Level;
 			r[K.Durability] = item.Durability;
@@ -418,7 +430,7 @@ namespace GameServer
 		static readonly Random s_gachaRandom = new Random(7);
 
 		/// <summary>
-		/// In: b66 gacha type (0-3), IsUseFree (the stand-in gives no free tickets: NoPermission). Draws one store item (any sport) that the
+		/// In: b66 gacha type (0-3), IsUseFree (the stand-in gives no free tickets: NoPermission). Draws one store item (any sport, not candy-priced) that the
 		/// account does not own yet (none left → AlreadyHave), for the type's price. Out: a74, a75, a76, IsUseFree, b66, b67 (GachaItemID: the
 		/// grade), and a40 + b02 for a character, a49 + b03 + a50 for an equipment.
 		/// </summary>
@@ -429,7 +441,7 @@ namespace GameServer
 			if (p.Bool("IsUseFree")) return Fail(eErrorCode.NoPermission);
 			bool isChar = type == 0 || type == 2;
 			Dictionary<int, RosterItem> items = isChar ? CharsOf(a) : EquipsOf(a);
-			StoreRow[] left = (isChar ? RosterTable.Chars : RosterTable.Equips).Where(x => !items.ContainsKey(x.Id)).ToArray();
+			StoreRow[] left = (isChar ? RosterTable.Chars : RosterTable.Equips).Where(x => !items.ContainsKey(x.Id) && x.CostType != RosterTable.CandyCost).ToArray();
 			if (left.Length == 0) return Fail(eErrorCode.AlreadyHave);
 			Dictionary<string, object> fail = Pay(a, GachaCost[type][0], GachaCost[type][1]);
 			if (fail != null) return fail;

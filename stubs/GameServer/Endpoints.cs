@@ -249,6 +249,9 @@ namespace GameServer
 			r[K.IsOpenPopUpDailyAttendance] = attendance;
 			r[K.DailyAttendanceCnt] = a.AttendanceCount;
 			LastWeekRank(s, a, r);
+			r[K.EventHalloWeenOnOff] = s.Halloween;
+			r[K.PumpKin] = a.Pumpkins;
+			r[K.Candy] = a.Candies;
 			a.IsJoined = true;
 			return r;
 		}

@@ -222,7 +222,7 @@ namespace GameServer
 		public static int Main(string[] args)
 		{
 			int port = 18080, minClientVersion = 0, resourceVersion = 1, cash = ServerState.StartCash;
-			bool maintenance = false;
+			bool maintenance = false, halloween = false;
 			List<KeyValuePair<string, string>> challengeOptions = new List<KeyValuePair<string, string>>();
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -231,8 +231,9 @@ namespace GameServer
 				if (args[i] == "--resource-version" && i + 1 < args.Length && int.TryParse(args[i + 1], out resourceVersion)) { i++; continue; }
 				if (args[i] == "--maintenance") { maintenance = true; continue; }
 				if (args[i] == "--cash" && i + 1 < args.Length && int.TryParse(args[i + 1], out cash)) { i++; continue; }
+				if (args[i] == "--halloween") { halloween = true; continue; }
 				if (Endpoints.ChallengeOptions.Contains(args[i]) && i + 1 < args.Length) { challengeOptions.Add(new KeyValuePair<string, string>(args[i], args[++i])); continue; }
-				Console.Error.WriteLine("usage: GameServer [--port N] [--min-client-version N] [--resource-version N] [--maintenance] [--cash N] [--refuse-challenges UID] [--challenge-from UID:SPORT:SCORE] [--last-week SCORE]   (default 18080, 0, 1, off, 20)");
+				Console.Error.WriteLine("usage: GameServer [--port N] [--min-client-version N] [--resource-version N] [--maintenance] [--cash N] [--halloween] [--refuse-challenges UID] [--challenge-from UID:SPORT:SCORE] [--last-week SCORE]   (default 18080, 0, 1, off, 20)");
 				return 2;
 			}
 			StandInServer server = StandInServer.Start(port);
@@ -240,6 +241,7 @@ namespace GameServer
 			server.State.ResourceVersion = resourceVersion;
 			server.State.Maintenance = maintenance;
 			server.State.NewAccountCash = cash;
+			server.State.Halloween = halloween;
 			foreach (KeyValuePair<string, string> option in challengeOptions)
 				if (!Endpoints.ApplyChallengeOption(server.State, option.Key, option.Value)) { Console.Error.WriteLine("bad value: " + option.Key + " " + option.Value); return 2; }
 			Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
