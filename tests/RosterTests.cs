@@ -64,7 +64,7 @@ public class RosterTests
 
 	static string ReadyGrade { get { return Find<UIPopupPanelCharacterReady>().readyCharacter.spriteGrade.spriteName; } }
 
-	// J35: Tennis's grade B character (602) is sold for 3000 game money; buying it chooses it, and choosing the starter again shows it.
+	// J35: Tennis's grade B character (602) is sold for 3000 game money, asked by its name; buying it chooses it, and choosing the starter again shows it.
 	[Fact]
 	public void BuyingAndChoosingACharacter()
 	{
@@ -73,6 +73,7 @@ public class RosterTests
 		Click("btnCharacterSelect");
 		EngineHost.RunFor(1f);
 		Click("02_CharacaterSlot0410/btnBuy");
+		Assert.Equal("MessageBox_BuyCharacter_GameMoney 3000 Tennis player B", AwaitMessage());
 		Confirm();
 		Assert.Equal("MessageBox_BuyCharacter_Success", MessageBox.labelText.text);
 		MessageBox.btnCenterOk.SendMessage("OnClick");
@@ -170,6 +171,38 @@ public class RosterTests
 		RosterItem drawn = account.Chars.Values.Single(c => c.Id % 100 != 1);
 		Assert.Equal(70, account.Cash);
 		Assert.NotNull(GameCharacterManager.Instance.GetCharacter((CommonDefine.Game)drawn.Sport, drawn.Id));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	// J37: in the Halloween event (--halloween) Tennis's candy-priced equipment (604) is listed; a buy after the event ended is
+	// refused (PassedEvent) with the event popup, a buy in the event takes 20 candies.
+	[Fact]
+	public void TheCandyEquipmentIsBoughtWithCandiesInTheHalloweenEventOnly()
+	{
+		TestGame.Server.State.Halloween = true;
+		Account account = ReadyTennis();
+		Assert.Equal(ServerState.StartCandies, AccountManager.Instance.GetCandyCount());
+		Click("btnEquipSelect");
+		EngineHost.RunFor(1f);
+
+		TestGame.Server.State.Halloween = false;
+		Click("1_EquipmentSlot0210/btnCandy");
+		Assert.Equal("MessageBox_BuyEquipment_Candy 20 Tennis gear S", AwaitMessage());
+		Confirm();
+		UIPopupPanelEventHalloween halloween = Find<UIPopupPanelEventHalloween>();
+		Assert.True(halloween._activeSelf);
+		Assert.Equal("MessageBox_Error_PassedEvent", MessageBox.labelText.text);
+		Assert.Null(Owned(account, 604, true));
+		MessageBox.btnCenterOk.SendMessage("OnClick");
+		halloween.btnClose.SendMessage("OnClick");
+		EngineHost.RunFor(1f);
+
+		TestGame.Server.State.Halloween = true;
+		Click("1_EquipmentSlot0210/btnCandy");
+		Confirm();
+		Assert.NotNull(Owned(account, 604, true));
+		Assert.Equal(ServerState.StartCandies - 20, account.Candies);
+		Assert.Equal(account.Candies, AccountManager.Instance.GetCandyCount());
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
