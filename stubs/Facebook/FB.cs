@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK (FBResult era): FB, the sign-in and graph calls that the game's FacebookManager makes. Written for this project from the game's calls; not the SDK's code.
+// Stand-in for the Facebook Unity SDK (FBResult era): FB, the sign-in, graph, feed and app request calls that the game's FacebookManager makes. Written for this project from the game's calls; not the SDK's code.
 // There is no Facebook here: one stand-in user and their friends come from users.json (shipped beside this file, compiled in as the
 // embedded resource "Facebook.users.json"). Login signs that user in at once, graph reads are answered from the file, and every call is logged.
 using System;
@@ -102,14 +102,11 @@ public static class FB
 				Answer(callback, MiniJSON.Json.Serialize(result), null);
 				return;
 			}
-			foreach (object friend in s_friends)
+			Dictionary<string, object> dict = Friend(path);
+			if (dict != null)
 			{
-				Dictionary<string, object> dict = (Dictionary<string, object>)friend;
-				if (Convert.ToString(dict["id"]) == path)
-				{
-					Answer(callback, MiniJSON.Json.Serialize(Person(dict)), null);
-					return;
-				}
+				Answer(callback, MiniJSON.Json.Serialize(Person(dict)), null);
+				return;
 			}
 		}
 		Answer(callback, null, "stand-in: no answer for " + method + " " + query);
@@ -144,6 +141,45 @@ public static class FB
 	}
 
 	static int s_postCount;
+
+	/// <summary>
+	/// An app request (the game's invite): logged (who it is to, its title and message) and answered with a request id and
+	/// the friends it went to. Signed out, or with no recipient or one who is not a friend, it is answered with an error.
+	/// </summary>
+	public static void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null,
+		int? maxRecipients = null, string data = "", string title = "", Facebook.FacebookDelegate callback = null)
+	{
+		Debug.Log("FB.AppRequest(to " + string.Join(",", to ?? new string[0]) + ", title \"" + title + "\", message \"" + message + "\"): Facebook stand-in, logged only");
+		if (!IsLoggedIn)
+		{
+			Answer(callback, null, "stand-in: not logged in");
+			return;
+		}
+		if (to == null || to.Length == 0 || Array.Exists(to, id => Friend(id) == null))
+		{
+			Answer(callback, null, "stand-in: the request names no friend of the user");
+			return;
+		}
+		s_requestCount++;
+		Dictionary<string, object> result = new Dictionary<string, object>();
+		result["request"] = s_requestCount.ToString();
+		result["to"] = new List<object>(to);
+		Answer(callback, MiniJSON.Json.Serialize(result), null);
+	}
+
+	static int s_requestCount;
+
+	/// <summary>The friend in users.json with this id (installed or not), else null.</summary>
+	static Dictionary<string, object> Friend(string id)
+	{
+		foreach (object friend in s_friends)
+		{
+			Dictionary<string, object> dict = (Dictionary<string, object>)friend;
+			if (Convert.ToString(dict["id"]) == id)
+				return dict;
+		}
+		return null;
+	}
 
 	static Dictionary<string, object> Person(Dictionary<string, object> source)
 	{

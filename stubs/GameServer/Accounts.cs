@@ -67,7 +67,8 @@ namespace GameServer
 		//   100000000000101   Robin Hale
 		//   100000000000102   Casey Lund
 		//   100000000000103   Jordan Reyes
-		// (Any UID can log in; 100000000000100 "Sam Player" is the one suggested for the Facebook stand-in's own user.)
+		// (Any UID can log in; 100000000000100 "Sam Player" is the one suggested for the Facebook stand-in's own user. Its
+		// friends 100000000000104-106 don't play: they have no account here and are only invited.)
 		public static readonly string[][] StandInFriends =
 		{
 			new[] { "100000000000101", "Robin Hale" },

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the social endpoints (mailbox, coupon, the friends' switches, brag). Plain stand-in: an in-memory account per UID; not the real server.
+// Stand-in for the game's server: the social endpoints (mailbox, coupon, the friends' switches, brag, invites). Plain stand-in: an in-memory account per UID; not the real server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace GameServer
 	{
 		// GiftItemID values (CommonDefine.GiftItemID).
 		public const int GiftStamina = 1, GiftGameMoney = 2, GiftCash = 3, GiftPoint = 4;
-		public const int GiftDays = 7, BoastGiftPoint = 6;
+		public const int GiftDays = 7, BoastGiftPoint = 6, InviteLimit = 30;
 		/// <summary>The coupon codes the stand-in knows, each paying its gift into the mailbox once per account.</summary>
 		public static readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase)
 		{
@@ -157,14 +157,27 @@ namespace GameServer
 			return r;
 		}
 
-		/// <summary>Counts one more of a kind today; false (and nothing counted) when the day's limit is reached.</summary>
-		static bool CountToday(ServerState s, Account a, string kind, int limit = 5)
+		// In: ToUID, the friends invited (Facebook friends who don't play yet). Adds them to the account's invited total, up to
+		// 30 a day (past it FriendInviteCountLimit, and none of them counts). Out: a26, the invited total.
+		static Dictionary<string, object> InviteFriend(ServerState s, Params p, Account a)
+		{
+			List<string> uids = p.Strs("ToUID");
+			if (uids == null || uids.Count == 0 || uids.Any(string.IsNullOrEmpty)) return Fail(eErrorCode.Unknow);
+			if (!CountToday(s, a, "invite", InviteLimit, uids.Count)) return Fail(eErrorCode.FriendInviteCountLimit);
+			a.InvitedFriendCount += uids.Count;
+			Dictionary<string, object> r = Ok();
+			r[K.InvitedFriendTotalCount] = a.InvitedFriendCount;
+			return r;
+		}
+
+		/// <summary>Counts n more of a kind today; false (and nothing counted) when that would pass the day's limit.</summary>
+		static bool CountToday(ServerState s, Account a, string kind, int limit = 5, int n = 1)
 		{
 			string key = kind + ":" + s.Now().Date.ToString("yyyyMMdd");
 			int count;
 			a.DailyCounts.TryGetValue(key, out count);
-			if (count >= limit) return false;
-			a.DailyCounts[key] = count + 1;
+			if (count + n > limit) return false;
+			a.DailyCounts[key] = count + n;
 			return true;
 		}
 	}
