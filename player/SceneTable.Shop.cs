@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shop's part of the main menu scene: the cash shop popup with its three tabs (three product
-/// slots each), the stamina-cap popup, the gift popups (the friend list with its slot and page
+/// slots each), the invite popup, the stamina-cap popup, the gift popups (the friend list with its slot and page
 /// button templates, the gift cash shop), the billing popup, CashShopManager, and the hot-deal
 /// popups that Mainmenu holds.
 /// </summary>
@@ -11,12 +11,18 @@ public static partial class SceneTable
 	const int ShopSlotCount = 3;
 
 	/// <summary>
-	/// Builds the shop and hands Mainmenu its invite and hot-deal popups.
+	/// Builds the shop and hands Mainmenu its invite and hot-deal popups. The one invite popup (its
+	/// friend list with the slot template) opens from the navigation bar, the stamina popup and the shop.
 	/// </summary>
 	static void Shop(Mainmenu menu)
 	{
 		UIPopupPanelInvite invite = Root<UIPopupPanelInvite>("uiPopupPanelInvite");
+		invite.uiGrid = Child("uiGrid", invite.transform, Vector3.zero).AddComponent<UIGrid>();
+		invite.uiGrid.arrangement = UIGrid.Arrangement.Vertical;
+		invite.friendOriginalObject = Template<InviteFriendOneSlot>("friendOriginalObject", invite.uiGrid.transform);
 		menu.uiPopupPanelInvite = invite;
+		((UIPopupPanelNavi)menu.uiPopupPanelTopMenu).uiPopupPanelInvite = invite;
+		menu.uiPopupPanelStaminaDetail.uiPopupPanelInvite = invite;
 		UIPopupPanelZalvanor billing = Root<UIPopupPanelZalvanor>("uiPopupPanelBilling");
 		UIPopupPanelCashShop shop = Root<UIPopupPanelCashShop>("uiPopupPanelCashShop");
 		shop.uiPopupPanelBilling = billing;

@@ -118,7 +118,7 @@ public class FacebookManager
 	}
 
 	/// <summary>
-	/// Asks for the user's friends; read the answer with GetInstalledFriendList.
+	/// Asks for the user's friends; read the answer with GetInstalledFriendList or GetInviteFriendList.
 	/// </summary>
 	public void GetInstalledFriends(FacebookDelegate callback)
 	{
@@ -130,6 +130,20 @@ public class FacebookManager
 	/// friends may receive stamina and challenges; the game server's flags narrow that later.
 	/// </summary>
 	public void GetInstalledFriendList(string text, ref Dictionary<string, FriendInfo> dictFriend)
+	{
+		GetFriendList(text, true, dictFriend);
+	}
+
+	/// <summary>
+	/// Adds to dictFriend, by uid, each friend in a friends answer who doesn't play yet: the friends the
+	/// invite popup lists.
+	/// </summary>
+	public void GetInviteFriendList(string text, ref Dictionary<string, FriendInfo> dictFriend)
+	{
+		GetFriendList(text, false, dictFriend);
+	}
+
+	void GetFriendList(string text, bool installed, Dictionary<string, FriendInfo> dictFriend)
 	{
 		Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 		if (dict == null || !dict.ContainsKey(FacebookCommon.FacebookMsgKey.Data))
@@ -151,9 +165,10 @@ public class FacebookManager
 				continue;
 			}
 
-			// 게임을 설치한 친구만
-			if (!dictFriendInfo.ContainsKey(FacebookCommon.FacebookMsgKey.Installed)
-				|| !Convert.ToBoolean(dictFriendInfo[FacebookCommon.FacebookMsgKey.Installed]))
+			// Only the friends who have the game installed, or only those who haven't, as asked
+			bool isInstalled = dictFriendInfo.ContainsKey(FacebookCommon.FacebookMsgKey.Installed)
+				&& Convert.ToBoolean(dictFriendInfo[FacebookCommon.FacebookMsgKey.Installed]);
+			if (isInstalled != installed)
 			{
 				continue;
 			}
@@ -167,7 +182,7 @@ public class FacebookManager
 			string name = GetName(ref dictFriendInfo);
 			string profileURL = GetPictureURL(ref dictFriendInfo);
 
-			dictFriend[uid] = new FriendInfo(uid, name, profileURL, true, true);
+			dictFriend[uid] = new FriendInfo(uid, name, profileURL, installed, installed);
 		}
 	}
 
@@ -258,6 +273,14 @@ public class FacebookManager
 	public void Feed(string toId, string linkName, string linkCaption, string linkDescription, string picture, FacebookDelegate callback = null)
 	{
 		FB.Feed(toId: toId, linkName: linkName, linkCaption: linkCaption, linkDescription: linkDescription, picture: picture, callback: callback);
+	}
+
+	/// <summary>
+	/// Invites a friend who doesn't play yet with an app request.
+	/// </summary>
+	public void Invite(string uid, FacebookDelegate callback)
+	{
+		FB.AppRequest(Localization.instance.Get("Facebook_Invite_Message"), new string[] { uid }, title: Localization.instance.Get("GameTitle"), callback: callback);
 	}
 
 	public void Logout()

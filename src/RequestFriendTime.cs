@@ -236,9 +236,8 @@ public class RequestFriendTime
 		if(m_dictNextInviteUtcTime.ContainsKey(uid) == false)
 			return 0;
 		
-		// Only negative values are dropped here; deadlines already passed are returned as they are
-		// until UpdateTime clears them.
-		if(m_dictNextInviteUtcTime[uid] < 0)
+		// Expired entries are removed on read, so zero always means the friend can be invited now.
+		if(m_dictNextInviteUtcTime[uid] < Utility.CurrentUtcTime())
 		{
 			m_dictNextInviteUtcTime.Remove(uid);
 			return 0;
@@ -402,8 +401,7 @@ public class RequestFriendTime
 			m_firstInviteEndUtcTime = 0;
 		}
 
-		// A past window end is reset to zero, so GetTodayInviteCount counts every stored invite
-		// until a new invite opens a fresh window.
+		// A past window end is reset to zero: no window is open until a new invite opens one.
 		if(m_firstInviteEndUtcTime < utcTime)
 		{
 			m_firstInviteEndUtcTime = 0;
@@ -623,15 +621,19 @@ public class RequestFriendTime
 		#endregion
 
 	/// <summary>
-	/// Counts invites whose 31-day deadline is at or after the window end; with a zero window end
-	/// every remembered invite counts.
+	/// Counts the invites sent since the open window began (their 31-day deadline is at or after its
+	/// start + 31 days); with no window open, none.
 	/// </summary>
 	int GetTodayInviteCount()
 	{
+		if(m_firstInviteEndUtcTime < Utility.CurrentUtcTime())
+			return 0;
+
+		int firstDeadline = m_firstInviteEndUtcTime - send_invite_first_delay_time + send_invite_delay_time;
 		int count = 0;
 		foreach(int time in m_dictNextInviteUtcTime.Values)
 		{
-			if(time >= m_firstInviteEndUtcTime)
+			if(time >= firstDeadline)
 			{
 				count ++;
 			}

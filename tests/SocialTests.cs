@@ -147,6 +147,107 @@ public class SocialTests
 		}
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+	const string Alex = "100000000000104";
+
+	static Mainmenu Menu { get { return (Mainmenu)Object.FindObjectOfType(typeof(Mainmenu)); } }
+	static UIPopupPanelInvite Invite { get { return (UIPopupPanelInvite)Menu.uiPopupPanelInvite; } }
+
+	/// <summary>The invite popup's slots as listed: the friends' names and whether each invite button is on.</summary>
+	static string[] InviteSlots()
+	{
+		return Invite.uiGrid.GetComponentsInChildren<InviteFriendOneSlot>().Select(s => s.labelName.text + (s.btnInvite.activeSelf ? " on" : " off")).ToArray();
+	}
+
+	/// <summary>Opens the invite popup from a button.</summary>
+	static void OpenInvite(GameObject button)
+	{
+		button.SendMessage("OnClick");
+		EngineHost.RunFor(0.5f);
+		Assert.True(Invite.gameObject.activeInHierarchy);
+	}
+
+	static void Back()
+	{
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(0.5f);
+	}
+
+	static void ClickInvite(string name)
+	{
+		Invite.uiGrid.GetComponentsInChildren<InviteFriendOneSlot>().First(s => s.labelName.text == name).btnInvite.SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void InvitePopupOpensFromItsThreeButtonsAndInvitesAFriendWhoDoesNotPlay()
+	{
+		GameServer.Account account = Login();
+		while (UIPopupPanelManager.CurrentLevel > 0) Click("btnClose");	// the entry popups
+		Assert.Null(FriendManager.Instance.GetGameFriend(Alex));
+		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+		EngineHost.Log += log.Add;
+		try
+		{
+			OpenInvite(((UIPopupPanelNavi)Menu.uiPopupPanelTopMenu).btnInvite);
+			Assert.Equal(new[] { "Alex Moreno on", "Billie Stone on", "Drew Palmer on" }, InviteSlots());
+			ClickInvite("Alex Moreno");
+			Assert.True(EngineHost.RunUntil(() => AccountManager.Instance.RecommendCount == 1, 5f));
+			Assert.Equal(1, account.InvitedFriendCount);
+			Assert.Contains(log, line => line.StartsWith("FB.AppRequest(to " + Alex + ","));
+			Assert.Equal(new[] { "Alex Moreno off", "Billie Stone on", "Drew Palmer on" }, InviteSlots());
+			Assert.Equal("Invite_TodayCount 1 30", Invite.labelInviteCount.text);
+			Back();
+			Assert.False(Invite.gameObject.activeInHierarchy);
+		}
+		finally
+		{
+			EngineHost.Log -= log.Add;
+		}
+
+		// The shop's stamina tab and the stamina popup open the same popup, and the menu works after it.
+		Click("btnShop");
+		EngineHost.RunFor(1f);
+		Click("btnStamina");
+		OpenInvite(CashShopManager.Instance.uiPopupPanelCashShop.cashShopStamina.btnInvite);
+		Assert.Equal("Alex Moreno off", InviteSlots()[0]);
+		Back();
+		Back();
+		UIPopupPanelManager.PlayPopup(Menu.uiPopupPanelStaminaDetail);
+		EngineHost.Frame();
+		OpenInvite(Menu.uiPopupPanelStaminaDetail.btnInvite);
+		Back();
+		Click("btnClose");
+		Click("btnTournament");
+		Assert.True(EngineHost.RunUntil(() => Menu.uiPopupPanelSportSelect.gameObject.activeInHierarchy, 5f));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void AFriendIsInvitedOnceIn31DaysAndThirtyInvitesADay()
+	{
+		Login();
+		System.DateTime start = System.DateTime.UtcNow;
+		Utility.UtcNow = () => start;
+		// 29 invites sent earlier in the day, to friends no longer listed.
+		for (int i = 0; i < 29; i++) RequestFriendTime.Instance.InviteSent("1000000000009" + i);
+		GameObject button = ((UIPopupPanelNavi)Menu.uiPopupPanelTopMenu).btnInvite;
+		OpenInvite(button);
+		ClickInvite("Alex Moreno");
+		Assert.True(EngineHost.RunUntil(() => Invite.labelInviteCount.text == "Invite_TodayCount 30 30", 5f));
+		Assert.Equal(new[] { "Alex Moreno off", "Billie Stone off", "Drew Palmer off" }, InviteSlots());
+		Back();
+
+		// The next day the count starts again, while Alex waits out the 31 days.
+		Utility.UtcNow = () => start.AddDays(1).AddSeconds(1);
+		OpenInvite(button);
+		Assert.Equal("Invite_TodayCount 0 30", Invite.labelInviteCount.text);
+		Assert.Equal(new[] { "Alex Moreno off", "Billie Stone on", "Drew Palmer on" }, InviteSlots());
+		Back();
+		Utility.UtcNow = () => start.AddDays(31).AddSeconds(1);
+		OpenInvite(button);
+		Assert.Equal("Alex Moreno on", InviteSlots()[0]);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	/// <summary>A BAND SDK result, sent as the SDK sends it: by method name to the object named BandListener.</summary>
 	static void BandSdkAnswers(string method, string json)
 	{
