@@ -186,11 +186,6 @@ public class Title : MonoBehaviour
         EquipmentManager.Instance.TrainingSystem.ClearAll();
         FacebookManager.Instance.ClearAll();
         RankManager.Instance.ClearAll();
-
-        // Load Friend Tricky
-        // LoadFriend에서 다른 지인이 보낸 친구 수락 요청을 기존 기록이 덮어씌우는 문제로 인해 (서버에서 싱글턴 형태로 가지고 있고 클라이언트 로그인시 덮어씌우는 형태)
-        // 서버에서 RequestUTCTime을 보내지 않으면 C# 클래스인 RequestFriendTime 데이터를 사용해서 로드하도록 변경함
-        RequestFriendTime.Instance.Load();
     }
 
     /// <summary>
@@ -802,6 +797,12 @@ public class Title : MonoBehaviour
         m_isMessageAllowed = true;
         AccountManager.Instance.LoginPlatform(isFirstLogin, platformToken, uid, name, profileURL, m_isMessageAllowed);
 
+        // Load Friend Tricky
+        // LoadFriend에서 다른 지인이 보낸 친구 수락 요청을 기존 기록이 덮어씌우는 문제로 인해 (서버에서 싱글턴 형태로 가지고 있고 클라이언트 로그인시 덮어씌우는 형태)
+        // 서버에서 RequestUTCTime을 보내지 않으면 C# 클래스인 RequestFriendTime 데이터를 사용해서 로드하도록 변경함
+        // Loaded once the UID is known, as the file is the account's own.
+        RequestFriendTime.Instance.Load();
+
         NextState();
     }
 
@@ -1297,7 +1298,7 @@ public class Title : MonoBehaviour
                 }
 
                 // A request time of zero or less means the server sent none. In that case the time
-                // already stored in RequestFriendTime is kept, and it was loaded in InitData.
+                // already stored in RequestFriendTime is kept, and it was loaded at the platform login.
                 if (requestStaminaUtcTime > 0)
                 {
                     RequestFriendTime.Instance.Init(uid, requestStaminaUtcTime);

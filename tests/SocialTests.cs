@@ -224,7 +224,7 @@ public class SocialTests
 	[Fact]
 	public void AFriendIsInvitedOnceIn31DaysAndThirtyInvitesADay()
 	{
-		Login();
+		string data = TestGame.LogIn();
 		System.DateTime start = System.DateTime.UtcNow;
 		Utility.UtcNow = () => start;
 		// 29 invites sent earlier in the day, to friends no longer listed.
@@ -241,6 +241,12 @@ public class SocialTests
 		OpenInvite(button);
 		Assert.Equal("Invite_TodayCount 0 30", Invite.labelInviteCount.text);
 		Assert.Equal(new[] { "Alex Moreno off", "Billie Stone on", "Drew Palmer on" }, InviteSlots());
+
+		// The invites outlast a restart on the same data (at the clock's real time, within that first day).
+		TestGame.LogIn(data);
+		button = ((UIPopupPanelNavi)Menu.uiPopupPanelTopMenu).btnInvite;
+		OpenInvite(button);
+		Assert.Equal("Invite_TodayCount 30 30", Invite.labelInviteCount.text);
 		Back();
 		Utility.UtcNow = () => start.AddDays(31).AddSeconds(1);
 		OpenInvite(button);
