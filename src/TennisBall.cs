@@ -119,7 +119,7 @@ public class TennisBall : MonoBehaviourObject
 		int combo = nice > 0 ? TennisGameSystem.Instance.Combo : -1;
 
 		m_runs.play_goaleffect(this, nice > 0 ? zone : -1);
-		m_runs.add_tennisscore(point, combo, nice, isFever);
+		m_runs.add_tennisscore(point, combo, nice, !isFever);
 	}
 
 	void Update()

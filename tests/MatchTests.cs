@@ -95,8 +95,9 @@ public class MatchTests
 		float score = TennisGameSystem.Instance.GameScore;
 		EngineHost.Frame();
 		Assert.Equal("Number " + (int)score, Label("scoreLabel"));
-		// A shot timed at the note's end lands in a target zone: a nice shot, the combo starts.
+		// A shot timed at the note's end lands in a target zone: a nice shot, the combo starts, the fever gauge fills.
 		Assert.Equal(1, TennisGameSystem.Instance.Combo);
+		Assert.True(TennisGameSystem.Instance.FeverGauge > 0f);
 
 		// The next ball is let through.
 		Assert.True(EngineHost.RunUntil(() => BallInRing(balls) != null, 10f));
