@@ -64,6 +64,7 @@ public static partial class SceneTable
 			AthleticRunRunner runner = go.AddComponent<AthleticRunRunner>();
 			runner.side = i * 1.22f;
 			runner.startLine = AthleticRunDefine.startLine;
+			runner.RunSpeed = 10.5f;	// a runner takes the baton at the run-up's pace (AthleticRunCharacter's ready state)
 			runner.isChrSelect = i == 0;
 			runner.CharFace = new GameObject[3];
 			for (int f = 0; f < runner.CharFace.Length; f++)

@@ -257,9 +257,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
         _position = m_Position;
         _rotation = m_rotation;
         
-        // With GetFeverSpeed 1.5 the factor is 0.75, and with 1.2 it is 0.6, so in this state
-        // fever moves the runner slower than normal running.
-        m_realPosition.x += Time.deltaTime * RunSpeed * (AthleticRunGameSystem.Instance.GetFeverSpeed * 0.5f);
+        m_realPosition.x += Time.deltaTime * RunSpeed * AthleticRunGameSystem.Instance.GetFeverSpeed;
         
         // Fever lasts only while the game system reports maximum fever; after that the runner
         // drops back to the start state.

@@ -156,11 +156,12 @@ public class AthleticRunGameSystem : MonoBehaviour
 		m_state = State.End;
 		m_feverTime = 0.0f;
 
+		// A rival level with the player or past it ranks ahead of the player.
 		float distance = AthleticChar[0].RealPostion.x;
 		int rank = 1;
-		foreach (AthleticRunCharacter runner in AthleticChar)
+		for (int i = 1; i < AthleticChar.Length; i++)
 		{
-			if (runner.RealPostion.x > distance) { rank++; }
+			if (AthleticChar[i].RealPostion.x >= distance) { rank++; }
 		}
 		float score = AthleticRunDefine.testScore[Mathf.Min(rank, AthleticRunDefine.testScore.Length) - 1] + m_hitScore;
 

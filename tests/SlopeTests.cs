@@ -176,6 +176,28 @@ public class SlopeTests
 	}
 
 	/// <summary>
+	/// The runners are ranked by the distance they ran: with no taps the rivals run away and the player is
+	/// last; tapping ten times a second the player finishes first.
+	/// </summary>
+	[Fact]
+	public void J20_TheRaceRanksByDistance()
+	{
+		AthleticRunGameSystem system = StartRace();
+		Assert.True(EngineHost.RunUntil(() => !system.IsPlaying, 65f));
+		Assert.StartsWith("Rank 5 ", system.resultLabel.text);
+		Assert.All(system.AthleticChar.Skip(1), r => Assert.True(r.RealPostion.x > system.AthleticChar[0].RealPostion.x));
+
+		system = StartRace();
+		while (system.IsPlaying)
+		{
+			Tap();
+			EngineHost.RunFor(0.07f);
+		}
+		Assert.StartsWith("Rank 1 ", system.resultLabel.text);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	/// <summary>
 	/// Twenty taps start fever and the hit mark runs in; a tap on it more than 0.6 s after the mark
 	/// arrived gives 1.5 times speed, one between 0.1 and 0.6 s after gives 1.2, an earlier one nothing.
 	/// </summary>
