@@ -148,6 +148,7 @@ public static partial class SceneTable
 		game.uiPopupPanelTournamentResult = Child("uiPopupPanelTournamentResult", game.transform, Vector3.zero).AddComponent<UIPopupPanelTournamentResult>();
 		UIPopupPanelChallengeResult challengeResult = Child("uiPopupPanelChallengeResult", game.transform, Vector3.zero).AddComponent<UIPopupPanelChallengeResult>();
 		challengeResult.gameSystemBase = system;
+		challengeResult.newRecordAudioClip = new AudioClip[] { Clip(), Clip() };
 		game.uiPopupPanelChallengeResult = challengeResult;
 
 		// The tutorial: its clip opens the first page, turns to the next every 2 seconds and closes

@@ -43,8 +43,8 @@ public class ChallengeTests
 		return text;
 	}
 
-	/// <summary>From the ready screen of a challenge: the items, StartGame, the Tennis match (the VS screen first) to its result.</summary>
-	static UIPopupPanelChallengeResult PlayChallengeMatch()
+	/// <summary>From the ready screen of a challenge: the items, StartGame, the Tennis match (the VS screen first, then score points scored) to its result.</summary>
+	static UIPopupPanelChallengeResult PlayChallengeMatch(float score = 0f)
 	{
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("btnConsumerItemStartChallenge") != null, 5f));
 		Click("btnConsumerItemStartChallenge");
@@ -54,6 +54,8 @@ public class ChallengeTests
 		UIPopupPanelChallengeStart vs = Find<UIPopupPanelChallengeStart>();
 		Assert.True(EngineHost.RunUntil(() => vs._activeSelf, 5f));
 		TennisMainGame game = (TennisMainGame)UnityEngine.Object.FindObjectOfType(typeof(TennisMainGame));
+		Assert.True(EngineHost.RunUntil(() => game.CurrentGameState == GameBase.GameState.Play, 15f));
+		TennisGameSystem.Instance.AddGetScore(score, -1, false, false);
 		Assert.True(EngineHost.RunUntil(() => game.CurrentGameState == GameBase.GameState.FinalChance, 90f));
 		Click("btnCancel");
 		UIPopupPanelChallengeResult result = Find<UIPopupPanelChallengeResult>();
@@ -130,6 +132,28 @@ public class ChallengeTests
 			Assert.Equal(new[] { false, true, false }, new[] { result.winTitle.activeSelf, result.drawTitle.activeSelf, result.loseTitle.activeSelf });
 			Assert.True(result.btnRevenge.activeSelf && !result.btnShare.activeSelf);
 			lock (State) Assert.Equal((true, 0, draws + 1), (received.Ended, received.ToScore, State.GetAccount(Me).Draw));
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		});
+	}
+
+	// A challenge won with a new weekly best: the result shows the win with the new-record stamp and its sound.
+	[Fact]
+	public void ChallengeWonWithANewRecordShowsTheWinAndTheRecord()
+	{
+		Challenge received = null;
+		WithServer(s =>
+		{
+			received = new Challenge { Id = s.NextChallengeId(), FromUid = Robin, ToUid = Me, Sport = (int)CommonDefine.Game.Tennis, FromScore = 100, FromCharId = 601, FromEquipId = 601, Sent = DateTime.UtcNow, Expires = DateTime.UtcNow.AddDays(3) };
+			s.Challenges.Add(received);
+		}, () =>
+		{
+			Login();
+			Click("btnAccept_" + received.Id);
+			UIPopupPanelChallengeResult result = PlayChallengeMatch(500f);
+
+			Assert.True(AccountManager.Instance.IsLastGameSportWeeklyBestScoreNewRecord(CommonDefine.Game.Tennis));
+			Assert.True(result.winTitle.activeSelf && result.newRecordStamp.activeSelf && result.btnShare.activeSelf);
+			Assert.Contains(result.newRecordAudioClip, c => AudioManager.Instance.IsPlaying(c));
 			Assert.Equal(0, EngineHost.ExceptionCount);
 		});
 	}
