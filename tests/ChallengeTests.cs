@@ -102,9 +102,11 @@ public class ChallengeTests
 			Click("btnChallengeSend");
 			Assert.True(EngineHost.RunUntil(() => result.uiPopupPanelChallengeMsg._activeSelf, 5f));
 			Click("btnSend");
+			EngineHost.RunFor(1f);
 			EngineHost.Log = Console.WriteLine;
 			Assert.Contains(log, s => s.StartsWith("GCMManager: push is off") && s.EndsWith(Robin));
-			Assert.Contains(log, s => s.StartsWith("FB.API(POST /" + Robin + "/notifications"));
+			Assert.Contains(log, s => s.StartsWith("FB: notification to " + Robin + " sent"));
+			Assert.False(result.uiPopupPanelChallengeMsg._activeSelf);
 			Assert.Equal(0, EngineHost.ExceptionCount);
 		});
 	}

@@ -68,7 +68,8 @@ public static class FB
 
 	/// <summary>
 	/// Graph calls: GET "/me" and "/{id}" answer the user or a friend (id, name, picture.data.url), GET "/me/friends" answers
-	/// {"data":[... with "installed"]}. Anything else (posts included) is logged and answered with an error.
+	/// {"data":[... with "installed"]}. POST "/{id}/notifications" is logged and answered as sent, with an id. Anything else
+	/// is logged and answered with an error.
 	/// </summary>
 	public static void API(string query, Facebook.HttpMethod method, Facebook.FacebookDelegate callback)
 	{
@@ -111,6 +112,15 @@ public static class FB
 					return;
 				}
 			}
+		}
+		if (method == Facebook.HttpMethod.POST && path.EndsWith("/notifications"))
+		{
+			Debug.Log("FB: notification to " + path.Substring(0, path.IndexOf('/')) + " sent (" + Uri.UnescapeDataString(query.Substring(question + 1)) + "): Facebook stand-in, logged only");
+			s_postCount++;
+			Dictionary<string, object> sent = new Dictionary<string, object>();
+			sent["id"] = s_userId + "_" + s_postCount;
+			Answer(callback, MiniJSON.Json.Serialize(sent), null);
+			return;
 		}
 		Answer(callback, null, "stand-in: no answer for " + method + " " + query);
 	}
