@@ -91,6 +91,8 @@ namespace GameServer
 		public bool Maintenance = false;
 		public int ResourceVersion = 1;
 		public int StaminaRecoverySec = 600;
+		/// <summary>The two super items (SuperItemType) every account holds at login: Normal_CoinBonus and Upgrade_LastTimeUp.</summary>
+		public int[] SuperItems = { 1, 6 };
 		public string GameServerUrl = "http://game.server.example";
 		public string PatchUrlFormat = "http://patch.server.example/Patch/Resource_{0}.zip";
 		public string BannerUrl = "http://games.example/BandSports_Notice/AD/Rank_Banner.png";

@@ -234,8 +234,8 @@ namespace GameServer
 			r[K.IsFirstTimeBuyer] = a.BuyCashCount == 0;
 			r[K.SRef_WeeklyFriendRank_EndTime] = s.WeekRemainSec();
 			r[K.SuperItemPurchaseCount] = 0;
-			r[K.FirstSuperItemType] = 1;	// SuperItemType.Normal_CoinBonus
-			r[K.SecondSuperItemType] = 6;	// SuperItemType.Upgrade_LastTimeUp
+			r[K.FirstSuperItemType] = s.SuperItems[0];
+			r[K.SecondSuperItemType] = s.SuperItems[1];
 			r[K.ArrChar] = CharList(a);
 			r[K.ArrEquip] = EquipList(a);
 			r[K.CharTrainingList] = TrainingList(s, a.Chars, K.CharID);

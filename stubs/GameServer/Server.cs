@@ -223,6 +223,7 @@ namespace GameServer
 		{
 			int port = 18080, minClientVersion = 0, resourceVersion = 1;
 			bool maintenance = false;
+			int[] superItems = { 1, 6 };
 			List<KeyValuePair<string, string>> challengeOptions = new List<KeyValuePair<string, string>>();
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -230,14 +231,16 @@ namespace GameServer
 				if (args[i] == "--min-client-version" && i + 1 < args.Length && int.TryParse(args[i + 1], out minClientVersion)) { i++; continue; }
 				if (args[i] == "--resource-version" && i + 1 < args.Length && int.TryParse(args[i + 1], out resourceVersion)) { i++; continue; }
 				if (args[i] == "--maintenance") { maintenance = true; continue; }
+				if (args[i] == "--super-items" && i + 1 < args.Length && args[i + 1].Split(',') is string[] items && items.Length == 2 && int.TryParse(items[0], out superItems[0]) && int.TryParse(items[1], out superItems[1])) { i++; continue; }
 				if (Endpoints.ChallengeOptions.Contains(args[i]) && i + 1 < args.Length) { challengeOptions.Add(new KeyValuePair<string, string>(args[i], args[++i])); continue; }
-				Console.Error.WriteLine("usage: GameServer [--port N] [--min-client-version N] [--resource-version N] [--maintenance] [--refuse-challenges UID] [--challenge-from UID:SPORT:SCORE] [--last-week SCORE]   (default 18080, 0, 1, off)");
+				Console.Error.WriteLine("usage: GameServer [--port N] [--min-client-version N] [--resource-version N] [--maintenance] [--refuse-challenges UID] [--challenge-from UID:SPORT:SCORE] [--last-week SCORE] [--super-items A,B]   (default 18080, 0, 1, off, super items 1,6)");
 				return 2;
 			}
 			StandInServer server = StandInServer.Start(port);
 			server.State.MinClientVersion = minClientVersion;
 			server.State.ResourceVersion = resourceVersion;
 			server.State.Maintenance = maintenance;
+			server.State.SuperItems = superItems;
 			foreach (KeyValuePair<string, string> option in challengeOptions)
 				if (!Endpoints.ApplyChallengeOption(server.State, option.Key, option.Value)) { Console.Error.WriteLine("bad value: " + option.Key + " " + option.Value); return 2; }
 			Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
