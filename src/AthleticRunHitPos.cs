@@ -8,48 +8,48 @@ using UnityEngine;
 /// </summary>
 public class AthleticRunHitPos : MonoBehaviour
 {
-	private const float ArriveTime = 1.0f;
-	private const float MissTime = -1.5f;
+    private const float ArriveTime = 1.0f;
+    private const float MissTime = -1.5f;
 
-	public float delayTime;
+    public float delayTime;
 
-	private bool m_isRun;
-	private bool m_prevFever;
+    private bool m_isRun;
+    private bool m_prevFever;
 
-	void Start()
-	{
-		ShowButton(false);
-	}
+    void Start()
+    {
+        ShowButton(false);
+    }
 
-	void Update()
-	{
-		bool isFever = AthleticRunGameSystem.Instance.IsMaxFever;
-		if (isFever && !m_prevFever)
-		{
-			delayTime = ArriveTime;
-			m_isRun = true;
-			ShowButton(true);
-		}
-		m_prevFever = isFever;
+    void Update()
+    {
+        bool isFever = AthleticRunGameSystem.Instance.IsMaxFever;
+        if (isFever && !m_prevFever)
+        {
+            delayTime = ArriveTime;
+            m_isRun = true;
+            ShowButton(true);
+        }
+        m_prevFever = isFever;
 
-		if (m_isRun)
-		{
-			delayTime -= Time.deltaTime;
-			if (delayTime < MissTime || !isFever) { Stop(); }
-		}
-	}
+        if (m_isRun)
+        {
+            delayTime -= Time.deltaTime;
+            if (delayTime < MissTime || !isFever) { Stop(); }
+        }
+    }
 
-	public void Stop()
-	{
-		m_isRun = false;
-		ShowButton(false);
-	}
+    public void Stop()
+    {
+        m_isRun = false;
+        ShowButton(false);
+    }
 
-	private void ShowButton(bool isShow)
-	{
-		foreach (Transform child in transform)
-		{
-			child.gameObject.SetActive(isShow);
-		}
-	}
+    private void ShowButton(bool isShow)
+    {
+        foreach (Transform child in transform)
+        {
+            child.gameObject.SetActive(isShow);
+        }
+    }
 }

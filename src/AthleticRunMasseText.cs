@@ -5,36 +5,36 @@ using UnityEngine;
 /// </summary>
 public class AthleticRunMasseText : MonoBehaviour
 {
-	public enum SuccessType
-	{
-		JUST,
-		LATE,
-	}
+    public enum SuccessType
+    {
+        JUST,
+        LATE,
+    }
 
-	private const float ShowTime = 1.0f;
+    private const float ShowTime = 1.0f;
 
-	public UILabel centerLabel;
+    public UILabel centerLabel;
 
-	private float m_showTime;
+    private float m_showTime;
 
-	void Start()
-	{
-		centerLabel.gameObject.SetActive(false);
-	}
+    void Start()
+    {
+        centerLabel.gameObject.SetActive(false);
+    }
 
-	void Update()
-	{
-		if (m_showTime > 0.0f)
-		{
-			m_showTime -= Time.deltaTime;
-			if (m_showTime <= 0.0f) { centerLabel.gameObject.SetActive(false); }
-		}
-	}
+    void Update()
+    {
+        if (m_showTime > 0.0f)
+        {
+            m_showTime -= Time.deltaTime;
+            if (m_showTime <= 0.0f) { centerLabel.gameObject.SetActive(false); }
+        }
+    }
 
-	public void CenterSuccess(SuccessType type)
-	{
-		centerLabel.text = type.ToString();
-		centerLabel.gameObject.SetActive(true);
-		m_showTime = ShowTime;
-	}
+    public void CenterSuccess(SuccessType type)
+    {
+        centerLabel.text = type.ToString();
+        centerLabel.gameObject.SetActive(true);
+        m_showTime = ShowTime;
+    }
 }

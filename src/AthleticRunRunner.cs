@@ -8,52 +8,52 @@ using UnityEngine;
 /// </summary>
 public class AthleticRunRunner : AthleticRunCharacter
 {
-	private const float JogSpeed = 3.0f;
+    private const float JogSpeed = 3.0f;
 
-	public override void runInit()
-	{
-		ani = GetComponentInChildren<Animation>();
-		trackpath = (AthleticRunTrackPath)FindObjectOfType(typeof(AthleticRunTrackPath));
-		SetStartPos(startLine, side, RunSpeed);
-		updateathlet = athleticRun_Ready;
-	}
+    public override void runInit()
+    {
+        ani = GetComponentInChildren<Animation>();
+        trackpath = (AthleticRunTrackPath)FindObjectOfType(typeof(AthleticRunTrackPath));
+        SetStartPos(startLine, side, RunSpeed);
+        updateathlet = athleticRun_Ready;
+    }
 
-	protected override void runUpdate()
-	{
-		AthleticRunGameSystem system = AthleticRunGameSystem.Instance;
-		if (system.IsPlaying)
-		{
-			if (isChrSelect)
-			{
-				RunByTap(system);
-			}
-			else
-			{
-				OverTake();
-			}
-		}
-		else if (!system.IsReady)
-		{
-			if (athleticstate != athleticState.End) { updateathlet = athleticRun_End; }
-			RunSpeed = Mathf.Lerp(RunSpeed, JogSpeed, Time.deltaTime);
-		}
-	}
+    protected override void runUpdate()
+    {
+        AthleticRunGameSystem system = AthleticRunGameSystem.Instance;
+        if (system.IsPlaying)
+        {
+            if (isChrSelect)
+            {
+                RunByTap(system);
+            }
+            else
+            {
+                OverTake();
+            }
+        }
+        else if (!system.IsReady)
+        {
+            if (athleticstate != athleticState.End) { updateathlet = athleticRun_End; }
+            RunSpeed = Mathf.Lerp(RunSpeed, JogSpeed, Time.deltaTime);
+        }
+    }
 
-	private void RunByTap(AthleticRunGameSystem system)
-	{
-		m_is_Accel = InputHelper.IsPressed;
-		if (system.IsMaxFever && athleticstate != athleticState.Fever)
-		{
-			updateathlet = athleticRun_Fever;
-		}
-		if (m_is_Accel)
-		{
-			m_speedTarget = Mathf.Min(m_speedTarget + AthleticRunDefine.GetAcceletion(), AthleticRunDefine.GetMaxSpeed());
-		}
-		else
-		{
-			m_speedTarget = Mathf.Max(m_speedTarget - AthleticRunDefine.GetAcceletion() * Time.deltaTime, AthleticRunDefine.GetMinSpeed());
-		}
-		RunSpeed = Mathf.Lerp(RunSpeed, m_speedTarget, Time.deltaTime * 5.0f);
-	}
+    private void RunByTap(AthleticRunGameSystem system)
+    {
+        m_is_Accel = InputHelper.IsPressed;
+        if (system.IsMaxFever && athleticstate != athleticState.Fever)
+        {
+            updateathlet = athleticRun_Fever;
+        }
+        if (m_is_Accel)
+        {
+            m_speedTarget = Mathf.Min(m_speedTarget + AthleticRunDefine.GetAcceletion(), AthleticRunDefine.GetMaxSpeed());
+        }
+        else
+        {
+            m_speedTarget = Mathf.Max(m_speedTarget - AthleticRunDefine.GetAcceletion() * Time.deltaTime, AthleticRunDefine.GetMinSpeed());
+        }
+        RunSpeed = Mathf.Lerp(RunSpeed, m_speedTarget, Time.deltaTime * 5.0f);
+    }
 }

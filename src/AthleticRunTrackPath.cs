@@ -9,44 +9,44 @@ using UnityEngine;
 /// </summary>
 public class AthleticRunTrackPath : MonoBehaviour
 {
-	public float straightLength = 84.39f;
-	public float radius = 36.5f;
-	public float blendLength = 10.0f;
+    public float straightLength = 84.39f;
+    public float radius = 36.5f;
+    public float blendLength = 10.0f;
 
-	public void GetPath(float distance, ref Vector3 pivot, ref Quaternion rotation, ref float curve)
-	{
-		float bend = Mathf.PI * radius;
-		float lap = (straightLength + bend) * 2.0f;
-		float d = distance - Mathf.FloorToInt(distance / lap) * lap;
-		float half = straightLength * 0.5f;
+    public void GetPath(float distance, ref Vector3 pivot, ref Quaternion rotation, ref float curve)
+    {
+        float bend = Mathf.PI * radius;
+        float lap = (straightLength + bend) * 2.0f;
+        float d = distance - Mathf.FloorToInt(distance / lap) * lap;
+        float half = straightLength * 0.5f;
 
-		// One half of the oval is a straight then a bend; the other half is the same turned round.
-		bool isSecondHalf = d >= straightLength + bend;
-		if (isSecondHalf) { d -= straightLength + bend; }
+        // One half of the oval is a straight then a bend; the other half is the same turned round.
+        bool isSecondHalf = d >= straightLength + bend;
+        if (isSecondHalf) { d -= straightLength + bend; }
 
-		Vector3 local;
-		Vector3 forward;
-		if (d < straightLength)
-		{
-			local = new Vector3(d - half, 0.0f, -radius);
-			forward = Vector3.right;
-			// Before the bend the value rises; after the previous bend it falls.
-			curve = Mathf.Max(Mathf.Clamp01(1.0f - (straightLength - d) / blendLength), Mathf.Clamp01(1.0f - d / blendLength));
-		}
-		else
-		{
-			float angle = (d - straightLength) / radius;
-			local = new Vector3(half + Mathf.Sin(angle) * radius, 0.0f, -Mathf.Cos(angle) * radius);
-			forward = new Vector3(Mathf.Cos(angle), 0.0f, Mathf.Sin(angle));
-			curve = 1.0f;
-		}
-		if (isSecondHalf)
-		{
-			local = -local;
-			forward = -forward;
-		}
+        Vector3 local;
+        Vector3 forward;
+        if (d < straightLength)
+        {
+            local = new Vector3(d - half, 0.0f, -radius);
+            forward = Vector3.right;
+            // Before the bend the value rises; after the previous bend it falls.
+            curve = Mathf.Max(Mathf.Clamp01(1.0f - (straightLength - d) / blendLength), Mathf.Clamp01(1.0f - d / blendLength));
+        }
+        else
+        {
+            float angle = (d - straightLength) / radius;
+            local = new Vector3(half + Mathf.Sin(angle) * radius, 0.0f, -Mathf.Cos(angle) * radius);
+            forward = new Vector3(Mathf.Cos(angle), 0.0f, Mathf.Sin(angle));
+            curve = 1.0f;
+        }
+        if (isSecondHalf)
+        {
+            local = -local;
+            forward = -forward;
+        }
 
-		pivot = transform.position + transform.rotation * local;
-		rotation = transform.rotation * Quaternion.LookRotation(forward);
-	}
+        pivot = transform.position + transform.rotation * local;
+        rotation = transform.rotation * Quaternion.LookRotation(forward);
+    }
 }
