@@ -156,6 +156,18 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void FinalFeverItemsGiveAFeverAtTimeUp()
+	{
+		TestGame.Server.State.SuperItems = new[] { 5, 10 };	// Normal_FinalFever and Upgrade_FinalFever: a 0.8 chance
+		TennisMainGame game = StartTennis();
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("uiPopupPanelFinalFever") != null, 80f));
+		Assert.True(TennisGameSystem.Instance.IsMaxFever);
+		Assert.Equal(GameBase.GameState.Play, game.CurrentGameState);
+		Assert.True(game.RemainTime > 0f);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
 	public void AScoreChangedOutsideTheGameIsZeroed()
 	{
 		StartTennis();
