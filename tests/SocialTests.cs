@@ -151,6 +151,7 @@ public class SocialTests
 		}
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+
 	const string Alex = "100000000000104";
 
 	static Mainmenu Menu { get { return (Mainmenu)Object.FindObjectOfType(typeof(Mainmenu)); } }
