@@ -161,8 +161,7 @@ public static class FB
 	/// An app request (the game's invite): logged (who it is to, its title and message) and answered with a request id and
 	/// the friends it went to. Signed out, or with no recipient or one who is not a friend, it is answered with an error.
 	/// </summary>
-	public static void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null,
-		int? maxRecipients = null, string data = "", string title = "", Facebook.FacebookDelegate callback = null)
+	public static void AppRequest(string message, string[] to = null, string title = "", Facebook.FacebookDelegate callback = null)
 	{
 		Debug.Log("FB.AppRequest(to " + string.Join(",", to ?? new string[0]) + ", title \"" + title + "\", message \"" + message + "\"): Facebook stand-in, logged only");
 		if (!IsLoggedIn)
