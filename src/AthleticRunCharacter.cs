@@ -102,9 +102,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
             
             athleticstate = athleticState.Ready;
             CurrentState = AthleticRunDefine.RunState.Ready;
-            NowPlayAnimation = Ani_Ready;
-            // NowPlayAnimation was just set to Ani_Ready, so this block never runs and the Ready
-            // clip is not restarted here.
+            // The Ready clip is played once, when NowPlayAnimation first changes to Ani_Ready.
             if (NowPlayAnimation != Ani_Ready)
             {
                 NowPlayAnimation = Ani_Ready;
@@ -366,9 +364,9 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
                 m_RandSpeed = Random.Range(1.3f,1.8f);
                 OverTakeDistanceBonus += 2.5f * m_RandSpeed;
             }
-            // Here the target is set to a negative value, not added to, so the clamp that follows
-            // always pins it to the floor of 20.
-            AthleticRunGameSystem.Instance.GetSpeedTarget = AthleticRunDefine.GetDeceletion() * Time.deltaTime ;
+            // Here the deceleration is added to the target, and the clamp that follows keeps it
+            // at or above the floor of 20.
+            AthleticRunGameSystem.Instance.GetSpeedTarget += AthleticRunDefine.GetDeceletion() * Time.deltaTime ;
             AthleticRunGameSystem.Instance.GetSpeedTarget = Mathf.Clamp( AthleticRunGameSystem.Instance.GetSpeedTarget, 20f, AthleticRunDefine.GetMaxSpeed() + m_RandSpeed ); 
             RunSpeed = Mathf.Lerp( RunSpeed, AthleticRunGameSystem.Instance.GetSpeedTarget, 30f * Time.deltaTime );
         }
