@@ -443,7 +443,7 @@ public class BoxingEnemy : MonoBehaviourObject {
 			if ( Random.Range(0,100) < 50 ) {
 				m_runs.play_wave( Random.Range( 0, 3 ) );
 			}
-			m_timer_toidleanim = this.animation[m_animname].time;
+			m_timer_toidleanim = this.animation[m_animname].length;
 		}
 		
 		int exp = 0;
