@@ -113,7 +113,7 @@ public class BoxingMainGame : GameBase
 		SetGameSystemBase(BoxingGameSystem.Instance);
 		
 		this.InitEquipment();
-		m_currrent_punch = m_playerGloves.GetComponentInChildren<BoxingPunch>();
+		m_currrent_punch = m_playerGloves != null ? m_playerGloves.GetComponentInChildren<BoxingPunch>() : null;
 		
 		foreach (BoxingEnemy mb in m_mobs)
 		{
@@ -273,7 +273,7 @@ public class BoxingMainGame : GameBase
 
 	void set_gloves_enable(bool normal, bool lucky1, bool lucky2)
 	{
-		if (m_playerGloves.activeSelf != normal)
+		if (m_playerGloves != null && m_playerGloves.activeSelf != normal)
 		{
 			m_playerGloves.SetActive(normal);
 		}
@@ -484,7 +484,7 @@ public class BoxingMainGame : GameBase
 								GameObject ggloves = m_playerGloves;
 								set_gloves_enable(true, false, false);
 
-								m_currrent_punch = ggloves.GetComponentInChildren<BoxingPunch>();
+								m_currrent_punch = ggloves != null ? ggloves.GetComponentInChildren<BoxingPunch>() : null;
 							}
 
 							////////////////////////////////
