@@ -1158,7 +1158,7 @@ public class CSApi
 				}
 				if ( dicResponseData.ContainsKey("ERR") == true )
 				{
-					errorCode = (int)dicResponseData["ERR"];
+					errorCode = System.Convert.ToInt32( dicResponseData["ERR"] );
 				}
 			}
 			

@@ -1,7 +1,7 @@
 // Stand-in for MiniJSON (namespace MiniJSON, class Json). Written for this project from the game's calls; not MiniJSON's code.
 // Deserialize gives Dictionary<string, object>, List<object>, string, bool, null and numbers:
-// an integer that fits in int is boxed as int (CSApi unboxes "ERR" with (int)), a larger integer as long,
-// and anything with a fraction or exponent as double. All other callers go through Convert.ToXxx.
+// an integer that fits in int is boxed as int, a larger integer as long,
+// and anything with a fraction or exponent as double. The callers go through Convert.ToXxx.
 using System;
 using System.Collections;
 using System.Collections.Generic;
