@@ -250,6 +250,7 @@ public class CameraColorCorrectionCurves : MonoBehaviourObject
 
     private void SetColorChannel(ref AnimationCurve _FirstColorChannel, AnimationCurve _SecondColorChannel)
     {
+        _FirstColorChannel.keys = _SecondColorChannel.keys;
         int length = (_FirstColorChannel.keys.Length > _SecondColorChannel.keys.Length) ? _FirstColorChannel.keys.Length : _SecondColorChannel.keys.Length;
         for (int i = 0; i < length; ++i)
         {

@@ -23,7 +23,11 @@ namespace UnityEngine
 
 		public AnimationCurve() { }
 
-		public Keyframe[] keys { get { return m_keys.ToArray(); } }
+		public Keyframe[] keys
+		{
+			get { return m_keys.ToArray(); }
+			set { m_keys.Clear(); foreach (Keyframe key in value) AddKey(key); }
+		}
 		public int length { get { return m_keys.Count; } }
 		public Keyframe this[int index] { get { return m_keys[index]; } }
 
