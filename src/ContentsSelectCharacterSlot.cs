@@ -392,9 +392,9 @@ public class ContentsSelectCharacterSlot : MonoBehaviourObject
                 // A negative remaining time is clamped to zero so the countdown never shows
                 // negative fields.
                 int left = Mathf.Max(0, trainingInfo.RemainTime);
-                // Hours wrap at 24, so a remaining time of a day or more loses whole days. For
-                // example, 90061 seconds (1 day, 1 hour, 1 minute, 1 second) shows as 01:01:01.
-                int timeH = (left / 3600) % 24;
+                // Hours are not wrapped at 24, so whole days are counted in the hours. For
+                // example, 90061 seconds (1 day, 1 hour, 1 minute, 1 second) shows as 25:01:01.
+                int timeH = left / 3600;
                 int timeM = (left / 60) % 60;
                 int timeS = (left % 60);
 
