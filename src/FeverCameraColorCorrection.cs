@@ -59,6 +59,7 @@ public class FeverCameraColorCorrection : MonoBehaviour
 	private ColorCoreValue m_SecondColorValue;
 	private float m_LerpTimer;
 	private int m_FeverIndex;
+	private int m_TargetFeverIndex;
 	private bool m_Stop;
 
 	void Awake()
@@ -87,9 +88,9 @@ public class FeverCameraColorCorrection : MonoBehaviour
 		if (!m_Stop) {
 			m_LerpTimer += Time.deltaTime;
 			if( m_LerpTimer >= m_LerpTime ){
-				// The target is read again on completion. If the level changed mid-blend, the next
-				// Update starts a new blend from m_FeverIndex, which may jump the look.
-				m_FeverIndex = m_GameSystemBase.CurrentFever;
+				// The index records the level this blend reached. If the level changed mid-blend, the next
+				// Update starts a new blend from m_FeverIndex.
+				m_FeverIndex = m_TargetFeverIndex;
 				m_LerpTimer = m_LerpTime;
 				m_Stop = true;
 			}
@@ -111,7 +112,8 @@ public class FeverCameraColorCorrection : MonoBehaviour
 			// The blend starts from the stored preset for the old level, not from the curves
 			// currently applied.
 			GetColorValue( m_FeverIndex ,ref m_FirstColorValue );
-			GetColorValue( m_GameSystemBase.CurrentFever ,ref m_SecondColorValue );
+			m_TargetFeverIndex = m_GameSystemBase.CurrentFever;
+			GetColorValue( m_TargetFeverIndex ,ref m_SecondColorValue );
 		}
 	}
 
