@@ -43,11 +43,12 @@ public class FeverSystem : MonoBehaviour
 
     void UpdateDecreaseGauge(float time)
     {
-        // While held, the drain reference time follows the last update time, so almost no time
-        // passes between the reference and the next update.
+        // While held, the drain reference time and point follow the current update, so no time
+        // passes between the reference and the update and the gauge stays where it is.
         if (m_feverhold == true)
         {
-            m_fLastAddedFeverPointTime = m_fCurrentTime;
+            m_fLastAddedFeverPointTime = time;
+            m_fLastAddedFeverPoint = m_fCurrentFeverPoint;
         }
 
         float passedSec = time - m_fLastAddedFeverPointTime;
