@@ -466,10 +466,11 @@ public abstract class GameBase : MonoBehaviour
 		{
 			AccountManager.Instance.ClearLastWeekRankInfo();
 			
-			// If either list is missing the method returns early, skipping Halloween, challenge,
-			// rank updates and the switch to Result.
+			// If either list is missing, last week's rank is not shown, as at login.
 			if( !dictJson.ContainsKey("a67") || !dictJson.ContainsKey("a68") )
-				return;
+				AccountManager.Instance.SetViewLastWeekRank(false);
+			else
+			{
 			
 			int middleRank = System.Convert.ToInt32(dictJson["w39"]);
 			int rookieRank = System.Convert.ToInt32(dictJson["w41"]);
@@ -498,6 +499,7 @@ public abstract class GameBase : MonoBehaviour
 				int pointRank = System.Convert.ToInt32(friendRankDic["a14"]);
 				int point2 = System.Convert.ToInt32(friendRankDic["a15"]);
 				AccountManager.Instance.AddLastWeekRankInfo( new CommonDefine.LastWeekRankInfo( friendUID, pointRank, point2, string.Empty, true ) );
+			}
 			}
 			
 		}
