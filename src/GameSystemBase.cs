@@ -413,6 +413,7 @@ public abstract class GameSystemBase : MonoBehaviour
 
 		m_iMaxCombo = 0;
 		m_fScoreBonusItemEndTime = 0f;
+		m_fResultScoreBonus = 0f;
 
 		m_isFinalTimeUp = false;
 		m_isFinalFever = false;
@@ -542,8 +543,7 @@ public abstract class GameSystemBase : MonoBehaviour
 	 * リザルトスコアボーナスを追加
 	 */
 	public void AddResultScoreBonus(float bonus) {
-		// Bonuses only add up and nothing here resets them; result score is GameScore * (1 +
-		// total).
+		// Bonuses add up until Init resets them; result score is GameScore * (1 + total).
 		m_fResultScoreBonus += bonus;
 	}
 
