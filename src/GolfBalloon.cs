@@ -74,6 +74,7 @@ public class GolfBalloon : MonoBehaviourObject {
         if (gameObject.activeSelf == false)
         {
             gameObject.SetActive(true);
+            m_Animation.gameObject.SetActive(true);
             m_Animation.Play();
             _position = _StartPosition;
             m_AlphaTimer	= 0.0f;
