@@ -42,9 +42,9 @@ public class GolfCaddy : MonoBehaviourObject
         // Default layer.
         m_Ray.origin = m_Position + (Vector3.up * 50.0f);
 
-        Physics.Raycast(m_Ray, out m_RaycastHit, 1000.0f, 1 << LayerMask.NameToLayer("Default"));
+        bool hit = Physics.Raycast(m_Ray, out m_RaycastHit, 1000.0f, 1 << LayerMask.NameToLayer("Default"));
         // A ray that hits nothing leaves no collider to read.
-        m_CollisionName = m_RaycastHit.collider.name;
+        m_CollisionName = hit ? m_RaycastHit.collider.name : null;
 
         switch (m_State)
         {
