@@ -17,6 +17,7 @@ public class MailBoxMasterBox : MonoBehaviourObject
 
     //  Field ---------------------------------
     private int m_page = 0;
+    private Dictionary<int, GameObject> m_giftSlots = new Dictionary<int, GameObject>();
 
     //  Public Functions ----------------------
     public void Play()
@@ -38,10 +39,11 @@ public class MailBoxMasterBox : MonoBehaviourObject
             Transform trans = uiGrid.transform.GetChild(i);
             if (false == trans.gameObject.activeSelf) { continue; }
             MailBoxSlot mailBoxInfo = trans.gameObject.GetComponent<MailBoxSlot>();
-            // Removes the first active slot it finds, whatever its gift id; giftId is not
-            // compared.
-            if (null != mailBoxInfo)
+            // Removes the active slot that was made for giftId.
+            GameObject giftSlot = null;
+            if (null != mailBoxInfo && m_giftSlots.TryGetValue(giftId, out giftSlot) && giftSlot == trans.gameObject)
             {
+                m_giftSlots.Remove(giftId);
                 trans.parent = null;
                 Destroy(trans.gameObject);
                 break;
@@ -66,6 +68,7 @@ public class MailBoxMasterBox : MonoBehaviourObject
             go.transform.parent = null;
             Destroy(go);
         }
+        m_giftSlots.Clear();
 
         RePosition();
     }
@@ -139,6 +142,7 @@ public class MailBoxMasterBox : MonoBehaviourObject
         newObject.transform.localRotation = mailOriginObject.transform.localRotation;
         // Every row has the same name, so sorting by name gives no order among the rows.
         newObject.name = "2_mailInfo";
+        m_giftSlots[giftId] = newObject;
 
         // The slot is not filled in, so its labels keep the template's contents.
         MailBoxSlot mailInfo = newObject.GetComponent<MailBoxSlot>();
