@@ -43,6 +43,7 @@ public class MailBoxSlot : MonoBehaviourObject
 			Texture           tex = FacebookManager.Instance.GetProfileTexture(m_userID);
 			if (null != tex) 
 			{
+				texPhoto.enabled = true;
 				texPhoto.mainTexture = tex;
 			}
 		}
