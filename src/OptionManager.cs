@@ -155,6 +155,10 @@ public class OptionManager
             {
                 LoadJson(content);
             }
+            else
+            {
+                LoadJson("{}");
+            }
         }
         else
         {
