@@ -198,7 +198,7 @@ public class ShortTrackManager : MonoBehaviour {
 
 		// 필살기 - 아이템박스
 		if(ShortTrackGameSystem.Instance.IsItemBox == true) {
-			if (itemBoxOrder > 0) {
+			if (itemBoxOrder >= 0) {
 				this.m_skaters[itemBoxOrder].RemoveHurdle();
 			}
 			// Walks backwards from the player, wrapping to the end of the list, for one full lap;
@@ -210,7 +210,7 @@ public class ShortTrackManager : MonoBehaviour {
 				if (playerOrder < 0) {
 					playerOrder = this.m_skaters.Count - 1;
 				}
-				if (i > 1) {
+				if (i < this.m_skaters.Count) {
 					this.m_skaters[playerOrder].DeployItem();
 				}
 			}
@@ -218,7 +218,7 @@ public class ShortTrackManager : MonoBehaviour {
 
 		// 필살기 - 풍선
 		if (ShortTrackGameSystem.Instance.IsBalloon == true) {
-			if (balloonOrder > 0) {
+			if (balloonOrder >= 0) {
 				this.m_skaters[balloonOrder].RemoveHurdle();
 			}
 			for (int i = 0; i < this.m_skaters.Count;) {
@@ -228,7 +228,7 @@ public class ShortTrackManager : MonoBehaviour {
 				if (playerOrder < 0) {
 					playerOrder = this.m_skaters.Count - 1;
 				}
-				if (i > 1) {
+				if (i < this.m_skaters.Count) {
 					this.m_skaters[playerOrder].DeployItem();
 				}
 			}
@@ -337,7 +337,7 @@ public class ShortTrackManager : MonoBehaviour {
 		var vel = (p0.radius + p1.radius) / dir.magnitude * Time.fixedDeltaTime * 3.0f;
 		// Only the skater further back is pushed; with equal Order neither moves.
 		if (p0.Order > p1.Order) {
-			p0.Force += dir.normalized * vel;
+			p0.Force -= dir.normalized * vel;
 			p0.Dodge();
 			if (p0.Speed > p1.Speed) {
 				if (p0.SidePosition >= p1.SidePosition) {

@@ -165,10 +165,11 @@ public class FightTests
 		Assert.Equal(0, system.Combo);
 
 		float before = system.GameScore;
+		float bonus = system.TotalScoreBonus;
 		rival.SetPosition(player.RealPosition.x + 3f, 6f, ShortTrackDefine.GetMinSpeed(), true);
 		system.AddSpeed(ShortTrackDefine.GetMaxSpeed());
 		Assert.True(EngineHost.RunUntil(() => system.GameScore != before, 10f));
-		Assert.Equal((1000f + 100f) * system.TotalScoreBonus, system.GameScore - before, 1);
+		Assert.Equal((1000f + 100f) * bonus, system.GameScore - before, 1);
 		EngineHost.RunFor(1f);
 		Assert.Equal(1, system.Combo);
 
