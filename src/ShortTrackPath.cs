@@ -62,7 +62,7 @@ public class ShortTrackPath : MonoBehaviour {
 			distance -= this.steps[0];
 			pos.x = trans.x + this.height + this.radius * Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
 			pos.z = trans.z - this.radius * Mathf.Cos(3.141592653589793238462643383f * (distance / curStep));
-			rot = Quaternion.AngleAxis(90 * Mathf.Cos(3.141592653589793238462643383f * (distance / curStep)), Vector3.up);
+			rot = Quaternion.AngleAxis(90.0f - 180.0f * (distance / curStep), Vector3.up);
 			// curve goes from 0 at either end of a bend to 1 at its middle and stays 0 on the
 			// straights.
 			curve = Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
