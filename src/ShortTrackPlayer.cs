@@ -440,6 +440,8 @@ public class ShortTrackPlayer : ShortTrackSkater
 	protected void SetInvincible()
 	{
 		m_invincible = new InvincibleAdd();
+		if( m_resource == null )
+			return;
 		// Materials are collected from every skinned and plain mesh under m_resource, so the
 		// invincibility effect reaches all parts of the model.
 		m_invincible.SetObject( m_resource );
