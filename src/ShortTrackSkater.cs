@@ -194,6 +194,8 @@ public class ShortTrackSkater : MonoBehaviourObject
 		
 		override public void Stop()
 		{
+			IsPlay	= false;
+			
 			if(m_object != null)
 			{
 				m_object.SetActive(true);
@@ -1059,6 +1061,7 @@ public class ShortTrackSkater : MonoBehaviourObject
 			if(m_isCoinLife <= 0.0f)
 			{
 				m_isCoinLife	= 0.0f;
+				RemoveHurdle();
 			}
 		}
 	}
