@@ -30,6 +30,7 @@ public class StaminaDetailExperience : MonoBehaviourObject
         // A charID of -1 means no trial character and hides this whole element.
         if(charID != -1)
         {
+            SetActive(true);
             PlayExperience(game, charID);
         }
         else
