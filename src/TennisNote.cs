@@ -33,7 +33,7 @@ public class TennisNote : MonoBehaviourObject
                 float end_dist = Mathf.Abs(m_noteend.position.z);
                 // per runs from 0 at the start marker to 0.7 at the end, so scale grows from 1.0
                 // to 1.7; it assumes both markers lie on the same side of z = 0.
-                float per = Mathf.Abs((end_dist - cur_dist) / (end_dist - start_dist)) * 0.7f;
+                float per = Mathf.Abs((cur_dist - start_dist) / (end_dist - start_dist)) * 0.7f;
 
                 Vector3 scale = lineSprite.transform.localScale;
                 scale.x = 1.0f + per;
