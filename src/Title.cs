@@ -278,7 +278,7 @@ public class Title : MonoBehaviour
         {
             isFBGetProfileEnd = false;
             isVersionCheckStart = false;
-            CSApi.Instance.VersionCheck(StoreInformation.Instance.Version, AccountManager.Instance.LoginInfo.UID, VersionCheckCallback);
+            CSApi.Instance.VersionCheck(StoreInformation.Instance.Version, isGuestLogin ? "Guest" : AccountManager.Instance.LoginInfo.UID, VersionCheckCallback);
         }
     }
 
