@@ -44,10 +44,10 @@ public class UIPopupPanelLastWeekResult : UIPopupPanel
     {
 		// 랭크 리워드 정보 출력.
         CommonDefine.GiftItemID rewardType1 = CommonDefine.ContentsDefine.LastWeeklyRankRewardType_Rank1;
-        // Ranks 2 and 3 take their reward type from the rank 1 setting as well, so all three show
-        // the same item type and icon.
-        CommonDefine.GiftItemID rewardType2 = CommonDefine.ContentsDefine.LastWeeklyRankRewardType_Rank1;
-        CommonDefine.GiftItemID rewardType3 = CommonDefine.ContentsDefine.LastWeeklyRankRewardType_Rank1;
+        // Ranks 2 and 3 take their reward type from their own settings, so each shows
+        // its own item type and icon.
+        CommonDefine.GiftItemID rewardType2 = CommonDefine.ContentsDefine.LastWeeklyRankRewardType_Rank2;
+        CommonDefine.GiftItemID rewardType3 = CommonDefine.ContentsDefine.LastWeeklyRankRewardType_Rank3;
         
         string localRewardType1 = Localization.instance.Get("GiftItem_{0}", rewardType1);
         string localRewardType2 = Localization.instance.Get("GiftItem_{0}", rewardType2);
