@@ -116,7 +116,10 @@ public class UIPopupPanelManager : MonoBehaviour
 		}
 
 		// The touch blocker is active only while the current panel animates in or out.
-		m_inputDefence.SetActive(CurrentPopupPanel != null && CurrentPopupPanel.IsInOrOutAnimationPlaying);
+		if (m_inputDefence != null)
+		{
+			m_inputDefence.SetActive(CurrentPopupPanel != null && CurrentPopupPanel.IsInOrOutAnimationPlaying);
+		}
 	}
 
 	/// <summary>
@@ -489,7 +492,7 @@ public class UIPopupPanelManager : MonoBehaviour
 	{
 		get
 		{
-			return Instance.m_inputDefence.activeSelf;
+			return Instance.m_inputDefence != null && Instance.m_inputDefence.activeSelf;
 		}
 	}
 
