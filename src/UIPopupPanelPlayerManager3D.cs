@@ -8,11 +8,12 @@ public class UIPopupPanelPlayerManager3D : UIPopupPanel
 
 	void ChangeCharacter(GameCharacter character)
 	{
-		// A null character hides the texture but keeps m_currentCharacter as it was, so the next
+		// A null character hides the texture and clears m_currentCharacter, so the next
 		// OnIn with a real character still counts as a change.
 		if (character == null)
 		{
 			textureCharacter.enabled = false;
+			m_currentCharacter = null;
 			return;
 		}
 
