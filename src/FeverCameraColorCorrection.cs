@@ -199,6 +199,7 @@ public class FeverCameraColorCorrection : MonoBehaviour
 
 	private void SetColorChannel( ref AnimationCurve _FirstColorChannel , AnimationCurve _SecondColorChannel )
 	{
+		_FirstColorChannel.keys = _SecondColorChannel.keys;
 		int length = (_FirstColorChannel.keys.Length > _SecondColorChannel.keys.Length)?_FirstColorChannel.keys.Length:_SecondColorChannel.keys.Length;
 		for (int i = 0; i < length; ++i) {
 			if(i < _SecondColorChannel.keys.Length){
