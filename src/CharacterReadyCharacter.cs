@@ -80,10 +80,10 @@ public class CharacterReadyCharacter : MonoBehaviourObject
 
         if (null != info)
         {
-            // A negative remaining time shows as 00:00:00. Hours wrap at 24, so 90061 seconds
-            // shows as 01:01:01.
+            // A negative remaining time shows as 00:00:00. Hours are not wrapped at 24, so 90061
+            // seconds shows as 25:01:01.
             int totalTime = Mathf.Max(0, info.RemainTime);
-            int iHour = totalTime / 3600 % 24;
+            int iHour = totalTime / 3600;
             int iMin = totalTime / 60 % 60;
             int iSec = totalTime % 60;
 

@@ -144,7 +144,7 @@ public class ContentsSelectEquipmentSlot : MonoBehaviourObject
 			{
 				EquipmentInfo info = EquipmentInfoManager.Instance.GetEquipmentInfo(m_equipmentId);
 				int left = Mathf.Max(0, trainingInfo.RemainTime);
-				labelTrainingTime.text = string.Format("{0:00}:{1:00}:{2:00}", (left / 3600) % 24, (left / 60) % 60, left % 60);
+				labelTrainingTime.text = string.Format("{0:00}:{1:00}:{2:00}", left / 3600, (left / 60) % 60, left % 60);
 				labelImmediateTrainingPrice.text = Localization.instance.Get("Contetns_Select_Training_ImmediatelyCompletion", EquipmentInfoManager.Instance.GetLevelUpIgnoreCost(info.EquipType, trainingInfo.NextLevel));
 				isTraining = true;
 			}
