@@ -144,16 +144,13 @@ public class FightTests
 	}
 
 	/// <summary>
-	/// One rival on the track with the player: passing it from behind scores a take-out (1000 and
-	/// the first combo's 100, times the score bonus) once; in max fever, running into it scores a
-	/// crash (500 and the next combo's 200) and knocks it over.
+	/// Starts a Short Track match and, six seconds into the play, leaves one rival on the track with
+	/// the player.
 	/// </summary>
-	[Fact]
-	public void ShortTrack_OvertakeAndFeverCrashPoints()
+	static ShortTrackSkater OneRival()
 	{
 		StartFromMenu<ShortTrackMainGame>(CommonDefine.Game.ShortTrack, "ShortTrack");
-		ShortTrackGameSystem system = ShortTrackGameSystem.Instance;
-		ShortTrackSkater player = system.Player;
+		ShortTrackSkater player = ShortTrackGameSystem.Instance.Player;
 		Assert.True(EngineHost.RunUntil(() => player.CurrentState == ShortTrackDefine.SkaterState.Play, 20f));
 		EngineHost.RunFor(6f);
 		ShortTrackSkater[] skaters = Object.FindObjectsOfType(typeof(ShortTrackSkater)).Cast<ShortTrackSkater>()
@@ -161,6 +158,20 @@ public class FightTests
 		foreach (ShortTrackSkater s in skaters) s.gameObject.SetActive(false);
 		ShortTrackSkater rival = skaters.First(s => !s.isFriend && !s.isNPCFever);
 		rival.gameObject.SetActive(true);
+		return rival;
+	}
+
+	/// <summary>
+	/// One rival on the track with the player: passing it from behind scores a take-out (1000 and
+	/// the first combo's 100, times the score bonus) once; in max fever, running into it scores a
+	/// crash (500 and the next combo's 200) and knocks it over.
+	/// </summary>
+	[Fact]
+	public void ShortTrack_OvertakeAndFeverCrashPoints()
+	{
+		ShortTrackSkater rival = OneRival();
+		ShortTrackGameSystem system = ShortTrackGameSystem.Instance;
+		ShortTrackSkater player = system.Player;
 		EngineHost.RunFor(6f);
 		Assert.Equal(0, system.Combo);
 
@@ -181,6 +192,32 @@ public class FightTests
 		EngineHost.RunFor(0.5f);
 		Assert.True(rival.IsCrash);
 		Assert.Equal((500f + 200f) * system.TotalScoreBonus, system.GameScore - before, 1);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	/// <summary>
+	/// A coin bonus drops a coin on the rival just ahead of the player, which goes after ten seconds;
+	/// the next item box then goes to that rival, not to the player.
+	/// </summary>
+	[Fact]
+	public void ShortTrack_DropsGoToTheRivalAheadAndCoinsLastTenSeconds()
+	{
+		ShortTrackSkater rival = OneRival();
+		ShortTrackGameSystem system = ShortTrackGameSystem.Instance;
+		ShortTrackSkater player = system.Player;
+		rival.RemoveHurdle();
+		rival.SetPosition(player.RealPosition.x + 20f, 6f, ShortTrackDefine.GetMaxSpeed(), true);
+
+		system.IsCoinBonus = 1;
+		EngineHost.Frame();
+		Assert.Equal(ShortTrackDefine.HurdleType.Coin, rival.CurrentHurdleType);
+		EngineHost.RunFor(10.5f);
+		Assert.NotEqual(ShortTrackDefine.HurdleType.Coin, rival.CurrentHurdleType);
+
+		system.IsItemBox = true;
+		EngineHost.Frame();
+		Assert.Equal(ShortTrackDefine.HurdleType.ItemBox, rival.CurrentHurdleType);
+		Assert.Equal(ShortTrackDefine.HurdleType.None, player.CurrentHurdleType);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 

@@ -78,6 +78,12 @@ public class MiscTests : IDisposable
 		Assert.False(OptionManager.Instance.IsEffect);
 		Assert.Equal(3, OptionManager.Instance.GetPlayTutorialCount((CommonDefine.Game)0));
 		Assert.True(OptionManager.Instance.IsPlayTutorial((CommonDefine.Game)19));
+
+		// An empty file, as an interrupted save leaves it: the defaults, as with no file.
+		File.WriteAllText(Path.Combine(CachePath(data), "option"), "");
+		Fresh();
+		Assert.True(OptionManager.Instance.IsBgm && OptionManager.Instance.IsEffect && OptionManager.Instance.IsPush);
+		Assert.True(OptionManager.Instance.IsPlayTutorial(CommonDefine.Game.Tennis));
 	}
 
 	List<int[]> Alarms()
