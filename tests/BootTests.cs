@@ -75,7 +75,6 @@ public class BootTests
 		return perSport.Values.Cast<ICollection>().Sum(c => c.Count);
 	}
 
-	// J1
 	[Fact]
 	public void FacebookLoginReachesTheMainMenu()
 	{
@@ -122,7 +121,6 @@ public class BootTests
 		Assert.True(Find<UIPopupPanelAgreement>()._activeSelf);
 	}
 
-	// J2
 	[Fact]
 	public void GuestPlaysARandomGameInGuestMode()
 	{
@@ -141,7 +139,7 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J2: five plays within 24 hours; the sixth goes back to Title; the first play leaves the window 24 hours after it.
+	// Five plays within 24 hours; the sixth goes back to Title; the first play leaves the window 24 hours after it.
 	[Fact]
 	public void GuestPlaysCountForOneDay()
 	{
@@ -167,7 +165,6 @@ public class BootTests
 		Assert.Equal(1, GuestLoginManager.Instance.RemainCount);
 	}
 
-	// J3
 	[Fact]
 	public void NewerResourceVersionIsDownloadedAndUnzipped()
 	{
@@ -206,7 +203,6 @@ public class BootTests
 		Assert.False(File.Exists(Path.Combine(data, "escape.ab")));
 	}
 
-	// J4
 	[Fact]
 	public void OldClientIsSentToTheStore()
 	{
@@ -223,7 +219,6 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J4
 	[Fact]
 	public void MaintenanceShowsItsPopupAndQuits()
 	{
@@ -279,7 +274,6 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J5
 	[Fact]
 	public void ScenesChangeDirectlyAndThroughLoading()
 	{
@@ -296,7 +290,6 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J6
 	[Fact]
 	public void BackOnTitleAsksBeforeQuitting()
 	{
@@ -312,7 +305,6 @@ public class BootTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J7
 	[Fact]
 	public void TermsNeedBothBoxes()
 	{

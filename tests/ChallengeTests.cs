@@ -77,7 +77,7 @@ public class ChallengeTests
 		return new Challenge { Id = State.NextChallengeId(), FromUid = Me, ToUid = to, Sport = sport, FromScore = myScore, ToScore = friendScore, Ended = true, Sent = DateTime.UtcNow, Expires = DateTime.UtcNow.AddDays(3) };
 	}
 
-	// J33: a challenge to a friend: the sport, the match in Challenge mode (Tennis, after the VS screen), the
+	// A challenge to a friend: the sport, the match in Challenge mode (Tennis, after the VS screen), the
 	// challenge kept by the server with the score; the result screen sends it to the friend (push, Facebook message).
 	[Fact]
 	public void ChallengeSentToAFriendPlaysTennisAndReachesTheServer()
@@ -160,7 +160,7 @@ public class ChallengeTests
 		});
 	}
 
-	// J33: a friend who takes no challenges is refused with its message; nothing is chosen to play.
+	// A friend who takes no challenges is refused with its message; nothing is chosen to play.
 	[Fact]
 	public void ChallengeToAFriendWhoRefusesIsRefusedWithItsMessage()
 	{
@@ -233,7 +233,7 @@ public class ChallengeTests
 		});
 	}
 
-	// J34: the first login after the week shows last week's ranking; each row shows the reward of its rank.
+	// The first login after the week shows last week's ranking; each row shows the reward of its rank.
 	[Fact]
 	public void LastWeekRankShowsTheRewardOfEachRank()
 	{

@@ -84,7 +84,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J14_Boxing_RobotKnockOutScores_WomanPunchLocksAndRestartsTheCombo()
+	public void Boxing_RobotKnockOutScores_WomanPunchLocksAndRestartsTheCombo()
 	{
 		BoxingMainGame game = StartFromMenu<BoxingMainGame>(CommonDefine.Game.Boxing, "Boxing");
 		BoxingEnemy mob = null;
@@ -126,7 +126,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J15_ShortTrack_TapsSpeedUpAndTheFasterSkaterOvertakes()
+	public void ShortTrack_TapsSpeedUpAndTheFasterSkaterOvertakes()
 	{
 		ShortTrackMainGame game = StartFromMenu<ShortTrackMainGame>(CommonDefine.Game.ShortTrack, "ShortTrack");
 		ShortTrackSkater player = ShortTrackGameSystem.Instance.Player;
@@ -241,7 +241,7 @@ public class FightTests
 	/// the combo.
 	/// </summary>
 	[Fact]
-	public void J16_ClayShooting_TapOnAClayScores_TapOnTheSkyBreaksTheCombo()
+	public void ClayShooting_TapOnAClayScores_TapOnTheSkyBreaksTheCombo()
 	{
 		ClayMaingame game = StartFromMenu<ClayMaingame>(CommonDefine.Game.ClayShooting, "ClayShooting");
 		float reach = ClayDefine.ShotCheckDistance;

@@ -61,7 +61,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_PanelsChangeOnTheirButtonsAndBack()
+	public void PanelsChangeOnTheirButtonsAndBack()
 	{
 		Login();
 		Assert.True(Shown("uiPopupPanelRank"));
@@ -90,7 +90,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9_GameStartSpendsStaminaAndLoadsTheGame()
+	public void GameStartSpendsStaminaAndLoadsTheGame()
 	{
 		Login();
 		int stamina = TestGame.Server.State.CurrentStamina(Uid);
@@ -105,7 +105,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9_NoStaminaOpensTheStaminaPopup()
+	public void NoStaminaOpensTheStaminaPopup()
 	{
 		Login();
 		Account account = TestGame.Server.State.GetAccount(Uid);
@@ -175,7 +175,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J10_TriathlonAsksThenLoadsItsFirstGame()
+	public void TriathlonAsksThenLoadsItsFirstGame()
 	{
 		Login();
 		TriathlonManager.Instance.AddGame(SceneManager.Scene.Tennis);
@@ -198,7 +198,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J11_DailyRewardAndTheReviewEveryThirdGame()
+	public void DailyRewardAndTheReviewEveryThirdGame()
 	{
 		Login(closePopups: false);
 		Assert.True(Shown("uiPopupPanelDailyReward"));
@@ -224,7 +224,7 @@ public class MenuTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// Issue 16: the navigation bar's gacha draws a character for 30 cash; the gold gacha's 10000 game money is more than a
+	// The navigation bar's gacha draws a character for 30 cash; the gold gacha's 10000 game money is more than a
 	// new account holds: refused, the game-money shop opens. Each closes with its close button.
 	[Fact]
 	public void GachaFromTheNavigationBar()
@@ -257,7 +257,7 @@ public class MenuTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// Issue 16: music switched off in the option popup is off after the game is started again on the same data folder;
+	// Music switched off in the option popup is off after the game is started again on the same data folder;
 	// the coupon button shows only while the server's coupon event is on. The popup closes with the back key.
 	[Fact]
 	public void OptionSwitchedInThePopupOutlastsARestart()

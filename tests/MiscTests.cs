@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Options (J39), the background service (J40), asset bundles (J41) and the helper components.
+/// Options, the background service, asset bundles and the helper components.
 /// </summary>
 public class MiscTests : IDisposable
 {

@@ -64,7 +64,7 @@ public class RosterTests
 
 	static string ReadyGrade { get { return Find<UIPopupPanelCharacterReady>().readyCharacter.spriteGrade.spriteName; } }
 
-	// J35: Tennis's grade B character (602) is sold for 3000 game money, asked by its name; buying it chooses it, and choosing the starter again shows it.
+	// Tennis's grade B character (602) is sold for 3000 game money, asked by its name; buying it chooses it, and choosing the starter again shows it.
 	[Fact]
 	public void BuyingAndChoosingACharacter()
 	{
@@ -98,7 +98,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J35: short of game money, the server refuses and the game money shop opens; nothing is bought.
+	// Short of game money, the server refuses and the game money shop opens; nothing is bought.
 	[Fact]
 	public void BuyingWithTooLittleMoneyOpensTheShop()
 	{
@@ -114,7 +114,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J35: a level-up is a training (500 game money, 10 minutes toward level 2) finished at once for 1 cash.
+	// A level-up is a training (500 game money, 10 minutes toward level 2) finished at once for 1 cash.
 	[Fact]
 	public void TrainingAndFinishingItLevelsTheCharacterUp()
 	{
@@ -139,7 +139,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J36: a worn equipment (10 of 20) is repaired for 2000 game money.
+	// A worn equipment (10 of 20) is repaired for 2000 game money.
 	[Fact]
 	public void RepairingAnEquipment()
 	{
@@ -158,7 +158,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J37: a character draw (30 cash) gives a character the account did not own.
+	// A character draw (30 cash) gives a character the account did not own.
 	[Fact]
 	public void AGachaGivesACharacter()
 	{
@@ -174,7 +174,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J37: in the Halloween event (--halloween) Tennis's candy-priced equipment (604) is listed; a buy after the event ended is
+	// In the Halloween event (--halloween) Tennis's candy-priced equipment (604) is listed; a buy after the event ended is
 	// refused (PassedEvent) with the event popup, a buy in the event takes 20 candies.
 	[Fact]
 	public void TheCandyEquipmentIsBoughtWithCandiesInTheHalloweenEventOnly()
@@ -206,7 +206,7 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
-	// J38: the trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered
+	// The trial plays Tennis's grade A character and equipment at level 5; a day long the trial is not offered
 	// again, 24 hours and one second after it is.
 	[Fact]
 	public void TheFreeTrialStartsAMatchOnceADay()

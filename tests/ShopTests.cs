@@ -43,7 +43,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J23_TheStaminaCapIsBoughtWithCash()
+	public void TheStaminaCapIsBoughtWithCash()
 	{
 		Account a = BuyStaminaCap(cash: 150);
 		Assert.True(EngineHost.RunUntil(() => Box._activeSelf && Box.labelText.text.StartsWith("MessageBox_BuyMaxStaminaSuccess"), 10f));
@@ -55,7 +55,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J23_TooLittleCashOpensTheCashTabAndChangesNothing()
+	public void TooLittleCashOpensTheCashTabAndChangesNothing()
 	{
 		Account a = BuyStaminaCap(cash: 20);
 
@@ -67,7 +67,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J23_StaminaIsBoughtWithCashAndTooLittleCashChangesNothing()
+	public void StaminaIsBoughtWithCashAndTooLittleCashChangesNothing()
 	{
 		Account a = Login(cash: 20);
 		GameObject.Find("btnShop").SendMessage("OnClick");
@@ -99,7 +99,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J23_AtTheCapTheShopShowsItBoughtAndTheServerRefuses()
+	public void AtTheCapTheShopShowsItBoughtAndTheServerRefuses()
 	{
 		Login(cash: 500, maxStamina: CommonDefine.ContentsDefine.MaxStaminaCount);
 		CashShopManager.Instance.PlayShopStamina();
@@ -116,7 +116,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J24_ARealMoneyPurchaseEndsUnpaidWithCashUnchanged()
+	public void ARealMoneyPurchaseEndsUnpaidWithCashUnchanged()
 	{
 		Login(cash: 20);
 		Assert.True(FacebookManager.Instance.IsGoogleLogin);
@@ -131,7 +131,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J24_AFailedValidationKeptOnFileIsSentAgainAtTheNextStart()
+	public void AFailedValidationKeptOnFileIsSentAgainAtTheNextStart()
 	{
 		Login(cash: 20);
 		// A paid purchase whose validation did not get through is kept on file.
@@ -149,7 +149,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J25_TheGiftListPagesThroughTheFriends()
+	public void TheGiftListPagesThroughTheFriends()
 	{
 		Login(cash: 20);
 		for (int i = 0; i < 31; i++)
@@ -185,7 +185,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J26_TheThirdGameMakesAHotDealThatTheMenuShowsWithItsPackage()
+	public void TheThirdGameMakesAHotDealThatTheMenuShowsWithItsPackage()
 	{
 		LoginAndPlayThreeGames();
 		Assert.Equal(CommonDefine.HotDealType.Non_Bu, CashShopInfoManager.Instance.GetMakeHotDealInfo().makeHotDealType);
@@ -213,7 +213,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J26_AHotDealIsMadeOnceADayAndAPopupWithoutOneCloses()
+	public void AHotDealIsMadeOnceADayAndAPopupWithoutOneCloses()
 	{
 		LoginAndPlayThreeGames();
 		Assert.True(CashShopInfoManager.Instance.GetMakeHotDealInfo().isMakeHotDeal);
@@ -228,7 +228,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J27_TheFreeCashButtonOpensTheOfferwall()
+	public void TheFreeCashButtonOpensTheOfferwall()
 	{
 		Login(cash: 20);
 		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();

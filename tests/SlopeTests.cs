@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Bobsleigh (J18), the Athletic run (J20) and the Baseball background (J21).
+/// Bobsleigh, the Athletic run and the Baseball background.
 /// </summary>
 public class SlopeTests
 {
@@ -51,7 +51,7 @@ public class SlopeTests
 	}
 
 	[Fact]
-	public void J18_BobsleighFromTheMenuScoresAndSendsTheScore()
+	public void BobsleighFromTheMenuScoresAndSendsTheScore()
 	{
 		TestGame.LogIn();
 		// The sport chosen and the game started as the menu's ready screen does.
@@ -161,7 +161,7 @@ public class SlopeTests
 	}
 
 	[Fact]
-	public void J20_TapsSpeedTheRunnerUpAndTheResultShows()
+	public void TapsSpeedTheRunnerUpAndTheResultShows()
 	{
 		AthleticRunGameSystem system = StartRace();
 		AthleticRunCharacter runner = system.AthleticChar[0];
@@ -180,7 +180,7 @@ public class SlopeTests
 	/// last; tapping ten times a second the player finishes first.
 	/// </summary>
 	[Fact]
-	public void J20_TheRaceRanksByDistance()
+	public void TheRaceRanksByDistance()
 	{
 		AthleticRunGameSystem system = StartRace();
 		Assert.True(EngineHost.RunUntil(() => !system.IsPlaying, 65f));
@@ -253,7 +253,7 @@ public class SlopeTests
 	}
 
 	[Fact]
-	public void J21_BaseballBackgroundReactsToHitsAndFever()
+	public void BaseballBackgroundReactsToHitsAndFever()
 	{
 		TestGame.Start("Baseball");
 		EngineHost.Frame();
