@@ -102,8 +102,7 @@ public static partial class SceneTable
 
 		MatchPopups(game, system);
 
-		IngameBga bga = Root<IngameBga>("IngameBga");
-		bga.gameSystemBase = system;
+		Root<IngameBga>("IngameBga").gameSystemBase = system;
 
 		Camera mainCamera = Root<Camera>("MainCamera");
 		mainCamera.transform.position = new Vector3(CourtX, 4f, NoteEndZ - 5f);

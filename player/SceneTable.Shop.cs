@@ -72,7 +72,7 @@ public static partial class SceneTable
 	}
 
 	/// <summary>
-	/// A tab's product slots, named after the tab (e.g. Stamina0 with its button Stamina0/btnBuy).
+	/// A tab's product slots, named after the tab (e.g. Stamina0 with its button Stamina0btnBuy).
 	/// </summary>
 	static CashShopItemSlot[] ShopSlots(string tab, Transform parent)
 	{

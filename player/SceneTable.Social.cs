@@ -53,8 +53,7 @@ public static partial class SceneTable
 
 		// The object the BAND SDK sends its results to by name: BandListener hands them to BandPlatformManager,
 		// and SportBandListener shows their popups in this scene's message box.
-		GameObject band = Root<BandListener>("BandListener").gameObject;
-		band.AddComponent<SportBandListener>();
+		Root<BandListener>("BandListener").gameObject.AddComponent<SportBandListener>();
 	}
 
 	static ScenePopupButton PopupButton(string name, Transform parent, UIPopupPanel popup)

@@ -143,7 +143,7 @@ namespace GameServer
 			return r;
 		}
 
-		// In: ToUID, the friend bragged to. Pays 6 gift points, up to DailyLimit_SendGameMessageCount (5) brags a day
+		// In: ToUID, the friend bragged to. Pays 6 gift points, up to 5 brags a day
 		// (then GameMessageCountLimit). Not a friend → NotExistsTargetUser. Out: a76 gift points.
 		static Dictionary<string, object> BoastToFriend(ServerState s, Params p, Account a)
 		{

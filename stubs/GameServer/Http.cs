@@ -184,8 +184,7 @@ namespace GameServer
 				body.Write(chunk, 0, chunk.Length);
 				ReadLine(input);
 			}
-			string trailer;
-			while (!string.IsNullOrEmpty(trailer = ReadLine(input))) { }
+			while (!string.IsNullOrEmpty(ReadLine(input))) { }
 			return body.ToArray();
 		}
 

@@ -139,7 +139,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The names in the resource patch. ResourceManager unzips it into the data folder, where the game loads:
-		/// Experience.xts (XOR-ciphered XML, read at first use: here valid and empty), the shop's PackageItem.xts, the character,
+		/// Experience.xts (XOR-ciphered XML, read at first use: here one trial row a sport, see RosterTable.Experience), the shop's PackageItem.xts, the character,
 		/// equipment and shop tables (CharacterInfo.xts, EquipmentInfo.xts, CashShopInfo.xts: see DataTables), the BGM and
 		/// hot-deal bundles, each starter character's and equipment's bundle (asset id = item id), and the default
 		/// equipment bundles that Tennis, Boxing, Clay shooting, Short track load by sport name.

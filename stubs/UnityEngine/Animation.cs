@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: animation curves (Hermite evaluation) and the legacy Animation component with blank clips. Not Unity's code.
+// Stand-in for the Unity engine: animation curves (their keys) and the legacy Animation component with blank clips. Not Unity's code.
 using System;
 using System.Collections.Generic;
 

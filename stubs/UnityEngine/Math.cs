@@ -142,13 +142,13 @@ namespace UnityEngine
 				}
 				else
 				{
-					ex = m12 < 0f ? PI2 : -PI2; ey = MathF.Atan2(-m20, m00); ez = 0f;
+					ex = m12 < 0f ? HalfPi : -HalfPi; ey = MathF.Atan2(-m20, m00); ez = 0f;
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
 		}
 
-		const float PI2 = Mathf.PI * 0.5f;
+		const float HalfPi = Mathf.PI * 0.5f;
 
 		static float Wrap(float deg)
 		{

@@ -29,7 +29,7 @@ namespace UnityEngine
 		}
 
 		float Aspect { get { return (float)Screen.width / Screen.height; } }
-		float TanHalf { get { return MathF.Tan(fieldOfView * 0.5f * Mathf.PI / 180f); } }
+		float TanHalf { get { return MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
 		// Camera-space point (x right, y up, z forward) for a screen point at depth z.
 		Vector3 ScreenToLocal(Vector3 p, float z)
