@@ -181,10 +181,10 @@ public class BackGroundService : MonoBehaviour
 	}
 	void MakeEquipTrainingPushs()
 	{
-		int[] charIDs = EquipmentManager.Instance.TrainingSystem.GetTrainingIds();
-		foreach (int charID in charIDs)
+		int[] equipIDs = EquipmentManager.Instance.TrainingSystem.GetTrainingIds();
+		foreach (int equipID in equipIDs)
 		{
-			TrainingInfo trainingInfo = EquipmentManager.Instance.TrainingSystem.GetTrainingInfo(charID);
+			TrainingInfo trainingInfo = EquipmentManager.Instance.TrainingSystem.GetTrainingInfo(equipID);
 			if (trainingInfo == null)
 			{
 				continue;

@@ -236,15 +236,15 @@ public class ContentsSelectCharacter : MonoBehaviourObject
 
 	private void BuyCharCallback(bool isSuccess, int errorCode, string responseData) {
 		if (!isSuccess) {
-			if (errorCode == 8) // 상점 게임캐쉬 부족
+			if (errorCode == (int)DaltaRio.eErrorCode.LackGameMoney) // 상점 게임캐쉬 부족
 			{	
 				CashShopManager.Instance.PlayShopGameMoney();
 			}
-			else if (errorCode == 9) // 상점 캐쉬 부족
+			else if (errorCode == (int)DaltaRio.eErrorCode.LackCash) // 상점 캐쉬 부족
 			{
 				CashShopManager.Instance.PlayShopCash();
 			}
-			else if (errorCode == 50 || errorCode == 51)
+			else if (errorCode == (int)DaltaRio.eErrorCode.LackPumpKin || errorCode == (int)DaltaRio.eErrorCode.LackCanDy)
 			{
 				uiPopupPanelEventHalloween.Init();
 				UIPopupPanelManager.PlayPopup(uiPopupPanelEventHalloween);
@@ -366,10 +366,10 @@ public class ContentsSelectCharacter : MonoBehaviourObject
 		}
 
 		int charUId = System.Convert.ToInt32(result["a40"]);
-		int characterID = System.Convert.ToInt32(result["b02"]);
+		int level = System.Convert.ToInt32(result["b02"]);
 
 		GameCharacter mychar = GameCharacterManager.Instance.GetCharacter(GameData.Instance.CurrentGame, charUId);
-		mychar.LevelUp(characterID);
+		mychar.LevelUp(level);
 
 		uiPopupPanelUpgradeResult.InitPopup(UIPopupPanelContentsUpgradeResult.eResultType.CharacterSuccess, charUId);
 		UIPopupPanelManager.PlayPopup(uiPopupPanelUpgradeResult);

@@ -334,10 +334,10 @@ public class ContentsSelectCharacterSlot : MonoBehaviourObject
         GameCharacterStoreInfo info = GameCharacterInfoManager.Instance.GetGameCharacterStoreInfo(characterId);
         if (info != null)
         {
-            // The name reads inverted. A true result means the purchase conditions are met, so the
-            // lock is shown only when the check fails.
-            bool isBuyLock = info.IsBuyConditionCheck(AccountManager.Instance.LoginInfo.Level, AccountManager.Instance.RecommendCount);
-            lockObj.SetActive(!isBuyLock);
+            // A true result means the purchase conditions are met, so the lock is shown only when
+            // the check fails.
+            bool isBuyConditionMet = info.IsBuyConditionCheck(AccountManager.Instance.LoginInfo.Level, AccountManager.Instance.RecommendCount);
+            lockObj.SetActive(!isBuyConditionMet);
         }
         else
         {
@@ -512,8 +512,8 @@ public class ContentsSelectCharacterSlot : MonoBehaviourObject
 
         GameCharacterStoreInfo storeInfo = GameCharacterInfoManager.Instance.GetGameCharacterStoreInfo(m_characterId);
 
-        bool isBuyLock = storeInfo.IsBuyConditionCheck(AccountManager.Instance.LoginInfo.Level, AccountManager.Instance.RecommendCount);
-        if (!isBuyLock)
+        bool isBuyConditionMet = storeInfo.IsBuyConditionCheck(AccountManager.Instance.LoginInfo.Level, AccountManager.Instance.RecommendCount);
+        if (!isBuyConditionMet)
         {
             conditionCheck = CommonDefine.ConditionCheckType.Ignore;
         }

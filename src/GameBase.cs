@@ -392,10 +392,10 @@ public abstract class GameBase : MonoBehaviour
 		float exp = (float)System.Convert.ToDouble(dictJson["a04"]);
 		int level = System.Convert.ToInt32(dictJson["a85"]);
 		int gamemoney = System.Convert.ToInt32(dictJson["a74"]);
-		float totalscore = (float)System.Convert.ToDouble(dictJson["a12"]);
-		float totalScoreBonus = (float)System.Convert.ToDouble(dictJson["a13"]);
+		float bestScore = (float)System.Convert.ToDouble(dictJson["a12"]);
+		float weeklyBestScore = (float)System.Convert.ToDouble(dictJson["a13"]);
 
-		AccountManager.Instance.FinishGame(GameData.Instance.CurrentGame, GameData.Instance.LastGameScore, totalscore, totalScoreBonus, level, exp, gamemoney);
+		AccountManager.Instance.FinishGame(GameData.Instance.CurrentGame, GameData.Instance.LastGameScore, bestScore, weeklyBestScore, level, exp, gamemoney);
 		
 		if(dictJson.ContainsKey("a76"))
 		{
@@ -411,18 +411,18 @@ public abstract class GameBase : MonoBehaviour
 			{
 				Dictionary<string, object> friendInfo = (Dictionary<string, object>)friendInfoJson;
 				string UID = System.Convert.ToString(friendInfo["UID"]);
-				float sportRank = (float)System.Convert.ToDouble(friendInfo["a91"]);
-				float totalRank = (float)System.Convert.ToDouble(friendInfo["a92"]);
+				float friendWeeklyBestScore = (float)System.Convert.ToDouble(friendInfo["a91"]);
+				float friendSportWeeklyBestScore = (float)System.Convert.ToDouble(friendInfo["a92"]);
 				
-				FriendManager.Instance.SetGameFriendSportScore(GameData.Instance.CurrentGame, UID, sportRank, totalRank);
+				FriendManager.Instance.SetGameFriendSportScore(GameData.Instance.CurrentGame, UID, friendWeeklyBestScore, friendSportWeeklyBestScore);
 			}
 		}
 		
 		if(dictJson.ContainsKey("v03"))
 		{
-			bool isProtoTarget = System.Convert.ToBoolean(dictJson["v03"]);
+			bool isOpenSendGiftPopup = System.Convert.ToBoolean(dictJson["v03"]);
 			
-			if(isProtoTarget && dictJson.ContainsKey("b15") && dictJson.ContainsKey("b35"))
+			if(isOpenSendGiftPopup && dictJson.ContainsKey("b15") && dictJson.ContainsKey("b35"))
 			{
 				CommonDefine.GiftItemID giftItemID = (CommonDefine.GiftItemID)System.Convert.ToInt32(dictJson["b15"]);
 				int giftItemCount = System.Convert.ToInt32(dictJson["b35"]);
@@ -472,10 +472,10 @@ public abstract class GameBase : MonoBehaviour
 			else
 			{
 			
-			int middleRank = System.Convert.ToInt32(dictJson["w39"]);
-			int rookieRank = System.Convert.ToInt32(dictJson["w41"]);
-			int defectRank = System.Convert.ToInt32(dictJson["w43"]);
-			AccountManager.Instance.SetMedalReward(middleRank, rookieRank, defectRank);
+			int goldReward = System.Convert.ToInt32(dictJson["w39"]);
+			int silverReward = System.Convert.ToInt32(dictJson["w41"]);
+			int bronzeReward = System.Convert.ToInt32(dictJson["w43"]);
+			AccountManager.Instance.SetMedalReward(goldReward, silverReward, bronzeReward);
 			
 			int remainSec = System.Convert.ToInt32( dictJson["w06"] );
 			RankManager.Instance.SetWeeklyTournamentRemainTime(remainSec);
@@ -485,20 +485,20 @@ public abstract class GameBase : MonoBehaviour
 			foreach(var point in listLastWeekPointJson)
 			{
 				var lastWeekPointDic = (Dictionary<string, object>)point;
-				int pointRank = System.Convert.ToInt32(lastWeekPointDic["a14"]);
-				int point2 = System.Convert.ToInt32(lastWeekPointDic["a15"]);
-				AccountManager.Instance.SetMyLastWeekRankInfo( new CommonDefine.LastWeekRankInfo( AccountManager.Instance.LoginInfo.UID , pointRank, point2, string.Empty, true ) );
+				int lastWBScore = System.Convert.ToInt32(lastWeekPointDic["a14"]);
+				int rank = System.Convert.ToInt32(lastWeekPointDic["a15"]);
+				AccountManager.Instance.SetMyLastWeekRankInfo( new CommonDefine.LastWeekRankInfo( AccountManager.Instance.LoginInfo.UID , lastWBScore, rank, string.Empty, true ) );
 			}
 
 			var listLastWeekRankJson = (List<object>)dictJson["a68"];
 			
-			foreach(var rank in listLastWeekRankJson)
+			foreach(var friendRank in listLastWeekRankJson)
 			{
-				var friendRankDic = (Dictionary<string, object>)rank;
+				var friendRankDic = (Dictionary<string, object>)friendRank;
 				string friendUID = System.Convert.ToString(friendRankDic["UID"]);
-				int pointRank = System.Convert.ToInt32(friendRankDic["a14"]);
-				int point2 = System.Convert.ToInt32(friendRankDic["a15"]);
-				AccountManager.Instance.AddLastWeekRankInfo( new CommonDefine.LastWeekRankInfo( friendUID, pointRank, point2, string.Empty, true ) );
+				int lastWBScore = System.Convert.ToInt32(friendRankDic["a14"]);
+				int rank = System.Convert.ToInt32(friendRankDic["a15"]);
+				AccountManager.Instance.AddLastWeekRankInfo( new CommonDefine.LastWeekRankInfo( friendUID, lastWBScore, rank, string.Empty, true ) );
 			}
 			}
 			
@@ -510,19 +510,19 @@ public abstract class GameBase : MonoBehaviour
 
 			if( isHalloween )
 			{
-				int winFever = 0;
-				int bonusBoxCount = 0;
+				int pumpkinCount = 0;
+				int candyCount = 0;
 
 				if( dictJson.ContainsKey("a69") )
 				{
-					winFever = System.Convert.ToInt32(dictJson["a69"]);
+					pumpkinCount = System.Convert.ToInt32(dictJson["a69"]);
 				}
 				if( dictJson.ContainsKey("a70") )
 				{
-					bonusBoxCount = System.Convert.ToInt32(dictJson["a70"]);
+					candyCount = System.Convert.ToInt32(dictJson["a70"]);
 				}
 
-				AccountManager.Instance.SetHalloween( winFever , bonusBoxCount );
+				AccountManager.Instance.SetHalloween( pumpkinCount , candyCount );
 			}
 
 			AccountManager.Instance.SetIsHalloween(isHalloween);
@@ -584,9 +584,9 @@ public abstract class GameBase : MonoBehaviour
 
 				int			 resultScore = System.Convert.ToInt32(dictJson["b56"]);
 
-				int			  level = System.Convert.ToInt32(dictJson["b50"]);
-				int			   exp = System.Convert.ToInt32(dictJson["b49"]);
-				int			heartFulSeconds = System.Convert.ToInt32(dictJson["b51"]);
+				int			  win = System.Convert.ToInt32(dictJson["b50"]);
+				int			   draw = System.Convert.ToInt32(dictJson["b49"]);
+				int			lose = System.Convert.ToInt32(dictJson["b51"]);
 
 				// Only the accepting side gets this flag from the server; new and repeat
 				// challenges keep the default of true.
@@ -601,7 +601,7 @@ public abstract class GameBase : MonoBehaviour
 										   challengePlayerScore,
 										   setChallengeRankMonopoly);
 				
-				AccountManager.Instance.LoginInfo.ChangeChallengeInfo(level, exp, heartFulSeconds);
+				AccountManager.Instance.LoginInfo.ChangeChallengeInfo(win, draw, lose);
 			}
 			
 			GameData.Instance.SetEndChallengeInfo(setChallengeRankMonopoly);

@@ -372,8 +372,8 @@ public class GolfBall : MonoBehaviourObject
 			if (tr != null)
 				tr.enabled = false;
 			
-			int cb = 0;			
-			int point = m_runs.get_holepoint(_position, out cb);
+			int term = 0;			
+			int point = m_runs.get_holepoint(_position, out term);
 			
 			// Hole types 1 and 2 replace the surface points with a fixed 50000.
 			if (isHoleinoneType == 1)
@@ -385,7 +385,7 @@ public class GolfBall : MonoBehaviourObject
 			{			
 				// Landing zones 0 and 1 get one sound. Any other zone shows the fair-shot text
 				// instead.
-				if (cb == 0 || cb == 1)
+				if (term == 0 || term == 1)
 					m_runs.play_wave(9);
 				else
 				{

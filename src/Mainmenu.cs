@@ -636,17 +636,17 @@ public class Mainmenu : MonoBehaviour
 		// a38.
 		if (equipment != null) { equipment.SetDurability(equipmentDurability); }
 		EquipmentManager.Instance.ChangeCurrentEquipment(GameData.Instance.CurrentGame, currentEquipSeq);
-		int responseTime = System.Convert.ToInt32(data["a35"]);
+		int coolTime = System.Convert.ToInt32(data["a35"]);
 		// The response time in a35 is added to the current real time to give the moment the
 		// supporter logic works from. For example, a35 = 30 at time 100 gives 130.
-		float requredTime = TimeHelper.realtimeSinceStartup + responseTime;
+		float requredTime = TimeHelper.realtimeSinceStartup + coolTime;
 
 		// 응원단 관련
 		CommonDefine.SupporterType supporterType = (CommonDefine.SupporterType)System.Convert.ToInt32(data["a98"]);
-		string friendDeviceID = System.Convert.ToString(data["a97"]);
+		string friendUID = System.Convert.ToString(data["a97"]);
 		if (supporterType == CommonDefine.SupporterType.Friend)
 		{
-			SupporterManager.Instance.PlayGameWithFriend(GameData.Instance.CurrentGame, friendDeviceID, requredTime);
+			SupporterManager.Instance.PlayGameWithFriend(GameData.Instance.CurrentGame, friendUID, requredTime);
 		}
 		else
 		{
@@ -657,12 +657,12 @@ public class Mainmenu : MonoBehaviour
 		GameData.Instance.PlayGame(gameNo);
 
 		// Stays at -1 when the response has no b94 key.
-		int selectChallengeStage = -1;
+		int challengeKey = -1;
 		if (data.ContainsKey("b94"))
 		{
-			selectChallengeStage = System.Convert.ToInt32(data["b94"]);
+			challengeKey = System.Convert.ToInt32(data["b94"]);
 		}
-		ChallengeManager.Instance.PlayChallengeGame(GameData.Instance.CurrentGame, selectChallengeStage);
+		ChallengeManager.Instance.PlayChallengeGame(GameData.Instance.CurrentGame, challengeKey);
 
 		GoogleAnalyticsManager.Instance.StartGame();
 

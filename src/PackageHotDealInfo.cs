@@ -40,9 +40,9 @@ public class PackageHotDealInfo
 		/// <summary>
 		/// Items keep insertion order, so index 0 is ItemID_1 and index 4 is ItemID_5.
 		/// </summary>
-		public void AddPackageItemInfo( CommonDefine.GiftItemID gfiteItemId, int amountId )
+		public void AddPackageItemInfo( CommonDefine.GiftItemID gfiteItemId, int amount )
 		{
-			packageItemInfo.Add( new PackageItemInfo( gfiteItemId, amountId ) );
+			packageItemInfo.Add( new PackageItemInfo( gfiteItemId, amount ) );
 		}
 	}
 

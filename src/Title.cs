@@ -290,7 +290,7 @@ public class Title : MonoBehaviour
         // quits the game.
         if (isSuccess == false && errorCode != 6) // 6: 게임 버전 오류 (강제 업데이트 URL 있음) 
         {
-            if (errorCode == 38) // 점검중
+            if (errorCode == (int)DaltaRio.eErrorCode.ServerOperation_Examine) // 점검중
             {
                 MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Error_ServerOperation_Examine"), EndGame);
             }
@@ -349,7 +349,7 @@ public class Title : MonoBehaviour
 
     void ResourceVersionCheckCallback(bool isSuccess, int errorCode, string responseData)
     {
-        if (isSuccess == false && errorCode != 6) // 6: 버전 오류 (강제 업데이트 URL 있음)
+        if (isSuccess == false && errorCode != (int)DaltaRio.eErrorCode.LowResourceVersion) // 6: 버전 오류 (강제 업데이트 URL 있음)
         {
             return;
         }
@@ -906,21 +906,21 @@ public class Title : MonoBehaviour
 
             if (isHalloween)
             {
-                int meowi = 0;
+                int pumpkinCount = 0;
                 
                 if (dictJson.ContainsKey("a71"))
                 {
-                    meowi = Convert.ToInt32(dictJson["a71"]);
+                    pumpkinCount = Convert.ToInt32(dictJson["a71"]);
                     
                 }
 
-                int currentScore = 0;
+                int candyCount = 0;
                 if (dictJson.ContainsKey("a72"))
                 {
-                    currentScore = Convert.ToInt32(dictJson["a72"]);
+                    candyCount = Convert.ToInt32(dictJson["a72"]);
                 }
 
-                AccountManager.Instance.SetHalloween(meowi, currentScore);
+                AccountManager.Instance.SetHalloween(pumpkinCount, candyCount);
             }
 
             AccountManager.Instance.SetIsHalloween(isHalloween);
@@ -1080,11 +1080,11 @@ public class Title : MonoBehaviour
 
             CommonDefine.Game gameType = (CommonDefine.Game)Convert.ToInt32(dictequipment["SportsType"]);
             int equipmentID = Convert.ToInt32(dictequipment["a49"]);
-            int pr1 = Convert.ToInt32(dictequipment["b03"]);
-            int pr2 = Convert.ToInt32(dictequipment["a50"]);
+            int level = Convert.ToInt32(dictequipment["b03"]);
+            int durability = Convert.ToInt32(dictequipment["a50"]);
             EquipmentInfo equipmentInfo = EquipmentInfoManager.Instance.GetEquipmentInfo(equipmentID);
             if (equipmentInfo != null) 
-                EquipmentManager.Instance.AddEquipment(gameType, equipmentID, pr1, pr2);
+                EquipmentManager.Instance.AddEquipment(gameType, equipmentID, level, durability);
         }
 
         if (dictJson.ContainsKey("EquipTrainingList"))
@@ -1312,14 +1312,14 @@ public class Title : MonoBehaviour
                     Dictionary<string, System.Object> dictSports = (Dictionary<string, System.Object>)sportsObject;
 
                     CommonDefine.Game gameType = (CommonDefine.Game)Convert.ToInt32(dictSports["SportsType"]);
-                    float weeklyBestScore = System.Convert.ToSingle(System.Convert.ToDouble(dictSports["a12"]));
-                    float bestScore = System.Convert.ToSingle(System.Convert.ToDouble(dictSports["a13"]));
+                    float bestScore = System.Convert.ToSingle(System.Convert.ToDouble(dictSports["a12"]));
+                    float weeklyBestScore = System.Convert.ToSingle(System.Convert.ToDouble(dictSports["a13"]));
                     int character = Convert.ToInt32(dictSports["a40"]);
-                    int characterPrefab = Convert.ToInt32(dictSports["b02"]);
+                    int characterLevel = Convert.ToInt32(dictSports["b02"]);
                     int equipment = Convert.ToInt32(dictSports["a49"]);
-                    int equipmentPrefab = Convert.ToInt32(dictSports["b03"]);
+                    int equipmentLevel = Convert.ToInt32(dictSports["b03"]);
 
-                    gameFriendInfo.SetSportInfo(gameType, weeklyBestScore, bestScore, character, characterPrefab, equipment, equipmentPrefab);
+                    gameFriendInfo.SetSportInfo(gameType, bestScore, weeklyBestScore, character, characterLevel, equipment, equipmentLevel);
                 }
 
                 FriendManager.Instance.AddGameFriend(uid, gameFriendInfo);

@@ -363,8 +363,8 @@ public class UIPopupPanelChallengeResult : UIPopupPanel
         // Example: a bonus of 0.1234 becomes 123.4, floors to 123, and shows as 12.3.
         float gameBonusScore = GameData.Instance.LastGameScoreBonus * 1000f;
         // The +0.1 keeps float error from dropping a whole step, as in 122.9999 becoming 122.
-        int gameScoreInt = Mathf.FloorToInt(gameBonusScore + 0.1f);
-        gameBonusScore = gameScoreInt * 0.1f;
+        int bonusPerMille = Mathf.FloorToInt(gameBonusScore + 0.1f);
+        gameBonusScore = bonusPerMille * 0.1f;
         if (challengeInfo != null)
         {
             // 플레이어 이름, 점수, 점수 보너스

@@ -175,11 +175,11 @@ public class UIPopupPanelShopHotDeal : UIPopupPanel
 		if(isSuccess == false)
 		{
 			// 없는 상점 목록이거나 판매하지 않는 상품.
-			if(errorCode == 8)
+			if(errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
 			{
 				CashShopManager.Instance.PlayShopGameMoney();
 			}
-			else if(errorCode == 9)
+			else if(errorCode == (int)DaltaRio.eErrorCode.LackCash)
 			{
 				CashShopManager.Instance.PlayShopCash();
 			}
@@ -280,7 +280,7 @@ public class UIPopupPanelShopHotDeal : UIPopupPanel
 					CommonDefine.Game _game = (CommonDefine.Game)System.Convert.ToInt32(_x23["SportsType"]);
 					int _code = System.Convert.ToInt32(_x23["a49"]);
 					int _amount = System.Convert.ToInt32(_x23["b03"]);
-					int _type = System.Convert.ToInt32(_x23["a50"]);
+					int _durability = System.Convert.ToInt32(_x23["a50"]);
 					
 					Equipment _equip = EquipmentManager.Instance.GetEquipment(_game, _code);
 					if(_equip != null)
@@ -289,20 +289,20 @@ public class UIPopupPanelShopHotDeal : UIPopupPanel
 					}
 					else
 					{
-						EquipmentManager.Instance.AddEquipment(_game, _code, _amount, _type);
+						EquipmentManager.Instance.AddEquipment(_game, _code, _amount, _durability);
 					}
 
 				}
 				else if (_giftID == CommonDefine.GiftItemID.GachaCharFree) 
 				{
-					int inviteCount = System.Convert.ToInt32(_x23["b13"]);
+					int ticketCount = System.Convert.ToInt32(_x23["b13"]);
 					// The ticket counts are set to "b13", not added to.
-					AccountManager.Instance.SetGachaCharTicket(inviteCount);
+					AccountManager.Instance.SetGachaCharTicket(ticketCount);
 				}
 				else if (_giftID == CommonDefine.GiftItemID.GachaEquipFree)
 				{
-					int inviteCount = System.Convert.ToInt32(_x23["b13"]);
-					AccountManager.Instance.SetGachaEquipTicket(inviteCount);
+					int ticketCount = System.Convert.ToInt32(_x23["b13"]);
+					AccountManager.Instance.SetGachaEquipTicket(ticketCount);
 				}
 			}
 		}

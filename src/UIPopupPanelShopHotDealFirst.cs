@@ -102,20 +102,20 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 				// package, and an error message is shown.
 				if (infos != null) {
 					foreach (PackageHotDealInfo.PackageItemInfo info in infos) {
-						if ((int)info.giftItemId == (int)CommonDefine.GiftItemID.Char) {
+						if (info.giftItemId == CommonDefine.GiftItemID.Char) {
 							// The offset is looked up by the reward amount, which for a character
 							// reward holds the character id.
 							Vector2 offset = CheckCharOffset(info.amount);
 							SetCharacter(info.amount, offset);
 						}
-						else if ((int)info.giftItemId == (int)CommonDefine.GiftItemID.Equip) {
+						else if (info.giftItemId == CommonDefine.GiftItemID.Equip) {
 							SetEquipment(info.amount);
 						}
 					}
 				}
 				else {
-					string from = "[HotDeal]\n" + Localization.instance.Get("MessageBox_Error_LowResourceVersion");
-					MessageBoxManager.Instance.PlayOkPopup(from);
+					string message = "[HotDeal]\n" + Localization.instance.Get("MessageBox_Error_LowResourceVersion");
+					MessageBoxManager.Instance.PlayOkPopup(message);
 					Out();
 				}
 			}
@@ -188,12 +188,10 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 		
 		void SetPrice(CommonDefine.CashShopPriceType priceType, CommonDefine.CashShopType cashShopType, int index, UILabel label)
 		{			
-			float charPrice = CashShopInfoManager.Instance.GetShopCashPrice(cashShopType, index);
+			float price = CashShopInfoManager.Instance.GetShopCashPrice(cashShopType, index);
 			// The price is shown only as a plain number. The Won/Dollar currency text is added
 			// only in the purchase confirmation.
-			string str = Localization.instance.Get("Number", (object)charPrice);
-			
-			label.text = str;
+			label.text = Localization.instance.Get("Number", price);
 		}
 		
 		/// <summary>
@@ -233,11 +231,11 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 		/// </summary>
 		public void BuyChar()
 		{
-			CommonDefine.CashShopType hotDealPriceType = CashShopInfoManager.Instance.GetHotDealShopType();
+			CommonDefine.CashShopType hotDealShopType = CashShopInfoManager.Instance.GetHotDealShopType();
 			int hotDealIndex = CashShopInfoManager.Instance.GetHotDealIndex();
 			
 			CommonDefine.CashShopPriceType priceType = CashShopInfoManager.Instance.GetCashShopPriceType();
-			float price = CashShopInfoManager.Instance.GetShopCashPrice(hotDealPriceType, hotDealIndex);
+			float price = CashShopInfoManager.Instance.GetShopCashPrice(hotDealShopType, hotDealIndex);
 			string priceString = string.Empty;
 			switch(priceType)
 			{
@@ -256,10 +254,10 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 		
 		void BuyCash()
 		{
-			CommonDefine.CashShopType priceType = CashShopInfoManager.Instance.GetHotDealShopType();
+			CommonDefine.CashShopType shopType = CashShopInfoManager.Instance.GetHotDealShopType();
 			int index = CashShopInfoManager.Instance.GetHotDealIndex();
 			
-			float price = CashShopInfoManager.Instance.GetShopCashPrice(priceType, index);
+			float price = CashShopInfoManager.Instance.GetShopCashPrice(shopType, index);
 			
 			// The store product id comes from the hot-deal info, while the price comes from the
 			// shop table entry.
@@ -388,7 +386,7 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 						CommonDefine.Game gameType = (CommonDefine.Game)System.Convert.ToInt32(rewardInfo["SportsType"]);
 						int equipmentId = System.Convert.ToInt32(rewardInfo["a49"]);
 						int addCount = System.Convert.ToInt32(rewardInfo["b03"]);
-						int charId = System.Convert.ToInt32(rewardInfo["a50"]);
+						int durability = System.Convert.ToInt32(rewardInfo["a50"]);
 						
 						Equipment equipmentInfo = EquipmentManager.Instance.GetEquipment(gameType, equipmentId);
 						// Equipment the player already owns is levelled up instead of being added
@@ -399,18 +397,18 @@ public class UIPopupPanelShopHotDealFirst : UIPopupPanel
 						}
 						else
 						{
-							EquipmentManager.Instance.AddEquipment(gameType, equipmentId, addCount, charId);
+							EquipmentManager.Instance.AddEquipment(gameType, equipmentId, addCount, durability);
 						}
 					}
 					else if (itemId == CommonDefine.GiftItemID.GachaCharFree)
 					{
-						int gachaID = System.Convert.ToInt32(rewardInfo["b13"]);
-						AccountManager.Instance.SetGachaCharTicket(gachaID);
+						int ticketCount = System.Convert.ToInt32(rewardInfo["b13"]);
+						AccountManager.Instance.SetGachaCharTicket(ticketCount);
 					}
 					else if (itemId == CommonDefine.GiftItemID.GachaEquipFree)
 					{
-						int gachaID = System.Convert.ToInt32(rewardInfo["b13"]);
-						AccountManager.Instance.SetGachaEquipTicket(gachaID);
+						int ticketCount = System.Convert.ToInt32(rewardInfo["b13"]);
+						AccountManager.Instance.SetGachaEquipTicket(ticketCount);
 					}
 					
 				}

@@ -39,9 +39,9 @@ public class UIPopupPanelShopHotDealPackage : UIPopupPanel
 		
 		void UpdatePackageImage()
 		{
-			CommonDefine.CashShopType hotDealType = CashShopInfoManager.Instance.GetHotDealShopType();
+			CommonDefine.CashShopType hotDealShopType = CashShopInfoManager.Instance.GetHotDealShopType();
 			int hotDealIndex = CashShopInfoManager.Instance.GetHotDealIndex();
-			int packageId = CashShopInfoManager.Instance.GetShopPackageItemId(hotDealType, hotDealIndex);
+			int packageId = CashShopInfoManager.Instance.GetShopPackageItemId(hotDealShopType, hotDealIndex);
 			
 			Texture2D image = CashShopInfoManager.Instance.GetPackageImageTexture(packageId);
 			if(null != image)
@@ -58,10 +58,10 @@ public class UIPopupPanelShopHotDealPackage : UIPopupPanel
 		
 		void PriceInfo()
 		{
-			CommonDefine.CashShopType hotDealType = CashShopInfoManager.Instance.GetHotDealShopType();
+			CommonDefine.CashShopType hotDealShopType = CashShopInfoManager.Instance.GetHotDealShopType();
 			int hotDealIndex = CashShopInfoManager.Instance.GetHotDealIndex();
 			
-			float price = CashShopInfoManager.Instance.GetShopCashPrice(hotDealType, hotDealIndex);
+			float price = CashShopInfoManager.Instance.GetShopCashPrice(hotDealShopType, hotDealIndex);
 			
 			CommonDefine.CashShopPriceType priceType = CashShopInfoManager.Instance.GetCashShopPriceType();
 			switch(priceType)
@@ -154,7 +154,7 @@ public class UIPopupPanelShopHotDealPackage : UIPopupPanel
 						CommonDefine.Game gameType = (CommonDefine.Game)System.Convert.ToInt32(rewardInfo["SportsType"]);
 						int equipmentId = System.Convert.ToInt32(rewardInfo["a49"]);
 						int addCount = System.Convert.ToInt32(rewardInfo["b03"]);
-						int charId = System.Convert.ToInt32(rewardInfo["a50"]);
+						int durability = System.Convert.ToInt32(rewardInfo["a50"]);
 						
 						Equipment equipmentInfo = EquipmentManager.Instance.GetEquipment(gameType, equipmentId);
 						if(equipmentInfo != null)
@@ -163,18 +163,18 @@ public class UIPopupPanelShopHotDealPackage : UIPopupPanel
 						}
 						else
 						{
-							EquipmentManager.Instance.AddEquipment(gameType, equipmentId, addCount, charId);
+							EquipmentManager.Instance.AddEquipment(gameType, equipmentId, addCount, durability);
 						}
 					}
 					else if (itemId == CommonDefine.GiftItemID.GachaCharFree)
 					{
-						int gachaID = System.Convert.ToInt32(rewardInfo["b13"]);
-						AccountManager.Instance.SetGachaCharTicket(gachaID);
+						int ticketCount = System.Convert.ToInt32(rewardInfo["b13"]);
+						AccountManager.Instance.SetGachaCharTicket(ticketCount);
 					}
 					else if (itemId == CommonDefine.GiftItemID.GachaEquipFree)
 					{
-						int gachaID = System.Convert.ToInt32(rewardInfo["b13"]);
-						AccountManager.Instance.SetGachaEquipTicket(gachaID);
+						int ticketCount = System.Convert.ToInt32(rewardInfo["b13"]);
+						AccountManager.Instance.SetGachaEquipTicket(ticketCount);
 					}
 					
 				}

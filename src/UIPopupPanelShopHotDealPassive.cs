@@ -113,11 +113,9 @@ public class UIPopupPanelShopHotDealPassive : UIPopupPanel
 		{
 			int index = CashShopInfoManager.Instance.GetHotDealIndex();
 			
-			float price = m_passivePrice;
-			
 			string productId = CashShopInfoManager.Instance.GetMakeHotDealPassiveInfo().makeProductId;
 			
-			BuyCash(productId, price);
+			BuyCash(productId, m_passivePrice);
 		}
 		
 		void BuyCash(string productId, float price)
@@ -187,7 +185,7 @@ public class UIPopupPanelShopHotDealPassive : UIPopupPanel
 		{
 			if(btnBuy == go)
 			{
-				CommonDefine.CashShopType hotDealPriceType = CashShopInfoManager.Instance.GetHotDealShopType();
+				CommonDefine.CashShopType hotDealShopType = CashShopInfoManager.Instance.GetHotDealShopType();
 				int hotDealIndex = CashShopInfoManager.Instance.GetHotDealIndex();
 				CommonDefine.CashShopPriceType priceType = CashShopInfoManager.Instance.GetCashShopPriceType();
 				

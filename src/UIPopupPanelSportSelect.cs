@@ -326,11 +326,11 @@ public class UIPopupPanelSportSelect : UIPopupPanel
 
         if (1.5f <= ratio)
         {
-            float toggleClipSizeY = Vector3.Distance(scrollDefaultTop.position, scrollDefaultBottom.position);
+            float defaultScrollSpan = Vector3.Distance(scrollDefaultTop.position, scrollDefaultBottom.position);
             float distance = Vector3.Distance(scrollTop.position, scrollBottom.position);
             // The clip height scales by the ratio of the target and default scroll spans; for
             // example, height 600 with spans 400 and 500 gives 750, which adds 150.
-            float changeSizeY = uiPanelSport.clipRange.w * (distance / toggleClipSizeY);
+            float changeSizeY = uiPanelSport.clipRange.w * (distance / defaultScrollSpan);
             float addSizeY = changeSizeY - uiPanelSport.clipRange.w;
             float addPositionY = uiPanelSport.clipRange.y;
 

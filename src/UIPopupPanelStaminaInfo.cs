@@ -42,11 +42,11 @@ public class UIPopupPanelStaminaInfo : UIPopupPanel
         {
             // Error 8 sends the player to the game money shop and error 9 to the cash shop; any
             // failure closes this popup.
-            if (errorCode == 8)
+            if (errorCode == (int)DaltaRio.eErrorCode.LackGameMoney)
             {
                 CashShopManager.Instance.PlayShopGameMoney();
             }
-            else if (errorCode == 9)
+            else if (errorCode == (int)DaltaRio.eErrorCode.LackCash)
             {
                 CashShopManager.Instance.PlayShopCash();
             }
@@ -61,7 +61,7 @@ public class UIPopupPanelStaminaInfo : UIPopupPanel
             int MaxStamina = System.Convert.ToInt32(dic["a06"]);
             int stamina = System.Convert.ToInt32(dic["b09"]);
             int cash = System.Convert.ToInt32(dic["a75"]);
-            int addGiftPoint = System.Convert.ToInt32(dic["a76"]);
+            int giftPoint = System.Convert.ToInt32(dic["a76"]);
 
             // Max stamina, stamina and cash are taken from the server values rather than adjusted
             // locally.
@@ -69,7 +69,7 @@ public class UIPopupPanelStaminaInfo : UIPopupPanel
             AccountManager.Instance.LoginInfo.ChangeStamina(stamina);
             AccountManager.Instance.LoginInfo.ChangeCash(cash);
 
-            AccountManager.Instance.ChangeGiftPoint(addGiftPoint);
+            AccountManager.Instance.ChangeGiftPoint(giftPoint);
 
             MessageBoxManager.Instance.PlayOkPopup
             (
@@ -87,11 +87,11 @@ public class UIPopupPanelStaminaInfo : UIPopupPanel
         if (go == btnBuy)
         {
             // The confirmation text shows the configured cash cost of the purchase.
-            string fee = Localization.instance.Get("MessageBox_BuyMaxStamina", CommonDefine.ContentsDefine.IncreaseStaminaMaxCashCost);
+            string message = Localization.instance.Get("MessageBox_BuyMaxStamina", CommonDefine.ContentsDefine.IncreaseStaminaMaxCashCost);
 
             MessageBoxManager.Instance.PlayOkCancelPopup(
                 MessageBoxManager.HeadType.None,    // 처리 방식
-                fee,
+                message,
                 Buy,    // 확인 콜백
                 null    // 취소 콜백
                 );

@@ -44,10 +44,10 @@ public class UIPopupPanelTrainingComplete : UIPopupPanel
 		Dictionary<string, object> result = (Dictionary<string, object>)MiniJSON.Json.Deserialize(responseData);
 
 		int charUId = System.Convert.ToInt32(result["a40"]);
-		int characterID = System.Convert.ToInt32(result["b02"]);
+		int level = System.Convert.ToInt32(result["b02"]);
 
 		GameCharacter character = GameCharacterManager.Instance.GetCharacter(GameData.Instance.CurrentGame, charUId);
-		character.LevelUp(characterID);
+		character.LevelUp(level);
 
 		// 캐릭터 훈련 종료
 		GameCharacterManager.Instance.TrainingSystem.Complete(charUId);

@@ -21,11 +21,11 @@ namespace BraveRix
 
     public static class ConverteStoreType
     {
-        public static string ToString(eStoreType eostype)
+        public static string ToString(eStoreType storeType)
         {
             // These codes are sent to the server as text, so changing a spelling changes what the
             // server receives.
-            switch (eostype)
+            switch (storeType)
             {
                 case eStoreType.eStoreType_Android:
                     return "google";
