@@ -94,7 +94,8 @@ public class ArcheryArrow : MonoBehaviourObject
 		Vector3 point;
 		if (m_mainGame.archeryTarget.Cross(from, to, out point))
 		{
-			// An item box in front of the face takes the arrow's item; the arrow still goes on.
+			// An item box near where the arrow crosses the face breaks and gives its item; the arrow
+			// still scores its ring.
 			m_mainGame.archeryItemBox.Hit(point);
 
 			int ring = m_mainGame.archeryTarget.GetRing(point);

@@ -130,8 +130,8 @@ public class ContentsSelectEquipmentSlot : MonoBehaviourObject
 	}
 
 	/// <summary>
-	/// The countdown of an unfinished training (hours wrap at 24, as the character slot's); the
-	/// buttons are redrawn once when it ends.
+	/// The countdown of an unfinished training (hours are not wrapped at 24, so whole days count in
+	/// the hours, as in the character slot's); the buttons are redrawn once when it ends.
 	/// </summary>
 	private void UpdateTrainingInfo()
 	{

@@ -95,7 +95,7 @@ public class GameCharacterSkillInfo
 	public bool IsEnableSkill (CommonDefine.Game game)
 	{
 		// A game type of 0 marks a skill that is valid in every game.
-		if((int)m_gameType == 0)
+		if(m_gameType == CommonDefine.Game.All)
 		{
 			return true;
 		}

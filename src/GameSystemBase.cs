@@ -512,10 +512,8 @@ public abstract class GameSystemBase : MonoBehaviour
 	/// </summary>
 	/// <param name="time">Time.</param>
 	public void ScoreBonusItem(float bonus, float time) {
-		float calcTime = time;
-
 		// Measured on the game clock, so an item taken at 30 s with a 10 s time runs until 40 s.
-		m_fScoreBonusItemEndTime = CurrentTime + calcTime;
+		m_fScoreBonusItemEndTime = CurrentTime + time;
 		m_fItemScoreBonus = bonus;
 	}
 
@@ -1083,7 +1081,6 @@ public abstract class GameSystemBase : MonoBehaviour
 	private void UpdateCharSkill() {
 		//キャラスキル情報の各効果値.
 		foreach (var item in m_dictCharSkillValue) {
-			//つぶテス付箋105番
 			SetCharacterSkill(item.Key, item.Value);
 		}
 	}

@@ -151,10 +151,9 @@ public class InAppManager : MonoBehaviour
 			PurchaseToken = purchaseToken;
 
 			// 결제 진행
-			string tempPurchaseToken = purchaseToken;
 			// The server-issued token goes to Google Play as the developer payload, so the receipt
 			// can be tied back to this request.
-			GoogleIAB.purchaseProduct(ProductID,tempPurchaseToken);
+			GoogleIAB.purchaseProduct(ProductID,purchaseToken);
 		}
 		else
 		{
@@ -294,7 +293,7 @@ public class InAppManager : MonoBehaviour
     {
         //게이지 단계별로 1/10 , 1/100 리턴
         if (9999 >= ivalue)
-            return IntRound(ivalue, (int)((float)10 / 1f));
+            return IntRound(ivalue, (int)(10 / 1f));
 
         if (99999 >= ivalue)
             return IntRound(ivalue, (int)(100 / 1f));

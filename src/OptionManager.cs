@@ -123,8 +123,7 @@ public class OptionManager
 
     public bool IsPlayTutorial(CommonDefine.Game game)
     {
-        //2 = count
-        return m_vTutorialPlayCount[(int)game] < 2;
+        return m_vTutorialPlayCount[(int)game] < CommonDefine.tutorial_play_count;
     }
 
     public bool IsTodayFirstLogin()

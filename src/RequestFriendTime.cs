@@ -420,7 +420,7 @@ public class RequestFriendTime
 				
 				// Only future deadlines are loaded; a uid repeated inside one list makes Add
 				// throw.
-				if(time > (int)utcTime)
+				if(time > utcTime)
 				{
 					m_dictNextStaminaSendUtcTime.Add(uid, time);
 				}
@@ -439,7 +439,7 @@ public class RequestFriendTime
 				string uid = Convert.ToString(dictSender[json_uid]);
 				int time = Convert.ToInt32(dictSender[json_time]);
 				
-				if(time > (int)utcTime)
+				if(time > utcTime)
 				{
 					m_dictNextInviteUtcTime.Add(uid, time);
 				}
@@ -458,7 +458,7 @@ public class RequestFriendTime
 				string uid = Convert.ToString(dictSender[json_uid]);
 				int time = Convert.ToInt32(dictSender[json_time]);
 				
-				if(time > (int)utcTime)
+				if(time > utcTime)
 				{
 					m_dictNextSendGiftTime.Add(uid, time);
 				}
@@ -477,7 +477,7 @@ public class RequestFriendTime
 				string uid = Convert.ToString(dictSender[json_uid]);
 				int time = Convert.ToInt32(dictSender[json_time]);
 				
-				if(time > (int)utcTime)
+				if(time > utcTime)
 				{
 					m_dictAcceptChallengeUtcTime.Add(uid, time);
 				}
@@ -496,7 +496,7 @@ public class RequestFriendTime
 				string uid = Convert.ToString(dictSender[json_uid]);
 				int time = Convert.ToInt32(dictSender[json_time]);
 				
-				if(time > (int)utcTime)
+				if(time > utcTime)
 				{
 					m_dictAcceptRevengeUtcTime.Add(uid, time);
 				}

@@ -116,10 +116,9 @@ public class UIPopupPanelGiftCashShop : UIPopupPanel
 	{
 		float _price = CashShopInfoManager.Instance.GetShopCashPrice(CommonDefine.CashShopType.Cash, m_index);
 		string _productId = CashShopInfoManager.Instance.GetShopProductId(CommonDefine.CashShopType.Cash, m_index);
-		int _cnt = CashShopInfoManager.Instance.GetShopItemCnt(CommonDefine.CashShopType.Cash, m_index);
 		// m_index and m_giftItemCnt are fields because BuyGift runs later as the message-box OK
 		// callback and has no arguments.
-		m_giftItemCnt = _cnt;
+		m_giftItemCnt = CashShopInfoManager.Instance.GetShopItemCnt(CommonDefine.CashShopType.Cash, m_index);
 
 		// The purchase needs a Google login. Without one, the purchase is never started and no
 		// handler is added.

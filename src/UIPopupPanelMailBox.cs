@@ -402,7 +402,7 @@ public class UIPopupPanelMailBox : UIPopupPanel
         if(isSuccess == false)
         {
             // 스타민너 Over
-            if (errorCode == 202)
+            if (errorCode == (int)DaltaRio.eErrorCode.Mail_DeviatePermissibleRange_ReceiveStamina)
             {
                 if (AudioManager.Instance.IsPlaying(audioOverStarmina) == false)
                 {
