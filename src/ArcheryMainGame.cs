@@ -138,11 +138,7 @@ public class ArcheryMainGame : GameBase
 		if (!archeryPlayer.IsArrow)
 		{
 			archeryFollowCamera.StopObject(false);
-			ArcheryArrow arrow = null;
-
-			arrow = archeryArrowManager.NextRound();
-
-			archeryPlayer.StartObject(arrow);
+			archeryPlayer.StartObject(archeryArrowManager.NextRound());
 		}
 	}
 	//---------------------------------------------------------------------------------

@@ -170,7 +170,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
         // The curve value is compared with 0.4, the same figure as
         // AthleticRunDefine.curveStartPosition. Changing one without the other puts the switch in
         // a different place.
-        isCurve = ( m_currCurve >= 0.4f );
+        isCurve = ( m_currCurve >= AthleticRunDefine.curveStartPosition );
         // Only a change in curve state switches the delegate; staying on a curve or a straight
         // keeps the current state.
         if( isPrevCurve != isCurve ) {
@@ -199,7 +199,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
         _rotation = m_rotation;
 
         m_realPosition.x += Time.deltaTime * RunSpeed;
-        isCurve = ( m_currCurve >= 0.4f );
+        isCurve = ( m_currCurve >= AthleticRunDefine.curveStartPosition );
         if( isPrevCurve != isCurve ) {
             isPrevCurve = isCurve;
             if( isCurve ) {
@@ -230,7 +230,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
         _rotation = m_rotation;
 
         m_realPosition.x += Time.deltaTime * RunSpeed;
-        isCurve = ( m_currCurve >= 0.4f );
+        isCurve = ( m_currCurve >= AthleticRunDefine.curveStartPosition );
         if( isPrevCurve != isCurve ) {
             isPrevCurve = isCurve;
             // Leaving a curve goes back to athleticRun_Start, not athleticRun_Straight, so the
@@ -310,7 +310,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
 
         // A stumbling runner advances at 80% of RunSpeed.
         m_realPosition.x += Time.deltaTime * RunSpeed * 0.8f;
-        isCurve = ( m_currCurve >= 0.4f );
+        isCurve = ( m_currCurve >= AthleticRunDefine.curveStartPosition );
         if( isPrevCurve != isCurve ) {
             isPrevCurve = isCurve;
             if( isCurve ) {

@@ -32,7 +32,7 @@ public class AutoResizer : MonoBehaviourObject {
 		// Height over width of the current screen.
 		float screenRatio = h / w;
 		
-		float iphone = 960f / 640f;
+		float iphone = DEFAULT_SCREEN_HEIGHT / DEFAULT_SCREEN_WIDTH;
 		
 		// An exact 960 / 640 screen needs no change.
 		if( iphone == screenRatio ) {

@@ -5,11 +5,11 @@ using System.Linq;
 public class BobsleighPattern : MonoBehaviour
 {
     private float[] m_stepEndTime = new float[] { 10, 20, 30, 60 };
-    private float[] m_railTimer = new float[11];
-    private float[] m_timer = new float[6];
+    private float[] m_railTimer = new float[(int)BobsleighDefine.RailType.Length];
+    private float[] m_timer = new float[(int)BobsleighDefine.HurdleType.Length];
 
-    private int[] m_length = new int[6];
-    private int[] m_index = new int[6];
+    private int[] m_length = new int[(int)BobsleighDefine.HurdleType.Length];
+    private int[] m_index = new int[(int)BobsleighDefine.HurdleType.Length];
 
     private BobsleighDefine.HurdleType[] m_pattern;
     private float m_bombDeployDelay;
@@ -28,7 +28,7 @@ public class BobsleighPattern : MonoBehaviour
     void Awake()
     {
         // There are 11 slots across the track, and slot 5 is the middle one.
-        m_pattern = new BobsleighDefine.HurdleType[11];
+        m_pattern = new BobsleighDefine.HurdleType[BobsleighDefine.tileWidth];
 
         SetIndex(BobsleighDefine.HurdleType.Star, 5);
     }

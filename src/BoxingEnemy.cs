@@ -335,11 +335,11 @@ public class BoxingEnemy : MonoBehaviourObject {
 		
 		// Bit 8 sends the enemy to a point straight back; otherwise bit 1 sends it to the right
 		// and up, and its absence to the left.
-		if ( (m_dtype & 8) != 0 ) {
+		if ( (m_dtype & BoxingPunch.EA_Uppercut) != 0 ) {
 			m_direction_blowed = new Vector3( 0.0f, -1.49f, 4.34f) - _position;	
 		}
 		else {
-			m_direction_blowed = ( ( (m_dtype & 1) != 0 ) ?
+			m_direction_blowed = ( ( (m_dtype & BoxingPunch.EA_Left) != 0 ) ?
 				new Vector3( 2.0f, 2.0f, 4.34f) :
 				new Vector3(-2.0f, 1.0f, 4.34f) ) - _position;
 		}
@@ -368,8 +368,8 @@ public class BoxingEnemy : MonoBehaviourObject {
 		if ( !BoxingGameSystem.Instance.IsMaxFever ) {
 			// Outside max fever, weaving lane 0 can only be hit with dtype bit 1 and lane 2 only
 			// with bit 2; lane 1 accepts either.
-			if ( m_curweaving == 0 && (dtype & 1) == 0 ) return 0;
-			if ( m_curweaving == 2 && (dtype & 2) == 0 ) return 0;
+			if ( m_curweaving == 0 && (dtype & BoxingPunch.EA_Left) == 0 ) return 0;
+			if ( m_curweaving == 2 && (dtype & BoxingPunch.EA_Right) == 0 ) return 0;
 		}
 		if( BoxingGameSystem.Instance.IsMaxFever ){
 			p = 100;
@@ -378,11 +378,11 @@ public class BoxingEnemy : MonoBehaviourObject {
 		m_dtype = dtype;
 		m_chp -= p;
 		
-		if ( (dtype & 8) != 0 ) {
+		if ( (dtype & BoxingPunch.EA_Uppercut) != 0 ) {
 			m_runs.play_wave(13);
 		}
 		else {
-			m_runs.play_wave((dtype & 1) != 0 ? 9 : 10);
+			m_runs.play_wave((dtype & BoxingPunch.EA_Left) != 0 ? 9 : 10);
 		}
 		
 		
@@ -415,13 +415,13 @@ public class BoxingEnemy : MonoBehaviourObject {
 		
 		if ( m_chp <= 0 ) {
 			m_chp = 0;
-			if ( (dtype & 4) != 0 ) {
+			if ( (dtype & BoxingPunch.EA_Stright) != 0 ) {
 				set_anim( string.Format("mob{0:00}_down01", m_kind ) );
-			}else if ( (dtype & 8) != 0 ) {
+			}else if ( (dtype & BoxingPunch.EA_Uppercut) != 0 ) {
 				set_anim( string.Format("mob{0:00}_down00", m_kind ) );
 			}
 			else {
-				set_anim( (dtype & 1) != 0 ? string.Format("mob{0:00}_down03", m_kind ) : string.Format("mob{0:00}_down02", m_kind ) );
+				set_anim( (dtype & BoxingPunch.EA_Left) != 0 ? string.Format("mob{0:00}_down03", m_kind ) : string.Format("mob{0:00}_down02", m_kind ) );
 			}
 			set_nuckdown();
 			// Returns to idle after a delay read from the named clip's AnimationState.time.
@@ -430,14 +430,14 @@ public class BoxingEnemy : MonoBehaviourObject {
 			
 		}
 		else {
-			if ( (dtype & 4) != 0 ) {
+			if ( (dtype & BoxingPunch.EA_Stright) != 0 ) {
 				set_anim( string.Format("mob{0:00}_damage00", m_kind ) );
 			}
-			else if ( (dtype & 8) != 0 ) {
+			else if ( (dtype & BoxingPunch.EA_Uppercut) != 0 ) {
 				set_anim( string.Format("mob{0:00}_damage03", m_kind ) );
 			}
 			else {
-				set_anim( (dtype & 1) != 0 ? string.Format("mob{0:00}_damage02", m_kind ) : string.Format("mob{0:00}_damage01", m_kind ) );
+				set_anim( (dtype & BoxingPunch.EA_Left) != 0 ? string.Format("mob{0:00}_damage02", m_kind ) : string.Format("mob{0:00}_damage01", m_kind ) );
 			}
 			
 			if ( Random.Range(0,100) < 50 ) {

@@ -148,7 +148,7 @@ public class BoxingMainGame : GameBase
 		if(assetbundle != null)
 		{
 		    Object inst = assetbundle.Load("equip");
-			m_playerGloves = (GameObject)Instantiate(inst)	as GameObject;
+			m_playerGloves = (GameObject)Instantiate(inst);
 			m_playerGloves.transform.parent = m_playerobject.transform;
 			m_playerGloves.transform.localPosition = new Vector3(0f, 0f, 0f);
 		    assetbundle.Unload(false);
@@ -637,8 +637,7 @@ public class BoxingMainGame : GameBase
 	{
 		// Women stay up a fixed 1 s. Men stay 5 s minus the accumulated reduction, which can go to
 		// zero or below.
-		float effect = m_mobs[kind].m_iswoman > 0 ? 1f : (5f - m_time_reduce);
-		return effect;
+		return m_mobs[kind].m_iswoman > 0 ? 1f : (5f - m_time_reduce);
 	}
 
 	public void set_player_damage()		// 공격당하는 효과 on/off
@@ -715,22 +714,22 @@ public class BoxingMainGame : GameBase
 		{
 			// Bit flags come from BoxingPunch: 1 is left, 2 is right, 4 is straight, 16 is hook.
 			// During fever, 8 (uppercut) replaces the whole value 30% of the time.
-			int types = (InputHelper.TouchPos.x < (Screen.width/2f)) ? 1 : 2;
+			int types = (InputHelper.TouchPos.x < (Screen.width/2f)) ? BoxingPunch.EA_Left : BoxingPunch.EA_Right;
 			int xvs = UnityEngine.Random.Range(0, 100);
 			if (xvs < 50)
 			{
-				types |= 4;		// stright
+				types |= BoxingPunch.EA_Stright;		// stright
 			}
 			else
 			{
-				types |= 16;		// hook
+				types |= BoxingPunch.EA_Hook;		// hook
 			}
 
 			if (BoxingGameSystem.Instance.IsMaxFever)			// fever mode!!
 			{
 				if (UnityEngine.Random.Range(0, 100) < 30)
 				{
-					types = 8;		// 필살!!
+					types = BoxingPunch.EA_Uppercut;		// 필살!!
 				}
 			}
 

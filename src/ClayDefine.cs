@@ -42,7 +42,7 @@ public class ClayDefine
     get
     {
       float dpi = Screen.dpi;
-      if ((double) dpi == 0.0)
+      if (dpi == 0f)
         return 90f * ((float) Screen.height / 800f);
       return dpi / 2f;
     }
@@ -193,7 +193,7 @@ public class ClayDefine
     float num = 1f;
     for (int index = 0; index < ClayDefine.quickShotTimes.Length; ++index)
     {
-      if ((double) ClayDefine.quickShotTimes[index] < (double) time)
+      if (ClayDefine.quickShotTimes[index] < time)
       {
         num = ClayDefine.quickShotBonus[index];
         break;
@@ -211,7 +211,7 @@ public class ClayDefine
     int num = 0;
     for (int index = 0; index < ClayDefine.quickShotTimes.Length; ++index)
     {
-      if ((double) ClayDefine.quickShotTimes[index] < (double) time)
+      if (ClayDefine.quickShotTimes[index] < time)
       {
         num = index;
         break;
@@ -227,10 +227,7 @@ public class ClayDefine
   public static int GetComboBonus(int Combo)
   {
     ++Combo;
-    int num = 0;
-    int num1 = Combo >= 10 ? 1000 : Combo * 100;
-    num = num1;
-    return num1;
+    return Combo >= 10 ? 1000 : Combo * 100;
   }
 
   /// <summary>

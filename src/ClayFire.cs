@@ -17,7 +17,7 @@ public class ClayFire : MonoBehaviourObject
   {
     // Keeps a camera assigned in the inspector and falls back to the main camera only when none is
     // set.
-    if (!((Object) this.gameCamera == (Object) null))
+    if (!(this.gameCamera == null))
       return;
     this.gameCamera = Camera.main;
   }
@@ -109,7 +109,7 @@ public class ClayFire : MonoBehaviourObject
 
   public void SetTargets(ClayTarget[] targets)
   {
-    this.m_vTargets.AddRange((IEnumerable<ClayTarget>) targets);
+    this.m_vTargets.AddRange(targets);
   }
 
   public void SetTarget(ClayTarget target)

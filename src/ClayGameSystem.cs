@@ -61,7 +61,7 @@ public class ClayGameSystem : GameSystemBase
     else
     {
       AudioManager.Instance.PlayAudioClip(this.fireLockAudioClip);
-      this.m_fClayFireLockEndTime = this.CurrentTime + 2f;
+      this.m_fClayFireLockEndTime = this.CurrentTime + ClayDefine.fire_lock_time;
       if (this.fireLockVCAudioClips.Length <= 0)
         return;
       AudioManager.Instance.PlayAudioClip(this.fireLockVCAudioClips[Random.Range(0, this.fireLockVCAudioClips.Length)]);
@@ -74,7 +74,7 @@ public class ClayGameSystem : GameSystemBase
     float num = Random.Range(0.0f, 1f);
     // Rolls once against cumulative chances: Default, then Double on the remainder, then Balloon
     // within what is left, otherwise Bomb. The bomb chance array is never read here.
-    return (double) this.defaultTargetChance[difficulty] < (double) num ? ((double) this.doubleTargetChance[difficulty] < (double) (num -= this.defaultTargetChance[difficulty]) ? ((double) this.ballonTargetChance[difficulty] >= (double) num ? ClayDefine.TargetType.Balloon : ClayDefine.TargetType.Bomb) : ClayDefine.TargetType.Double) : ClayDefine.TargetType.Default;
+    return this.defaultTargetChance[difficulty] < num ? (this.doubleTargetChance[difficulty] < (num -= this.defaultTargetChance[difficulty]) ? (this.ballonTargetChance[difficulty] >= num ? ClayDefine.TargetType.Balloon : ClayDefine.TargetType.Bomb) : ClayDefine.TargetType.Double) : ClayDefine.TargetType.Default;
   }
 
   /// <summary>
@@ -106,7 +106,7 @@ public class ClayGameSystem : GameSystemBase
         this.m_BonusScore = ClayDefine.GetTypeComboBonus(this.Combo);
         if (isClear)
         {
-          if ((double) this.m_fLastQuickShotBonus > 1.0)
+          if (this.m_fLastQuickShotBonus > 1f)
             AudioManager.Instance.PlayAudioClip(this.quickShotAudioClip);
         }
         else
@@ -131,7 +131,7 @@ public class ClayGameSystem : GameSystemBase
   {
     // Only a running combo can be saved: with the MissPrevent skill equipped, the skill value is a
     // 0..1 chance to keep it.
-    if (this.Combo > 0 && Instance.IsEquipSkillValue(EquipmentSkillInfo.SkillType.MissPrevent) && (double) Random.Range(0.0f, 1f) < (double) Instance.GetEquipSkillValue(EquipmentSkillInfo.SkillType.MissPrevent))
+    if (this.Combo > 0 && Instance.IsEquipSkillValue(EquipmentSkillInfo.SkillType.MissPrevent) && Random.Range(0.0f, 1f) < Instance.GetEquipSkillValue(EquipmentSkillInfo.SkillType.MissPrevent))
     {
       if (!this.collisionIgnore.activeSelf)
         this.collisionIgnore.SetActive(true);
@@ -164,7 +164,7 @@ public class ClayGameSystem : GameSystemBase
     {
       for (int index = this.difficultyTimes.Length - 1; index >= 0; --index)
       {
-        if ((double) this.GetDifficultyEventTime(this.difficultyTimes[index]) <= (double) this.CurrentTime)
+        if (this.GetDifficultyEventTime(this.difficultyTimes[index]) <= this.CurrentTime)
           return index;
       }
       return 0;
@@ -242,7 +242,7 @@ public class ClayGameSystem : GameSystemBase
   {
     get
     {
-      return (double) this.m_fClayFireLockEndTime > (double) this.CurrentTime;
+      return this.m_fClayFireLockEndTime > this.CurrentTime;
     }
   }
 

@@ -57,10 +57,10 @@ public class ClayGun : MonoBehaviourObject
       this._animation.Play(str);
     AudioClip clip = isFever ? this.feverShotAudioClip : this.shotAudioClip;
     AudioManager.Instance.PlayAudioClip(clip);
-    if ((Object) this.shotParticle != (Object) null)
+    if (this.shotParticle != null)
       this.shotParticle.Play();
     // The bazooka effect is not restarted while it is still playing.
-    if ((Object) this.BazookaParticle == (Object) null || this.BazookaParticle.isPlaying)
+    if (this.BazookaParticle == null || this.BazookaParticle.isPlaying)
       return;
     this.BazookaParticle.Play();
   }

@@ -18,7 +18,7 @@ public class ClayItemBox : ItemBoxBase
   public void Hit()
   {
     this.DoItem();
-    if (!((Object) this.itemBoxEffect != (Object) null))
+    if (!(this.itemBoxEffect != null))
       return;
     this.itemBoxEffect.transform.position = this._position;
     this.itemBoxEffect.Play();

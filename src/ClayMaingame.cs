@@ -12,8 +12,8 @@ public class ClayMaingame : GameBase
   private void Start()
   {
     this.InitGame();
-    ClayGameSystem.Instance.Init((GameBase) this);
-    this.SetGameSystemBase((GameSystemBase) ClayGameSystem.Instance);
+    ClayGameSystem.Instance.Init(this);
+    this.SetGameSystemBase(ClayGameSystem.Instance);
     this.ReadyGame();
     this.clayUI.Init();
   }
@@ -38,7 +38,7 @@ public class ClayMaingame : GameBase
   private void UpdatePlay()
   {
     // Zero means no round is scheduled yet; OnPlayGame starts the first one.
-    if ((double) this.m_fNextRoundTime > 0.0 && (double) this.m_fNextRoundTime < (double) ClayGameSystem.Instance.CurrentTime)
+    if (this.m_fNextRoundTime > 0f && this.m_fNextRoundTime < ClayGameSystem.Instance.CurrentTime)
       this.NextRound();
     // Applies the pending item, marks it done, and then schedules the next one from the current
     // time.
@@ -64,7 +64,7 @@ public class ClayMaingame : GameBase
     if (itemType == CommonDefine.ItemType.AddCoin)
       this.PlayCoin();
     ClayGameSystem.Instance.DoItem(itemType);
-    if (!((Object) this.clayUI != (Object) null))
+    if (!(this.clayUI != null))
       return;
     this.clayUI.PlayItem(itemType);
   }

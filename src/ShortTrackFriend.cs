@@ -249,7 +249,7 @@ public class ShortTrackFriend : ShortTrackSkater
 			{
 				RankInfo info = new RankInfo( "uid",
 		              						"name",
-											(int)ShortTrackDefine.testScore[i],
+											ShortTrackDefine.testScore[i],
 											"null",
 											0, 0, false, 0, false, false, false );
 				m_vEnemyInfo.Add( info );

@@ -316,12 +316,10 @@ public class ShortTrackManager : MonoBehaviour {
 	/// Equal x returns 0, so tied skaters may swap in the list between frames.
 	/// </summary>
 	private int SortOrder(ShortTrackSkater p0, ShortTrackSkater p1) {
-		var order0 = (ShortTrackSkater)p0;
-		var order1 = (ShortTrackSkater)p1;
-		if (order0.RealPosition.x > order1.RealPosition.x) {
+		if (p0.RealPosition.x > p1.RealPosition.x) {
 			return -1;
 		}
-		if (order0.RealPosition.x < order1.RealPosition.x) {
+		if (p0.RealPosition.x < p1.RealPosition.x) {
 			return 1;
 		}
 		return 0;

@@ -24,10 +24,10 @@ public class ShortTrackPath : MonoBehaviour {
 	/// </summary>
 	private void Awake() {
 		this.steps[0] = this.height;
-		this.steps[1] = this.height + this.radius * 3.141592653589793238462643383f;
-		this.steps[2] = this.height * 2 + this.radius * 3.141592653589793238462643383f;
-		this.steps[3] = this.height * 2 + this.radius * 3.141592653589793238462643383f * 2;
-		this.totalDistance = this.height * 2 + this.radius * 3.141592653589793238462643383f * 2;
+		this.steps[1] = this.height + this.radius * Mathf.PI;
+		this.steps[2] = this.height * 2 + this.radius * Mathf.PI;
+		this.steps[3] = this.height * 2 + this.radius * Mathf.PI * 2;
+		this.totalDistance = this.height * 2 + this.radius * Mathf.PI * 2;
 	}
 
 	public void GetPath(float distance, ref Vector3 position, ref Quaternion rotation, ref float curve) {
@@ -35,10 +35,10 @@ public class ShortTrackPath : MonoBehaviour {
 
 		// Recomputed on each call so radius and height edited at runtime take effect.
 		this.steps[0] = this.height;
-		this.steps[1] = this.height + this.radius * 3.141592653589793238462643383f;
-		this.steps[2] = this.height * 2 + this.radius * 3.141592653589793238462643383f;
-		this.steps[3] = this.height * 2 + this.radius * 3.141592653589793238462643383f * 2;
-		this.totalDistance = this.height * 2 + this.radius * 3.141592653589793238462643383f * 2;
+		this.steps[1] = this.height + this.radius * Mathf.PI;
+		this.steps[2] = this.height * 2 + this.radius * Mathf.PI;
+		this.steps[3] = this.height * 2 + this.radius * Mathf.PI * 2;
+		this.totalDistance = this.height * 2 + this.radius * Mathf.PI * 2;
 
 		// Wraps laps by repeated subtraction; a zero totalDistance would never exit, and negative
 		// distance is not wrapped.
@@ -60,12 +60,12 @@ public class ShortTrackPath : MonoBehaviour {
 		} else if (distance < this.steps[1]) {
 			curStep = this.steps[1] - this.steps[0];
 			distance -= this.steps[0];
-			pos.x = trans.x + this.height + this.radius * Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
-			pos.z = trans.z - this.radius * Mathf.Cos(3.141592653589793238462643383f * (distance / curStep));
+			pos.x = trans.x + this.height + this.radius * Mathf.Sin(Mathf.PI * (distance / curStep));
+			pos.z = trans.z - this.radius * Mathf.Cos(Mathf.PI * (distance / curStep));
 			rot = Quaternion.AngleAxis(90.0f - 180.0f * (distance / curStep), Vector3.up);
 			// curve goes from 0 at either end of a bend to 1 at its middle and stays 0 on the
 			// straights.
-			curve = Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
+			curve = Mathf.Sin(Mathf.PI * (distance / curStep));
 		} else if (distance < this.steps[2]) {
 			curStep = this.steps[2] - this.steps[1];
 			distance -= this.steps[1];
@@ -75,10 +75,10 @@ public class ShortTrackPath : MonoBehaviour {
 		} else if (distance < this.steps[3]) {
 			curStep = this.steps[3] - this.steps[2];
 			distance -= this.steps[2];
-			pos.x = trans.x - this.radius * Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
-			pos.z = trans.z + this.radius * Mathf.Cos(3.141592653589793238462643383f * (distance / curStep));
+			pos.x = trans.x - this.radius * Mathf.Sin(Mathf.PI * (distance / curStep));
+			pos.z = trans.z + this.radius * Mathf.Cos(Mathf.PI * (distance / curStep));
 			rot = Quaternion.AngleAxis(-90.0f - 180.0f * (distance / curStep), Vector3.up);
-			curve = Mathf.Sin(3.141592653589793238462643383f * (distance / curStep));
+			curve = Mathf.Sin(Mathf.PI * (distance / curStep));
 		} else {
 			curStep = this.steps[0];
 			distance -= this.steps[3];

@@ -532,9 +532,8 @@ public class ShortTrackPlayer : ShortTrackSkater
 		// The passing UI sits one unit behind the skater, 2*gap units up and 1.5*gap units to the
 		// right, and faces the camera's rotation.
 		Vector3 pos = _position + RefRotation * -Vector3.forward + RefRotation * Vector3.up * gap * 2f;
-		Vector3 dis = pos + RefRotation * Vector3.right * 1.5f * gap;
 		
-		uiPassing.transform.position = dis;
+		uiPassing.transform.position = pos + RefRotation * Vector3.right * 1.5f * gap;
 		uiPassing.transform.rotation = Quaternion.Euler(eulerAngles);
 	}
 	

@@ -493,8 +493,7 @@ public class ShortTrackSkater : MonoBehaviourObject
 		// 그림자 위치 업데이트
 		if(m_shadow != null)
 		{
-			Vector3 tempVec3 = new Vector3(_transform.localPosition.x, 0.02f, _transform.localPosition.z);
-			m_shadow.transform.localPosition = tempVec3;
+			m_shadow.transform.localPosition = new Vector3(_transform.localPosition.x, 0.02f, _transform.localPosition.z);
 		}
 
 		return;
@@ -1024,7 +1023,7 @@ public class ShortTrackSkater : MonoBehaviourObject
 		{
 			ShortTrackGameSystem.Instance.IsItemBox = false;
 		
-			m_hurdle		= m_hurdles[3];
+			m_hurdle		= m_hurdles[(int)ShortTrackDefine.HurdleType.ItemBox];
 			m_hurdle.Deploy(transform, 2.5f, 0.0f, 0.5f);
 		}
 		// 풍선이 있으면
@@ -1032,7 +1031,7 @@ public class ShortTrackSkater : MonoBehaviourObject
 		{
 			ShortTrackGameSystem.Instance.IsBalloon = false;
 
-			m_hurdle		= m_hurdles[4];
+			m_hurdle		= m_hurdles[(int)ShortTrackDefine.HurdleType.Balloon];
 			m_hurdle.Deploy(transform, 2.5f, 0.0f, 0.5f);
 		}
 		// 코인 먹은게 있으면
@@ -1040,7 +1039,7 @@ public class ShortTrackSkater : MonoBehaviourObject
 		{
 			ShortTrackGameSystem.Instance.IsCoinBonus --;
 
-			m_hurdle		= m_hurdles[2];
+			m_hurdle		= m_hurdles[(int)ShortTrackDefine.HurdleType.Coin];
 			m_isCoinLife	= 10.0f;
 			m_hurdle.Deploy(transform, 2.5f, 0.0f, 0.5f);
 		}

@@ -132,7 +132,7 @@ public class TennisMainGame : GameBase
                 // Unload(false) frees the bundle but keeps the instantiated racket and particle.
                 assetbundle.Unload(false);
 
-                m_strItemName = prefab.name.ToString();
+                m_strItemName = prefab.name;
                 SetItemEffect(m_strItemName);
             }
         }

@@ -19,9 +19,8 @@ public class TennisUIScoreCombo : MonoBehaviour
 		}
 
         int totalScore = score + ((combo == -1) ? 0 : TennisDefine.COMBO_SCORE(combo));
-        string str = Localization.instance.Get("Number", totalScore);
 
-		scoreLabels.text = str;
+		scoreLabels.text = Localization.instance.Get("Number", totalScore);
 
         string comboStr = string.Empty;
 
