@@ -158,7 +158,7 @@ public class MatchTests
 	[Fact]
 	public void FinalFeverItemsGiveAFeverAtTimeUp()
 	{
-		TestGame.Server.State.SuperItems = new[] { 5, 10 };	// Normal_FinalFever and Upgrade_FinalFever: a 0.8 chance
+		TestGame.Server.State.SuperItems = new[] { (int)CommonDefine.SuperItemType.Normal_FinalFever, (int)CommonDefine.SuperItemType.Upgrade_FinalFever };	// a 0.8 chance
 		TennisMainGame game = StartTennis();
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("uiPopupPanelFinalFever") != null, 80f));
 		Assert.True(TennisGameSystem.Instance.IsMaxFever);
@@ -238,7 +238,7 @@ public class MatchTests
 		int cash = TestGame.Server.State.GetAccount(uid).Cash;
 		GameObject.Find("btnBuyCash").SendMessage("OnClick");
 		Assert.True(EngineHost.RunUntil(() => game.CurrentGameState == GameBase.GameState.Play, 5f));
-		Assert.Equal(cash - 3, TestGame.Server.State.GetAccount(uid).Cash);
+		Assert.Equal(cash - ServerState.FinalMatchItemCash, TestGame.Server.State.GetAccount(uid).Cash);
 		Assert.True(game.RemainTime > 0f);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}

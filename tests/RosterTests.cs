@@ -91,10 +91,10 @@ public class RosterTests
 		EngineHost.RunFor(1f);
 		Click("02_CharacaterSlot0500/btnSelect");
 		EngineHost.RunFor(2f);
-		Assert.Equal(601, account.Sport(6).CharId);
+		Assert.Equal(601, account.Sport((int)CommonDefine.Game.Tennis).CharId);
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.RunFor(2f);
-		Assert.Equal(CommonSpriteName.GetCharacterGrade(4), ReadyGrade);
+		Assert.Equal(CommonSpriteName.GetCharacterGrade(DataTables.StarterGrade), ReadyGrade);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -135,7 +135,7 @@ public class RosterTests
 		Click("uiPopupPanelContentsUpgradeResult/btnOk");
 		EngineHost.RunFor(1f);
 		Assert.Equal("Character_Level 2", slot.labelLevel10.text);
-		Assert.Equal((2, 2, cash - 1), (Owned(account, 601).Level, account.Sport(6).CharLevel, account.Cash));
+		Assert.Equal((2, 2, cash - 1), (Owned(account, 601).Level, account.Sport((int)CommonDefine.Game.Tennis).CharLevel, account.Cash));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -143,7 +143,7 @@ public class RosterTests
 	[Fact]
 	public void RepairingAnEquipment()
 	{
-		Account account = ReadyTennis(a => a.Sport(6).Durability = 10);
+		Account account = ReadyTennis(a => a.Sport((int)CommonDefine.Game.Tennis).Durability = 10);
 		int money = account.GameMoney;
 		Click("btnEquipSelect");
 		EngineHost.RunFor(1f);
@@ -153,7 +153,7 @@ public class RosterTests
 		Click("uiPopupPanelContentsUpgradeResult/btnRepair");
 		Assert.Equal("Equip_RepairComplete", AwaitMessage());
 		Assert.Equal("20/20", slot.labelDurability.text);
-		Assert.Equal((20, money - 2000), (account.Sport(6).Durability, account.GameMoney));
+		Assert.Equal((20, money - 2000), (account.Sport((int)CommonDefine.Game.Tennis).Durability, account.GameMoney));
 		Assert.Equal(account.GameMoney, AccountManager.Instance.LoginInfo.GameMoney);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
@@ -253,7 +253,7 @@ public class RosterTests
 	[Fact]
 	public void ASecondTrainingIsRefusedWithItsMessage()
 	{
-		Account account = ReadyTennis(a => a.Chars = new System.Collections.Generic.Dictionary<int, RosterItem> { [601] = new RosterItem { Id = 601, Sport = 6 }, [602] = new RosterItem { Id = 602, Sport = 6 } });
+		Account account = ReadyTennis(a => a.Chars = new System.Collections.Generic.Dictionary<int, RosterItem> { [601] = new RosterItem { Id = 601, Sport = (int)CommonDefine.Game.Tennis }, [602] = new RosterItem { Id = 602, Sport = (int)CommonDefine.Game.Tennis } });
 		Click("btnCharacterSelect");
 		EngineHost.RunFor(1f);
 		Click("02_CharacaterSlot0500/btnLevelUp");

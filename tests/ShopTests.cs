@@ -9,7 +9,7 @@ public class ShopTests
 	const string Uid = "100000000000100";
 
 	/// <summary>Logs in with the stand-in user, whose account starts with this cash and stamina cap, and waits in the main menu.</summary>
-	static Account Login(int cash, int maxStamina = 5)
+	static Account Login(int cash, int maxStamina = ServerState.DefaultStamina)
 	{
 		TestGame.Server.State.NewAccountCash = cash;	// as the server's --cash
 		Account a = TestGame.Server.State.CreateAccount(Uid, "Sam Player", null);

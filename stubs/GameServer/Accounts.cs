@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using DaltaRio;
 
 namespace GameServer
 {
@@ -80,15 +81,15 @@ namespace GameServer
 
 		// New account: level 1, 5000 game money, 20 cash, stamina 5 of 5, in every sport 1-18 the character
 		// and equipment with id sport*100+1 (Tennis 601), level 1, durability 20.
-		public const int StartGameMoney = 5000, StartCash = 20, DefaultStamina = 5, MaxStaminaLimit = 8, EquipDurabilityMax = 20;
-		public const int LevelExp = 150, MaxLevel = 99, ReviewRewardCash = 10;
-		public const int FinalMatchItemGameMoney = 1000, FinalMatchItemCash = 3;
+		public const int StartGameMoney = 5000, StartCash = 20, DefaultStamina = ContentsDefine.DefaultStaminaCount, MaxStaminaLimit = ContentsDefine.MaxStaminaCount, EquipDurabilityMax = ContentsDefine.EquipDurabilityMax;
+		public const int LevelExp = 150, MaxLevel = ContentsDefine.btUserMaxLev, ReviewRewardCash = ContentsDefine.ReviewRewardCash;
+		public const int FinalMatchItemGameMoney = ContentsDefine.i32FinalMatchItemGameMoney, FinalMatchItemCash = ContentsDefine.i32FinalMatchItemCash;
 		public const int StartPumpkins = 5, StartCandies = 30;
 		public const int FirstSport = 1, LastSport = 18;	// CommonDefine.Game Baseball .. ShortTrack
 		public static int StarterCharId(int sport) { return sport * 100 + 1; }
 		public static int StarterEquipId(int sport) { return sport * 100 + 1; }
 		// Daily attendance rewards (day, DailyAttendanceRewardType: 0 game money, 1 cash, 2 stamina, amount).
-		public static readonly int[][] AttendanceRewards = { new[] { 1, 0, 500 }, new[] { 2, 0, 1000 }, new[] { 3, 1, 2 } };
+		public static readonly int[][] AttendanceRewards = { new[] { 1, 0, ContentsDefine.i32DailyAttendanceReward1_Amount }, new[] { 2, 0, ContentsDefine.i32DailyAttendanceReward2_Amount }, new[] { 3, 1, ContentsDefine.i32DailyAttendanceReward3_Amount } };
 
 		// Settings the tests set.
 		public int MinClientVersion = 0;
@@ -98,9 +99,9 @@ namespace GameServer
 		public int NewAccountCash = StartCash;
 		/// <summary>The Halloween event is on (--halloween): the login says so, and the candy-priced equipment is sold.</summary>
 		public bool Halloween = false;
-		public int StaminaRecoverySec = 600;
+		public int StaminaRecoverySec = ContentsDefine.i32StaminaRecoverySec;
 		/// <summary>The two super items (SuperItemType) every account holds at login: Normal_CoinBonus and Upgrade_LastTimeUp.</summary>
-		public int[] SuperItems = { 1, 6 };
+		public int[] SuperItems = { (int)CommonDefine.SuperItemType.Normal_CoinBonus, (int)CommonDefine.SuperItemType.Upgrade_LastTimeUp };
 		public string GameServerUrl = "http://game.server.example";
 		public string PatchUrlFormat = "http://patch.server.example/Patch/Resource_{0}.zip";
 		public string BannerUrl = "http://games.example/BandSports_Notice/AD/Rank_Banner.png";

@@ -60,7 +60,7 @@ namespace GameServer
 			// The store prices are in won (CommonDefine.CashShopPriceType.Won).
 			return Table("CashShopInfo", Products.Select(p => new XElement("Node", E("ShopType", p.ShopType), E("ShopIndex", p.ShopIndex),
 				new XElement("ProductID", p.ProductId), E("ShopItemCnt", p.ShopItemCnt), E("Price", p.Price), E("CashPriceGoogle", p.CashPrice), E("CashPriceIos", p.CashPrice))),
-				new[] { E("PriceType", 0) });
+				new[] { E("PriceType", (int)CommonDefine.CashShopPriceType.Won) });
 		}
 
 		static IEnumerable<int> Sports() { return Enumerable.Range(ServerState.FirstSport, ServerState.LastSport - ServerState.FirstSport + 1); }

@@ -10,7 +10,7 @@ namespace GameServer
 	public static partial class Endpoints
 	{
 		// Last week's rank rewards for ranks 1, 2 and 3 (game money), as the client's ContentsDefine has them.
-		public static readonly int[] LastWeekRankRewards = { 35000, 25000, 10000 };
+		public static readonly int[] LastWeekRankRewards = { ContentsDefine.i32LastWeeklyRankRewardAmount_Rank1, ContentsDefine.i32LastWeeklyRankRewardAmount_Rank2, ContentsDefine.i32LastWeeklyRankRewardAmount_Rank3 };
 
 		/// <summary>
 		/// The first login after a week in which the account played: a33, a67 [a14 its total weekly best then, a15 its rank],

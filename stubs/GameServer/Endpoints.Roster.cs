@@ -36,7 +36,7 @@ namespace GameServer
 	/// </summary>
 	public static class RosterTable
 	{
-		public const int MaxLevel = 10, TrialLevel = 5, CandyCost = 3;
+		public const int MaxLevel = 10, TrialLevel = 5;
 
 		public static int TrainingCost(int level) { return 500 * (level - 1); }
 		public static int TrainingTime(int level) { return 600 * (level - 1); }
@@ -44,15 +44,15 @@ namespace GameServer
 		public static int ResellPrice(int level) { return 300 * level; }
 
 		public static readonly StoreRow[] Chars = Rows(0);
-		public static readonly StoreRow[] Equips = Rows(1000).Append(new StoreRow { StoreIndex = 1064, Id = 604, Sport = 6, Grade = 1, Cost = 20, CostType = CandyCost, IgnoreCost = 20, IgnoreCostType = CandyCost }).ToArray();
+		public static readonly StoreRow[] Equips = Rows(1000).Append(new StoreRow { StoreIndex = 1064, Id = 604, Sport = (int)CommonDefine.Game.Tennis, Grade = 1, Cost = 20, CostType = (int)CommonDefine.CostType.Candy, IgnoreCost = 20, IgnoreCostType = (int)CommonDefine.CostType.Candy }).ToArray();
 
 		static StoreRow[] Rows(int indexBase)
 		{
 			List<StoreRow> rows = new List<StoreRow>();
 			for (int s = ServerState.FirstSport; s <= ServerState.LastSport; s++)
 			{
-				rows.Add(new StoreRow { StoreIndex = indexBase + s * 10 + 2, Id = s * 100 + 2, Sport = s, Grade = 3, Cost = 3000, CostType = 0, IgnoreCost = 3000, IgnoreCostType = 0 });
-				rows.Add(new StoreRow { StoreIndex = indexBase + s * 10 + 3, Id = s * 100 + 3, Sport = s, Grade = 2, Cost = 30, CostType = 1, IgnoreCost = 50, IgnoreCostType = 1, ConditionLevel = 5 });
+				rows.Add(new StoreRow { StoreIndex = indexBase + s * 10 + 2, Id = s * 100 + 2, Sport = s, Grade = 3, Cost = 3000, CostType = (int)CommonDefine.CostType.GameMoney, IgnoreCost = 3000, IgnoreCostType = (int)CommonDefine.CostType.GameMoney });
+				rows.Add(new StoreRow { StoreIndex = indexBase + s * 10 + 3, Id = s * 100 + 3, Sport = s, Grade = 2, Cost = 30, CostType = (int)CommonDefine.CostType.Cash, IgnoreCost = 50, IgnoreCostType = (int)CommonDefine.CostType.Cash, ConditionLevel = 5 });
 			}
 			return rows.ToArray();
 		}
@@ -61,7 +61,7 @@ namespace GameServer
 		public static int Grade(StoreRow[] rows, int id)
 		{
 			StoreRow row = rows.FirstOrDefault(r => r.Id == id);
-			return row == null ? 4 : row.Grade;
+			return row == null ? DataTables.StarterGrade : row.Grade;
 		}
 
 		/// <summary>CharacterInfo/Node rows of the store's characters, CharacterInfo/Store rows, and the Level rows' training columns.</summary>
@@ -181,9 +181,9 @@ namespace GameServer
 		/// <summary>Takes a price (0 game money, 1 cash, 3 candy); null when paid, else the shortage.</summary>
 		static Dictionary<string, object> Pay(Account a, int costType, int cost)
 		{
-			if (costType == 0) { if (a.GameMoney < cost) return Fail(eErrorCode.LackGameMoney); a.GameMoney -= cost; return null; }
-			if (costType == 1) { if (a.Cash < cost) return Fail(eErrorCode.LackCash); a.Cash -= cost; return null; }
-			if (costType == RosterTable.CandyCost) { if (a.Candies < cost) return Fail(eErrorCode.LackCanDy); a.Candies -= cost; return null; }
+			if (costType == (int)CommonDefine.CostType.GameMoney) { if (a.GameMoney < cost) return Fail(eErrorCode.LackGameMoney); a.GameMoney -= cost; return null; }
+			if (costType == (int)CommonDefine.CostType.Cash) { if (a.Cash < cost) return Fail(eErrorCode.LackCash); a.Cash -= cost; return null; }
+			if (costType == (int)CommonDefine.CostType.Candy) { if (a.Candies < cost) return Fail(eErrorCode.LackCanDy); a.Candies -= cost; return null; }
 			return Fail(eErrorCode.PassedEvent);
 		}
 
@@ -211,7 +211,7 @@ namespace GameServer
 			StoreRow row = rows.FirstOrDefault(r => r.StoreIndex == index);
 			if (row == null) return Fail(eErrorCode.NotExistsProduct);
 			if (items.ContainsKey(row.Id)) return Fail(eErrorCode.AlreadyHave);
-			if (row.CostType == RosterTable.CandyCost && !s.Halloween) return Fail(eErrorCode.PassedEvent);
+			if (row.CostType == (int)CommonDefine.CostType.Candy && !s.Halloween) return Fail(eErrorCode.PassedEvent);
 			bool met = row.IsMet(a);
 			if (!met && check != 1) return Fail(eErrorCode.LowLev);
 			Dictionary<string, object> fail = met ? Pay(a, row.CostType, row.Cost) : Pay(a, row.IgnoreCostType, row.IgnoreCost);
@@ -325,7 +325,7 @@ namespace GameServer
 			RosterItem item = Owned(EquipsOf(a), p, K.EquipID);
 			if (item == null) return Fail(eErrorCode.NotExistsEquip);
 			if (item.Durability >= ServerState.EquipDurabilityMax) return Fail(eErrorCode.NoPermission);
-			Dictionary<string, object> fail = Pay(a, 0, RepairGameMoney);
+			Dictionary<string, object> fail = Pay(a, (int)CommonDefine.CostType.GameMoney, RepairGameMoney);
 			if (fail != null) return fail;
 			item.Durability = ServerState.EquipDurabilityMax;
 			Keep(a, item, true);
@@ -336,7 +336,7 @@ namespace GameServer
 			return r;
 		}
 
-		public const int RepairGameMoney = 2000;
+		public const int RepairGameMoney = ContentsDefine.i32EquipRepairGameMoney;
 
 		// ---- training and level-up ----
 
@@ -350,7 +350,7 @@ namespace GameServer
 			if (item.TrainingEnd != null) return Fail(eErrorCode.Training_Training);
 			if (items.Values.Any(x => x.TrainingEnd != null)) return Fail(eErrorCode.Training_TheSameTypeTrainingCannotHappenAtTheSameTime);
 			int next = item.Level + 1;
-			Dictionary<string, object> fail = Pay(a, 0, RosterTable.TrainingCost(next));
+			Dictionary<string, object> fail = Pay(a, (int)CommonDefine.CostType.GameMoney, RosterTable.TrainingCost(next));
 			if (fail != null) return fail;
 			item.NextLevel = next;
 			item.TrainingEnd = s.Now().AddSeconds(RosterTable.TrainingTime(next));
@@ -394,7 +394,7 @@ namespace GameServer
 			if (action == 1 && item.TrainingEnd.Value > s.Now()) return Fail(eErrorCode.LackCash);
 			if (action == 0)
 			{
-				Dictionary<string, object> fail = Pay(a, 1, RosterTable.IgnoreCost(item.NextLevel));
+				Dictionary<string, object> fail = Pay(a, (int)CommonDefine.CostType.Cash, RosterTable.IgnoreCost(item.NextLevel));
 				if (fail != null) return fail;
 			}
 			item.Level = item.NextLevel;
@@ -441,7 +441,7 @@ namespace GameServer
 			if (p.Bool("IsUseFree")) return Fail(eErrorCode.NoPermission);
 			bool isChar = type == 0 || type == 2;
 			Dictionary<int, RosterItem> items = isChar ? CharsOf(a) : EquipsOf(a);
-			StoreRow[] left = (isChar ? RosterTable.Chars : RosterTable.Equips).Where(x => !items.ContainsKey(x.Id) && x.CostType != RosterTable.CandyCost).ToArray();
+			StoreRow[] left = (isChar ? RosterTable.Chars : RosterTable.Equips).Where(x => !items.ContainsKey(x.Id) && x.CostType != (int)CommonDefine.CostType.Candy).ToArray();
 			if (left.Length == 0) return Fail(eErrorCode.AlreadyHave);
 			Dictionary<string, object> fail = Pay(a, GachaCost[type][0], GachaCost[type][1]);
 			if (fail != null) return fail;

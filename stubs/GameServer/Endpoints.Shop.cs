@@ -42,7 +42,7 @@ namespace GameServer
 		public static List<KeyValuePair<string, byte[]>> WithShopFiles(List<KeyValuePair<string, byte[]>> files)
 		{
 			XElement package = new XElement("Node", new XElement("PackageItemID", 1),
-				new XElement("ItemID_1", 5), new XElement("Amount_1", ServerState.StarterCharId(6)), new XElement("ItemID_2", 6), new XElement("Amount_2", ServerState.StarterEquipId(6)),
+				new XElement("ItemID_1", 5), new XElement("Amount_1", ServerState.StarterCharId((int)CommonDefine.Game.Tennis)), new XElement("ItemID_2", 6), new XElement("Amount_2", ServerState.StarterEquipId((int)CommonDefine.Game.Tennis)),
 				new XElement("ItemID_3", -1), new XElement("Amount_3", 0), new XElement("ItemID_4", -1), new XElement("Amount_4", 0), new XElement("ItemID_5", -1), new XElement("Amount_5", 0),
 				new XElement("AssetID", 1));
 			files.Add(new KeyValuePair<string, byte[]>("PackageItem.xts", StandInServer.Xts(new XElement("PackageItem", package).ToString())));
@@ -50,7 +50,7 @@ namespace GameServer
 			int shop = files.FindIndex(f => f.Key == "CashShopInfo.xts");
 			XElement table = shop < 0 ? new XElement("CashShopInfo") : XElement.Load(new MemoryStream(XtsDecrypt.Decrypt((byte[])files[shop].Value.Clone())));
 			foreach (string[] d in HotDeals)
-				table.Add(new XElement("Node", new XElement("ShopType", 1), new XElement("ShopIndex", d[0]), new XElement("ProductID", d[1]), new XElement("ShopItemCnt", d[2]),
+				table.Add(new XElement("Node", new XElement("ShopType", (int)CommonDefine.CashShopType.Cash), new XElement("ShopIndex", d[0]), new XElement("ProductID", d[1]), new XElement("ShopItemCnt", d[2]),
 					new XElement("CashPriceGoogle", d[3]), new XElement("CashPriceIos", d[3]), new XElement("HotDealType", d[4]), new XElement("HotDealRefItemCnt", 2), new XElement("PackageItemID", d[5])));
 			KeyValuePair<string, byte[]> file = new KeyValuePair<string, byte[]>("CashShopInfo.xts", StandInServer.Xts(table.ToString()));
 			if (shop < 0) files.Add(file); else files[shop] = file;

@@ -20,7 +20,7 @@ namespace GameServer
 	{
 		// GiftItemID values (CommonDefine.GiftItemID).
 		public const int GiftStamina = 1, GiftGameMoney = 2, GiftCash = 3, GiftPoint = 4;
-		public const int GiftDays = 7, BoastGiftPoint = 6, InviteLimit = 30;
+		public const int GiftDays = 7, BoastGiftPoint = ContentsDefine.GiftPoint_Boast, InviteLimit = 30;
 		/// <summary>The coupon codes the stand-in knows, each paying its gift into the mailbox once per account.</summary>
 		public static readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase)
 		{

@@ -207,8 +207,8 @@ namespace GameServer
 				a.LastAttendance = today;
 				a.AttendanceCount = a.AttendanceCount % ServerState.AttendanceRewards.Length + 1;
 				int[] reward = ServerState.AttendanceRewards[a.AttendanceCount - 1];
-				if (reward[1] == 0) a.GameMoney += reward[2];
-				else if (reward[1] == 1) a.Cash += reward[2];
+				if (reward[1] == (int)CommonDefine.DailyAttendanceRewardType.GameMoney) a.GameMoney += reward[2];
+				else if (reward[1] == (int)CommonDefine.DailyAttendanceRewardType.Cash) a.Cash += reward[2];
 				else a.Stamina += reward[2];
 			}
 			r[K.IsJoinedUser] = a.IsJoined;
@@ -243,7 +243,7 @@ namespace GameServer
 			r[K.ArrSports] = a.Sports.Values.Select(x => (object)new Dictionary<string, object>
 			{
 				[K.SportsType] = x.Sport, [K.BScore] = x.Best, [K.WBScore] = x.WeeklyBest, [K.UseCharID] = x.CharId, [K.UseEquipID] = x.EquipId,
-				[K.MercenaryType] = 255, [K.RemainMercenaryCoolTime] = 0,	// SupporterType.Invalid: no supporter chosen
+				[K.MercenaryType] = (int)CommonDefine.SupporterType.Invalid, [K.RemainMercenaryCoolTime] = 0,	// no supporter chosen
 			}).ToList();
 			r[K.ArrGift] = GiftList(s, a);
 			r[K.IsOpenPopUpDailyAttendance] = attendance;
@@ -263,12 +263,12 @@ namespace GameServer
 			{
 				[K.IsOCBScoreEvent] = false,
 				[K.SRef_StaminaRecoverySec] = s.StaminaRecoverySec,
-				[K.SRef_SendStaminaDelayTime] = 1,
+				[K.SRef_SendStaminaDelayTime] = ContentsDefine.i32SendStaminaDelayTime,
 				[K.SRef_EquipDurabilityMax] = ServerState.EquipDurabilityMax,
 				[K.SRef_EquipRepairGameMoney] = RepairGameMoney,
 				[K.ServerVersion] = "1",
 				// The gachas BuyGacha sells (GachaCost), then Christmas_Once (10 cash).
-				[K.GachaCostInfo] = GachaCost.Select((cost, type) => (object)Gacha(type, cost[0], cost[1])).Append(Gacha(4, 1, 10)).ToList(),
+				[K.GachaCostInfo] = GachaCost.Select((cost, type) => (object)Gacha(type, cost[0], cost[1])).Append(Gacha((int)CommonDefine.GachaType.Christmas_Once, (int)CommonDefine.CostType.Cash, 10)).ToList(),
 				[K.ArrDailyAttendanceReward] = ServerState.AttendanceRewards.Select(x => (object)new Dictionary<string, object>
 					{ [K.DailyAttendanceCnt] = x[0], [K.DailyAttendanceRewardType] = x[1], [K.Amount] = x[2] }).ToList(),
 				[K.EventSwitch_LikeFaceBook] = new Dictionary<string, object> { [K.IsOn] = false },
@@ -323,7 +323,7 @@ namespace GameServer
 				list.Add(new Dictionary<string, object>
 				{
 					[K.SportsType] = sport, [K.SportsLineType] = sport - ServerState.FirstSport, [K.SportsBadgeType] = 0, [K.IsSpecialArea] = false,
-					[K.SportsServiceType] = s.ServicedSports.Contains(sport) ? 2 : 1,	// Service : Ready
+					[K.SportsServiceType] = s.ServicedSports.Contains(sport) ? (int)CommonDefine.SportsServiceType.Service : (int)CommonDefine.SportsServiceType.Ready,
 				});
 			}
 			Dictionary<string, object> r = Ok();
@@ -337,8 +337,8 @@ namespace GameServer
 			List<object> list = new List<object>();
 			foreach (SportRecord x in a.Sports.Values)
 			{
-				list.Add(new Dictionary<string, object> { [K.CollectionType] = 0, [K.CollectionID] = x.CharId });
-				list.Add(new Dictionary<string, object> { [K.CollectionType] = 1, [K.CollectionID] = x.EquipId });
+				list.Add(new Dictionary<string, object> { [K.CollectionType] = (int)CommonDefine.CollectionType.Char, [K.CollectionID] = x.CharId });
+				list.Add(new Dictionary<string, object> { [K.CollectionType] = (int)CommonDefine.CollectionType.Equip, [K.CollectionID] = x.EquipId });
 			}
 			Dictionary<string, object> r = Ok();
 			r[K.CollectionData] = list;
@@ -361,7 +361,7 @@ namespace GameServer
 			Dictionary<string, object> r = Ok();
 			r[K.ArrSendChallengeInfo] = s.Challenges.Where(c => c.FromUid == a.Uid && c.Expires > now).Select(c => (object)new Dictionary<string, object>
 			{
-				[K.ChallengeID] = c.Id, [K.TargetUID] = c.ToUid, [K.ChallengeState] = c.Ended ? 1 : 0, [K.SportsType] = c.Sport,
+				[K.ChallengeID] = c.Id, [K.TargetUID] = c.ToUid, [K.ChallengeState] = c.Ended ? (int)CommonDefine.ChallengeState.ChallengeEnd : (int)CommonDefine.ChallengeState.ChallengeIng, [K.SportsType] = c.Sport,
 				[K.MyScore] = c.FromScore, [K.TargetScore] = c.ToScore, [K.RemainDeleteTime] = (int)(c.Expires - now).TotalSeconds,
 			}).ToList();
 			r[K.ArrReceiveChallengeInfo] = s.Challenges.Where(c => c.ToUid == a.Uid && !c.Ended && c.Expires > now).Select(c => (object)new Dictionary<string, object>
@@ -404,7 +404,7 @@ namespace GameServer
 			r[K.UseEquipID] = rec.EquipId;
 			r[K.Durability] = rec.Durability;
 			r[K.RemainMercenaryCoolTime] = 0;
-			r[K.MercenaryType] = 255;
+			r[K.MercenaryType] = (int)CommonDefine.SupporterType.Invalid;
 			r[K.MercenaryUID] = string.Empty;
 			if (target != null) r[K.ChallengeKey] = a.Open.ChallengeKey;
 			return r;
@@ -429,14 +429,14 @@ namespace GameServer
 			int challengeType = 0;
 			if (p.Has(K.ChallengeType) && !p.Int(K.ChallengeType, out challengeType)) return Fail(eErrorCode.Unknow);
 			Challenge accepted = null;
-			if (challengeType == 3)
+			if (challengeType == (int)CommonDefine.ChallengeType.Accept)
 			{
 				int id;
 				if (!p.Int(K.ChallengeID, out id)) return Fail(eErrorCode.Unknow);
 				accepted = s.Challenges.FirstOrDefault(c => c.Id == id && c.ToUid == a.Uid && !c.Ended && c.Expires > s.Now());
 				if (accepted == null) return Fail(eErrorCode.Unknow);
 			}
-			else if (challengeType == 1 || challengeType == 2)
+			else if (challengeType == (int)CommonDefine.ChallengeType.NewChallenge || challengeType == (int)CommonDefine.ChallengeType.ReChallenge)
 			{
 				int key;
 				if (a.Open.ChallengeTarget == null || p.Str(K.ChallengeTargetUID) != a.Open.ChallengeTarget
@@ -457,7 +457,7 @@ namespace GameServer
 			r[K.RemainGameMoney] = a.GameMoney;
 			r[K.BScore] = a.TotalBest;
 			r[K.WBScore] = a.TotalWeeklyBest;
-			if (challengeType == 1 || challengeType == 2)
+			if (challengeType == (int)CommonDefine.ChallengeType.NewChallenge || challengeType == (int)CommonDefine.ChallengeType.ReChallenge)
 			{
 				int bonus;
 				p.Int(K.BonusScore, out bonus);
@@ -470,7 +470,7 @@ namespace GameServer
 				};
 				s.Challenges.Add(c);
 				r[K.ChallengeID] = c.Id;
-				r[K.ChallengeState] = 0;
+				r[K.ChallengeState] = (int)CommonDefine.ChallengeState.ChallengeIng;
 				r[K.ChallengeTargetUID] = c.ToUid;
 				r[K.RemainDeleteTime] = 0;
 			}
@@ -499,8 +499,8 @@ namespace GameServer
 		static Dictionary<string, object> BuyFinalMatchItem(ServerState s, Params p, Account a)
 		{
 			int costType;
-			if (!p.Int(K.CostType, out costType) || (costType != 0 && costType != 1)) return Fail(eErrorCode.Unknow);
-			if (costType == 0)
+			if (!p.Int(K.CostType, out costType) || (costType != (int)CommonDefine.CostType.GameMoney && costType != (int)CommonDefine.CostType.Cash)) return Fail(eErrorCode.Unknow);
+			if (costType == (int)CommonDefine.CostType.GameMoney)
 			{
 				if (a.GameMoney < ServerState.FinalMatchItemGameMoney) return Fail(eErrorCode.LackGameMoney);
 				a.GameMoney -= ServerState.FinalMatchItemGameMoney;

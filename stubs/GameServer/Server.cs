@@ -171,16 +171,16 @@ namespace GameServer
 			if (bundle == "hotdeal_package.ab") return "*=Texture2D\n";
 			if (bundle.StartsWith("character")) return "full=Texture2D\nhead=Texture2D\n";
 			// A Tennis racket bundle (sport 6: the default one and the starter racket's) holds the racket, which plays its swing, and its hit particle.
-			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId(6) + ".ab") return "image=Texture2D\nequip=GameObject:Animation\ntennis_particle=GameObject:ParticleSystem\n*=GameObject\n";
+			if (bundle == "equipTennis.ab" || bundle == "equip" + ServerState.StarterEquipId((int)CommonDefine.Game.Tennis) + ".ab") return "image=Texture2D\nequip=GameObject:Animation\ntennis_particle=GameObject:ParticleSystem\n*=GameObject\n";
 			// A golf club (Golf's default one, the starter golf equipment's) carries its GolfHammerEquipment.
-			if (bundle == "equipGolf.ab" || bundle == "equip" + ServerState.StarterEquipId(8) + ".ab") return "image=Texture2D\nequip=GameObject:GolfHammerEquipment\n*=GameObject\n";
+			if (bundle == "equipGolf.ab" || bundle == "equip" + ServerState.StarterEquipId((int)CommonDefine.Game.Golf) + ".ab") return "image=Texture2D\nequip=GameObject:GolfHammerEquipment\n*=GameObject\n";
 			// The default and starter equipment of Boxing (15: the gloves, with their punch trail and hit effect), Clay
 			// shooting (3: the gun) and Short track (18: the player's skater model).
-			if (bundle == "equipBoxing.ab" || bundle == "equip" + ServerState.StarterEquipId(15) + ".ab")
+			if (bundle == "equipBoxing.ab" || bundle == "equip" + ServerState.StarterEquipId((int)CommonDefine.Game.Boxing) + ".ab")
 				return "image=Texture2D\nequip=GameObject:BoxingPunch,Animation/effect_tail:Animation/Punch effect:ParticleSystem\n";
-			if (bundle == "equipClayShooting.ab" || bundle == "equip" + ServerState.StarterEquipId(3) + ".ab")
+			if (bundle == "equipClayShooting.ab" || bundle == "equip" + ServerState.StarterEquipId((int)CommonDefine.Game.ClayShooting) + ".ab")
 				return "image=Texture2D\nequip=GameObject:ClayGun,Animation\n";
-			if (bundle == "equipShortTrack.ab" || bundle == "equip" + ServerState.StarterEquipId(18) + ".ab")
+			if (bundle == "equipShortTrack.ab" || bundle == "equip" + ServerState.StarterEquipId((int)CommonDefine.Game.ShortTrack) + ".ab")
 				return "image=Texture2D\nequip=GameObject:Animation\n";
 			return "image=Texture2D\n*=GameObject\n";
 		}
@@ -223,7 +223,7 @@ namespace GameServer
 		{
 			int port = 18080, minClientVersion = 0, resourceVersion = 1, cash = ServerState.StartCash;
 			bool maintenance = false, halloween = false;
-			int[] superItems = { 1, 6 };
+			int[] superItems = { (int)CommonDefine.SuperItemType.Normal_CoinBonus, (int)CommonDefine.SuperItemType.Upgrade_LastTimeUp };
 			List<KeyValuePair<string, string>> challengeOptions = new List<KeyValuePair<string, string>>();
 			for (int i = 0; i < args.Length; i++)
 			{
