@@ -430,7 +430,7 @@ public class AccountManager
 					m_dictSportInfo[sportInfo.game].isInclusionWeeklyBestScore = false;
 				}
 				else {
-					m_dictSportInfo[sportInfo.game].isInclusionWeeklyBestScore = rank <= 6;
+					m_dictSportInfo[sportInfo.game].isInclusionWeeklyBestScore = rank <= CommonDefine.inclusionGameCount;
 				}
 			}
 

@@ -36,8 +36,8 @@ public class ArcheryMainGame : GameBase
 		ReadyGame();
 
 		// Forces 60 fps, the rate the per-frame speed factors elsewhere are scaled to.
-		if (Application.targetFrameRate != 60)
-			Application.targetFrameRate = 60;
+		if (Application.targetFrameRate != CommonDefine.applicationFrameLate)
+			Application.targetFrameRate = CommonDefine.applicationFrameLate;
 
 		archeryUI.Init();
 		NextRound();

@@ -345,7 +345,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
             // The player is ahead of this rival's offset line, so the rival accelerates and the
             // offset shrinks. The rival has to get further ahead before the next catch-up.
             m_OverrivalDelay += 0.5f * Time.deltaTime;
-            if(m_OverrivalDelay >= 2.5f) {
+            if(m_OverrivalDelay >= AthleticRunDefine.RivalOverTakeDelay) {
                 m_OverrivalDelay = 0;
                 m_RandSpeed = Random.Range(2.5f,3.5f);
                 OverTakeDistanceBonus -= 2.5f * m_RandSpeed;
@@ -359,7 +359,7 @@ public abstract class AthleticRunCharacter : MonoBehaviourObject {
             RunSpeed = Mathf.Lerp( RunSpeed, AthleticRunGameSystem.Instance.GetSpeedTarget, 30f * Time.deltaTime );
         } else if (PlyerDistance < EnemyDistance - OverTakeDistanceBonus) {
             m_rivalDelay += 0.5f * Time.deltaTime;
-            if(m_rivalDelay >= 2.5f) {
+            if(m_rivalDelay >= AthleticRunDefine.RivalOverTakeDelay) {
                 m_rivalDelay = 0;
                 m_RandSpeed = Random.Range(1.3f,1.8f);
                 OverTakeDistanceBonus += 2.5f * m_RandSpeed;

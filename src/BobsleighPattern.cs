@@ -121,7 +121,7 @@ public class BobsleighPattern : MonoBehaviour
         // balloon
         m_balloonDeployDelay += deltaTime;
         // Every 29 seconds ten more balloons are queued, since 1 * 10 adds 10.
-        if (m_balloonDeployDelay >= 29f)
+        if (m_balloonDeployDelay >= BobsleighDefine.balloonShowTime)
         {
             m_balloonDeployDelay = 0;
             m_balloonShowCount = m_balloonShowCount + 1 * 10;

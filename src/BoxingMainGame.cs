@@ -106,7 +106,7 @@ public class BoxingMainGame : GameBase
 
 	void Start()
 	{
-		Application.targetFrameRate = 60;
+		Application.targetFrameRate = CommonDefine.applicationFrameLate;
 
 		InitGame();
 		BoxingGameSystem.Instance.Init(this);
@@ -906,6 +906,6 @@ public class BoxingMainGame : GameBase
 	public override void PlayCoin()
 	{
 		// The coin event runs for 10 s from now.
-		ingameItemCoins.Play(this.CurrentTime + 10f);
+		ingameItemCoins.Play(this.CurrentTime + CommonDefine.item_coin_time);
 	}
 }

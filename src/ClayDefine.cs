@@ -43,7 +43,7 @@ public class ClayDefine
     {
       float dpi = Screen.dpi;
       if (dpi == 0f)
-        return 90f * ((float) Screen.height / 800f);
+        return shotCheckDistance * ((float) Screen.height / 800f);
       return dpi / 2f;
     }
   }

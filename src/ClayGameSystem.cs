@@ -146,7 +146,7 @@ public class ClayGameSystem : GameSystemBase
     // Sport item mode grants one miss defence per game.
     if (!this.IsSportItemMode)
       return;
-    this.AddMissDefenceCount(1);
+    this.AddMissDefenceCount(ClayDefine.sportitem_missdefence_count);
   }
 
   private float GetDifficultyEventTime(float time)

@@ -108,6 +108,6 @@ public class ClayMaingame : GameBase
   /// </summary>
   public override void PlayCoin()
   {
-    this.clayTargetManager.PlayCoin(9);
+    this.clayTargetManager.PlayCoin(CommonDefine.item_coin_count);
   }
 }

@@ -25,7 +25,7 @@ public abstract class ItemBoxBase : MonoBehaviourObject {
 	public void Play(float currentTime) {
 		m_isPlay = true;
 		// A box runs for a fixed 5 seconds of game time from Play.
-		m_fStopTime = currentTime + 5f;
+		m_fStopTime = currentTime + CommonDefine.item_box_livetime;
 		this.OnPlay();
 	}
 

@@ -82,11 +82,11 @@ public class ItemManager : MonoBehaviour
         // Chance clamped to 0.1 to 0.5, with delay = (int)(roll / chance) + 1 steps of 5 seconds.
         // Example: chance 0.1, roll 0.37 gives 3 + 1 = 4 steps, 20 seconds; the longest is 11
         // steps, 55 seconds.
-        float randomBuffItemPercent01 = Mathf.Clamp(0.1f + gameSystemInstance.GetItemBoxPercentBonus(), 0.1f, 0.5f);
+        float randomBuffItemPercent01 = Mathf.Clamp(CommonDefine.item_default_percent + gameSystemInstance.GetItemBoxPercentBonus(), CommonDefine.item_default_percent, CommonDefine.item_max_percent);
         float randomTimeDelayBase01 = Random.Range(0f, 1f);
         int randomTimeDelay = (int)(randomTimeDelayBase01 / randomBuffItemPercent01) + 1;
 
-        float ret = randomTimeDelay * 5f;
+        float ret = randomTimeDelay * CommonDefine.item_delay_time;
 
         return ret;
     }

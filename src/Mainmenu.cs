@@ -290,7 +290,7 @@ public class Mainmenu : MonoBehaviour
 
 		// 3, 6, 9 마다...만 플레이합니다.
 		if (GameData.Instance.PlayGameCount != 0 && GameData.Instance.PlayGameCount % 3 == 0
-		    && AccountManager.Instance.LoginInfo.Level >= 0 && !AccountManager.Instance.IsWriteReview)
+		    && AccountManager.Instance.LoginInfo.Level >= CommonDefine.writereview_level && !AccountManager.Instance.IsWriteReview)
 		{
 			MessageBoxManager.Instance.PlayOkCancelPopup(Localization.instance.Get("MessageBox_WriteReview"), WriteReviewOk, null);
 

@@ -16,8 +16,8 @@ public class ShortTrackMainGame : GameBase
 		ReadyGame();
 		
 		// Locks the game to 60 frames per second.
-		if ( Application.targetFrameRate != 60 )
-			Application.targetFrameRate = 60;
+		if ( Application.targetFrameRate != CommonDefine.applicationFrameLate )
+			Application.targetFrameRate = CommonDefine.applicationFrameLate;
 		
 		shortTrackUI.Init();
 	}

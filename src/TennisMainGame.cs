@@ -640,6 +640,6 @@ public class TennisMainGame : GameBase
     public override void PlayCoin()
     {
         // Coins stay available for 10 s from now.
-        ingameItemCoins.Play(CurrentTime + 10.0f);
+        ingameItemCoins.Play(CurrentTime + CommonDefine.item_coin_time);
     }
 }
