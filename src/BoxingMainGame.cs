@@ -287,13 +287,13 @@ public class BoxingMainGame : GameBase
 		// men.
 		if (m_timer_mob_woman >= 5f)
 		{
-			float pmp = 5f;
+			float womanPercentStep = 5f;
 			if (m_difficult > 0f)
 			{
-				pmp += (m_difficult);
+				womanPercentStep += (m_difficult);
 			}
 			m_timer_mob_woman = 0f;
-			m_persent_woman += pmp;			// 여성포함 증가시키자.
+			m_persent_woman += womanPercentStep;			// 여성포함 증가시키자.
 			if (m_persent_woman > 70f)
 			{
 				m_persent_woman = 70f;
@@ -301,10 +301,10 @@ public class BoxingMainGame : GameBase
 			}
 		}
 
-		tempcount++;
+		frameCount++;
 		Vector3 camvec = m_gamecamera.transform.position;
 		// On alternate frames the camera is nudged 0.002 along z and then put back.
-		camvec.z = ((tempcount%2)==0) ? m_camposition+0.002f : m_camposition; 
+		camvec.z = ((frameCount%2)==0) ? m_camposition+0.002f : m_camposition; 
 
 		m_gamecamera.transform.position = camvec;
 
@@ -715,8 +715,8 @@ public class BoxingMainGame : GameBase
 			// Bit flags come from BoxingPunch: 1 is left, 2 is right, 4 is straight, 16 is hook.
 			// During fever, 8 (uppercut) replaces the whole value 30% of the time.
 			int types = (InputHelper.TouchPos.x < (Screen.width/2f)) ? BoxingPunch.EA_Left : BoxingPunch.EA_Right;
-			int xvs = UnityEngine.Random.Range(0, 100);
-			if (xvs < 50)
+			int punchRoll = UnityEngine.Random.Range(0, 100);
+			if (punchRoll < 50)
 			{
 				types |= BoxingPunch.EA_Stright;		// stright
 			}
@@ -783,7 +783,7 @@ public class BoxingMainGame : GameBase
 		m_timer_mobappear = t;
 	}
 	
-	int tempcount;
+	int frameCount;
 	
 	void Update()
 	{
