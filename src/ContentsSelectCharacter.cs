@@ -291,9 +291,9 @@ public class ContentsSelectCharacter : MonoBehaviourObject
 
 	public void ChooseChar(int characterID)
 	{
-		m_chooseCharId = characterID;
 		if (TimeHelper.realtimeSinceStartup - m_chooseDelayTime > 0.5f)
 		{
+			m_chooseCharId = characterID;
 			CSApi.Instance.ChooseChar(characterID, ChooseCharCallback);	
 			m_chooseDelayTime = Time.realtimeSinceStartup;
 		}

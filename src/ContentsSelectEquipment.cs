@@ -259,12 +259,11 @@ public class ContentsSelectEquipment : MonoBehaviourObject
 	// 장비 선택 요청.
 	public void				ChooseEquip( int equipID )
 	{
-		m_chooseEquipId = equipID;
-		// Requests closer than 0.5 seconds apart are dropped, but m_chooseEquipId is still set
-		// first. A later successful callback therefore applies the most recently clicked id, not
-		// the one that was sent.
+		// Requests closer than 0.5 seconds apart are dropped, and m_chooseEquipId keeps the id
+		// that was sent, which the successful callback applies.
 		if( TimeHelper.realtimeSinceStartup - m_chooseDelayTime > 0.5f)
 		{
+			m_chooseEquipId = equipID;
 			CSApi.Instance.ChooseEquip( equipID, ChooseEquipCallback );
 			// The throttle compares TimeHelper.realtimeSinceStartup with a value stored from
 			// Time.realtimeSinceStartup, so both clocks have to agree for the 0.5 second gap to

@@ -98,6 +98,39 @@ public class RosterTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	// A second character or equipment tapped within half a second is not sent, and the one sent stays chosen on both sides.
+	[Fact]
+	public void ASecondChoiceTooSoonAfterTheFirstKeepsTheFirst()
+	{
+		int tennis = (int)CommonDefine.Game.Tennis;
+		Account account = ReadyTennis(a =>
+		{
+			a.Chars = new System.Collections.Generic.Dictionary<int, RosterItem>();
+			a.Equips = new System.Collections.Generic.Dictionary<int, RosterItem>();
+			foreach (int id in new[] { 601, 602, 603 })
+			{
+				a.Chars[id] = new RosterItem { Id = id, Sport = tennis };
+				a.Equips[id] = new RosterItem { Id = id, Sport = tennis };
+			}
+		});
+		Click("btnCharacterSelect");
+		EngineHost.RunFor(1f);
+		Click("02_CharacaterSlot0400/btnSelect");
+		Click("02_CharacaterSlot0300/btnSelect");
+		EngineHost.RunFor(2f);
+		Assert.Equal((602, 602), (account.Sport(tennis).CharId, GameCharacterManager.Instance.GetCurrentCharacterID(CommonDefine.Game.Tennis)));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFor(2f);
+		Click("btnEquipSelect");
+		EngineHost.RunFor(1f);
+		Click("1_EquipmentSlot0400/btnSelect");
+		Click("1_EquipmentSlot0300/btnSelect");
+		EngineHost.RunFor(2f);
+		Assert.Equal((602, 602), (account.Sport(tennis).EquipId, EquipmentManager.Instance.GetCurrentEquipmentID(CommonDefine.Game.Tennis)));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	// Short of game money, the server refuses and the game money shop opens; nothing is bought.
 	[Fact]
 	public void BuyingWithTooLittleMoneyOpensTheShop()
