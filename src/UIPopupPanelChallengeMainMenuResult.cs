@@ -241,17 +241,15 @@ public class UIPopupPanelChallengeMainMenuResult : UIPopupPanel
         // 도전 가능하다면
         if (on)
         {
-            // Only when the friend accepts challenges is the re-challenge registered and this
-            // popup closed.
+            // Only when the friend accepts challenges is the re-challenge registered, this popup
+            // closed and the challenge game restarted.
             ChallengeManager.Instance.SetChallenge(CommonDefine.ChallengeType.ReChallenge, m_ChallengeId, m_TargetUId, m_SportType);
             Out();
+            uiPopupPanelRank.ReStartChallengeGame();
         }
         else
         {
             MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_Challenge_ReceiveOff"));
         }
-
-        // Runs whether or not the challenge was allowed.
-        uiPopupPanelRank.ReStartChallengeGame();
     }
 }

@@ -221,6 +221,7 @@ public class ChallengeTests
 			Click("btnSpecial");
 			Assert.Equal("MessageBox_Challenge_ReceiveOff", AwaitMessage());
 			Assert.Equal(CommonDefine.ChallengeType.None, ChallengeManager.Instance.PlayChallengeType);
+			Assert.Equal(GameData.GameMode.Default, GameData.Instance.CurrentGameMode);
 
 			EngineHost.RunFor(3f);
 			lock (State) State.GetAccount(Jordan).ReceiveChallenge = true;
