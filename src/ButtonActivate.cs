@@ -5,11 +5,11 @@ public class ButtonActivate : MonoBehaviourObject {
 	//--------------------------------------------------
     
 	public void Activate() {
-		SetActive(false);
+		SetActive(true);
 	}
 	
 	public void Deactivate() {
-		SetActive(true);
+		SetActive(false);
 	}
 	
 	/// <summary>

@@ -187,6 +187,11 @@ public class MiscTests : IDisposable
 		Assert.True(GameObject.Find("NGUIButtonParticle/Particle").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(0.5f, GameObject.Find("NGUIFilledSpriteFillAmountAnimation").GetComponent<UISprite>().fillAmount);
 		Assert.NotEqual(Vector3.zero, GameObject.Find("DragLineRenderer").transform.position);
+		ButtonActivate button = GameObject.Find("ButtonActivate").GetComponent<ButtonActivate>();
+		button.Deactivate();
+		Assert.False(button.IsActivate);
+		button.Activate();
+		Assert.True(button.IsActivate);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
