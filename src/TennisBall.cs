@@ -119,7 +119,7 @@ public class TennisBall : MonoBehaviourObject
         int combo = nice > 0 ? TennisGameSystem.Instance.Combo : -1;
 
         m_runs.play_goaleffect(this, nice > 0 ? zone : -1);
-        m_runs.add_tennisscore(point, combo, nice, !isFever);
+        m_runs.add_tennisscore(this, point, combo, nice, !isFever);
     }
 
     void Update()
@@ -174,7 +174,7 @@ public class TennisBall : MonoBehaviourObject
             m_runs.m_txtMiss.gameObject.SetActive(true);
             m_runs.m_txtMiss.Stop();
             m_runs.m_txtMiss.Play();
-            m_runs.add_tennisscore(0, -1, 0, false);
+            m_runs.add_tennisscore(this, 0, -1, 0, false);
         }
         else
         {

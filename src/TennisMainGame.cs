@@ -526,7 +526,7 @@ public class TennisMainGame : GameBase
     /// A hit counts as a combo when it earned a nice bonus; otherwise the MissPrevent skill may
     /// still keep the combo, showing the "miss pass" text.
     /// </summary>
-    public void add_tennisscore(int point, int combo, int nice_addpoint, bool isFever)
+    public void add_tennisscore(TennisBall ball, int point, int combo, int nice_addpoint, bool isFever)
     {
         bool isCombo = nice_addpoint > 0;
         if (!isCombo && TennisGameSystem.Instance.IsEquipSkillValue(EquipmentSkillInfo.SkillType.MissPrevent))
@@ -552,8 +552,8 @@ public class TennisMainGame : GameBase
         {
             m_IsSwingMiss = false;
             
-            // The x threshold splits which side's nice-shot label plays.
-            if (m_current_ball._position.x > 1003.0f)
+            // The x threshold splits which side's nice-shot label plays, by the ball that scored.
+            if (ball._position.x > 1003.0f)
             {
                 m_uiNiceL.Play(nice_addpoint);
             }
