@@ -144,8 +144,8 @@ public class MailBoxMasterBox : MonoBehaviourObject
         newObject.name = "2_mailInfo";
         m_giftSlots[giftId] = newObject;
 
-        // The slot is not filled in, so its labels keep the template's contents.
         MailBoxSlot mailInfo = newObject.GetComponent<MailBoxSlot>();
+        mailInfo.Play(giftId, true, senderUId, profileUrl, deleteType, giftItemId, giftValue, GiftItemManager.Instance.GetGiftRewardText(giftId));
         newObject.SetActive(true);
     }
 
