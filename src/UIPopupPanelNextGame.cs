@@ -4,8 +4,8 @@ public class UIPopupPanelNextGame : UIPopupPanel
 {	
 	public void Show()
 	{
-		animation.Play();
 		gameObject.SetActive(true);
+		animation.Play();
 	}
 	
 	public void Hide()
