@@ -71,12 +71,9 @@ public class UIPopupPanelCharacterInfo3D : UIPopupPanel
     /// <param name="isFirstCall">처음 재생 여부</param>
     protected override void OnIn(bool isFirstCall)
     {
-        // Filled only on the first call, so later entries keep the first character.
-        if (isFirstCall)
-        {
-            GameCharacter gameCharacter = GameCharacterManager.Instance.GetCurrentGameCharacter();
-            ChangeCharacter(gameCharacter);
-        }
+        // Filled on every entry, so a character changed since the last one is shown.
+        GameCharacter gameCharacter = GameCharacterManager.Instance.GetCurrentGameCharacter();
+        ChangeCharacter(gameCharacter);
     }
 
 }
