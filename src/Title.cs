@@ -587,8 +587,10 @@ public class Title : MonoBehaviour
 
     void FacebookProfileCallback(FBResult result)
     {
+        // A failed request is told to the player, and asked again when the message is closed.
         if (result.Error != null)
         {
+            MessageBoxManager.Instance.PlayOkPopup(Localization.instance.Get("MessageBox_WWWError"), FacebookProfile);
             return;
         }
 
