@@ -124,7 +124,8 @@ public class UIPopupPanelManager : MonoBehaviour
 
 	/// <summary>
 	/// Builds popupMaxLevel empty parents under the first anchor of each side of the orthographic
-	/// GUI camera. With no such camera nothing is built and the per-level lists stay empty.
+	/// GUI camera. With no such camera no parents are built, but the per-level lists are, so the
+	/// update and the getters still find level 0.
 	/// </summary>
 	private void MakePopupParents()
 	{
@@ -145,6 +146,12 @@ public class UIPopupPanelManager : MonoBehaviour
 
 		if (GUICamera == null)
 		{
+			for (int i = 0; i < popupMaxLevel; i++)
+			{
+				m_currentPopup.Add(null);
+				m_listLevelPopups.Add(new LinkedList<UIPopupPanel>());
+				m_listPopup.Add(new Queue<UIPopupPanelSet>());
+			}
 			return;
 		}
 
